@@ -1,0 +1,260 @@
+using Database;
+using UnityEngine;
+using Utils;
+using jalriNor.Cs;
+using jalriNor.Unity;
+using brinenor.ui;
+using brinenor.scene;
+using Game;
+using jalriNor.Devs;
+using UI.DALMEDOR;
+
+
+/// <summary>
+/// Database Manager
+/// </summary>
+public class BFController : GlobalSingletonScript<BFController>
+{
+    public static bool isInit = false;
+    public BFModel model;
+
+    [HideInInspector]
+    public EventDelegate.Callback energyWinUpdate;
+    [HideInInspector]
+    public EventDelegate.Callback specialOfferUpdate;
+    [HideInInspector]
+    public EventDelegate.Callback mainPageSpecialOfferUpdate;
+
+    private long serverTime = 0;
+
+    private delegate void Test();
+    private TimeAcc energyAcc = new TimeAcc(1.0f);
+    private TimeAcc flushAcc = new TimeAcc(10.0f);
+
+    protected void Start()
+    {
+        if (!isInit)
+        {
+            Init();
+            if (AchivementMonitor.Instance != null)
+            {
+                AchivementMonitor.Instance.Begin();
+            }
+            isInit = true;
+        }
+    }
+
+    void CareerTest()
+    {
+        int[] arr = new int[5];
+
+        for (int i = 0; i < arr.Length - 1; ++i)
+        {
+            arr[arr.Length - 1]++; //实际记录次数
+            arr[i]++;
+
+            int mn = int.MaxValue;
+            int second = int.MaxValue;
+
+            for (int j = 0; j < arr.Length; ++j)
+            {
+            }
+        }
+    }
+
+    void Update()
+    {
+        if (isInit && energyAcc.Update(Time.deltaTime))
+        {
+            if (model.UpdateEnergy())
+            {
+                GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageTopBar>().Refresh();
+            }
+            if (energyWinUpdate != null)
+            {
+                energyWinUpdate();
+            }
+            if (specialOfferUpdate != null)
+            {
+                specialOfferUpdate();
+            }
+            if (mainPageSpecialOfferUpdate != null)
+            {
+                mainPageSpecialOfferUpdate();
+            }
+        }
+
+        if(flushAcc.Update(Time.deltaTime))
+            DoodlePlatform.FlushNotify();
+
+        if (GlobalSingletonScript<SceneSwitcher>.Instance.IsPlayingScene && !PlatformInfo.IS_USE_ANDROID)
+        {
+
+            if (Input.GetKeyUp(KeyCode.W))
+            {
+                DebugPlayerWin();
+            }
+            if (Input.GetKeyUp(KeyCode.L))
+            {
+                DebugPlayerLose();
+            }
+            if (Input.GetKeyUp(KeyCode.F1))
+            {
+                SingletonScript<GameContext>.Instance.context1.playerHealth.CurrentHealth = 10;
+            }
+            if (Input.GetKeyUp(KeyCode.F2))
+            {
+                SingletonScript<GameContext>.Instance.context2.playerHealth.CurrentHealth = 10;
+            }
+        }
+        if (Input.GetKey(KeyCode.P)
+               && !PlatformInfo.IS_USE_ANDROID
+               && GlobalSingletonScript<SceneSwitcher>.Instance.IsPlayingScene &&
+               SingletonScript<GameLoop>.Instance.isGameStart && !SingletonScript<GameLoop>.Instance.isGameOver
+               && !GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<DialogPause>().IsShow)
+        {
+            GlobalSingletonScript<DalmeDorManager>.Instance.Pause(DialogPause.PauseType.InGame);
+        }
+
+        //Android Back
+        if (BFTutorial.IsFinished && Input.GetKeyUp(KeyCode.Escape) && PageMain.canBack
+            && !GlobalSingletonScript<SceneSwitcher>.Instance.IsPlayingScene)
+        {
+            if (DoodlePlatform.IsFullScreenShowing() || DoodlePlatform.IsFullScreenSmallIsShowing())
+            {
+                DoodlePlatform.HideAds();
+                return;
+            }
+
+            if (GlobalSingletonScript<DalmeDorManager>.Instance.CurrentPage
+                == GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageMain>())
+            {
+                GlobalSingletonScript<DalmeDorManager>.Instance.Show<DialogQuitGame>();
+            }
+            else if (GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageTopBar>().IsShow
+                     || (GlobalSingletonScript<DalmeDorManager>.Instance.CurrentPage.pageType == PageType.Dialogue
+                         && !(GlobalSingletonScript<DalmeDorManager>.Instance.CurrentPage is DialogPause)))
+            {
+                GlobalSingletonScript<DalmeDorManager>.Instance.Last();
+            }
+        }
+    }
+
+    public static void DebugPlayerLose()
+    {
+        GlobalData.Instance.enemyPoint = 2;
+        SingletonScript<GameContext>.Instance.context1.playerHealth.InstantDead();
+
+        Database.BFTutorial.Finish();
+    }
+
+    public static void DebugPlayerWin()
+    {
+        GlobalData.Instance.playerPoint = 2;
+        SingletonScript<GameContext>.Instance.context2.playerHealth.InstantDead();
+        Database.BFTutorial.Finish();
+    }
+
+    void Init()
+    {
+        BFTemp.BackFromGame = BFTemp.BackFromGameMode.MainPage;
+        //1. init model & data
+
+        model = new BFModel();
+        if (false == model.NewUser())
+        {
+            model.Init();
+        }
+
+        if (BFStore.IsNeedRefresh)
+        {
+            BFStore.Refresh();
+        }
+
+        if (!BFDailyBonus.IsUseServerTime || !PlatformInfo.IS_USE_ANDROID)
+            BFDailyBonus.UpdateLoginTime(BFDailyBonus.CurrentTimeUtcSec());
+
+
+
+        if (GlobalSingletonScript<SdConfig>.Instance == null)
+        {
+            jalriNor.Devs.Logger.D("SdConfig.Instance  null");
+        }
+
+        if (GlobalSingletonScript<SdConfig>.Instance.shTutorial == null)
+        {
+            jalriNor.Devs.Logger.D("SdConfig.Instance.shTutorial null");
+        }
+
+        int n = GlobalSingletonScript<SdConfig>.Instance.shTutorial.Count();
+
+        if (BFTutorial.Step == n - 1)
+            BFTutorial.Step = n;
+
+        if (BFTutorial.IsFinished == false)
+        {
+            BFTutorial.Step = GlobalSingletonScript<SdConfig>.Instance.shTutorial.GetBean(BFTutorial.Step).ResetStep;
+        }
+
+
+        DoodlePlatform.PullServerTime();
+        DoodlePlatform.PullServerTime();
+        DoodlePlatform.PullServerTime();
+        DoodlePlatform.FlushNotify();
+	}
+
+    void OnDestroy()
+    {
+        BFModel.flush();
+        DoodlePlatform.FlushNotify();
+    }
+
+    #region Currency Operations
+    public bool ChangeSilver(int num, string flurry = "")
+    {
+        int result = BFWealth.Silver + num;
+        if (result < 0)
+        {
+            GlobalSingletonScript<DalmeDorManager>.Instance.Show<DialogNotEnoughCurrency>(R.CurrencyType.Silver);
+            return false;
+        }
+        GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageEffect>().consume.ChangeSilver(num);
+        BFWealth.Silver += num;
+        GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageTopBar>().Refresh();
+        if (num > 0 && SoundManager.Instance != null)
+            SoundManager.Instance.Play("sfx/fx_gold");
+        return true;
+    }
+
+    public bool ChangeGold(int num, EventDelegate.Callback failListener = null, string flurry = "")
+    {
+        int result = BFWealth.Gold + num;
+        if (result < 0)
+        {
+            GlobalSingletonScript<DalmeDorManager>.Instance.Show<DialogNotEnoughCurrency>(R.CurrencyType.Gold);
+            return false;
+        }
+        BFWealth.Gold += num;
+        GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageEffect>().consume.ChangeGold(num);
+        GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageTopBar>().Refresh();
+        if (num > 0 && SoundManager.Instance != null)
+            SoundManager.Instance.Play("sfx/fx_gold");
+        return true;
+    }
+
+    public bool ChangeEnergy(int num)
+    {
+        if (model.EnergyManager.ChangeRemainNum(num))
+        {
+            GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageEffect>().consume.ChangeEnergy(num);
+            GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageTopBar>().Refresh();
+            return true;
+        }
+        else
+        {
+            GlobalSingletonScript<DalmeDorManager>.Instance.Show<DialogRefillEnergy>();
+            return false;
+        }
+    }
+    #endregion
+}

@@ -1,0 +1,24 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+using NGUIHelper.Scripts;
+using UI;
+using PG;
+using Manager;
+using Debug = yX.Devs.Logger;
+using brinenor.scene;
+
+namespace Game{
+	public class GameLaunch : SingletonComponent<GameLaunch> {
+
+		IEnumerator Start(){
+			yield return new WaitForSeconds(0.1f);
+			PrefabSingleton<GlobalConfig>.Instance.isFromGameLaunch = true;
+			OnUpdateComplete();
+		}
+
+		void OnUpdateComplete(){
+			jalriNor.Unity.GlobalSingletonScript<SceneSwitcher>.Instance.EnterScene("Main");
+		}
+	}
+}

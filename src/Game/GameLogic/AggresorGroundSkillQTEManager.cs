@@ -1,0 +1,7 @@
+using UnityEngine;
+using jalriNor.Unity.GameObjects;
+using Game;
+namespace Game.GameLogic {
+    public class AggresorGroundSkillQTEManager : DefenderGroundSkillQTEManager {
+    }
+}

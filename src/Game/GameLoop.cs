@@ -1,0 +1,140 @@
+using System;
+using UnityEngine;
+using Debug = yX.Devs.Logger;
+using brinenor.ui;
+using UI.DALMEDOR;
+using UI.PageGamePlayWidget;
+using NGUIHelper.Scripts;
+using Database;
+using player;
+using GameObjectTransformExtensions = jalriNor.Unity.GameObjects.GameObjectTransformExtensions;
+using jalriNor.Unity;
+
+namespace Game {
+    public class GameLoop : SingletonScript<GameLoop> {
+        public bool isGameStart;
+		public bool isGameOver;
+        public bool isFistHello;
+        public bool isPause;
+
+        public Action onStartGame;
+        public float TimeScale{
+            set{
+                if(!isPause && !FrozeTimeScale){
+                    Time.timeScale = value;
+                }
+            }
+        }
+        public bool FrozeTimeScale;
+		TimeAcc playerAIUpdate;
+		TimeAcc enemyAIUpdate;
+
+        public void Exit() {
+        }
+        public void Restart() {
+        }
+        public void Reset(){
+			isGameOver = isGameStart = isPause = isFistHello = false;
+            Time.timeScale = 1.0f;
+		}
+        public void StartFistHello() {
+			if(isGameOver){
+				return;
+			}
+            if (isFistHello) {
+                return;
+            }
+            isPause = false;
+            isFistHello = true;
+            SingletonScript<GameContext>.Instance.context1.fistTouchAnimator.Play();
+            SingletonScript<GameContext>.Instance.context2.fistTouchAnimator.Play();
+            SingletonComponent<ThirdPersonCamera>.Instance.on = false;
+        }
+        public void BeginGame() {
+            if (isGameStart) {
+                return;
+            }
+            brinenor.ui.DalmeDorManager.Instance.GetPage<UI.DALMEDOR.PageGamePlay>()
+                .GetWidget<UI.DALMEDOR.DebugWinLose>().GameStart();
+			SingletonScript<GameContext>.Instance.ResetModelPosition();
+			playerAIUpdate = new TimeAcc(PrefabSingleton<GlobalConfig>.Instance.AIDecisionDuration, false);
+			enemyAIUpdate = new TimeAcc(SingletonScript<GameContext>.Instance.context2.playerBean.ai, false);
+            Time.timeScale = 1.0f;
+            isPause = false;
+            BFTemp.IsBalance = false;
+            isGameStart = true;
+
+			SingletonScript<GameContext>.Instance.context1.movement.isEnable = true;
+			SingletonScript<GameContext>.Instance.context2.movement.isEnable = true;
+
+            SingletonComponent<ThirdPersonCamera>.Instance.on = true;
+            SingletonScript<GameContext>.Instance.AIPlayer.Ready();
+            SingletonScript<GameContext>.Instance.AIEnemy.Ready();
+            
+            if (!BFTutorial.IsFinished) {
+                ((AIBoxerBehaviorTree)SingletonScript<GameContext>.Instance.AIEnemy).attackBranch.enable = false;
+                ((AIBoxerBehaviorTree)SingletonScript<GameContext>.Instance.AIEnemy).standDefenceNode.enable = false;
+            }
+
+            var pageGamePlay = DalmeDorManager.Instance.GetPage<UI.DALMEDOR.PageGamePlay>();
+            pageGamePlay.GetWidget<BtnGameLoop>().Start();
+
+            if (onStartGame != null) {
+                onStartGame();
+            }
+            
+            SingletonScript<GameContext>.Instance.context1.ragdollManager.BlendToMecanim("idle_fighting");
+            SingletonScript<GameContext>.Instance.context2.ragdollManager.BlendToMecanim("idle_fighting");
+			SingletonScript<TutorialManager>.Instance.TriggerTutor(true);
+            SingletonScript<Manager.EnviromentSound>.Instance.Run();
+        }
+
+		void Update(){
+			if(isGameOver || isPause || !isGameStart || playerAIUpdate == null){
+				return;
+			}
+
+			if(playerAIUpdate.Update()){
+				SingletonScript<GameContext>.Instance.AIPlayer.UpdateAI();
+			}
+			if(enemyAIUpdate.Update()){
+				SingletonScript<GameContext>.Instance.AIEnemy.UpdateAI();
+			}
+		}
+        public void Pause() {
+            RemoveTween();
+            isPause = true;
+            Time.timeScale = 0.0f;
+        }
+
+        public void Resume() {
+            RemoveTween();
+            isPause = false;
+            Time.timeScale = 1.0f;
+        }
+
+        public void RemoveTween() {
+            GameObjectTransformExtensions.RemoveComponent<NGUIHelper.Scripts.TweenTimeScale>(gameObject);
+        }
+
+        public void TweenTimeScale(float to, float duration = 0.5f) {
+            RemoveTween();
+            var tt = NGUITools.AddMissingComponent<NGUIHelper.Scripts.TweenTimeScale>(gameObject);
+            tt.duration = duration;
+            tt.from = Time.timeScale;
+            tt.to = to;
+            tt.ResetToBeginning();
+            tt.ease = UITweener.Ease.Linear;
+            tt.style = UITweener.Style.Once;
+            EventDelegate.AddWithClear(tt.onFinished, () => {
+                if (to == 0.0f) {
+                    isPause = true;
+                    Debug.D("TimeScale pause");
+                } else {
+                    isPause = false;
+                }
+                GameObjectTransformExtensions.RemoveComponent<NGUIHelper.Scripts.TweenTimeScale>(gameObject);
+            });
+        }
+    }
+}

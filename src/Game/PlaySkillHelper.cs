@@ -1,0 +1,11 @@
+using UnityEngine;
+using jalriNor.Unity;
+
+namespace Game
+{
+    public class PlaySkillHelper : SingletonScript<PlaySkillHelper>
+    {
+        public Transform playerPos;
+        public Transform enemyPos;
+    }
+}

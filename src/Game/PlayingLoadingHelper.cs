@@ -1,0 +1,183 @@
+using Player;
+using sd.io.command;
+using brinenor.ui;
+using brinenor.scene;
+using UI.DALMEDOR;
+using zalderel.cenima;
+using yX.Cs;
+using jalriNor.Unity;
+using System.Collections;
+using DG.Tweening;
+using System.Reflection;
+using R;
+using sd.data;
+using System.Collections.Generic;
+
+namespace Game
+{
+    public class PlayingLoadingHelper : BaseLoadingHelper<PlayingLoadingHelper>
+    {
+        public void TestLoad()
+        {
+            StartCoroutine(TestLoadC());
+        }
+
+        IEnumerator TestLoadC()
+        {
+            var customPreLoad = PreLoad();
+            
+            while (customPreLoad.MoveNext())
+            {
+                yield return customPreLoad.Current;
+            }
+
+            OnFinished();
+        }
+
+        public void AnimationTestLoad()
+        {
+            StartCoroutine(AnimationTestLoadC());
+        }
+
+        IEnumerator AnimationTestLoadC()
+        {
+            var customPreLoad = PreLoad();
+            while (customPreLoad.MoveNext()) {
+                yield return customPreLoad.Current;
+            }
+            OnFinished();
+            Database.BFPlayer.skill_1 = string.Format("{0},{1},{2},{3},{4},{5},{6},{7}",
+                new object[] {"clinch_1", "clinch_2", "ragepunch_1", "ragepunch_2", 
+                    "ragepunch_3", "ragepunch_4", "ragepunch_5", "ragepunch_6"});
+
+            SingletonComponent<ShowGirl>.Instance.End();
+            SingletonScript<GameLoop>.Instance.onStartGame = () =>
+            {
+                // 使得AI不会发动攻击
+                SingletonScript<GameContext>.Instance.AIEnemy.on = false;
+
+                GlobalSingletonScript<brinenor.ui.DalmeDorManager>.Instance.Show<DialogAnimationTest>();
+            };
+        }
+
+        public override IEnumerator PreLoad()
+        {
+            AddProcess(() =>
+            {
+                var a = PrefabSingleton<DebugConfig>.Instance;
+            });
+
+            AddProcess(() =>
+            {
+                var a = PrefabSingleton<GlobalConfig>.Instance;
+            });
+
+            AddProcess(() =>
+            {
+                var a = GlobalSingletonScript<SdConfig>.Instance;
+            });
+
+            AddProcess(() =>
+            {
+                var a = GlobalSingletonScript<BFController>.Instance;
+                var b = UnityHandler.Instance;
+            });
+
+            AddProcess(Singleton<MatchPlayerContextAssemble>.Instance.AssemblePlayer);
+            AddProcess(Singleton<SceneInit>.Instance.Init);
+
+            AddProcess(ShowLightPillar());
+            AddProcess(StartPlayerStateMachine());
+            AddProcess(PreLoadUI());
+            AddProcess(PreloadSound());
+
+            return base.PreLoad();
+        }
+
+        IEnumerator ShowLightPillar()
+        {
+            yield return new WaitForSeconds(0.1f);
+            SingletonComponent<LightPillarInfo>.Instance.Show();
+        }
+
+        IEnumerator PreloadSound()
+        {
+            var fields = typeof(Sound).GetFields();
+            var sounds = new Sound();
+            foreach (var field in fields)
+            {
+                var sound = field.GetValue(sounds);
+                if (sound is string)
+                {
+                    SoundManager.Instance.GetAudio(sound as string);
+                }
+            }
+
+            yield return null;
+        }
+
+        IEnumerator PreLoadUI()
+        {
+            yield return null;
+            float duration = 0.1f;
+
+            GlobalSingletonScript<brinenor.ui.DalmeDorManager>.Instance.Show<PageLadder>(
+                PageLadder.PageLadderShowMode.FromCareer);
+            yield return new WaitForSeconds(duration);
+        }
+
+        IEnumerator StartPlayerStateMachine()
+        {
+            yield return new WaitForSeconds(0.1f);
+            SingletonScript<GameContext>.Instance.context1.playerController.StartStateMachine();       
+            SingletonScript<GameContext>.Instance.context2.playerController.StartStateMachine();
+        }
+
+        public override void OnFinished()
+        {
+            base.OnFinished();
+
+            GlobalSingletonScript<brinenor.ui.DalmeDorManager>.Instance.GetPage<PageEffect>().Show();
+            
+            DoodlePlatform.FlushNotify();
+
+            Flurry();
+
+            SingletonScript<GameContext>.Instance.Reset();
+
+            SoundManager.Instance.TurnBgMusic(true);
+            SoundManager.Instance.SettingBgm(BFSetting.ToggleMusic);
+            SoundManager.Instance.SettingSfx(BFSetting.ToggleSfx);
+
+            if (!GlobalSingletonScript<GlobalData>.Instance.isTutorLevel)
+            {
+				SingletonScript<PreFightCamera>.Instance.Go();
+            }
+            else
+            {
+                SingletonComponent<ShowGirl>.Instance.isEnd = false;
+                GlobalSingletonScript<brinenor.ui.DalmeDorManager>.Instance.CloseAll();
+                SingletonComponent<ShowGirl>.Instance.End();
+            }
+        }
+        static void Flurry()
+        {
+            var beanId = GlobalSingletonScript<GlobalData>.Instance.enemyChooseBean.uid;
+            if (Database.BFTemp.IsQuickPlay)
+            {
+                Singleton<FlurryLogger>.Instance.QuickPlayEnter(beanId);
+            }
+            else
+            {
+                Singleton<FlurryLogger>.Instance.CareerLevelPlayEnter(beanId);
+            }
+
+            if (!Database.BFTemp.IsQuickPlay && Database.BFCareer.IsFirstLevel(Database.BFTemp.ChapterChoose))
+            {
+                Singleton<FlurryLogger>.Instance.CareerEnter(Database.BFTemp.ChapterChoose.ToString());
+            }
+
+            Singleton<FlurryLogger>.Instance.LoadPlaySceneSuccess();
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using System.Collections;
+using DG.Tweening;
+using UnityEngine;
+using jalriNor.Unity;
+using Game;
+
+public class PlayingTest : MonoBehaviour
+{
+    IEnumerator Start()
+    {
+        yield return new WaitForSeconds(0.5f);
+        if (!PrefabSingleton<GlobalConfig>.Instance.isFromGameLaunch)
+        {
+            SingletonScript<PlayingLoadingHelper>.Instance.TestLoad();
+        }
+    }
+
+    void Update()
+    {
+    }
+}

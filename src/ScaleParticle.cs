@@ -1,0 +1,51 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+
+public class ScaleParticle : MonoBehaviour
+{
+    public float ScaleSize = 1.0f;
+    private List<float> initialSizes = new List<float>();
+	// Use this for initialization
+	void Start ()
+    {
+        //粒子缩放
+        gameObject.transform.localScale = new Vector3(ScaleSize, ScaleSize, ScaleSize);
+        int i = 0;
+        ParticleSystem[] particlelist = gameObject.GetComponentsInChildren<ParticleSystem>();
+        foreach(ParticleSystem p in particlelist)
+        {
+            p.startSize = initialSizes[i++] * gameObject.transform.localScale.magnitude;
+            
+            //renderer缩放
+            ParticleSystemRenderer pr = p.GetComponent<ParticleSystemRenderer>();
+            if (pr)
+            {
+                pr.lengthScale = initialSizes[i++] * gameObject.transform.localScale.magnitude;
+                pr.velocityScale = initialSizes[i++] * gameObject.transform.localScale.magnitude;
+            }
+        }
+	}
+
+    void Awake()
+    {
+        ParticleSystem[] particlelist = gameObject.GetComponentsInChildren<ParticleSystem>();
+        foreach (ParticleSystem p in particlelist)
+        {
+            initialSizes.Add(p.startSize);
+
+            ParticleSystemRenderer pr = p.GetComponent<ParticleSystemRenderer>();
+            if (pr)
+            {
+                initialSizes.Add(pr.lengthScale);
+                initialSizes.Add(pr.velocityScale);
+            }
+        }
+    }
+	
+	// Update is called once per frame
+	void Update ()
+    {
+	    
+	}
+}

@@ -1,0 +1,103 @@
+using DoodleStandard;
+using brinenor.scene;
+using brinenor.ui;
+using UI.DALMEDOR.UITool;
+using UnityEngine;
+using Util;
+using jalriNor.Unity;
+using Config;
+using Database;
+using Game;
+using FMODUnity;
+using yX.Cs;
+using jalriNor.Unity.GameObjects;
+
+namespace UI.DALMEDOR
+{
+    public class DialogPause : AbsSettingPart
+    {
+        public enum PauseType
+        {
+            InGame,
+            InTrain,
+        }
+
+        public PauseType pauseType = PauseType.InGame;
+        int originSortOrder;
+
+        public override AbsPage LastPage
+        {
+            get
+            {
+                return null;
+            }
+        }
+
+        protected override string flurryFrom
+        {
+            get
+            {
+                return "InGame";
+            }
+        }
+
+        protected override void Initiate()
+        {
+            base.Initiate();
+            InitButton("pause_button/pause_redlButton",BtnContinue);
+            InitButton("pause_button/pause_normalButton", BtnQuit);
+            originSortOrder = this.panel.sortingOrder;
+        }
+
+        public override void Show(params object[] parms)
+        {
+            base.Show(parms);
+
+            this.panel.sortingOrder = 1000;
+            SingletonScript<GameLoop>.Instance.Pause();
+            SoundManager.Instance.DisableAudioListener();
+
+            if (parms.Length > 0)
+            {
+                pauseType = (PauseType)(int)parms[0];
+            }
+
+            GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageEffect>().smallGame.HideAll();
+            DoodlePlatform.ShowFeatureviewRect(DoodlePlatform.LAND_BOTTOM);
+        }
+
+        protected override void BtnClosePage()
+        {
+            BtnContinue();
+        }
+
+        void BtnContinue()
+        {
+            SingletonScript<GameLoop>.Instance.Resume();
+            GlobalSingletonScript<DalmeDorManager>.Instance.Resume();
+            SoundManager.Instance.EnableAudioListener();
+            this.panel.sortingOrder = originSortOrder;
+        }
+
+        void BtnQuit()
+        {
+            SoundManager.Instance.EnableAudioListener();
+            if (pauseType == PauseType.InGame)
+            {
+                GlobalSingletonScript<SceneSwitcher>.Instance.EnterScene("Main");
+            }
+            else if (pauseType == PauseType.InTrain)
+            {
+                GlobalSingletonScript<DalmeDorManager>.Instance.Resume();
+                GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageSmallGame>().CleanJob();
+                GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageSmallGame>().ShowBalance();
+            }
+        }
+
+        protected override string ClosePath()
+        {
+            return "setting_tanchuang/setting_close";
+        }
+
+    }
+}

@@ -1,0 +1,96 @@
+using UnityEngine;
+using Db;
+using Game.Ai;
+using jalriNor.Unity;
+using brinenor.ui;
+using Database;
+using jalriNor.Unity.GameObjects;
+
+namespace UI.DALMEDOR
+{
+    public class DialogQuitGame : AbsDialogPage
+    {
+        Transform gpWithAd;
+        Transform gpNoAd;
+
+        public DialogQuitGame()
+            : base(UILife.Local, "quit")
+        {
+
+        }
+
+        public override AbsPage LastPage
+        {
+            get
+            {
+                return GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageMain>();
+            }
+        }
+
+        protected override void Initiate()
+        {
+            gpWithAd = panelTrans.Find("quit_button");
+            gpNoAd = panelTrans.Find("quit2_button");
+
+            gpWithAd.AddButtonScriptInChild("quit_button", BtnYes);
+            gpNoAd.AddButtonScriptInChild("quit_button", BtnYes);
+            gpWithAd.AddButtonScriptInChild("more_game_button", BtnMoreGame);
+            gpNoAd.AddButtonScriptInChild("more_game_button", BtnMoreGame);
+
+            gpWithAd.AddButtonScriptInChild("quit_redbutton", BtnNo);
+            gpNoAd.AddButtonScriptInChild("quit_redbutton", BtnNo);
+        }
+
+        public override void Show(params object[] parms)
+        {
+            base.Show(parms);
+            UnityHandler.Instance.onFullScreenClosed.AddWithClear(OnFullScreenClosed);
+            gpNoAd.UIHide();
+            gpWithAd.UIHide();
+            if (BFModel.IsAdFree)
+            {
+                gpNoAd.UIShow();
+            }
+            else
+            {
+                gpNoAd.UIShow();
+            }
+        }
+
+        void OnFullScreenClosed()
+        {
+            if (GlobalSingletonScript<DalmeDorManager>.Instance.CurrentPage == this)
+            {
+                BtnNo();
+            }
+        }
+
+        public override void Close()
+        {
+            base.Close();
+            UnityHandler.Instance.onFullScreenClosed.Clear();
+        }
+
+        void BtnNo()
+        {
+            GlobalSingletonScript<DalmeDorManager>.Instance.Last();
+        }
+
+        void BtnYes()
+        {
+            BFModel.flush();
+            DoodlePlatform.FlushNotify();
+            Application.Quit();
+        }
+
+        void BtnMoreGame()
+        {
+            DoodlePlatform.MoreGames();
+        }
+
+        protected override string ClosePath()
+        {
+            return "xxxxxx";
+        }
+    }
+}

@@ -1,0 +1,190 @@
+using DG.Tweening;
+using jalriNor.Unity.GameObjects;
+using jalriNor.Unity;
+using player.Util.ngui;
+using player.Util;
+using TutorialData = Database.BFTutorial;
+using UnityEngine;
+using UIEventTrigger = UIEventListener;
+using System;
+using BFOneShot = Database.BFOneShot;
+using Game.Runtime;
+using Debug = player.Util.Debug;
+using Random = System.Random;
+
+using ObjectUtils = player.Util._Object;
+using brinenor.ui;
+using yX.Async;
+using player.ui.dalmedor;
+using brinenor.scene;
+using Game;
+
+namespace UI.DALMEDOR {
+    public class PageMain : AbsFullScreenPage {
+        public static bool canBack = false;
+
+        Transform redDotProfile;
+        Transform redDotGym;
+        Transform redDotSkill;
+        Transform redDotMoreGame;
+        Transform redDailyBonus;
+
+        Transform gpLto;
+        Transform gpDailyBonus;
+
+        public override AbsPage LastPage
+        {
+            get {
+                return null;
+            }
+        }
+
+        protected override void Initiate() {
+            InitButton("main_down/main_quick_playpanel/main_quick_playbutton", BtnQuickPlay);
+            InitButton("main_down/main_careerpanel/main_di", BtnCareer);
+            InitButton("main_down/main_gympanel/main_di", BtnGym);
+            InitButton("main_down/main_profilepanel/main_di", BtnProfile);
+            InitButton("main_down/main_skillpanel/main_storebutton", BtnSkill);
+
+            InitButton("main_daily/main_daily", BtnDailyBonus);
+            
+            InitButton("main_lto/main_lto_saleitem", BtnLto);
+            InitButton("main_moregame/moregame", BtnMoreGame);
+
+            gpLto = panelTrans.Find("main_lto");
+            gpDailyBonus = panelTrans.Find("main_daily");
+            redDotMoreGame = panelTrans.Find("main_moregame/moregame_point");
+            redDailyBonus = panelTrans.Find("main_daily/main_red_cion");
+            redDotProfile = panelTrans.Find("main_down/main_red_dot_profile");
+            redDotGym = panelTrans.Find("main_down/main_red_dot_gym");
+            redDotSkill = panelTrans.Find("main_down/main_red_dot_skill");
+        }
+
+        private void BtnMoreGame() {
+            DoodlePlatform.MoreGames();
+            BFOneShot.IsClickMoreGame = true;
+            redDotMoreGame.UIHide();
+        }
+
+        private void BtnLto() {
+            if (DoodlePlatform.IsNetworkOk()) {
+                if (GlobalSingletonScript<BFController>.Instance.model.IsLtoOpen()) {
+                    GlobalSingletonScript<DalmeDorManager>.Instance.Show<DialogLTO>();
+                }
+            } else {
+                DoodlePlatform.ShowToastNetworkOffline();
+            }
+        }
+
+        public void BtnDailyBonus() {
+            if (DoodlePlatform.IsNetworkOk()) {
+                GlobalSingletonScript<DalmeDorManager>.Instance.Show<DialogDailyBonus>();
+            } else {
+                DoodlePlatform.ShowToastNetworkOffline();
+            }
+        }
+
+        private void BtnSkill() {
+            GlobalSingletonScript<DalmeDorManager>.Instance.Show<PageSkill>();
+        }
+
+        private void BtnProfile() {
+            GlobalSingletonScript<DalmeDorManager>.Instance.Show<PageProfile>();
+        }
+
+        private void BtnGym() {
+            GlobalSingletonScript<DalmeDorManager>.Instance.Show<PageTrain>();
+        } 
+
+        private void BtnCareer() {
+            GlobalSingletonScript<DalmeDorManager>.Instance.Show<PageCareer>();
+        }
+
+        public static void BtnQuickPlay() {
+            SingletonScript<TutorialManager>.Instance.Signal("btn_quickplay");
+            PageQuickPlay.SetQuickPlayRandomEnemy();
+            GlobalSingletonScript<GlobalData>.Instance.enemyChooseBean.skill = "clinch_1,ragepunch_1";
+            GlobalSingletonScript<DalmeDorManager>.Instance.Show<PageQuickPlay>();
+            GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageQuickPlay>().LastPage = GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageMain>();
+        }
+
+        private void PopBottomMenu() {
+            UIAnchor anchor = panelTrans.FindComponent<UIAnchor>("main_down");
+            anchor.AnchorTween(new Vector2(0, -0.2f), new Vector2(0, 0), 0.5f, () => {
+                canBack = true;
+                anchor.runOnlyOnce = true;
+                if (TutorialData.IsFinished) {
+                    GlobalSingletonScript<GlobalData>.Instance.isShowMainAd = true;
+                    DoodlePlatform.ShowAds();
+                }
+            });
+        }
+
+        public static void ResetStage() {
+            SingletonScript<Game.OutCameraManager>.Instance.ResetMainPage();
+            GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageTopBar>().SetBackType(BackType.Setting);
+            SingletonScript<GameContext>.Instance.context1.ShowModel();
+            SingletonScript<GameContext>.Instance.context2.ShowModel();
+            SingletonScript<GameContext>.Instance.context1.playerDecor.SetAll(Database.BFPlayer.ToPlayerBean());
+            SingletonScript<GameContext>.Instance.context1.playerController.StartStateMachine();
+            SingletonScript<GameContext>.Instance.context2.playerController.StartStateMachine();
+            SingletonScript<GameContext>.Instance.AIEnemy.on = true;
+            SingletonScript<GameContext>.Instance.AIPlayer.on = true;
+            MainPageContext.Instance.Hide();
+            yX.Cs.Singleton<global::Player.TrainPlayerContextAssemble>.Instance.OnFinished();
+        }
+
+        public override void Close()
+        {
+            base.Close();
+            if (coroutineTask1 != null) {
+                coroutineTask1.Stop();
+            }
+
+            if (coroutineTask2 != null) {
+                coroutineTask2.Stop();
+            }
+
+            GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageTopBar>().SetBackType(BackType.Last);
+            SingletonScript<GameContext>.Instance.HideModels();
+            MainPageContext.Instance.Show();
+        }
+
+        CoroutineTask coroutineTask1, coroutineTask2;
+        
+        private void RefreshRedDot() {
+
+            if (BFDailyBonus.HasUnClaimed() && DialogDailyBonus.showNum < 2) {
+                redDailyBonus.UIShow();
+            } else {
+                redDailyBonus.UIHide();
+            }
+
+            int num1 = GlobalSingletonScript<SdConfig>.Instance.shProfile.NumAffordProfileType();
+            if (num1 == 0 || PageProfile.isAreadyOpen) {
+                redDotProfile.UIHide();
+            } else {
+                redDotProfile.UIShow();
+            }
+
+            int num2 = GlobalSingletonScript<BFController>.Instance.model.bfTrain.NumFreeTrain();
+            if (num2 == 0 || PageTrain.isAreadyOpen) {
+                redDotGym.UIHide();
+            } else {
+                redDotGym.UIShow();
+            }
+
+            int num3 = GlobalSingletonScript<SdConfig>.Instance.shSkill.NumCanUpgradeSkill(); 
+            if (num3 > 0 && !PageSkill.isAreadyOpen) {
+                redDotSkill.UIShow();
+            } else {
+                redDotSkill.UIHide();
+            }
+
+            if (Database.BFOneShot.IsClickMoreGame) {
+                redDotMoreGame.UIHide();
+            }
+        }
+
+    }
+}

@@ -1,0 +1,22 @@
+using brinenor.scene;
+using jalriNor.Unity;
+
+namespace UI.DALMEDOR {
+	public class PageTutorStart : brinenor.ui.AbsFullScreenPage {
+		public PageTutorStart() : base(brinenor.ui.UILife.Local, true, "tutor_start") {
+			panel.depth = 100;
+		}
+
+		protected override void Initiate() {
+			InitButton("dialogue/tutor_button", BtnContinue, GameObjectHelper.BtnType.Normal);
+		}
+
+		private void BtnContinue() {
+			SingletonScript<TutorialManager>.Instance.Signal("continue");
+
+			PageQuickPlay.SetQuickPlayRandomEnemy();
+			GlobalSingletonScript<Game.GlobalData>.Instance.ResetLevelData(1, 1200, GlobalSingletonScript<Game.GlobalData>.Instance.enemyChooseBean, true);
+			GlobalSingletonScript<SceneSwitcher>.Instance.EnterScene("Playing");
+		}
+	}
+}

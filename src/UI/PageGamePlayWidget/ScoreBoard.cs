@@ -1,0 +1,114 @@
+using Game;
+using PureMVC.Patterns;
+using Sound;
+using System.Collections;
+using ufc;
+using ufc.cenima;
+using ufc.project;
+using UI.DALMEDOR;
+using UnityEngine;
+using jalriNor.Async;
+using jalriNor.Unity;
+using jalriNor.Unity.GameObjects;
+using jalriNor.Util;
+
+namespace UI.PageGamePlayWidget
+{
+    public class ScoreBoard : brinenor.ui.IWidget
+    {
+
+
+        Transform gp;
+
+        UILabel lbWinNum;
+        UILabel lbLoseNum;
+
+        public ScoreBoard(Transform gp)
+        {
+            this.gp = gp;
+            lbWinNum = gp.FindComponent<UILabel>("winlose_win/winlose_num");
+            lbLoseNum = gp.FindComponent<UILabel>("winlose_lost/winlose_num");
+        }
+
+        public void ShowRound()
+        {
+            EventDelegate.AddWithClear(UnityHandler.Instance.onFullScreenClosed,OnAdClose);
+
+            GlobalSingletonScript<brinenor.ui.DalmeDorManager>.Instance.GetPage<PageGamePlay>().HideClinchUI();
+            GameObjectHelper.UIShow(gp);
+
+            if (GlobalSingletonScript<GlobalData>.Instance.IsPlayerWin)
+            {
+                lbWinNum.text = Format(GlobalSingletonScript<GlobalData>.Instance.playerPoint - 1);
+                lbLoseNum.text = Format(GlobalSingletonScript<GlobalData>.Instance.enemyPoint);
+            }
+            else
+            {
+                lbWinNum.text = Format(GlobalSingletonScript<GlobalData>.Instance.playerPoint);
+                lbLoseNum.text = Format(GlobalSingletonScript<GlobalData>.Instance.enemyPoint - 1);
+            }
+            SingletonScript<Handler>.Instance.StartCoroutineWrapper(CC());
+        }
+
+        void OnAdClose( )
+        {
+            UnityHandler.Instance.onFullScreenClosed.Clear();
+
+            GoNextRound();
+        }
+
+        string Format(int val)
+        {
+            return string.Format("{0:D2}", val);
+        }
+
+        IEnumerator CC()
+        {
+            yield return new WaitForRealSeconds(1f);
+            lbWinNum.text = Format(GlobalSingletonScript<GlobalData>.Instance.playerPoint);
+            lbLoseNum.text = Format(GlobalSingletonScript<GlobalData>.Instance.enemyPoint);
+
+            yield return new WaitForRealSeconds(1.5f);
+     
+            if (BFModel.IsAdFree)
+            {
+                GoNextRound();
+            }
+            else
+            {
+                PageSkip pageSkip = GlobalSingletonScript<brinenor.ui.DalmeDorManager>.Instance.GetPage<PageSkip>();
+                pageSkip.ShowRoundContinue();
+
+                pageSkip.NextStep = () =>
+                {
+                    GoNextRound();
+                };
+
+                DoodlePlatform.ShowAds();
+            }
+        }
+
+        void GoNextRound()
+        {
+            PageSkip pageSkip = GlobalSingletonScript<brinenor.ui.DalmeDorManager>.Instance.GetPage<PageSkip>();
+            pageSkip.NextStep = null;
+            pageSkip.Close();
+            GameObjectHelper.UIHide(gp);
+            SingletonScript<GameContext>.Instance.Reset();
+            SingletonComponent<ShowGirl>.Instance.Go(GlobalSingletonScript<GlobalData>.Instance.curRound);
+        }
+
+        public void OnPageShow()
+        {
+            GameObjectHelper.UIHide(gp);
+        }
+
+        public void OnPageClose()
+        {
+        }
+
+        public void Update()
+        {
+        }
+    }
+}

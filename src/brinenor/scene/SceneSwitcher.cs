@@ -1,0 +1,176 @@
+using DG.Tweening;
+using Game;
+using player.Util;
+using brinenor.ui;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using jalriNor.Unity;
+
+namespace brinenor.scene
+{
+    /**场景名字**/
+
+    internal class CfgSceneSwicher
+    {
+        public const string Transit = "Transit";
+        public const float LoadLevelFactor = 0.1f;
+        public const float PreLoadFactor = 0.9f;
+    }
+
+    public class SceneName
+    {
+        public const string Main = "Main";
+        public const string Play = "Playing";
+    }
+
+    public class SceneSwitcher : GlobalSingletonScript<SceneSwitcher>
+    {
+        public string currentScene = SceneName.Main;
+        private bool isLoading;
+        /**page loading**/
+        private PageLoading pageLoading;
+
+        private float progress;
+
+        public bool IsPlayingScene
+        {
+            get
+            {
+                return this.currentScene == SceneName.Play;
+            }
+        }
+
+        private void DirtyClear()
+        {
+            DalmeDorManager.Instance.ClearOnLoading();
+            this.pageLoading = DalmeDorManager.Instance.Show<PageLoading>();
+            this.isLoading = true;
+            this.progress = 0f;
+        }
+
+        private void Test<T>(BaseLoadingHelper<T> t) where T : SingletonScript<T>
+        {
+        }
+
+        private void Update()
+        {
+            if (!this.isLoading)
+            {
+                return;
+            }
+            if (pageLoading == null)
+            {
+                pageLoading = DalmeDorManager.Instance.GetPage<PageLoading>();
+            }
+            this.pageLoading.UpdateProgress(this.progress);
+        }
+
+        public void EnterScene(string sceneName)
+        {
+            UI.DALMEDOR.DialogBackground.Instance.Close();
+            if (!GlobalData.Instance.isFirstGoMain)
+            {
+                UI.DALMEDOR.DialogBackground.Instance.FadeIn(()=>
+                     {
+                         Go(sceneName);
+                     }
+                    );
+            }
+            else
+            {
+                Go(sceneName);
+            }
+        }
+
+        void Go(string sceneName)
+        {
+            this.isLoading = false;
+            Time.timeScale = 1;
+            currentScene = sceneName;
+            UI.DALMEDOR.DialogBackground.Instance.Close();
+            switch (sceneName)
+            {
+                case SceneName.Main:
+                    StartCoroutine(EnterC<MainLoadingHelper>(sceneName, MainLoadingHelper.Instance));
+                    break;
+
+                case SceneName.Play:
+                    jalriNor.Cs.Singleton<FlurryLogger>.Instance.LoadPlayScene();
+                    StartCoroutine(EnterC<PlayingLoadingHelper>(sceneName, PlayingLoadingHelper.Instance));
+
+                    break;
+            }
+        }
+
+        private IEnumerator EnterC<T>(string sceneName, BaseLoadingHelper<T> loadingHelper) where T : SingletonScript<T>
+        {
+            DirtyClear();
+
+            float p0 = 0.2f;
+            float p1 = 0.2f;
+            float p3 = 1f - p0 - p1;
+            //切换到transit场景过度
+
+            AsyncOperation loadingOperation = Application.LoadLevelAsync(CfgSceneSwicher.Transit);
+            while (!loadingOperation.isDone)
+            {
+                this.progress = CfgSceneSwicher.LoadLevelFactor * loadingOperation.progress * p0;
+                yield return null;
+            }
+
+            //卸载下级场景
+
+            AsyncOperation unloadUnusedAssets = Resources.UnloadUnusedAssets();
+            while (!unloadUnusedAssets.isDone)
+            {
+                this.progress = CfgSceneSwicher.LoadLevelFactor * (p0 + unloadUnusedAssets.progress * p1);
+                yield return null;
+            }
+
+            AsyncOperation loadLevelAsync = Application.LoadLevelAsync(sceneName);
+
+            while (!loadLevelAsync.isDone)
+            {
+                this.progress = CfgSceneSwicher.LoadLevelFactor * (p0 + p1 + loadLevelAsync.progress * p3);
+                yield return null;
+            }
+
+            IEnumerator cur = PreLoad<T>(loadingHelper);
+            if (!cur.IsNull())
+            {
+                while (cur.MoveNext())
+                {
+                    yield return cur.Current;
+                }
+            }
+            OnFinished(loadingHelper.OnFinished, sceneName);
+        }
+
+        private IEnumerator PreLoad<T>(BaseLoadingHelper<T> loadingHelper) where T : SingletonScript<T>
+        {
+            IEnumerator customPreLoad = loadingHelper.PreLoad();
+            while (customPreLoad.MoveNext())
+            {
+                this.progress = CfgSceneSwicher.LoadLevelFactor + CfgSceneSwicher.PreLoadFactor * loadingHelper.Progress;
+                yield return customPreLoad.Current;
+            }
+            for (int i = 0; i < 5; i++)
+            {
+                yield return new UnityEngine.WaitForSeconds(0.1f);
+            }
+        }
+
+        private void OnFinished(Action onFinished, string sceneName)
+        {
+            this.isLoading = false;
+            if (!onFinished.IsNull())
+            {
+                onFinished();
+            }
+            DalmeDorManager.Instance.GetPage<PageLoading>().Close();
+            currentScene = sceneName;
+        }
+    }
+}

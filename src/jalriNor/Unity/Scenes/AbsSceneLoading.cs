@@ -1,0 +1,27 @@
+using UnityEngine;
+using jalriNor.Cs;
+
+namespace jalriNor.Unity.Scenes
+{
+    public abstract class AbsSceneLoading : MonoBehaviour
+    {
+        public string defaultLoading;
+
+        public virtual void Start()
+        {
+            if (!LoadingHandled())
+            {
+                ISceneManager instance = Singleton<SceneManager>.Instance;
+                if (!instance.IsLoading())
+                {
+                    instance.LoadLevelAsync(defaultLoading, null, null, null, null);
+                }
+            }
+        }
+
+        public virtual bool LoadingHandled()
+        {
+            return false;
+        }
+    }
+}

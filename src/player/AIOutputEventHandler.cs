@@ -1,0 +1,53 @@
+using Jalrinor.EventArgs;
+using Player;
+using AI;
+using UnityEngine;
+using Util = yX.Util.Util;
+using jalriNor.Unity;
+using UI;
+using DALMEDOR = UI.DALMEDOR;
+using Game;
+using brinenor.ui;
+using UI.PageGamePlayWidget;
+
+namespace player
+{
+    public class AIOutputEventHandler : IEventHandler
+    {
+        global::Util.ITimeEvent timeEvent;
+
+        public AIOutputEventHandler()
+        {
+
+        }
+
+        public void Handle(OutputEvent evt)
+        {
+            PlayerContext playerContext = jalriNor.Unity.SingletonScript<Game.GameContext>.Instance.context2;
+            switch (evt)
+            {
+                case OutputEvent.TryEnterClinchQTE:
+                    PlayerContext userContext = SingletonScript<Game.GameContext>.Instance.context1;
+                    PlayerContext aiContext = SingletonScript<Game.GameContext>.Instance.context2;
+                    float force = GlobalSingletonScript<SdConfig>.Instance.shGlobal.GetClinchStruggleFactor(userContext, aiContext);
+                    SingletonComponent<ThirdPersonCamera>.Instance.SetTryClinchQte(playerContext.cameraManager.enemyTryClinchQTE);
+                    GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<DALMEDOR.PageGamePlay>().GetWidget<DefenceClinchQTE>().StartQTE(0.7f, 0.3f, 1f, 1.5f, force,
+                         delegate
+                         {                             
+                             playerContext.stateSystem.OnClinchTakeDown(true);
+                         },
+                         delegate
+                         {
+                             playerContext.stateSystem.OnClinchFaild(false);
+                         });
+                    break;
+                case OutputEvent.AggressorSubmissionReady:
+                    jalriNor.Unity.SingletonScript<Game.GameContext>.Instance.submissionTargetBodyHitPosition = playerContext.opponent.bodyHitPosition;
+                    SingletonComponent<ThirdPersonCamera>.Instance.SetSubmission();                 
+                    break;
+                default:
+                    break;
+            }
+        }
+    }
+}

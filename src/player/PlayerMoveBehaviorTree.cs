@@ -1,0 +1,67 @@
+using Yx.Ai.BehaviorTree;
+using Yx.Ai.BehaviorTree.Nodes;
+using Yx.Ai.BehaviorTree.Evaluaters;
+using Yx.Ai.BehaviorTree.Tickers;
+using player;
+using Player.playerstate;
+namespace Player
+{
+	public class PlayerMoveBehaviorTree : player.AbsUFCBehaviorTree
+	{
+
+		AIBoxerInput aiBoxerInput;
+		// Use this for initialization
+		void Start()
+		{
+			aiBoxerInput = new AIBoxerInput(context);
+			rootNode = NewSimpleAI();
+		}
+
+		private RootNode NewSimpleAI()
+		{
+			var n1 = AINodeHelper.OppressNode();
+			var n2 = AINodeHelper.ShirkNode();
+		    var n4 = AINodeHelper.RetreatNode();
+            var n5 = new ActionNode(new SkipEvaluator(),new TickerNONE());
+            return new RootNode(
+		        new SelectorNode(n5, n4, n1, n2)
+		        );
+		}
+
+        public override void UpdateAI()
+		{
+			if (on)
+			{
+				UpdateTree(aiBoxerInput, null);
+			}
+		}
+
+        /// <summary>
+        /// 防守,被击中, 闪避
+        /// </summary>
+        class SkipEvaluator : Evaluater
+        {
+            public override bool Evaluate(IInput input)
+            {
+                var context = ((AIBoxerInput)input).context;
+                if(context.opponent.CanMove)
+                    return false;
+                if (context.stateSystem.currentState is Player.state.Defence)
+                {
+                    return true;
+                }
+                if (context.stateSystem.currentState is Player.state.Dodge)
+                {
+                    return true;
+                }
+
+                if (context.CurrentStateKey == PlayerState.Ready && context.isPlayer
+                    && context.playerController.CanInput())
+                {
+                    return false;
+                }
+                return true;
+            }
+        }
+	}
+}
