@@ -1,5 +1,4 @@
 using UnityEngine;
-using sd.moon;
 
 namespace brinenor.unity.extension
 {

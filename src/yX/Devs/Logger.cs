@@ -1,0 +1,7 @@
+namespace yX.Devs
+{
+    /// The same log under the older namespace.
+    public class Logger : jalriNor.Devs.Logger
+    {
+    }
+}

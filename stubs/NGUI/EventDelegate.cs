@@ -1,0 +1,56 @@
+// Stand-in for NGUI's EventDelegate (with the maker's AddWithClear): a callback kept in a list and run on its event.
+using System.Collections.Generic;
+
+public class EventDelegate
+{
+    public delegate void Callback();
+
+    public Callback callback;
+    public bool oneShot;
+
+    public EventDelegate(Callback call) { callback = call; }
+
+    public bool isValid { get { return callback != null; } }
+
+    public bool Execute()
+    {
+        if (callback == null) return false;
+        callback();
+        return true;
+    }
+
+    public static void Execute(List<EventDelegate> list)
+    {
+        if (list == null) return;
+        foreach (EventDelegate d in list.ToArray())
+        {
+            d.Execute();
+            if (d.oneShot) list.Remove(d);
+        }
+    }
+
+    public static EventDelegate Add(List<EventDelegate> list, Callback callback, bool oneShot = false)
+    {
+        EventDelegate d = new EventDelegate(callback) { oneShot = oneShot };
+        list.Add(d);
+        return d;
+    }
+
+    public static void Set(List<EventDelegate> list, Callback callback)
+    {
+        list.Clear();
+        Add(list, callback);
+    }
+
+    /// The maker's change: the list holds just this callback afterwards.
+    public static EventDelegate AddWithClear(List<EventDelegate> list, Callback callback)
+    {
+        list.Clear();
+        return Add(list, callback);
+    }
+
+    public static bool Remove(List<EventDelegate> list, Callback callback)
+    {
+        return list.RemoveAll(d => d.callback == callback) > 0;
+    }
+}

@@ -1,0 +1,104 @@
+// Stand-in for UnityEngine.Time, Application, Screen and Debug: fixed frames, scenes by name, log to standard output.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public static class Time
+    {
+        static float scale = 1f;
+        public static float deltaTime { get; private set; }
+        public static float unscaledDeltaTime { get; private set; }
+        public static float time { get; private set; }
+        public static float unscaledTime { get; private set; }
+        public static float realtimeSinceStartup { get; private set; }
+        public static float timeSinceLevelLoad { get { return time - levelStart; } }
+        public static int frameCount { get; private set; }
+        public static float fixedDeltaTime = 0.02f;
+        internal static float levelStart;
+        public static float timeScale { get { return scale; } set { scale = Math.Max(0f, value); } }
+
+        internal static void Advance(float step)
+        {
+            frameCount++;
+            unscaledDeltaTime = step;
+            deltaTime = step * scale;
+            time += deltaTime;
+            unscaledTime += step;
+            realtimeSinceStartup += step;
+        }
+
+        internal static void Reset()
+        {
+            scale = 1f;
+            deltaTime = unscaledDeltaTime = time = unscaledTime = realtimeSinceStartup = levelStart = 0;
+            frameCount = 0;
+        }
+    }
+
+    public enum RuntimePlatform { WindowsEditor, OSXEditor, Android, IPhonePlayer, LinuxPlayer }
+
+    public static class Application
+    {
+        static readonly List<string> levels = new List<string>();
+        static readonly List<KeyValuePair<string, AsyncOperation>> pending = new List<KeyValuePair<string, AsyncOperation>>();
+        public static string loadedLevelName { get; private set; }
+        public static int loadedLevel { get { return levels.IndexOf(loadedLevelName); } }
+        public static bool isLoadingLevel { get { return pending.Count > 0; } }
+        public static string persistentDataPath = System.IO.Path.GetTempPath();
+        public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
+        public static bool isEditor { get { return false; } }
+        public static bool isMobilePlatform { get { return false; } }
+        public static int targetFrameRate = 30;
+        public static bool runInBackground;
+        public static string version = "1.0";
+        public static bool quit;
+
+        /// The scene is swapped on the next frame: roots not kept are destroyed, then the start builds the scene.
+        public static AsyncOperation LoadLevelAsync(string name)
+        {
+            AsyncOperation op = new AsyncOperation();
+            pending.Add(new KeyValuePair<string, AsyncOperation>(name, op));
+            return op;
+        }
+        public static void LoadLevel(string name) { Enter(name); }
+
+        internal static void Tick()
+        {
+            if (pending.Count == 0) return;
+            KeyValuePair<string, AsyncOperation> next = pending[0];
+            pending.RemoveAt(0);
+            Enter(next.Key);
+            next.Value.finished = true;
+        }
+
+        static void Enter(string name)
+        {
+            Player.UnloadScene();
+            if (!levels.Contains(name)) levels.Add(name);
+            loadedLevelName = name;
+            Time.levelStart = Time.time;
+            if (Player.SceneBuilder != null) Player.SceneBuilder(name);
+        }
+
+        public static void Quit() { quit = true; }
+        public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
+    }
+
+    public static class Screen
+    {
+        public static int width = 1280;
+        public static int height = 720;
+        public static int sleepTimeout;
+        public static bool multiTouchEnabled;
+    }
+
+    public static class Debug
+    {
+        public static void Log(object message) { Console.WriteLine(message); }
+        public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
+        public static void LogError(object message) { Console.WriteLine("Error: " + message); }
+        public static void LogException(Exception e) { Console.WriteLine("Exception: " + e); }
+        public static void DrawLine(Vector3 a, Vector3 b, Color c = default(Color)) { }
+    }
+}

@@ -1,0 +1,124 @@
+// Stand-in for UnityEngine.Transform: the hierarchy with local and world position, rotation and scale.
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public enum Space { World, Self }
+
+    public class Transform : Component, IEnumerable
+    {
+        internal readonly List<Transform> children = new List<Transform>();
+        Transform parentT;
+        public Vector3 localPosition;
+        public Quaternion localRotation = Quaternion.identity;
+        public Vector3 localScale = Vector3.one;
+
+        public Transform parent
+        {
+            get { return parentT; }
+            set { SetParent(value, true); }
+        }
+
+        public void SetParent(Transform p) { SetParent(p, true); }
+        public void SetParent(Transform p, bool worldPositionStays)
+        {
+            if (p == parentT) return;
+            Vector3 pos = position;
+            Quaternion rot = rotation;
+            List<GameObject> before = Walk().Select(x => x.gameObject).Where(g => g.activeInHierarchy).ToList();
+            if (parentT != null) parentT.children.Remove(this);
+            else Player.roots.Remove(gameObject);
+            parentT = p;
+            if (p != null) p.children.Add(this);
+            else if (!gameObject.isAsset) Player.roots.Add(gameObject);
+            if (worldPositionStays)
+            {
+                position = pos;
+                rotation = rot;
+            }
+            gameObject.Changed(before);
+        }
+
+        public Transform root { get { return parentT == null ? this : parentT.root; } }
+        public int childCount { get { return children.Count; } }
+        public Transform GetChild(int i) { return children[i]; }
+        public int GetSiblingIndex() { return parentT == null ? 0 : parentT.children.IndexOf(this); }
+        public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
+
+        /// This transform and all below it, depth first.
+        internal IEnumerable<Transform> Walk()
+        {
+            yield return this;
+            foreach (Transform c in children.ToArray())
+                foreach (Transform x in c.Walk()) yield return x;
+        }
+
+        public Transform Find(string path)
+        {
+            Transform x = this;
+            foreach (string part in path.Split('/'))
+            {
+                x = x.children.FirstOrDefault(c => c.name == part);
+                if (x == null) return null;
+            }
+            return x;
+        }
+        public Transform FindChild(string path) { return Find(path); }
+        public bool IsChildOf(Transform p)
+        {
+            for (Transform x = this; x != null; x = x.parentT) if (x == p) return true;
+            return false;
+        }
+
+        public Vector3 position
+        {
+            get { return parentT == null ? localPosition : parentT.TransformPoint(localPosition); }
+            set { localPosition = parentT == null ? value : parentT.InverseTransformPoint(value); }
+        }
+        public Quaternion rotation
+        {
+            get { return parentT == null ? localRotation : parentT.rotation * localRotation; }
+            set { localRotation = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value; }
+        }
+        public Vector3 lossyScale
+        {
+            get { return parentT == null ? localScale : Vector3.Scale(parentT.lossyScale, localScale); }
+        }
+        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+        public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
+        public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
+        public Vector3 right { get { return rotation * Vector3.right; } }
+        public Vector3 up { get { return rotation * Vector3.up; } }
+
+        public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
+        public Vector3 InverseTransformPoint(Vector3 p)
+        {
+            Vector3 s = lossyScale, l = Quaternion.Inverse(rotation) * (p - position);
+            return new Vector3(s.x == 0 ? 0 : l.x / s.x, s.y == 0 ? 0 : l.y / s.y, s.z == 0 ? 0 : l.z / s.z);
+        }
+        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
+        public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
+
+        public void Translate(Vector3 d, Space space = Space.Self) { position += space == Space.Self ? rotation * d : d; }
+        public void Rotate(Vector3 euler, Space space = Space.Self)
+        {
+            if (space == Space.Self) localRotation = localRotation * Quaternion.Euler(euler);
+            else rotation = Quaternion.Euler(euler) * rotation;
+        }
+        public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
+        public void RotateAround(Vector3 point, Vector3 axis, float angle)
+        {
+            Quaternion q = Quaternion.AngleAxis(angle, axis);
+            position = point + q * (position - point);
+            rotation = q * rotation;
+        }
+        public void LookAt(Transform target) { LookAt(target.position); }
+        public void LookAt(Vector3 target)
+        {
+            Vector3 d = target - position;
+            if (d.sqrMagnitude > 0) rotation = Quaternion.LookRotation(d);
+        }
+    }
+}
