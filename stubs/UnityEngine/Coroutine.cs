@@ -34,7 +34,7 @@ namespace UnityEngine
         readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         object waiting;
         internal readonly IEnumerator Root;
-        internal string Method { get { return Root == null ? null : Root.GetType().Name; } }
+        internal bool Runs(string method) { return Root != null && Root.GetType().Name.StartsWith("<" + method + ">"); }
         public bool done;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)

@@ -45,7 +45,7 @@ namespace UnityEngine
         public static T Instantiate<T>(T original) where T : Object { return (T)Views.Clone(original, null); }
 
         public static void Destroy(Object o) { Player.Destroy(o); }
-        public static void Destroy(Object o, float t) { Player.Destroy(o); }
+        public static void Destroy(Object o, float t) { Player.Destroy(o, Time.time + t); }
         public static void DestroyImmediate(Object o) { Player.Destroy(o); }
         public static void DontDestroyOnLoad(Object o)
         {
@@ -122,7 +122,7 @@ namespace UnityEngine
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.Stop(); }
         public void StopCoroutine(string method)
         {
-            foreach (Coroutine c in routines.ToArray()) if (c.Method == method) c.Stop();
+            foreach (Coroutine c in routines.ToArray()) if (c.Runs(method)) c.Stop();
         }
         public void StopAllCoroutines() { foreach (Coroutine c in routines.ToArray()) c.Stop(); }
 
@@ -180,17 +180,30 @@ namespace UnityEngine
             foreach (GameObject r in roots.ToArray()) r.destroyed = true;
             roots.Clear();
             doomed.Clear();
+            later.Clear();
             Errors.Clear();
             Time.Reset();
         }
+
+        static readonly List<KeyValuePair<float, Object>> later = new List<KeyValuePair<float, Object>>();
 
         internal static void Destroy(Object o)
         {
             if (!ReferenceEquals(o, null) && !doomed.Contains(o)) doomed.Add(o);
         }
 
+        internal static void Destroy(Object o, float at)
+        {
+            later.Add(new KeyValuePair<float, Object>(at, o));
+        }
+
         internal static void Flush()
         {
+            foreach (KeyValuePair<float, Object> d in later.Where(d => d.Key <= Time.time).ToList())
+            {
+                later.Remove(d);
+                Destroy(d.Value);
+            }
             while (doomed.Count > 0)
             {
                 Object o = doomed[0];
