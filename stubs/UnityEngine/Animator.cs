@@ -1,4 +1,6 @@
-// Stand-in for UnityEngine.Animator and its clips: remembers what is played; nothing moves.
+// Stand-in for UnityEngine.Animator and its clips: remembers the state played or cross-faded, its speed and
+// parameters, and advances the state's normalized time each frame; a state's length is that of the controller's
+// clip of the same name (1 s when there is none). Nothing moves.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -43,8 +45,48 @@ namespace UnityEngine
         }
     }
 
+    public struct AnimatorStateInfo
+    {
+        internal string name;
+        public float normalizedTime;
+        public float length;
+        public bool IsName(string stateName) { return name == stateName; }
+    }
+
     public class Animator : Behaviour
     {
         public RuntimeAnimatorController runtimeAnimatorController;
+        public float speed = 1f;
+        readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+        AnimatorStateInfo state = new AnimatorStateInfo { length = 1f };
+
+        public void Play(string stateName, int layer = -1, float normalizedTime = 0f)
+        {
+            state = new AnimatorStateInfo { name = stateName, normalizedTime = normalizedTime, length = ClipLength(stateName) };
+        }
+        public void CrossFade(string stateName, float transitionDuration, int layer = -1, float normalizedTime = 0f)
+        {
+            Play(stateName, layer, normalizedTime);
+        }
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return state; }
+
+        float ClipLength(string stateName)
+        {
+            if (runtimeAnimatorController != null)
+                foreach (AnimationClip c in runtimeAnimatorController.animationClips)
+                    if (c != null && c.name == stateName && c.length > 0) return c.length;
+            return 1f;
+        }
+
+        void Update()
+        {
+            if (state.name != null) state.normalizedTime += Time.deltaTime * speed / state.length;
+        }
+
+        public void SetBool(string name, bool value) { parameters[name] = value; }
+        public void SetFloat(string name, float value) { parameters[name] = value; }
+        public void SetInteger(string name, int value) { parameters[name] = value; }
+        public void SetTrigger(string name) { parameters[name] = true; }
+        public bool GetBool(string name) { object v; return parameters.TryGetValue(name, out v) && v is bool && (bool)v; }
     }
 }

@@ -162,6 +162,7 @@ namespace UnityEngine
             }
             foreach (MonoBehaviour m in live.OfType<MonoBehaviour>())
                 foreach (Coroutine c in m.routines.ToArray()) if (!m.destroyed) c.Resume(false);
+            Physics.Step();
             foreach (Behaviour b in live)
                 if (!b.destroyed && b.isActiveAndEnabled && b.started) Call(b, "LateUpdate");
             Input.EndFrame();
