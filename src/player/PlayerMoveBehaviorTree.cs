@@ -1,9 +1,9 @@
-using Yx.Ai.BehaviorTree;
-using Yx.Ai.BehaviorTree.Nodes;
-using Yx.Ai.BehaviorTree.Evaluaters;
-using Yx.Ai.BehaviorTree.Tickers;
+using Jalrinor.Ai.BehaviorTree;
+using Jalrinor.Ai.BehaviorTree.Nodes;
+using Jalrinor.Ai.BehaviorTree.Evaluaters;
+using Jalrinor.Ai.BehaviorTree.Tickers;
 using player;
-using Player.playerstate;
+using playerstate;
 namespace Player
 {
 	public class PlayerMoveBehaviorTree : player.AbsUFCBehaviorTree

@@ -1,0 +1,30 @@
+using Player;
+using Jalrinor.Ai.BehaviorTree;
+using Jalrinor.Ai.BehaviorTree.Tickers;
+
+namespace player.CustomBehaviorTree
+{
+    /// <summary>
+    /// one step in a direction.
+    /// </summary>
+    public class MoveTick : Ticker
+    {
+        private PlayerDirection playerDirection;
+
+        public MoveTick(PlayerDirection playerDirection)
+        {
+            this.playerDirection = playerDirection;
+        }
+
+        public override NodeStatus Tick(IInput input, IOutput output)
+        {
+            AIBoxerInput input2 = input as AIBoxerInput;
+            input2.context.playerController.Input(InputSignal.Move, playerDirection);
+            return NodeStatus.Success;
+        }
+
+        public override void Transition(IInput input, IOutput output)
+        {
+        }
+    }
+}

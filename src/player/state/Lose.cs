@@ -1,0 +1,33 @@
+using UnityEngine;
+using playerstate;
+using player;
+using Game;
+
+namespace Player.state
+{
+    /// <summary>
+    /// the loser of a round on time: it hangs its head until the next round.
+    /// </summary>
+    public class Lose : ZALDERELAnimationState
+    {
+        public Lose(PlayerStateSystem system) : base(system)
+        {
+        }
+
+        public override void Enter(object[] args)
+        {
+            base.Enter(args);
+            PlayAction("lose");
+        }
+
+        public override void Update()
+        {
+
+        }
+
+        public override bool CanChangeState()
+        {
+            return false;
+        }
+    }
+}
