@@ -16,7 +16,7 @@ namespace Host
                 if (args[i] == "--data") Application.persistentDataPath = Path.GetFullPath(args[i + 1]);
             Console.WriteLine("data: " + Application.persistentDataPath);
             Start();
-            UnityEngine.Player.Frame();
+            EngineLoop.Frame();
             string line;
             while (!Application.quit && (line = Console.ReadLine()) != null)
             {
@@ -38,7 +38,7 @@ namespace Host
 
         public static void Start()
         {
-            UnityEngine.Player.SceneBuilder = Scenes.Build;
+            EngineLoop.SceneBuilder = Scenes.Build;
             Application.LoadLevel(Scenes.First);
         }
 
@@ -49,7 +49,7 @@ namespace Host
             switch (w[0])
             {
                 case "wait":
-                    UnityEngine.Player.Run(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture));
+                    EngineLoop.Run(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture));
                     break;
                 case "tap":
                     Touch(arg, true, true);
@@ -66,9 +66,9 @@ namespace Host
                 case "key":
                     KeyCode k = (KeyCode)Enum.Parse(typeof(KeyCode), arg, true);
                     Input.Press(k);
-                    UnityEngine.Player.Frame();
+                    EngineLoop.Frame();
                     Input.Release(k);
-                    UnityEngine.Player.Frame();
+                    EngineLoop.Frame();
                     break;
                 case "type":
                     TypeText(w[1], w.Length > 2 ? w[2] : "");
@@ -102,11 +102,11 @@ namespace Host
             GameObject go = Find(path);
             if (go == null) return;
             if (down) go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
-            if (down) UnityEngine.Player.Frame();
+            if (down) EngineLoop.Frame();
             if (!up || go == null) return;
             go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
             if (go != null && go.activeInHierarchy) go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
-            UnityEngine.Player.Frame();
+            EngineLoop.Frame();
         }
 
         /// A mouse drag across the middle of the screen, over a few frames.
@@ -119,11 +119,11 @@ namespace Host
             Input.Press(KeyCode.Mouse0);
             for (int i = 1; i <= 4; i++)
             {
-                UnityEngine.Player.Frame();
+                EngineLoop.Frame();
                 Input.mousePosition = mid - d * reach + d * (2 * reach * i / 4f);
             }
             Input.Release(KeyCode.Mouse0);
-            UnityEngine.Player.Frame();
+            EngineLoop.Frame();
         }
 
         static void TypeText(string path, string text)
@@ -138,7 +138,7 @@ namespace Host
             Member(input, "value", text);
             MethodInfo submit = input.GetType().GetMethod("Submit");
             if (submit != null) submit.Invoke(input, null);
-            UnityEngine.Player.Frame();
+            EngineLoop.Frame();
         }
 
         static void SetStatic(string type, string field, object value)

@@ -14,20 +14,20 @@ namespace Tests
 
         protected GameTest()
         {
-            UnityEngine.Player.Reset();
+            EngineLoop.Reset();
             Application.persistentDataPath = dataDir;
         }
 
         public virtual void Dispose()
         {
-            UnityEngine.Player.Reset();
+            EngineLoop.Reset();
             if (Directory.Exists(dataDir)) Directory.Delete(dataDir, true);
         }
 
         /// Runs frames until the condition holds, at most the given seconds.
         protected static bool RunUntil(Func<bool> done, float seconds = 10f)
         {
-            for (int i = 0; i < seconds / UnityEngine.Player.Step && !done(); i++) UnityEngine.Player.Frame();
+            for (int i = 0; i < seconds / EngineLoop.Step && !done(); i++) EngineLoop.Frame();
             return done();
         }
     }

@@ -121,7 +121,7 @@ namespace Tests
 
             // A later one in the scene takes over and the old component goes.
             SceneSingleton second = new GameObject("other").AddComponent<SceneSingleton>();
-            UnityEngine.Player.Frame();
+            EngineLoop.Frame();
             Assert.Same(second, SceneSingleton.Instance);
             Assert.True(first == null);
             Assert.False(named == null);
@@ -131,7 +131,7 @@ namespace Tests
             GameObject duplicate = new GameObject("duplicate");
             duplicate.AddComponent<KeptSingleton>();
             Application.LoadLevel("Next");
-            UnityEngine.Player.Frame();
+            EngineLoop.Frame();
             Assert.True(duplicate == null);
             Assert.False(kept == null);
             Assert.Same(kept, KeptSingleton.Instance);
@@ -147,7 +147,7 @@ namespace Tests
 
             GameObject duplicate = new GameObject("duplicate");
             duplicate.AddComponent<GlobalUnderTest>();
-            UnityEngine.Player.Frame();
+            EngineLoop.Frame();
             Assert.True(duplicate == null);
             Assert.Same(global, GlobalUnderTest.Instance);
         }

@@ -74,11 +74,11 @@ namespace UnityEngine
 
         static void Enter(string name)
         {
-            Player.UnloadScene();
+            EngineLoop.UnloadScene();
             if (!levels.Contains(name)) levels.Add(name);
             loadedLevelName = name;
             Time.levelStart = Time.time;
-            if (Player.SceneBuilder != null) Player.SceneBuilder(name);
+            if (EngineLoop.SceneBuilder != null) EngineLoop.SceneBuilder(name);
         }
 
         public static void Quit() { quit = true; }

@@ -73,7 +73,7 @@ namespace UnityEngine
                 }
                 catch (Exception e)
                 {
-                    Player.Fail(e);
+                    EngineLoop.Fail(e);
                     Stop();
                     return;
                 }

@@ -28,7 +28,7 @@ namespace UnityEngine
             t = new Transform();
             t.go = this;
             components.Add(t);
-            if (!asset) Player.roots.Add(this);
+            if (!asset) EngineLoop.roots.Add(this);
         }
 
         public Transform transform { get { return t; } }
@@ -67,7 +67,7 @@ namespace UnityEngine
                     if (now) g.Wake(c);
                     else if (b != null && b.awoken)
                     {
-                        if (b.enabled) Player.Call(b, "OnDisable");
+                        if (b.enabled) EngineLoop.Call(b, "OnDisable");
                         if (b is MonoBehaviour) ((MonoBehaviour)b).StopAllCoroutines();
                     }
                 }
@@ -82,9 +82,9 @@ namespace UnityEngine
             if (!b.awoken)
             {
                 b.awoken = true;
-                Player.Call(b, "Awake");
+                EngineLoop.Call(b, "Awake");
             }
-            if (b.enabled && !b.destroyed && activeInHierarchy) Player.Call(b, "OnEnable");
+            if (b.enabled && !b.destroyed && activeInHierarchy) EngineLoop.Call(b, "OnEnable");
         }
 
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
@@ -100,8 +100,8 @@ namespace UnityEngine
         internal void RemoveComponent(Component c)
         {
             Behaviour b = c as Behaviour;
-            if (b != null && b.awoken && activeInHierarchy && b.enabled) Player.Call(b, "OnDisable");
-            if (b != null && b.awoken) Player.Call(b, "OnDestroy");
+            if (b != null && b.awoken && activeInHierarchy && b.enabled) EngineLoop.Call(b, "OnDisable");
+            if (b != null && b.awoken) EngineLoop.Call(b, "OnDestroy");
             if (c is MonoBehaviour) ((MonoBehaviour)c).StopAllCoroutines();
             c.destroyed = true;
             components.Remove(c);
@@ -118,7 +118,7 @@ namespace UnityEngine
                 x.destroyed = true;
             }
             if (t.parent != null) t.parent.children.Remove(t);
-            Player.roots.Remove(this);
+            EngineLoop.roots.Remove(this);
         }
 
         public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(); }
@@ -146,7 +146,7 @@ namespace UnityEngine
         public void SendMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             foreach (Component c in components.ToArray())
-                if (c is MonoBehaviour && !c.destroyed) Player.Call(c, method, value, true);
+                if (c is MonoBehaviour && !c.destroyed) EngineLoop.Call(c, method, value, true);
         }
         public void SendMessage(string method, SendMessageOptions options) { SendMessage(method, null, options); }
         public void BroadcastMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
@@ -158,7 +158,7 @@ namespace UnityEngine
         public static GameObject Find(string path)
         {
             string[] parts = path.TrimStart('/').Split('/');
-            foreach (GameObject g in Player.AllObjects())
+            foreach (GameObject g in EngineLoop.AllObjects())
             {
                 if (!g.activeInHierarchy || g.name != parts[parts.Length - 1]) continue;
                 Transform x = g.transform;
@@ -176,7 +176,7 @@ namespace UnityEngine
         public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
-            return Player.AllObjects().Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
+            return EngineLoop.AllObjects().Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
         }
     }
 }

@@ -44,9 +44,9 @@ namespace UnityEngine
         }
         public static T Instantiate<T>(T original) where T : Object { return (T)Views.Clone(original, null); }
 
-        public static void Destroy(Object o) { Player.Destroy(o); }
-        public static void Destroy(Object o, float t) { Player.Destroy(o, Time.time + t); }
-        public static void DestroyImmediate(Object o) { Player.Destroy(o); }
+        public static void Destroy(Object o) { EngineLoop.Destroy(o); }
+        public static void Destroy(Object o, float t) { EngineLoop.Destroy(o, Time.time + t); }
+        public static void DestroyImmediate(Object o) { EngineLoop.Destroy(o); }
         public static void DontDestroyOnLoad(Object o)
         {
             GameObject go = o as GameObject ?? (o is Component ? ((Component)o).gameObject : null);
@@ -56,7 +56,7 @@ namespace UnityEngine
         public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
         public static Object[] FindObjectsOfType(Type type)
         {
-            return Player.AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components)
+            return EngineLoop.AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components)
                 .Where(c => type.IsInstanceOfType(c) && !c.destroyed).Cast<Object>().ToArray();
         }
         public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
@@ -92,7 +92,7 @@ namespace UnityEngine
             {
                 if (isEnabled == value) return;
                 isEnabled = value;
-                if (go != null && go.activeInHierarchy && awoken) Player.Call(this, value ? "OnEnable" : "OnDisable");
+                if (go != null && go.activeInHierarchy && awoken) EngineLoop.Call(this, value ? "OnEnable" : "OnDisable");
             }
         }
         public bool isActiveAndEnabled { get { return isEnabled && go != null && go.activeInHierarchy; } }
@@ -113,7 +113,7 @@ namespace UnityEngine
         }
         public Coroutine StartCoroutine(string method)
         {
-            return StartCoroutine((IEnumerator)Player.Call(this, method));
+            return StartCoroutine((IEnumerator)EngineLoop.Call(this, method));
         }
         public void StopCoroutine(IEnumerator routine)
         {
@@ -126,13 +126,13 @@ namespace UnityEngine
         }
         public void StopAllCoroutines() { foreach (Coroutine c in routines.ToArray()) c.Stop(); }
 
-        public void Invoke(string method, float time) { StartCoroutine(Player.Later(time, () => Player.Call(this, method))); }
+        public void Invoke(string method, float time) { StartCoroutine(EngineLoop.Later(time, () => EngineLoop.Call(this, method))); }
         public void CancelInvoke() { }
         public static void print(object message) { Debug.Log(message); }
     }
 
     /// The game loop standing in for the Unity player: the start and the tests step it.
-    public static class Player
+    public static class EngineLoop
     {
         internal static readonly List<GameObject> roots = new List<GameObject>();
         static readonly List<Object> doomed = new List<Object>();

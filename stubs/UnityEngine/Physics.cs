@@ -50,7 +50,7 @@ namespace UnityEngine
         /// One frame of trigger contacts; the loop calls it after the coroutines.
         internal static void Step()
         {
-            List<BoxCollider> boxes = Player.AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<BoxCollider>())
+            List<BoxCollider> boxes = EngineLoop.AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<BoxCollider>())
                 .Where(b => b.enabled && !b.destroyed).ToList();
             HashSet<(BoxCollider, BoxCollider)> now = new HashSet<(BoxCollider, BoxCollider)>();
             for (int i = 0; i < boxes.Count; i++)

@@ -29,10 +29,10 @@ namespace UnityEngine
             Quaternion rot = rotation;
             List<GameObject> before = Walk().Select(x => x.gameObject).Where(g => g.activeInHierarchy).ToList();
             if (parentT != null) parentT.children.Remove(this);
-            else Player.roots.Remove(gameObject);
+            else EngineLoop.roots.Remove(gameObject);
             parentT = p;
             if (p != null) p.children.Add(this);
-            else if (!gameObject.isAsset) Player.roots.Add(gameObject);
+            else if (!gameObject.isAsset) EngineLoop.roots.Add(gameObject);
             if (worldPositionStays)
             {
                 position = pos;
