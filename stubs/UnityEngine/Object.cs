@@ -69,6 +69,7 @@ namespace UnityEngine
         public Transform transform { get { return go.transform; } }
         public override string name { get { return go.name; } set { go.name = value; } }
         public string tag { get { return go.tag; } set { go.tag = value; } }
+        public Renderer renderer { get { return go.GetComponent<Renderer>(); } }
         public T GetComponent<T>() { return go.GetComponent<T>(); }
         public Component GetComponent(Type t) { return go.GetComponent(t); }
         public Component GetComponent(string t) { return go.GetComponent(t); }
