@@ -1,6 +1,5 @@
 using Database;
 using UnityEngine;
-using Utils;
 using jalriNor.Cs;
 using jalriNor.Unity;
 using brinenor.ui;

@@ -8,7 +8,7 @@ namespace UnityEngine
         None, Backspace, Tab, Return, Escape, Space,
         A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
         Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        UpArrow, DownArrow, RightArrow, LeftArrow, Menu, Mouse0, Mouse1
+        UpArrow, DownArrow, RightArrow, LeftArrow, Menu, Mouse0, Mouse1, F1, F2
     }
 
     public static class Input
