@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using NGUIHelper.Scripts;
 using UI;
-using PG;
 using Manager;
 using Debug = yX.Devs.Logger;
 using brinenor.scene;
