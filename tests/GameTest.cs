@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -15,6 +16,7 @@ namespace Tests
         protected GameTest()
         {
             EngineLoop.Reset();
+            ForgetGlobalSingletons();
             Application.persistentDataPath = dataDir;
         }
 
@@ -22,6 +24,16 @@ namespace Tests
         {
             EngineLoop.Reset();
             if (Directory.Exists(dataDir)) Directory.Delete(dataDir, true);
+        }
+
+        /// A global singleton keeps its instance for the whole run of the game; a new test's player starts without them.
+        static void ForgetGlobalSingletons()
+        {
+            foreach (Assembly a in new[] { typeof(jalriNor.Unity.GlobalSingletonScript<>).Assembly, typeof(GameTest).Assembly })
+                foreach (Type t in a.GetTypes())
+                    for (Type b = t.BaseType; b != null; b = b.BaseType)
+                        if (b.IsGenericType && !b.ContainsGenericParameters && b.GetGenericTypeDefinition() == typeof(jalriNor.Unity.GlobalSingletonScript<>))
+                            b.GetField("isInit", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
         }
 
         /// Runs frames until the condition holds, at most the given seconds.

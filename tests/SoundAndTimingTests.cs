@@ -36,7 +36,7 @@ namespace Tests
             Assert.False(bg.mute || rope.mute);
 
             // A one-shot ends with its (blank) clip; the music and the loop go on.
-            Player.Frame();
+            EngineLoop.Frame();
             Assert.Null(Playing(sound.gameObject, "fx_gold"));
             Assert.True(bg.isPlaying && rope.isPlaying);
 
@@ -66,12 +66,12 @@ namespace Tests
             crowd.Run();
             AudioSource cheer = Playing(crowd.gameObject, "fx_cheer");
             Assert.NotNull(cheer);
-            Player.Run(2f);
+            EngineLoop.Run(2f);
             Assert.True(cheer.isPlaying);
             Assert.False(cheer.mute);
 
             BFSetting.ToggleSfx = false;
-            Player.Frame();
+            EngineLoop.Frame();
             Assert.True(cheer.mute);
 
             crowd.End();
@@ -91,7 +91,7 @@ namespace Tests
             // The tween runs on game time, which itself is slowed: one second of it takes longer in real time.
             Assert.True(Time.realtimeSinceStartup - start > 1.2f);
             Assert.Equal(1f, Time.timeScale);
-            Player.Run(1f);
+            EngineLoop.Run(1f);
             Assert.Equal(1, done);
         }
 
@@ -103,9 +103,9 @@ namespace Tests
             Flasher flasher = go.AddComponent<Flasher>();
             List<float> starts = new List<float>();
             bool was = false;
-            for (int i = 0; i < 12 / Player.Step; i++)
+            for (int i = 0; i < 12 / EngineLoop.Step; i++)
             {
-                Player.Frame();
+                EngineLoop.Frame();
                 bool on = flasher.flashTime > 0;
                 if (on && !was) starts.Add(Time.time);
                 was = on;
