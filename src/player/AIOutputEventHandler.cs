@@ -2,7 +2,6 @@ using Jalrinor.EventArgs;
 using Player;
 using AI;
 using UnityEngine;
-using Util = yX.Util.Util;
 using jalriNor.Unity;
 using UI;
 using DALMEDOR = UI.DALMEDOR;

@@ -3,7 +3,6 @@ using Player;
 using Jalrinor.Ai.BehaviorTree.Evaluaters;
 using Jalrinor.Ai.BehaviorTree.Nodes;
 using Jalrinor.Ai.BehaviorTree.Tickers;
-using Util = yX.Util.Util;
 using Jalrinor;
 using jalriNor.Unity;
 using sd;
