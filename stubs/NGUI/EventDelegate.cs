@@ -4,6 +4,7 @@ using System.Collections.Generic;
 public class EventDelegate
 {
     public delegate void Callback();
+    public delegate void CallbackF(float value);
 
     public Callback callback;
     public bool oneShot;

@@ -1,6 +1,8 @@
 // Stand-in for UnityEngine.Camera: remembers its settings; nothing is drawn.
 namespace UnityEngine
 {
+    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
+
     public class Camera : Behaviour
     {
         public float fieldOfView = 60f;
@@ -11,6 +13,7 @@ namespace UnityEngine
         public float depth;
         public Rect rect = new Rect(0, 0, 1, 1);
         public int cullingMask = -1;
+        public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
 
         /// The first enabled camera tagged MainCamera.
         public static Camera main

@@ -15,6 +15,11 @@ namespace UI.DALMEDOR
 
 		protected abstract string flurryFrom { get; }
 
+		protected AbsSettingPart(brinenor.ui.UILife life, string prefabName)
+			: base(life, prefabName)
+		{
+		}
+
 		protected override void Initiate()
 		{
 			music = panelTrans.FindComponent<UIToggle> ("setting_music/setting_fangkuai");

@@ -1,4 +1,3 @@
-using DG.Tweening;
 using player.Util.ngui;
 using UI.DALMEDOR;
 using UnityEngine;
@@ -11,6 +10,15 @@ namespace brinenor.ui
         public int dialogDepth;
         protected UIPanel uiPanel;
         protected bool openAnimation = false;
+
+        /// <summary>
+        /// 对话框：构造时绑定关闭按钮
+        /// </summary>
+        protected AbsDialogPage(UILife life, string prefabName)
+            : base(life, PageType.Dialogue, false, prefabName)
+        {
+            InitButton(ClosePath(), BtnClosePage);
+        }
 
         protected abstract string ClosePath();
 

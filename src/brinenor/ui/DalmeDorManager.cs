@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using UI.DALMEDOR.DialogPause;
+using UI.DALMEDOR;
 using jalriNor.Unity;
 
 namespace brinenor.ui

@@ -6,7 +6,6 @@ using UI.DALMEDOR;
 using UnityEngine;
 using jalriNor.Unity;
 using jalriNor.Unity.GameObjects;
-using jalriNor.Unity.UGUI.Page;
 
 namespace brinenor.ui
 {

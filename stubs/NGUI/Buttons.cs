@@ -1,0 +1,168 @@
+// Stand-in for NGUI's UIButton, UIImageButton, UIEventListener, UIToggle and UIInput: a click (the OnClick message)
+// runs the button's onClick list, a listener routes OnClick / OnPress / OnDrag, a toggle flips and runs onChange.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UIButton : MonoBehaviour
+{
+    public static UIButton current;
+
+    public List<EventDelegate> onClick = new List<EventDelegate>();
+    public string normalSprite;
+    public string hoverSprite;
+    public string pressedSprite;
+    public string disabledSprite;
+    public Color defaultColor = Color.white;
+    public Color hover = new Color(0.88f, 0.88f, 0.88f, 1f);
+    public Color pressed = new Color(0.72f, 0.72f, 0.72f, 1f);
+    public GameObject tweenTarget;
+    bool mIsEnabled = true;
+
+    public bool isEnabled
+    {
+        get { return enabled && mIsEnabled; }
+        set { mIsEnabled = value; }
+    }
+
+    void OnClick()
+    {
+        if (current != null || !isEnabled) return;
+        current = this;
+        try
+        {
+            EventDelegate.Execute(onClick);
+        }
+        finally
+        {
+            current = null;
+        }
+    }
+}
+
+/// NGUI's older sprite button: shows one sprite per state.
+public class UIImageButton : MonoBehaviour
+{
+    public UISprite target;
+    public string normalSprite;
+    public string hoverSprite;
+    public string pressedSprite;
+    public string disabledSprite;
+}
+
+public class UIEventListener : MonoBehaviour
+{
+    public delegate void VoidDelegate(GameObject go);
+    public delegate void BoolDelegate(GameObject go, bool state);
+    public delegate void VectorDelegate(GameObject go, Vector2 delta);
+
+    public object parameter;
+    public VoidDelegate onClick;
+    public BoolDelegate onPress;
+    public VectorDelegate onDrag;
+
+    void OnClick() { if (onClick != null) onClick(gameObject); }
+    void OnPress(bool isPressed) { if (onPress != null) onPress(gameObject, isPressed); }
+    void OnDrag(Vector2 delta) { if (onDrag != null) onDrag(gameObject, delta); }
+
+    public static UIEventListener Get(GameObject go)
+    {
+        UIEventListener listener = go.GetComponent<UIEventListener>();
+        if (listener == null) listener = go.AddComponent<UIEventListener>();
+        return listener;
+    }
+}
+
+public class UIToggle : MonoBehaviour
+{
+    public static UIToggle current;
+
+    public List<EventDelegate> onChange = new List<EventDelegate>();
+    public int group;
+    public bool startsActive;
+    bool mValue;
+    bool mStarted;
+
+    public bool value
+    {
+        get { return mStarted ? mValue : startsActive; }
+        set
+        {
+            if (!mStarted)
+            {
+                startsActive = value;
+                return;
+            }
+            if (mValue == value) return;
+            mValue = value;
+            UIToggle previous = current;
+            current = this;
+            try
+            {
+                EventDelegate.Execute(onChange);
+            }
+            finally
+            {
+                current = previous;
+            }
+        }
+    }
+
+    /// NGUI's older name for value.
+    public bool isChecked { get { return value; } set { this.value = value; } }
+
+    void Start()
+    {
+        if (mStarted) return;
+        mStarted = true;
+        mValue = startsActive;
+    }
+
+    void OnClick()
+    {
+        Start();
+        if (enabled) value = !value;
+    }
+}
+
+public class UIInput : MonoBehaviour
+{
+    public static UIInput current;
+
+    public List<EventDelegate> onSubmit = new List<EventDelegate>();
+    public List<EventDelegate> onChange = new List<EventDelegate>();
+    public int characterLimit;
+    public bool isSelected;
+    string mValue = "";
+
+    public string value
+    {
+        get { return mValue; }
+        set
+        {
+            string v = value ?? "";
+            if (characterLimit > 0 && v.Length > characterLimit) v = v.Substring(0, characterLimit);
+            if (v == mValue) return;
+            mValue = v;
+            Run(onChange);
+        }
+    }
+
+    public void Submit()
+    {
+        Run(onSubmit);
+    }
+
+    void Run(List<EventDelegate> list)
+    {
+        UIInput previous = current;
+        current = this;
+        try
+        {
+            EventDelegate.Execute(list);
+        }
+        finally
+        {
+            current = previous;
+        }
+    }
+}

@@ -1,0 +1,20 @@
+// Stand-in for UnityEngine.LayerMask: the project's named layers.
+namespace UnityEngine
+{
+    public struct LayerMask
+    {
+        static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Scene", "Floor", "UI3DEffect", "UIEffect" };
+
+        public int value;
+
+        public static int NameToLayer(string name)
+        {
+            return System.Array.IndexOf(names, name);
+        }
+
+        public static string LayerToName(int layer)
+        {
+            return layer >= 0 && layer < names.Length ? names[layer] : "";
+        }
+    }
+}
