@@ -179,8 +179,20 @@ namespace Host
                 Console.WriteLine("(no UI Root)");
                 return;
             }
-            foreach (Transform page in root.transform)
-                if (page.gameObject.activeInHierarchy) Print(page, page.name, 0);
+            foreach (Transform child in root.transform)
+                if (child.gameObject.activeInHierarchy) Pages(child, child.name);
+        }
+
+        /// A page is an object with a UIPanel; the roots that hold pages (TTUIRoot's Camera/NormalRoot...) are walked.
+        static void Pages(Transform t, string path)
+        {
+            if (t.GetComponents<Component>().Any(c => c.GetType().Name == "UIPanel"))
+            {
+                Print(t, path, 0);
+                return;
+            }
+            foreach (Transform child in t)
+                if (child.gameObject.activeInHierarchy) Pages(child, path + "/" + child.name);
         }
 
         static void Print(Transform t, string path, int depth)

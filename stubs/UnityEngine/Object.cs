@@ -177,7 +177,11 @@ namespace UnityEngine
         /// Forgets every object and the clock: a fresh player for the next run.
         public static void Reset()
         {
-            foreach (GameObject r in roots.ToArray()) r.destroyed = true;
+            foreach (GameObject g in AllObjects().ToList())
+            {
+                g.destroyed = true;
+                foreach (Component c in g.components) c.destroyed = true;
+            }
             roots.Clear();
             doomed.Clear();
             Errors.Clear();
