@@ -1,16 +1,15 @@
 using UnityEngine;
 
 /// <summary>
-/// 计时累加器：每累计满 duration 秒，Update 返回一次 true
-/// ignoreTimeScale 为 true 时按真实时间累计（慢动作时也照常走）
+/// 时间累加器：每过duration秒Update返回一次true
 /// </summary>
 public class TimeAcc
 {
     public float duration;
+    public bool ignoreTimeScale;
     public float acc;
-    private bool ignoreTimeScale;
 
-    public TimeAcc(float duration, bool ignoreTimeScale = false)
+    public TimeAcc(float duration, bool ignoreTimeScale = true)
     {
         this.duration = duration;
         this.ignoreTimeScale = ignoreTimeScale;
@@ -21,15 +20,20 @@ public class TimeAcc
         return Update(ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime);
     }
 
-    public bool Update(float deltaTime)
+    public bool Update(float delta)
     {
-        acc += deltaTime;
+        acc += delta;
         if (acc >= duration)
         {
             acc -= duration;
             return true;
         }
         return false;
+    }
+
+    public void Reset()
+    {
+        acc = 0;
     }
 
     public void Reset(float duration)
