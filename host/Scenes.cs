@@ -7,6 +7,7 @@ namespace Host
     public static class Scenes
     {
         public const string First = "Launch";
+        const string Playing = "Playing";
 
         public static void Build(string scene)
         {
@@ -14,6 +15,17 @@ namespace Host
             {
                 case First:
                     Add(new GameObject("GameLaunch"), "Game.GameLaunch");
+                    break;
+                case Playing:
+                    // the arena's parent (SceneInit), the fighters' start points, the fight's cameras, the round girl
+                    new GameObject("SceneEntities");
+                    View("Prefabs/Scenes/Playing/PlayerInitPosition");
+                    View("Prefabs/Scenes/Playing/ThirdPersonCamera");
+                    View("Prefabs/Scenes/Playing/PreFightCamera");
+                    View("Prefabs/Scenes/Playing/ShowGirl");
+                    Add(new GameObject("PlayerDistance"), "Player.PlayerDistance");
+                    Add(new GameObject("FingerGestureInput"), "FingerGestureInput");
+                    Add(new GameObject("LightPillarInfo"), "LightPillarInfo");
                     break;
             }
         }
@@ -28,6 +40,22 @@ namespace Host
                 return null;
             }
             return go.AddComponent(t);
+        }
+
+        /// Builds a scene object that has children from its view; one naming a class not in the build yet is said and skipped.
+        static GameObject View(string path)
+        {
+            try
+            {
+                GameObject go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(path));
+                go.name = path.Substring(path.LastIndexOf('/') + 1);
+                return go;
+            }
+            catch (InvalidOperationException e)
+            {
+                Console.WriteLine("(" + path + ": " + e.Message + ")");
+                return null;
+            }
         }
     }
 }

@@ -1,4 +1,3 @@
-using Jalrinor.EventArgs;
 using player;
 using Player;
 using Jalrinor.Ai.BehaviorTree;

@@ -49,7 +49,7 @@ public class SceneInit : Singleton<SceneInit> {
         Transform leitai =  scene1.transform.Find("leitai");
         if (leitai == null)
         {
-            scene1.transform.Find("static/leitai");
+            leitai = scene1.transform.Find("static/leitai");
         }
 
         if (leitai == null)

@@ -5,7 +5,6 @@ using player;
 using player.Util;
 using UI;
 using UI.DALMEDOR;
-using UI.DALMEDOR.Global;
 using UnityEngine;
 using Database;
 using brinenor.scene;
@@ -13,8 +12,8 @@ using brinenor.ui;
 using playerstate;
 using jalriNor.Cs;
 using jalriNor.Unity;
-using Standard;
 using Game;
+using PageGamePlayWidget = UI.PageGamePlayWidget;
 
 public class TutorialManager : SingletonScript<TutorialManager> 
 {
@@ -280,8 +279,8 @@ public class TutorialManager : SingletonScript<TutorialManager>
     void SetTurnAI()
     {
         bool enable = (currentBean.Second != 0);
-        jalriNor.Unity.SingletonScript<Game.GameContext>.Instance.AIEnemy.attackBranch.enable = enable;
-        jalriNor.Unity.SingletonScript<Game.GameContext>.Instance.AIEnemy.standDefenceNode.enable = enable;
+        ((AIBoxerBehaviorTree)jalriNor.Unity.SingletonScript<Game.GameContext>.Instance.AIEnemy).attackBranch.enable = enable;
+        ((AIBoxerBehaviorTree)jalriNor.Unity.SingletonScript<Game.GameContext>.Instance.AIEnemy).standDefenceNode.enable = enable;
         MoveNext();
     }
 

@@ -1,9 +1,7 @@
 using UnityEngine;
 using Player;
 using Debug = yX.Devs.Logger;
-using yX.UI;
 using UI.PageGamePlayWidget;
-using StateData;
 using brinenor.ui;
 using NGUIHelper.Scripts;
 using jalriNor.Unity.GameObjects;

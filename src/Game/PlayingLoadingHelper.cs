@@ -1,5 +1,4 @@
 using Player;
-using sd.io.command;
 using brinenor.ui;
 using brinenor.scene;
 using UI.DALMEDOR;
@@ -9,8 +8,7 @@ using jalriNor.Unity;
 using System.Collections;
 using DG.Tweening;
 using System.Reflection;
-using R;
-using sd.data;
+using static R;
 using System.Collections.Generic;
 
 namespace Game

@@ -1,4 +1,3 @@
-using Jalrinor.EventArgs;
 using Player;
 using AI;
 using UnityEngine;

@@ -9,6 +9,7 @@ using Game;
 using Game.GameLogic;
 using jalriNor.Unity.GameObjects;
 using Config;
+using Sheet = Config.Sheet;
 
 namespace Player {
 	public class PlayerContext : BaseMonoBehaviour

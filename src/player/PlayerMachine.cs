@@ -32,7 +32,7 @@ namespace player
             Add(PlayerState.Leap, new Leap(system));
             Add(PlayerState.Attacking, new Attacking(system));
             Add(PlayerState.RagePunch, new RagePunch(system));
-            Add(PlayerState.Hitted, new Hitted(system));
+            Add(PlayerState.Hitted, new HittedState(system));
             Add(PlayerState.Defence, new Defence(system));
             Add(PlayerState.DefenceAutoExit, new DefenceAutoExit(system));
             Add(PlayerState.Dodge, new Dodge(system));

@@ -3,7 +3,7 @@ namespace UnityEngine
 {
     public struct LayerMask
     {
-        static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Scene", "Floor", "UI3DEffect", "UIEffect" };
+        static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Scene", "Floor", "UI3DEffect", "UIEffect", "Player", "Enemy" };
 
         public int value;
 

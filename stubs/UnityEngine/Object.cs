@@ -70,6 +70,7 @@ namespace UnityEngine
         public override string name { get { return go.name; } set { go.name = value; } }
         public string tag { get { return go.tag; } set { go.tag = value; } }
         public Renderer renderer { get { return go.GetComponent<Renderer>(); } }
+        public Camera camera { get { return go.GetComponent<Camera>(); } }
         public T GetComponent<T>() { return go.GetComponent<T>(); }
         public Component GetComponent(Type t) { return go.GetComponent(t); }
         public Component GetComponent(string t) { return go.GetComponent(t); }

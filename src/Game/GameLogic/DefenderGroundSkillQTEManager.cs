@@ -1,4 +1,5 @@
 using UnityEngine;
+using jalriNor.Unity;
 using jalriNor.Unity.GameObjects;
 using brinenor.ui;
 using UI.DALMEDOR;

@@ -7,7 +7,6 @@ using Jalrinor;
 using jalriNor.Unity;
 using sd;
 using Logger = yX.Devs.Logger;
-using Player.Action.Bean;
 using player.CustomBehaviorTree;
 using Jalrinor.Ai.BehaviorTree;
 

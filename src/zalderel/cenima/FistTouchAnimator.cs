@@ -21,7 +21,7 @@ namespace zalderel.cenima
 
         IEnumerator PlayC()
         {
-            AnimatorController animator = GetComponent<AnimatorController>();
+            AnimatorController animator = GetComponentInChildren<AnimatorController>();
             animator.CrossFade(FistTouch, 0.15f);
             yield return null;
             while (animator.NormalizedTime < 1f)

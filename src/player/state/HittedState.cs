@@ -8,9 +8,9 @@ namespace Player.state
     /// <summary>
     /// a blow landed: the fighter takes its damage and reels.
     /// </summary>
-    public class Hitted : BaseStand
+    public class HittedState : BaseStand
     {
-        public Hitted(PlayerStateSystem system) : base(system)
+        public HittedState(PlayerStateSystem system) : base(system)
         {
         }
 

@@ -1,0 +1,57 @@
+using System.Collections.Generic;
+using UnityEngine;
+using jalriNor.Unity;
+
+/// <summary>
+/// the cage's columns and wire fence: the pieces between the fight's camera and the ring's centre are hidden so they do not block the view.
+/// </summary>
+public class WireFenceCulling : SingletonScript<WireFenceCulling>
+{
+    public Transform columnContainer;
+    public Transform wirefenceContainer;
+
+    private List<Transform> pieces = new List<Transform>();
+    private bool isCageActive = true;
+
+    public void Init()
+    {
+        pieces.Clear();
+        foreach (Transform container in new[] { columnContainer, wirefenceContainer })
+        {
+            if (container == null)
+            {
+                continue;
+            }
+            foreach (Transform piece in container)
+            {
+                pieces.Add(piece);
+            }
+        }
+        SetCageActive(true);
+    }
+
+    public void SetCageActive(bool active)
+    {
+        isCageActive = active;
+        foreach (Transform piece in pieces)
+        {
+            piece.gameObject.SetActive(active);
+        }
+    }
+
+    void LateUpdate()
+    {
+        if (!isCageActive || SingletonComponent<ThirdPersonCamera>.Instance == null || SingletonComponent<ThirdPersonCamera>.Instance.mainCamera == null)
+        {
+            return;
+        }
+        Vector3 cam = SingletonComponent<ThirdPersonCamera>.Instance.mainCamera.transform.position;
+        cam.y = 0;
+        foreach (Transform piece in pieces)
+        {
+            Vector3 p = piece.position;
+            p.y = 0;
+            piece.gameObject.SetActive(Vector3.Dot(p, cam) <= 0 || (p - cam).magnitude > cam.magnitude);
+        }
+    }
+}
