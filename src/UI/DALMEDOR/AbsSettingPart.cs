@@ -1,4 +1,3 @@
-using jalriNor.Unity.GlobalSingleton;
 using jalriNor.Unity.GameObjects;
 using yX.Cs;
 

@@ -3,7 +3,6 @@ using jalriNor.Unity;
 using jalriNor.Unity.GameObjects;
 using player;
 using Game;
-using jalriNor.Unity.GlobalSingleton;
 
 namespace UI.DALMEDOR
 {

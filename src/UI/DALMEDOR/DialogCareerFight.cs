@@ -1,12 +1,9 @@
 using UnityEngine;
 using jalriNor.Unity.GameObjects;
 using brinenor.ui;
-using jalriNor.Unity.GlobalSingleton;
 using Game;
-using player.audio;
 using player.Util;
 using Database;
-using player.effect;
 using player;
 
 namespace UI.DALMEDOR

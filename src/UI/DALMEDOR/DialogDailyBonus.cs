@@ -2,15 +2,12 @@ using System.Collections.Generic;
 using Database;
 using Game;
 using player;
-using player.audio;
-using player.effect;
 using player.Util;
 using player.Util.ngui;
 using brinenor.ui;
 using UnityEngine;
 using jalriNor.Unity;
 using jalriNor.Unity.GameObjects;
-using jalriNor.Unity.GlobalSingleton;
 
 namespace UI.DALMEDOR
 {

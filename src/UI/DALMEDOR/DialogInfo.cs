@@ -2,12 +2,10 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using jalriNor.Unity;
-using jalriNor.Unity.GlobalSingleton;
 using player;
 using System;
 using brinenor.ui;
 using jalriNor.Unity.GameObjects;
-using jalriNor.Unity.System;
 
 namespace UI.DALMEDOR
 {

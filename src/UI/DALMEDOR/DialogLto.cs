@@ -26,6 +26,11 @@ namespace UI.DALMEDOR
         private UILabel lbAtk;
         private UILabel lbHealth;
 
+        public DialogLTO()
+            : base(UILife.Local, "exlusove_starter_pack")
+        {
+        }
+
         protected override string ClosePath()
         {
             return "exlusove_starter_pack_tanchuang/exlusove_starter_pack_close";

@@ -1,5 +1,5 @@
 using UnityEngine;
-using DoodleStandard;
+using brinenor.ui;
 using jalriNor.Unity.GameObjects;
 using jalriNor.Unity;
 

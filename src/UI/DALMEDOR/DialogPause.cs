@@ -1,14 +1,11 @@
-using DoodleStandard;
 using brinenor.scene;
 using brinenor.ui;
-using UI.DALMEDOR.UITool;
 using UnityEngine;
 using Util;
 using jalriNor.Unity;
 using Config;
 using Database;
 using Game;
-using FMODUnity;
 using yX.Cs;
 using jalriNor.Unity.GameObjects;
 
@@ -24,6 +21,11 @@ namespace UI.DALMEDOR
 
         public PauseType pauseType = PauseType.InGame;
         int originSortOrder;
+
+        public DialogPause()
+            : base(UILife.Local, "pausepanel")
+        {
+        }
 
         public override AbsPage LastPage
         {

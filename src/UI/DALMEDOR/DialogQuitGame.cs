@@ -1,6 +1,4 @@
 using UnityEngine;
-using Db;
-using Game.Ai;
 using jalriNor.Unity;
 using brinenor.ui;
 using Database;

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
-using DoodleStandard;
-using Game.Ai;
+using brinenor.ui;
 
 namespace UI.DALMEDOR
 {

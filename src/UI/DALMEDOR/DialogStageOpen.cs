@@ -1,6 +1,5 @@
 using UnityEngine;
 using Database;
-using Db;
 using Config;
 using jalriNor.Unity;
 using jalriNor.Unity.GameObjects;

@@ -12,6 +12,11 @@ namespace UI.DALMEDOR
 
         brinenor.ui.DalmeDorManager.CallbackWrapper callback;
 
+        public DialogStoreBuy()
+            : base(brinenor.ui.UILife.Local, "store_buy")
+        {
+        }
+
         protected override string ClosePath()
         {
             return "store_buy_tanchuang/store_buy_close";

@@ -1,14 +1,12 @@
 using System;
 using System.Collections.Generic;
 using Database;
-using Game.Info;
 using brinenor.ui;
 using UnityEngine;
 using yX;
 using yX.Cs;
 using yX.Devs;
 using jalriNor.Unity;
-using Widget.Profile;
 
 namespace UI.DALMEDOR
 {

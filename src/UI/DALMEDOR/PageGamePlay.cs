@@ -16,6 +16,11 @@ namespace UI.DALMEDOR
         public UILabel lbPlayerState;
         public UILabel lbEnemyState;
 
+        public PageGamePlay()
+            : base(UILife.Local, false, "gameplaypanel")
+        {
+        }
+
         public override AbsPage LastPage
         {
             get { return null; }

@@ -5,10 +5,8 @@ using jalriNor.Unity;
 using yX.Cs;
 using player.Util.ngui;
 using yX.Async;
-using player.ui.dalmedor;
 
 using brinenor.scene;
-using GameTable = sd.GameTable;
 using brinenor.ui;
 using Game;
 

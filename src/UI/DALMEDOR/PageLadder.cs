@@ -1,19 +1,15 @@
 using UnityEngine;
 using yX;
 using jalriNor.Unity.GameObjects;
-using player.ui.dalmedor;
 using player.Util.ngui;
-using yX.Cs.Pattern;
 using player.Util;
 using System.Collections.Generic;
 using System.Linq;
 
 using brinenor.ui;
 using brinenor.scene;
-using GameTable = sd.GameTable;
 
 using jalriNor.Unity;
-using CareerMode = Game.CareerMode;
 using GameDataHelper = Database.GameDataHelper;
 
 namespace UI.DALMEDOR

@@ -8,20 +8,18 @@ using UnityEngine;
 using UIEventTrigger = UIEventListener;
 using System;
 using BFOneShot = Database.BFOneShot;
-using Game.Runtime;
-using Debug = player.Util.Debug;
 using Random = System.Random;
 
-using ObjectUtils = player.Util._Object;
 using brinenor.ui;
 using yX.Async;
-using player.ui.dalmedor;
 using brinenor.scene;
 using Game;
 
 namespace UI.DALMEDOR {
     public class PageMain : AbsFullScreenPage {
         public static bool canBack = false;
+
+        public PageMain() : base(UILife.Local, true, "mainpanel") {}
 
         Transform redDotProfile;
         Transform redDotGym;

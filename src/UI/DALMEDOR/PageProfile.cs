@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using yX;
 using yX.Cs;
-using sd.device;
 using brinenor.ui;
 using brinenor.scene;
 using jalriNor.Unity.GameObjects;

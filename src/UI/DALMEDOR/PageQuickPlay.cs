@@ -1,14 +1,11 @@
 using System;
 using player;
-using ProtoBuf.Wrappers;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using brinenor.ui;
 using UI.DALMEDOR;
 using System.Collections.Generic;
 using UI;
 using brinenor.scene;
-using sd.lang;
 using brinenor.unity.@extension;
 using yX.Cs;
 using jalriNor.Unity;

@@ -2,14 +2,12 @@ using System.Collections.Generic;
 using UI;
 using UnityEngine;
 using brinenor.ui;
-using sd.lang;
 using brinenor.scene;
 using brinenor.unity.@extension;
 using UI.DALMEDOR;
 using yX.Cs;
 using jalriNor.Unity;
 using Game;
-using sd.tool;
 
 namespace UI.DALMEDOR
 {

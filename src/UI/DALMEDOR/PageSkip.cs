@@ -1,5 +1,4 @@
 using System;
-using ProtoBuf;
 using brinenor.ui;
 using UnityEngine;
 using jalriNor.Unity.GameObjects;

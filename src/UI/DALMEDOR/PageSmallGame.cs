@@ -2,7 +2,6 @@ using System;
 using Config.Sheet;
 using DG.Tweening;
 using Game;
-using NGUITools = UnityTest.NGUITools;
 using player.Util;
 using player.Util.ngui;
 using Player;
@@ -29,6 +28,16 @@ namespace UI.DALMEDOR
         private BalanceManager balanceManager;
         private GameObject iconPause;
         private UILabel lbQteNum;
+
+        /// <summary>
+        /// 节奏判定
+        /// </summary>
+        public enum Result
+        {
+            Miss,
+            Good,
+            Perfect,
+        }
 
         public PageSmallGame() : base(UILife.Local, false, "gyplay1panel")
         {

@@ -2,15 +2,11 @@ using DG.Tweening;
 using Game;
 using Player;
 using Player.state;
-using AlmetraRts;
-using Sound;
-using ufc;
 using UI.DALMEDOR;
 using UnityEngine;
 using jalriNor.Async;
 using jalriNor.Unity;
 using jalriNor.Unity.GameObjects;
-using jalriNor.Util;
 
 namespace UI.PageGamePlayWidget
 {

@@ -1,9 +1,7 @@
 using Game;
 using UnityEngine;
-using jalriNor.Util;
 using jalriNor.Unity;
 using UI.DALMEDOR;
-using ufc;
 using Player.state;
 
 namespace UI.PageGamePlayWidget

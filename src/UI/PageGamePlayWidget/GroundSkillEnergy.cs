@@ -1,7 +1,6 @@
 using Game;
 using UnityEngine;
 using jalriNor.Unity;
-using jalriNor.Util;
 
 namespace UI.PageGamePlayWidget
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ufc;
 using jalriNor.Unity;
 using jalriNor.Unity.GameObjects;
 using player.Util.ngui;

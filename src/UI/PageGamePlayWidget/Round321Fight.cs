@@ -1,14 +1,10 @@
 using Config;
 using Game;
-using PureMVC.Patterns;
-using Sound;
-using ufc;
 using UI.DALMEDOR;
 using UnityEngine;
 using Util;
 using jalriNor.Unity;
 using jalriNor.Unity.GameObjects;
-using jalriNor.Util;
 
 namespace UI.PageGamePlayWidget
 {

@@ -1,16 +1,10 @@
 using Game;
-using PureMVC.Patterns;
-using Sound;
 using System.Collections;
-using ufc;
-using ufc.cenima;
-using ufc.project;
 using UI.DALMEDOR;
 using UnityEngine;
 using jalriNor.Async;
 using jalriNor.Unity;
 using jalriNor.Unity.GameObjects;
-using jalriNor.Util;
 
 namespace UI.PageGamePlayWidget
 {

@@ -3,7 +3,6 @@ using UnityEngine;
 using Util;
 using jalriNor.Unity;
 using jalriNor.Unity.GameObjects;
-using jalriNor.Util;
 
 namespace UI.PageGamePlayWidget
 {

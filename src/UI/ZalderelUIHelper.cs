@@ -1,0 +1,13 @@
+namespace UI
+{
+    public static class ZalderelUIHelper
+    {
+        /// <summary>
+        /// 价格类型：1银币（bucks），2金币（gems）
+        /// </summary>
+        public static void SetCurrencyIcon(UISprite icon, int priceType)
+        {
+            icon.SetSpriteName(priceType == 1 ? "bucks_icon" : "gems_icon");
+        }
+    }
+}
