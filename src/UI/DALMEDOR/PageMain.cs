@@ -29,6 +29,7 @@ namespace UI.DALMEDOR {
 
         Transform gpLto;
         Transform gpDailyBonus;
+        UILabel lbLtoTime;
 
         public override AbsPage LastPage
         {
@@ -51,6 +52,7 @@ namespace UI.DALMEDOR {
 
             gpLto = panelTrans.Find("main_lto");
             gpDailyBonus = panelTrans.Find("main_daily");
+            lbLtoTime = gpLto.FindComponent<UILabel>("lb_time");
             redDotMoreGame = panelTrans.Find("main_moregame/moregame_point");
             redDailyBonus = panelTrans.Find("main_daily/main_red_cion");
             redDotProfile = panelTrans.Find("main_down/main_red_dot_profile");
@@ -130,6 +132,53 @@ namespace UI.DALMEDOR {
             SingletonScript<GameContext>.Instance.AIPlayer.on = true;
             MainPageContext.Instance.Hide();
             yX.Cs.Singleton<global::Player.TrainPlayerContextAssemble>.Instance.OnFinished();
+        }
+
+        public override void Show(params object[] parms) {
+            base.Show(parms);
+            ResetStage();
+            if (TutorialData.IsFinished) {
+                gpDailyBonus.UIShow();
+            } else {
+                gpDailyBonus.UIHide();
+            }
+            RefreshRedDot();
+            PopBottomMenu();
+
+            coroutineTask1 = SingletonScript<Handler>.Instance.StartCoroutineWrapper(UpdateLto());
+            coroutineTask2 = SingletonScript<Handler>.Instance.StartCoroutineWrapper(PopDialog());
+
+            SingletonScript<TutorialManager>.Instance.TriggerTutor();
+        }
+
+        /// <summary>
+        /// 限时礼包的剩余时间，每秒刷新，结束后隐藏
+        /// </summary>
+        System.Collections.IEnumerator UpdateLto() {
+            while (GlobalSingletonScript<BFController>.Instance.model.IsLtoOpen()) {
+                gpLto.UIShow();
+                TimeSpan left = TimeSpan.FromSeconds(GlobalSingletonScript<SdConfig>.Instance.shLtOffer.GetLtoBean().time)
+                    - new TimeSpan(DateTime.UtcNow.Ticks - BFModel.LtoStartTimeTicks);
+                lbLtoTime.text = string.Format("{0:D2}:{1:D2}:{2:D2}", (int)left.TotalHours, left.Minutes, left.Seconds);
+                yield return new WaitForSeconds(1f);
+            }
+            gpLto.UIHide();
+        }
+
+        /// <summary>
+        /// 底部菜单弹出后：每日奖励未领取时自动弹一次，否则限时礼包每次启动弹一次
+        /// </summary>
+        System.Collections.IEnumerator PopDialog() {
+            yield return new WaitForSeconds(0.5f);
+            if (!TutorialData.IsFinished || GlobalSingletonScript<DalmeDorManager>.Instance.CurrentPage != this) {
+                yield break;
+            }
+            if (BFDailyBonus.HasUnClaimed() && DialogDailyBonus.showNum == 0 && DoodlePlatform.IsNetworkOk()) {
+                GlobalSingletonScript<DalmeDorManager>.Instance.Show<DialogDailyBonus>();
+            } else if (!GlobalSingletonScript<GlobalData>.Instance.isOpenLto && GlobalSingletonScript<BFController>.Instance.model.IsLtoOpen()) {
+                GlobalSingletonScript<GlobalData>.Instance.isOpenLto = true;
+                BtnLto();
+            }
         }
 
         public override void Close()
