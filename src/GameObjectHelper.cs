@@ -135,6 +135,14 @@ public static class GameObjectHelper
         return t.FindComponent<T>(path);
     }
 
+    /// <summary>
+    /// 子物体上的组件，没有就加上
+    /// </summary>
+    public static T FindOrNewComponent<T>(this Transform t, string path) where T : Component
+    {
+        return t.Find(path).gameObject.GetComponentOrNew<T>();
+    }
+
     public static T GetComponentOrNew<T>(this GameObject go) where T : Component
     {
         var c = go.GetComponent<T>();
@@ -154,7 +162,10 @@ public static class GameObjectHelper
         }
     }
 
-    public static void SetSpriteName(this UISprite sprite, string spriteName)
+    /// <summary>
+    /// 换图；makePixelPerfect按图的原始大小（替身里没有图的大小，不变）
+    /// </summary>
+    public static void SetSpriteName(this UISprite sprite, string spriteName, bool makePixelPerfect = false)
     {
         sprite.spriteName = spriteName;
     }

@@ -55,3 +55,12 @@ public class EventDelegate
         return list.RemoveAll(d => d.callback == callback) > 0;
     }
 }
+
+/// The maker's AddWithClear, also called on the list itself.
+public static class EventDelegateExtensions
+{
+    public static EventDelegate AddWithClear(this List<EventDelegate> list, EventDelegate.Callback callback)
+    {
+        return EventDelegate.AddWithClear(list, callback);
+    }
+}

@@ -85,6 +85,8 @@ public class UIScrollView : MonoBehaviour
 
     public Movement movement = Movement.Horizontal;
 
+    public UIPanel panel { get { return GetComponent<UIPanel>(); } }
+
     /// Back to the start of the content.
     public void ResetPosition()
     {

@@ -22,6 +22,7 @@ public class UIPanel : MonoBehaviour
     public float alpha = 1f;
     public int depth;
     public int sortingOrder;
+    public Vector2 clipOffset;
 }
 
 public class UIWidget : MonoBehaviour
@@ -44,7 +45,10 @@ public class UIAtlas : MonoBehaviour
 
 public class UISprite : UIWidget
 {
+    public enum Type { Simple, Sliced, Tiled, Filled, Advanced }
     public enum FillDirection { Horizontal, Vertical, Radial90, Radial180, Radial360 }
+
+    public Type type = Type.Simple;
 
     public string spriteName;
     public UIAtlas atlas;

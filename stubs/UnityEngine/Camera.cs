@@ -15,6 +15,15 @@ namespace UnityEngine
         public int cullingMask = -1;
         public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
 
+        /// A world point in pixels of the screen; z is its distance in front of the camera.
+        public Vector3 WorldToScreenPoint(Vector3 p)
+        {
+            Vector3 v = transform.InverseTransformPoint(p);
+            float h = orthographic ? orthographicSize : v.z * (float)System.Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+            float w = h * Screen.width / Screen.height;
+            return new Vector3((v.x / w + 1) * 0.5f * Screen.width, (v.y / h + 1) * 0.5f * Screen.height, v.z);
+        }
+
         /// The first enabled camera tagged MainCamera.
         public static Camera main
         {

@@ -69,6 +69,8 @@ namespace UnityEngine
         public Transform transform { get { return go.transform; } }
         public override string name { get { return go.name; } set { go.name = value; } }
         public string tag { get { return go.tag; } set { go.tag = value; } }
+        /// Unity 4's shortcut to the object's active.
+        public bool active { get { return go.active; } set { go.active = value; } }
         public Renderer renderer { get { return go.GetComponent<Renderer>(); } }
         public T GetComponent<T>() { return go.GetComponent<T>(); }
         public Component GetComponent(Type t) { return go.GetComponent(t); }

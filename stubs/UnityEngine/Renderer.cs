@@ -26,5 +26,9 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         public float startSize = 1f;
+        public bool isPlaying;
+
+        public void Play() { isPlaying = true; }
+        public void Stop() { isPlaying = false; }
     }
 }

@@ -1,6 +1,7 @@
 using UnityEngine;
 using Util;
 using brinenor.ui;
+using jalriNor.Unity;
 
 namespace UI.DALMEDOR
 {

@@ -6,6 +6,7 @@ using UI.DALMEDOR;
 using System.Collections.Generic;
 using UI;
 using brinenor.scene;
+using Game;
 using brinenor.unity.@extension;
 using yX.Cs;
 using jalriNor.Unity;
