@@ -1,7 +1,6 @@
 using yX;
 using jalriNor.Unity;
 using UnityEngine;
-using DoodleEvent;
 using sd.util.time;
 
 public class BFBonus199
@@ -59,7 +58,7 @@ public class BFBonus199
 				return Mathf.Min (totalGold - ClaimedNum, (gap + 1) * dailyGoldNum);
 			} else {
 				int gap = TimeHelper.GapDay (LastClaimTimeSec, DoodlePlatform.GetSynServerTimeUtcSec ());
-				Devs.Logger.D ("AvailableNum, gap = " + gap + ", claimedNum = " + ClaimedNum);
+				yX.Devs.Logger.D ("AvailableNum, gap = " + gap + ", claimedNum = " + ClaimedNum);
 				return Mathf.Min (totalGold - ClaimedNum, gap * dailyGoldNum);
 			}		
 		}

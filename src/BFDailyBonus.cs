@@ -1,13 +1,11 @@
 using System;
 using System.Text;
-using UI.DALMEDOR;
 using UnityEngine;
 using jalriNor.Cs;
 using jalriNor.Unity;
 using brinenor.ui;
 using sd.util.time;
 using jalriNor.Devs;
-using jalriNor.net;
 
 public class BFDailyBonus
 {

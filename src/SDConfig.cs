@@ -65,7 +65,7 @@ public class SdConfig : GlobalSingletonScript<SdConfig>
             return;
         }
 
-        Devs.Logger.D("SDConfig.init");
+        yX.Devs.Logger.D("SDConfig.init");
 
         isInit = true;
 

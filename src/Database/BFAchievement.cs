@@ -3,7 +3,6 @@ using Config.JsonConfig;
 using Config.Sheet;
 using System.Collections.Generic;
 using UnityEngine;
-using DoodleEvent;
 
 namespace Database
 {
@@ -59,8 +58,10 @@ namespace Database
                     if (parm > GetParm (id)) {
                         SetParm (id, Mathf.Min (parm, maxParm));
                         if (IsFullfill (id) && isFirstFulfill) {
+#if GAME_UI
                             brinenor.ui.DalmeDorManager.Instance.GetPage<brinenor.ui.PageTopBar> ().Refresh ();
                             AchivementMonitor.Instance.AddAchive (achive);
+#endif
                         }
                     }
                 }
@@ -82,8 +83,10 @@ namespace Database
                     if (GetParm (id) < maxParm) {
                         SetParm (id, Mathf.Min (maxParm, GetParm (id) + inc));
                         if (IsFullfill (id)) {
+#if GAME_UI
                             AchivementMonitor.Instance.AddAchive (achive);
                             brinenor.ui.DalmeDorManager.Instance.GetPage<brinenor.ui.PageTopBar> ().Refresh ();
+#endif
                         }
                     }
                 }

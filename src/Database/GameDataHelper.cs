@@ -7,9 +7,7 @@ using Config.Sheet;
 
 namespace Database{
     using jalriNor.Unity;
-    using UI.DALMEDOR;
     using UnityEngine;
-    using sd.battle;
 
 public static class GameDataHelper
 {

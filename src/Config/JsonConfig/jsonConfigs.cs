@@ -1,4 +1,3 @@
-using SimpleJSON;
 using Config.Sheet;
 using System.Collections.Generic;
 using UnityEngine;

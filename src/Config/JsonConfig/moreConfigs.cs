@@ -1,4 +1,3 @@
-using SimpleJSON;
 using Config.Sheet;
 
 namespace Config.JsonConfig
@@ -179,10 +178,10 @@ namespace Config.AnimConfig
     public class TattooBean
     {
         public string name;
-        public double tilingX;
-        public double tilingY;
-        public double offsetX;
-        public double offsetY;
+        public float tilingX;
+        public float tilingY;
+        public float offsetX;
+        public float offsetY;
     }
 
     public class ShTattoo : AbsExcelSheet<TattooBean, string>

@@ -199,7 +199,7 @@ namespace UI.DALMEDOR
 						}
 					}
 
-					BFDailyBonus.SetIsClaimed (bean.slot);
+					BFDailyBonus.SetIsClaimed (bean.slot, true);
 					if (bean.slot != 6) {
 						BFDailyBonus.SetClaimedFormatItem (bean.slot, string.Format ("{0},{1}", bonusID [0], bonusNum [0]));
 					} else {

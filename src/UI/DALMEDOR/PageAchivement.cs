@@ -115,7 +115,7 @@ namespace UI.DALMEDOR
 					return;
 				}
 				Singleton<FlurryLogger>.Instance.Claimed_Achievent();
-				BFAchievement.SetClaimed(bean.id);
+				BFAchievement.SetClaimed(bean.id, true);
 				if (bean.award_type == 1)
 				{
 					GlobalSingletonScript<BFController>.Instance.ChangeSilver(bean.award);

@@ -180,7 +180,7 @@ namespace UI.DALMEDOR
 
             protected override Color CurrentColor()
             {
-                return Config.SdConfig.Instance.hairColor.GetMenuColor(Database.BFPlayer.HairColor);
+                return SdConfig.Instance.hairColor.GetMenuColor(Database.BFPlayer.HairColor);
             }
         }
 
@@ -203,8 +203,8 @@ namespace UI.DALMEDOR
                 UIWidget w = t.GetComponent<UIWidget>();
                 w.color = SdConfig.Instance.skinColor.GetMenuColor(idx - 1);
 
-                Color bodyColor = Config.SdConfig.Instance.skinColor.GetBodyColor(idx - 1);
-                Color faceColor = Config.SdConfig.Instance.skinColor.GetFaceColor(idx - 1);
+                Color bodyColor = SdConfig.Instance.skinColor.GetBodyColor(idx - 1);
+                Color faceColor = SdConfig.Instance.skinColor.GetFaceColor(idx - 1);
                 GameObjectHelper.AddButtonScript(t.gameObject, delegate
                 {
                     SingletonComponent<MainPageContext>.Instance.uiPlayerModel.decor.SetSkinColor(bodyColor, faceColor);
@@ -217,7 +217,7 @@ namespace UI.DALMEDOR
 
         protected override Color CurrentColor()
         {
-            return Config.SdConfig.Instance.skinColor.GetMenuColor(Database.BFPlayer.SkinColor);
+            return SdConfig.Instance.skinColor.GetMenuColor(Database.BFPlayer.SkinColor);
         }
     }
     abstract class ColorManager : IWidget
@@ -591,7 +591,7 @@ namespace UI.DALMEDOR
         }
         public void Update()
         {
-            sliderCur.value = getCurEquipedValue() * 1.0f / JsonConfig.ShAttribute.maxAttr;
+            sliderCur.value = getCurEquipedValue() * 1.0f / Config.JsonConfig.ShAttribute.maxAttr;
             sliderNext.value = 0;
             lbCurValue.text = getCurEquipedValue().ToString();
         }
@@ -636,9 +636,9 @@ namespace UI.DALMEDOR
             }
             else
             {
-                sliderNext.value = (origin + add) * 1.0f / JsonConfig.ShAttribute.maxAttr;
+                sliderNext.value = (origin + add) * 1.0f / Config.JsonConfig.ShAttribute.maxAttr;
             }
-            sliderCur.value = origin * 1.0f / JsonConfig.ShAttribute.maxAttr;
+            sliderCur.value = origin * 1.0f / Config.JsonConfig.ShAttribute.maxAttr;
             lbCurValue.text = (origin + add).ToString();
 
         }

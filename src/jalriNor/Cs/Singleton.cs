@@ -3,17 +3,17 @@ namespace jalriNor.Cs
     /// One instance of a plain class, made on first use.
     public class Singleton<T> where T : class, new()
     {
-        private static T instance;
+        protected static T sInstance;
 
         public static T Instance
         {
             get
             {
-                if (instance == null)
+                if (sInstance == null)
                 {
-                    instance = new T();
+                    sInstance = new T();
                 }
-                return instance;
+                return sInstance;
             }
         }
     }

@@ -1,0 +1,5 @@
+public class AwardBean
+{
+    public int rank;
+    public int silver;
+}

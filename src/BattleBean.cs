@@ -1,0 +1,6 @@
+public class BattleBean
+{
+    public string player_1;
+    public string player_2;
+    public int result;
+}

@@ -1,0 +1,6 @@
+public class HairColorBean
+{
+    public int id;
+    public string color;
+    public string menu_color;
+}

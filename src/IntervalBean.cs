@@ -1,0 +1,6 @@
+public class IntervalBean
+{
+    public string name;
+    public double min;
+    public double max;
+}

@@ -1,0 +1,8 @@
+public class LevelBean
+{
+    public int id;
+    public int chapter;
+    public string player;
+    public int round;
+    public int time;
+}

@@ -1,0 +1,5 @@
+public class LoadingTipsBean
+{
+    public int id;
+    public string Text;
+}

@@ -1,0 +1,6 @@
+public class NationBean
+{
+    public int id;
+    public string name;
+    public int color;
+}

@@ -1,0 +1,7 @@
+public class UpgradeBean
+{
+    public string skill;
+    public int level;
+    public float harm;
+    public int silver;
+}

@@ -1,0 +1,53 @@
+using System.Linq;
+using Config.Sheet;
+using Database;
+using player.Util;
+using Xunit;
+
+namespace Tests
+{
+    public class DataSheetTests : GameTest
+    {
+        [Fact]
+        public void SdConfigLoadsEverySheetAndItsRowsReferToEachOther()
+        {
+            SdConfig c = SdConfig.Instance;
+            Assert.Equal(10, ShGlobal.G.energy_max);
+            Assert.Equal(4, ShGym.G.training_section.Split2IntegerArray(',').Length);
+            Assert.Equal(3, c.shLevel.chapterCount);
+            Assert.Equal(3, c.shChapter.ChapterNum());
+            Assert.True(c.shPlayer.Count() >= 3);
+            Assert.NotNull(c.shNations.GetNation("Default"));
+            Assert.Equal(0.9f, c.shAttack.Clinch.player_gap);
+            Assert.True(c.shMove.JumpFront.dis > 0);
+            Assert.False(string.IsNullOrEmpty(c.shLoadingTips.GetRandomBean().Text));
+            Assert.True(c.shTutorial.Count() > 0);
+            Assert.Equal(new UnityEngine.Vector2(0.3f, 0.7f), Config.AnimConfig.ShInterval.G.GetRange("throw_per"));
+            Assert.NotEqual(c.hairColor.GetColor(0), c.hairColor.GetColor(3));
+            Assert.NotEqual(c.skinColor.GetBodyColor(0), c.skinColor.GetBodyColor(1));
+            for (int slot = 0; slot <= 6; slot++)
+            {
+                Assert.NotNull(c.store.GetBean(slot));
+                Assert.NotNull(c.shDailyBonus.GetBean(slot));
+            }
+            // every opponent of a level exists, and every skill a fighter uses has its upgrade levels
+            foreach (LevelBean level in c.shLevel.ListBean)
+                Assert.NotNull(c.shPlayer.GetBean(level.player));
+            foreach (string skill in c.shPlayer.ListBean.SelectMany(p => p.skill.Split(',')).Distinct())
+            {
+                Assert.NotNull(c.shSkill.GetBean(skill));
+                Assert.NotNull(c.shUpgrade.GetLevelBean(skill, c.shUpgrade.MaxLevel(skill)));
+            }
+            foreach (PlayerBean p in c.shPlayer.ListBean)
+                Assert.True(p.skill_level <= c.shUpgrade.MaxLevel(p.skill.Split(',')[0]));
+            // looks named by the offer, the store and the daily bonus are in the profile sheet
+            LTOfferBean lto = c.shLtOffer.GetLtoBean();
+            foreach (string id in new[] { lto.item1, lto.item2 }.Concat(c.store.GetBean(1).id.Split(',')))
+                Assert.NotNull(c.shProfile.GetBean(id));
+            foreach (string item in c.shDailyBonus.ListBean.SelectMany(b => b.item.Split(',')).Where(i => i != "silver" && i != "gold"))
+                Assert.NotNull(c.shProfile.GetBean(item));
+            foreach (ProfileBean tattoo in c.shProfile.tattoos.Where(t => !t.id.EndsWith("00")))
+                Assert.NotNull(c.shTattoo.GetBean(tattoo.id));
+        }
+    }
+}
