@@ -62,6 +62,35 @@ namespace Tests
         }
 
         [Fact]
+        public void GoldBonusPaysTenADayForTwoWeeks()
+        {
+            BFBonus199 bonus = new BFBonus199();
+            bonus.NewUser();
+            Assert.True(bonus.HasNew && bonus.HasEntrance);
+            Assert.Equal(0, bonus.ClaimBonus());
+            bonus.JoinBonus();
+            Assert.Equal(10, bonus.ClaimBonus());
+            Assert.Equal(0, bonus.AvailableNum);
+            Assert.False(bonus.HasNew);
+            Assert.Equal(130, bonus.TotalRemainNum);
+
+            // days missed add up, never past the fourteen days bought
+            ShiftDays("KEY_JOIN_TIME_STAMP", "KEY_LAST_CLAIM_TIME_STAMP", 3);
+            Assert.Equal(30, bonus.ClaimBonus());
+            Assert.Equal(100, bonus.TotalRemainNum);
+            ShiftDays("KEY_JOIN_TIME_STAMP", "KEY_LAST_CLAIM_TIME_STAMP", 20);
+            Assert.Equal(100, bonus.ClaimBonus());
+            Assert.Equal(0, bonus.TotalRemainNum);
+            Assert.False(bonus.HasEntrance);
+        }
+
+        static void ShiftDays(string key1, string key2, int days)
+        {
+            foreach (string key in new[] { key1, key2 })
+                UnityEngine.PlayerPrefs.SetString(key, (long.Parse(UnityEngine.PlayerPrefs.GetString(key)) - days * 86400L).ToString());
+        }
+
+        [Fact]
         public void EnergyRecoversOverTimeUpToItsMaximum()
         {
             RecoveryData energy = model.EnergyManager;
