@@ -32,18 +32,8 @@ namespace Tests
         protected override void Initiate() { }
     }
 
-    public class PageSystemTests : GameTest
+    public class PageSystemTests : PageTest
     {
-        readonly DalmeDorManager manager;
-
-        public PageSystemTests()
-        {
-            // A fresh player for each test: the global singleton is made again.
-            typeof(GlobalSingletonScript<DalmeDorManager>).GetField("isInit", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic)
-                .SetValue(null, false);
-            manager = DalmeDorManager.Instance;
-        }
-
         [Fact]
         public void FullScreenPageClosesTheDialogsAndThePageUnderIt()
         {

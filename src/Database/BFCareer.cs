@@ -283,13 +283,11 @@ namespace Database
                     .Instance.shChapter.GetBean(chapterID);
                 if (GameDataHelper.IsFightNight(bean))
                 {
-#if GAME_UI
                     if (jalriNor.Unity.GlobalSingletonScript<Game.GlobalData>.Instance.IsPlayerWin)
                     {
                         SetChapterPass(chapterID, true);
                         SetChapterUnlock(chapterID + 1, true);
                     }
-#endif
                 }
                 else
                 {

@@ -63,6 +63,9 @@ namespace UnityEngine
         }
         public static void LoadLevel(string name) { Enter(name); }
 
+        /// A new run of the player: no scene load is waiting.
+        internal static void Reset() { pending.Clear(); }
+
         internal static void Tick()
         {
             if (pending.Count == 0) return;

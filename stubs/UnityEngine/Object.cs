@@ -190,6 +190,7 @@ namespace UnityEngine
             doomed.Clear();
             later.Clear();
             Errors.Clear();
+            Application.Reset();
             Time.Reset();
         }
 
