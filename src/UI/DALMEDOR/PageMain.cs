@@ -117,7 +117,7 @@ namespace UI.DALMEDOR {
                     GlobalSingletonScript<GlobalData>.Instance.isShowMainAd = true;
                     DoodlePlatform.ShowAds();
                 }
-            });
+            }, NguiExtensions.DeActiveType.None);
         }
 
         public static void ResetStage() {
