@@ -42,7 +42,6 @@ namespace player.Util.ngui
         {
             for (int i = 0; i < items.Length; i++)
             {
-                items[i].gameObject.RemoveComponent<TweenAnchor>();
                 items[i].gameObject.UIHide();
             }
         }
