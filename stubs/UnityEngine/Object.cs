@@ -69,6 +69,8 @@ namespace UnityEngine
         public Transform transform { get { return go.transform; } }
         public override string name { get { return go.name; } set { go.name = value; } }
         public string tag { get { return go.tag; } set { go.tag = value; } }
+        /// Unity 4's shortcut to the object's active.
+        public bool active { get { return go.active; } set { go.active = value; } }
         public Renderer renderer { get { return go.GetComponent<Renderer>(); } }
         public Camera camera { get { return go.GetComponent<Camera>(); } }
         public T GetComponent<T>() { return go.GetComponent<T>(); }
@@ -189,6 +191,7 @@ namespace UnityEngine
             doomed.Clear();
             later.Clear();
             Errors.Clear();
+            Application.Reset();
             Time.Reset();
         }
 

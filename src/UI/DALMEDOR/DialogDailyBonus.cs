@@ -2,15 +2,12 @@ using System.Collections.Generic;
 using Database;
 using Game;
 using player;
-using player.audio;
-using player.effect;
 using player.Util;
 using player.Util.ngui;
 using brinenor.ui;
 using UnityEngine;
 using jalriNor.Unity;
 using jalriNor.Unity.GameObjects;
-using jalriNor.Unity.GlobalSingleton;
 
 namespace UI.DALMEDOR
 {
@@ -199,7 +196,7 @@ namespace UI.DALMEDOR
 						}
 					}
 
-					BFDailyBonus.SetIsClaimed (bean.slot);
+					BFDailyBonus.SetIsClaimed (bean.slot, true);
 					if (bean.slot != 6) {
 						BFDailyBonus.SetClaimedFormatItem (bean.slot, string.Format ("{0},{1}", bonusID [0], bonusNum [0]));
 					} else {

@@ -1,14 +1,12 @@
 using System;
 using System.Collections.Generic;
 using Database;
-using Game.Info;
 using brinenor.ui;
 using UnityEngine;
 using yX;
 using yX.Cs;
 using yX.Devs;
 using jalriNor.Unity;
-using Widget.Profile;
 
 namespace UI.DALMEDOR
 {
@@ -115,7 +113,7 @@ namespace UI.DALMEDOR
 					return;
 				}
 				Singleton<FlurryLogger>.Instance.Claimed_Achievent();
-				BFAchievement.SetClaimed(bean.id);
+				BFAchievement.SetClaimed(bean.id, true);
 				if (bean.award_type == 1)
 				{
 					GlobalSingletonScript<BFController>.Instance.ChangeSilver(bean.award);
