@@ -49,9 +49,7 @@ public class BFProps
         {
             PlayerPrefs.SetInt(KEY_DOUBLE_ERNERGY, value ? 1 : 0);
             if (onChange != null) onChange();
-#if GAME_UI
             jalriNor.Unity.GlobalSingletonScript<brinenor.ui.DalmeDorManager>.Instance.GetPage<brinenor.ui.PageTopBar>().Refresh();
-#endif
         }
     }
 

@@ -58,10 +58,8 @@ namespace Database
                     if (parm > GetParm (id)) {
                         SetParm (id, Mathf.Min (parm, maxParm));
                         if (IsFullfill (id) && isFirstFulfill) {
-#if GAME_UI
                             brinenor.ui.DalmeDorManager.Instance.GetPage<brinenor.ui.PageTopBar> ().Refresh ();
                             AchivementMonitor.Instance.AddAchive (achive);
-#endif
                         }
                     }
                 }
@@ -83,10 +81,8 @@ namespace Database
                     if (GetParm (id) < maxParm) {
                         SetParm (id, Mathf.Min (maxParm, GetParm (id) + inc));
                         if (IsFullfill (id)) {
-#if GAME_UI
                             AchivementMonitor.Instance.AddAchive (achive);
                             brinenor.ui.DalmeDorManager.Instance.GetPage<brinenor.ui.PageTopBar> ().Refresh ();
-#endif
                         }
                     }
                 }

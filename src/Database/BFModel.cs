@@ -167,10 +167,8 @@ public class BFModel
         BFModel.LtoStartTimeTicks = -2;
         IsAdFree = true;
         LTOfferBean bean = jalriNor.Unity.GlobalSingletonScript<SdConfig>.Instance.shLtOffer.GetLtoBean();
-#if GAME_UI
         jalriNor.Unity.GlobalSingletonScript<BFController>.Instance.ChangeGold((int)(bean.gold), null, string.Empty);
         jalriNor.Unity.GlobalSingletonScript<BFController>.Instance.ChangeSilver((int)(bean.silver), string.Empty);
-#endif
         BFProfile.AddProfile(bean.item1);
         BFProfile.AddProfile(bean.item2);
         Singleton<FlurryLogger>.Instance.LimitedOffer_Purchased();

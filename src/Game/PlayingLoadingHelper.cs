@@ -4,6 +4,7 @@ using brinenor.scene;
 using UI.DALMEDOR;
 using zalderel.cenima;
 using yX.Cs;
+using UnityEngine;
 using jalriNor.Unity;
 using System.Collections;
 using DG.Tweening;

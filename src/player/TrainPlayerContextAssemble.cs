@@ -25,6 +25,21 @@ namespace Player
             return new TrainFightCallback();
         }
 
+        /// <summary>
+        /// back on the main menu: the two fighters stand at their start points again and spar.
+        /// </summary>
+        public void OnFinished()
+        {
+            GameContext game = GameContext.Instance;
+            PlayerInitPosition initPosition = SingletonComponent<PlayerInitPosition>.Instance;
+            GameObjectHelper.SetPos2Rot(game.context1.transform, initPosition.player1);
+            GameObjectHelper.SetPos2Rot(game.context2.transform, initPosition.player2);
+            game.ResetModelPosition();
+            game.context1.movement.isEnable = true;
+            game.context2.movement.isEnable = true;
+            GameLoop.Instance.isGameStart = true;
+        }
+
         protected override AbsUFCBehaviorTree NewPlayerAI(GameObject go)
         {
             return go.AddComponent<AIBoxerBehaviorTree>();
