@@ -7,6 +7,7 @@ namespace Host
     public static class Scenes
     {
         public const string First = "Launch";
+        const string Main = "Main";
         const string Playing = "Playing";
 
         public static void Build(string scene)
@@ -16,16 +17,24 @@ namespace Host
                 case First:
                     Add(new GameObject("GameLaunch"), "Game.GameLaunch");
                     break;
+                case Main:
+                    // the sparring fighters' start points, the menu's models and cameras, the skill page's stand points
+                    View("Prefabs/Scenes/PlayerInitPosition");
+                    MainCamera(View("Prefabs/Scenes/Main/MainPageContext"), "cam_main_page");
+                    View("Prefabs/Scenes/Main/OutCameraManager");
+                    View("Prefabs/Scenes/Main/PlaySkillHelper");
+                    Add(new GameObject("PlayerDistance"), "Player.PlayerDistance");
+                    break;
                 case Playing:
                     // the arena's parent (SceneInit), the fighters' start points, the fight's cameras, the round girl
                     new GameObject("SceneEntities");
-                    View("Prefabs/Scenes/Playing/PlayerInitPosition");
-                    View("Prefabs/Scenes/Playing/ThirdPersonCamera");
+                    View("Prefabs/Scenes/PlayerInitPosition");
+                    MainCamera(View("Prefabs/Scenes/Playing/ThirdPersonCamera"), "main_camera");
                     View("Prefabs/Scenes/Playing/PreFightCamera");
                     View("Prefabs/Scenes/Playing/ShowGirl");
                     Add(new GameObject("PlayerDistance"), "Player.PlayerDistance");
                     Add(new GameObject("FingerGestureInput"), "FingerGestureInput");
-                    Add(new GameObject("LightPillarInfo"), "LightPillarInfo");
+                    View("Prefabs/Scenes/Playing/LightPillarInfo");
                     break;
             }
         }
@@ -40,6 +49,12 @@ namespace Host
                 return null;
             }
             return go.AddComponent(t);
+        }
+
+        /// The scene's camera that Camera.main answers (tagged MainCamera in the scene).
+        static void MainCamera(GameObject go, string path)
+        {
+            if (go != null) go.transform.Find(path).gameObject.tag = "MainCamera";
         }
 
         /// Builds a scene object that has children from its view; one naming a class not in the build yet is said and skipped.

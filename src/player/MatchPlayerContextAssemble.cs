@@ -11,6 +11,11 @@ namespace Player
     /// </summary>
     public class MatchPlayerContextAssemble : PlayerContextAssemble
     {
+        protected override bool IsPlayerFighting
+        {
+            get { return true; }
+        }
+
         protected override PlayerBean PlayerBean
         {
             get { return Database.BFPlayer.ToPlayerBean(); }

@@ -12,6 +12,10 @@ namespace Player
     {
         public const string PlayerPrefab = "Prefabs/Player/player";
 
+        /// <summary>
+        /// whether context1 is the player's (a match) or both fighters are the AI's (sparring).
+        /// </summary>
+        protected abstract bool IsPlayerFighting { get; }
         protected abstract PlayerBean PlayerBean { get; }
         protected abstract PlayerBean EnemyBean { get; }
         protected abstract IFightCallback NewFightCallback();
@@ -39,15 +43,15 @@ namespace Player
             game.context2.playerSkills.InitSkill(game.context2.playerBean);
         }
 
-        private PlayerContext NewContext(Transform initPosition, PlayerBean bean, bool isPlayer)
+        private PlayerContext NewContext(Transform initPosition, PlayerBean bean, bool first)
         {
             GameObject go = GameObjectHelper.Initiate(PlayerPrefab);
-            go.name = isPlayer ? R.LayerName.player : R.LayerName.enemy;
+            go.name = first ? R.LayerName.player : R.LayerName.enemy;
             GameObjectHelper.SetPos2Rot(go.transform, initPosition);
-            GameObjectHelper.SetLayer(go.transform, isPlayer ? R.LayerName.player : R.LayerName.enemy, true);
+            GameObjectHelper.SetLayer(go.transform, go.name, true);
 
             PlayerContext context = go.GetComponent<PlayerContext>();
-            context.isPlayer = isPlayer;
+            context.isPlayer = first && IsPlayerFighting;
             context.playerBean = bean;
             context.movement = go.GetComponent<PlayerMovement>();
             context.playerSkills = go.GetComponent<PlayerSkills>();
@@ -61,10 +65,10 @@ namespace Player
             context.playerHealth = new PlayerHealth(context, null, context.playerSkills.AddStamina);
 
             PlayerColliders colliders = go.GetComponentInChildren<PlayerColliders>();
-            colliders.targetTag = isPlayer ? R.Tags.ColliderEnemy : R.Tags.ColliderPlayer;
+            colliders.targetTag = first ? R.Tags.ColliderEnemy : R.Tags.ColliderPlayer;
             foreach (GameObject hitCollider in colliders.hitColliders)
             {
-                hitCollider.tag = isPlayer ? R.Tags.ColliderPlayer : R.Tags.ColliderEnemy;
+                hitCollider.tag = first ? R.Tags.ColliderPlayer : R.Tags.ColliderEnemy;
             }
             return context;
         }

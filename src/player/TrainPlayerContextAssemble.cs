@@ -10,6 +10,11 @@ namespace Player
     /// </summary>
     public class TrainPlayerContextAssemble : PlayerContextAssemble
     {
+        protected override bool IsPlayerFighting
+        {
+            get { return false; }
+        }
+
         protected override PlayerBean PlayerBean
         {
             get { return Database.BFPlayer.ToPlayerBean(); }
