@@ -42,7 +42,8 @@ namespace Host
             Application.LoadLevel(Scenes.First);
         }
 
-        static void Run(string line)
+        /// Carries out one command of the start, as typed.
+        public static void Run(string line)
         {
             string[] w = line.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
             string arg = w.Length > 1 ? line.Substring(line.IndexOf(' ') + 1).Trim() : "";
