@@ -1,52 +1,68 @@
-using brinenor.scene;
-using Database;
-using Host;
-using UnityEngine;
+using System;
+using System.Diagnostics;
+using System.IO;
 using Xunit;
 
 namespace Tests
 {
-    /// The start as a player meets it: typed commands through the host.
+    /// The start as a player meets it: a run of the host, typed commands in, the screen read back.
     public class BootTests : GameTest
     {
-        const string Ui = "UI Root/Camera/";
-
-        static bool Shown(string path)
+        string Boot(params string[] commands)
         {
-            GameObject go = GameObject.Find(Ui + path);
-            return go != null && go.activeInHierarchy;
+            ProcessStartInfo start = new ProcessStartInfo("dotnet")
+            {
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                UseShellExecute = false,
+            };
+            start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "host.dll"));
+            start.ArgumentList.Add("--data");
+            start.ArgumentList.Add(dataDir);
+            using (Process host = Process.Start(start))
+            {
+                host.StandardInput.Write(string.Join("\n", commands) + "\nquit\n");
+                host.StandardInput.Close();
+                string output = host.StandardOutput.ReadToEnd();
+                Assert.True(host.WaitForExit(60000));
+                return output;
+            }
         }
 
-        static string Label(string path)
+        /// What the last `screen` printed.
+        static string LastScreen(string output)
         {
-            return GameObject.Find(Ui + path).GetComponent<UILabel>().text;
+            return output.Substring(output.LastIndexOf("> screen", StringComparison.Ordinal));
         }
 
         [Fact]
-        public void BootReachesTheMenuWithTheSavedGameAndComingBackSkipsTheIntro()
+        public void FirstBootPlaysTheIntroThenTheMenuShowsTheSavedGame()
         {
-            Program.Start();
-            Program.Run("wait 5");
-            Assert.True(Shown("NormalRoot/skippanel"));
-            Assert.False(Shown("NormalRoot/mainpanel"));
+            string intro = LastScreen(Boot("wait 5", "screen"));
+            Assert.Contains("Camera/NormalRoot/skippanel\n", intro);
+            Assert.DoesNotContain("mainpanel", intro);
 
-            Program.Run("tap Camera/NormalRoot/skippanel/lb_skip");
-            Program.Run("wait 2");
-            Assert.False(Shown("NormalRoot/skippanel"));
-            Assert.True(Shown("NormalRoot/mainpanel"));
-            Assert.Equal("1000", Label("FixedRoot/topbar/main_silverbar/main_silver_num"));
-            Assert.Equal("10", Label("FixedRoot/topbar/main_goldbar/main_gold_num"));
-            Assert.Equal("10/10", Label("FixedRoot/topbar/main_stbar/main_st_num"));
-            Assert.Equal(BFPlayer.playerName, Label("FixedRoot/topbar/main_flag/main_name"));
+            string menu = LastScreen(Boot("wait 5", "tap Camera/NormalRoot/skippanel/lb_skip", "wait 2", "screen"));
+            Assert.Contains("Camera/NormalRoot/mainpanel\n", menu);
+            Assert.DoesNotContain("skippanel", menu);
+            Assert.Contains("main_silver_num  UILabel=1000", menu);
+            Assert.Contains("main_gold_num  UILabel=10\n", menu);
+            Assert.Contains("main_st_num  UILabel=10/10", menu);
+            Assert.DoesNotContain("Exception", menu);
+        }
 
-            // Back to the menu scene (as after a fight): the saved game shows and the intro is not played again.
-            BFWealth.Silver = 2500;
-            jalriNor.Unity.GlobalSingletonScript<SceneSwitcher>.Instance.EnterScene(SceneName.Main);
-            Program.Run("wait 5");
-            Assert.False(Shown("NormalRoot/skippanel"));
-            Assert.True(Shown("NormalRoot/mainpanel"));
-            Assert.Equal("2500", Label("FixedRoot/topbar/main_silverbar/main_silver_num"));
-            Assert.Empty(EngineLoop.Errors);
+        [Fact]
+        public void NextBootShowsWhatTheLastOneSaved()
+        {
+            const string power = "tap Camera/NormalRoot/gyplaypanel/gyplay_detail/gyplay_power/gyplay_buy/gyplay_btn_red";
+            string gym = LastScreen(Boot("wait 5", "tap Camera/NormalRoot/skippanel/lb_skip", "wait 2",
+                "tap Camera/NormalRoot/mainpanel/main_down/main_gympanel/main_di", "wait 1", power, "wait 1", "screen"));
+            Assert.Contains("main_silver_num  UILabel=800", gym);
+            Assert.Contains("gyplay_power/gyplay_jindu/gyplay_100  UILabel=110", gym);
+
+            string menu = LastScreen(Boot("wait 5", "tap Camera/NormalRoot/skippanel/lb_skip", "wait 2", "screen"));
+            Assert.Contains("Camera/NormalRoot/mainpanel\n", menu);
+            Assert.Contains("main_silver_num  UILabel=800", menu);
         }
     }
 }

@@ -34,6 +34,8 @@ namespace Tests
                     for (Type b = t.BaseType; b != null; b = b.BaseType)
                         if (b.IsGenericType && !b.ContainsGenericParameters && b.GetGenericTypeDefinition() == typeof(jalriNor.Unity.GlobalSingletonScript<>))
                             b.GetField("isInit", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
+            // The data sheets load once a run, with the global SdConfig.
+            typeof(SdConfig).GetField("isInit", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, false);
         }
 
         /// Runs frames until the condition holds, at most the given seconds.

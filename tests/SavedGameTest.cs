@@ -12,8 +12,6 @@ namespace Tests
 
         protected SavedGameTest()
         {
-            // The sheets load once a run of the game: a new test's player loads them again.
-            typeof(SdConfig).GetField("isInit", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
             config = SdConfig.Instance;
             config.Init();
             // BFProfile keeps the owned looks of the last saved game in memory: forget them with that game.
