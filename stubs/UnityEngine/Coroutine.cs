@@ -77,6 +77,7 @@ namespace UnityEngine
                     Stop();
                     return;
                 }
+                if (done) return;
                 if (!more)
                 {
                     stack.Pop();

@@ -1,0 +1,169 @@
+using brinenor.scene;
+using Database;
+using Game;
+using jalriNor.Unity;
+using Player;
+using player;
+using playerstate;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    /// The Playing scene entered as the game does, with the two real fighters: the player (context1) and the opponent.
+    public class FightTests : PageTest
+    {
+        static PlayerContext Player1 { get { return GameContext.Instance.context1; } }
+        static PlayerContext Enemy { get { return GameContext.Instance.context2; } }
+
+        /// Enters the fight from the menu's quick play and runs to the bell: the round begins.
+        void EnterFight(int rounds = 1, int seconds = 60)
+        {
+            BFTutorial.Finish();
+            EngineLoop.SceneBuilder = Host.Scenes.Build;
+            GlobalData.Instance.ResetLevelData(rounds, seconds, config.shPlayer.GetBean("p01"));
+            GlobalSingletonScript<SceneSwitcher>.Instance.EnterScene(SceneName.Play);
+            Assert.True(RunUntil(() => GameLoop.Instance.isGameStart, 60));
+        }
+
+        /// Both AIs off and the fighters a blow apart, the opponent in the given state.
+        void Face(PlayerState enemyState)
+        {
+            GameContext.Instance.AIPlayer.on = GameContext.Instance.AIEnemy.on = false;
+            RunUntil(() => Player1.CurrentStateKey == PlayerState.Ready && Enemy.CurrentStateKey == PlayerState.Ready, 3);
+            Enemy.transform.position = Player1.transform.position + Player1.transform.forward * 1.5f;
+            Enemy.stateSystem.machine.ChangeState(enemyState);
+        }
+
+        /// The player's jab, run until it has landed or missed.
+        int Jab()
+        {
+            int hp = Enemy.playerHealth.CurrentHealth;
+            Assert.True(Player1.playerController.Input(InputSignal.Attack, AnimParam.attack_jab_left));
+            EngineLoop.Run(0.7f);
+            return hp - Enemy.playerHealth.CurrentHealth;
+        }
+
+        [Fact]
+        public void InputIsRefusedBeforeTheRoundWhenItsQueueIsFullOrFiltered()
+        {
+            EnterFight();
+            GameLoop.Instance.isGameStart = false;
+            Assert.False(Player1.playerController.Input(InputSignal.Attack, AnimParam.attack_jab_left));
+            GameLoop.Instance.isGameStart = true;
+            Assert.True(Player1.playerController.Input(InputSignal.Attack, AnimParam.attack_jab_left));
+            Assert.False(Player1.playerController.Input(InputSignal.Attack, AnimParam.attack_hook_left));
+            EngineLoop.Frame();
+            Player1.playerController.filterInput = InputSignal.Defence;
+            Assert.False(Player1.playerController.Input(InputSignal.Attack, AnimParam.attack_jab_left));
+            Assert.True(Player1.playerController.Input(InputSignal.Defence));
+        }
+
+        [Fact]
+        public void AJabInReachHurtsTheGuardLetsAFifthThroughAndADodgeMisses()
+        {
+            EnterFight();
+            Face(PlayerState.Ready);
+            int harm = Mathf.RoundToInt(Player1.playerSkills.GetUpgradeBean(AnimParam.attack_jab_left).harm);
+            Assert.Equal(harm, Jab());
+
+            Face(PlayerState.Defence);
+            Assert.Equal(Mathf.Max(1, Mathf.RoundToInt(harm * MatchFightCallback.GuardFactor)), Jab());
+
+            Face(PlayerState.Dodge);
+            Assert.Equal(0, Jab());
+            Assert.True(Enemy.isPlayerDodgeSuccess);
+
+            Face(PlayerState.Ready);
+            Enemy.transform.position = Player1.transform.position + Player1.transform.forward * 3f;
+            Assert.Equal(0, Jab());
+        }
+
+        [Fact]
+        public void AKnockOutEndsTheRoundThroughTheJudge()
+        {
+            EnterFight();
+            Face(PlayerState.Ready);
+            Enemy.playerHealth.CurrentHealth = 1;
+            Jab();
+            Assert.True(GameLoop.Instance.isGameOver);
+            Assert.True(RunUntil(() => GlobalData.Instance.curRound == 1, 5));
+            Assert.Equal(1, GlobalData.Instance.playerPoint);
+            Assert.Equal(0, GlobalData.Instance.enemyPoint);
+        }
+
+        [Fact]
+        public void ATimeOutGoesToTheHigherShareOfHealth()
+        {
+            EnterFight(3, 5);
+            GameContext.Instance.AIPlayer.on = GameContext.Instance.AIEnemy.on = false;
+            Player1.playerHealth.CurrentHealth = Player1.playerBean.health / 2;
+            Enemy.playerHealth.CurrentHealth = Enemy.playerBean.health / 2 + 10;
+            Assert.True(RunUntil(() => GameJudge.Instance.isTimeout, 10));
+            Assert.True(RunUntil(() => GlobalData.Instance.curRound == 1, 5));
+            Assert.Equal(0, GlobalData.Instance.playerPoint);
+            Assert.Equal(1, GlobalData.Instance.enemyPoint);
+        }
+
+        [Fact]
+        public void MpChargesTheSkillSlotsAndASlotReleasesItsSkill()
+        {
+            EnterFight();
+            Face(PlayerState.Ready);
+            Player1.playerSkills.InitSkill(new[] { "ragepunch_1", "clinch_1" });
+            Assert.False(Player1.playerSkills.ReleaseSkill(0));
+            int cost = Player1.playerSkills.slots[0].bean.cost_mp;
+            for (int i = 0; i < cost; i++) Player1.playerHealth.AddMP(1);
+            Assert.True(Player1.playerSkills.slots[0].IsReleasable);
+            Assert.True(Player1.playerSkills.ReleaseSkill(0));
+            Assert.False(Player1.playerSkills.slots[0].IsReleasable);
+            EngineLoop.Frame();
+            Assert.Equal(PlayerState.RagePunch, Player1.CurrentStateKey);
+        }
+
+        [Fact]
+        public void TheAIAttacksInReachAfterItsCoolDownAndLeapsBackWhenHitTooOften()
+        {
+            EnterFight();
+            Face(PlayerState.Ready);
+            AbsUFCBehaviorTree ai = GameContext.Instance.AIEnemy;
+            ai.on = true;
+            Enemy.playerSkills.Reset();
+            ai.UpdateAI();
+            EngineLoop.Frame();
+            Assert.Equal(PlayerState.Attacking, Enemy.CurrentStateKey);
+            Enemy.stateSystem.machine.ChangeState(PlayerState.Ready);
+            ai.UpdateAI();
+            EngineLoop.Frame();
+            Assert.Equal(PlayerState.Ready, Enemy.CurrentStateKey);
+            EngineLoop.Run(1f);
+            Enemy.playerSkills.Reset();
+            ai.UpdateAI();
+            EngineLoop.Frame();
+            Assert.Equal(PlayerState.Attacking, Enemy.CurrentStateKey);
+            Enemy.stateSystem.machine.ChangeState(PlayerState.Ready);
+
+            Enemy.transform.position = Player1.transform.position + Player1.transform.forward * 0.8f;
+            Enemy.strategy.attackNum = 0;
+            Enemy.strategy.hittedNum = 2;
+            ai.UpdateAI();
+            EngineLoop.Frame();
+            Assert.Equal(PlayerState.Leap, Enemy.CurrentStateKey);
+        }
+
+        [Fact]
+        public void ARoundBetweenTheTwoFightersEndsWithAWinnerAndItsPoint()
+        {
+            EnterFight();
+            int hp = Enemy.playerHealth.CurrentHealth;
+            for (int i = 0; i < 2400 && GlobalData.Instance.curRound == 0; i++)
+            {
+                if (i % 40 == 0) SingletonComponent<FingerGestureInput>.Instance.BtnTap();
+                EngineLoop.Frame();
+            }
+            Assert.Equal(1, GlobalData.Instance.curRound);
+            Assert.Equal(1, GlobalData.Instance.playerPoint + GlobalData.Instance.enemyPoint);
+            Assert.True(Enemy.playerHealth.CurrentHealth < hp);
+        }
+    }
+}
