@@ -1,10 +1,7 @@
 using Config;
-using Mask;
 using player;
-using AlmetraRts;
 using UnityEngine;
 using jalriNor.Async;
-using jalriNor.Util;
 
 public class PlayerBloodBarManager : SingletonComponent<PlayerBloodBarManager>
 {

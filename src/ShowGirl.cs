@@ -51,6 +51,6 @@ public class ShowGirl : SingletonComponent<ShowGirl>
         {
             model.SetActive(false);
         }
-        DalmeDorManager.Instance.Show<PageGamePlay>(true);
+        DalmeDorManager.Instance.ForceShow<PageGamePlay>(true, true);
     }
 }

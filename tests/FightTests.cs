@@ -79,6 +79,41 @@ namespace Tests
             Assert.Equal(0, Jab());
         }
 
+        /// A drag of the mouse across the screen, as the start's swipe.
+        static void Swipe(Vector3 dir)
+        {
+            Vector3 from = new Vector3(Screen.width / 2f, Screen.height / 2f, 0) - dir * Screen.height / 3f;
+            Input.mousePosition = from;
+            Input.Press(KeyCode.Mouse0);
+            for (int i = 1; i <= 4; i++)
+            {
+                EngineLoop.Frame();
+                Input.mousePosition = from + dir * (Screen.height * 2f / 3f * i / 4f);
+            }
+            Input.Release(KeyCode.Mouse0);
+            EngineLoop.Frame();
+            EngineLoop.Frame();
+        }
+
+        [Fact]
+        public void SwipesThrowHooksUppercutsAndKicksOrDodge()
+        {
+            EnterFight();
+            Face(PlayerState.Ready);
+            Swipe(Vector3.right);
+            Assert.Equal(PlayerState.Attacking, Player1.CurrentStateKey);
+            Assert.StartsWith("attack_hook_", Player1.lastAttackAction);
+            EngineLoop.Run(1.2f);
+            Swipe(Vector3.up);
+            Assert.StartsWith("attack_uppercut_", Player1.lastAttackAction);
+            EngineLoop.Run(1.2f);
+            Swipe(Vector3.down);
+            Assert.StartsWith("attack_upperkick_", Player1.lastAttackAction);
+            EngineLoop.Run(1.2f);
+            Swipe(Vector3.left);
+            Assert.Equal(PlayerState.Dodge, Player1.CurrentStateKey);
+        }
+
         [Fact]
         public void AKnockOutEndsTheRoundThroughTheJudge()
         {
@@ -103,6 +138,21 @@ namespace Tests
             Assert.True(RunUntil(() => GlobalData.Instance.curRound == 1, 5));
             Assert.Equal(0, GlobalData.Instance.playerPoint);
             Assert.Equal(1, GlobalData.Instance.enemyPoint);
+        }
+
+        [Fact]
+        public void ContinuingAfterARoundBringsTheRoundGirlAndTheNextRoundAtFullHealth()
+        {
+            EnterFight(3, 5);
+            GameContext.Instance.AIPlayer.on = GameContext.Instance.AIEnemy.on = false;
+            Player1.playerHealth.CurrentHealth = 10;
+            Assert.True(RunUntil(() => GlobalData.Instance.curRound == 1, 10));
+            Assert.True(RunUntil(() => manager.GetPage<UI.DALMEDOR.PageSkip>().IsShow, 10));
+            Tap(manager.GetPage<UI.DALMEDOR.PageSkip>(), "lb_tap_continue");
+            Assert.False(ShowGirl.Instance.isEnd);
+            Assert.True(RunUntil(() => GameLoop.Instance.isGameStart, 20));
+            Assert.Equal(Player1.playerBean.health, Player1.playerHealth.CurrentHealth);
+            Assert.Equal("ROUND 2", manager.GetPage<UI.DALMEDOR.PageGamePlay>().panelTrans.Find("gameplay_round/round_num").GetComponent<UILabel>().text);
         }
 
         [Fact]
