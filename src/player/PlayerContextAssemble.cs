@@ -70,6 +70,11 @@ namespace Player
             {
                 hitCollider.tag = first ? R.Tags.ColliderPlayer : R.Tags.ColliderEnemy;
             }
+            if (first)
+            {
+                // the player's own looks; an opponent's sheet row names none
+                go.GetComponentInChildren<PlayerDecor>().SetAll(bean);
+            }
             return context;
         }
     }
