@@ -202,6 +202,20 @@ namespace Tests
         }
 
         [Fact]
+        public void TheMenuSparsTwoFightersOfTheAIWhoseBlowsDoNoHarm()
+        {
+            BFTutorial.Finish();
+            EngineLoop.SceneBuilder = Host.Scenes.Build;
+            GlobalSingletonScript<SceneSwitcher>.Instance.EnterScene(SceneName.Main);
+            Assert.True(RunUntil(() => GameContext.Instance.context2 != null && GameContext.Instance.AIEnemy.on, 30));
+            Assert.False(Player1.isPlayer || Enemy.isPlayer);
+            Assert.Same(Enemy, Player1.opponent);
+            Assert.IsType<TrainFightCallback>(Enemy.stateSystem.customFightCallbackImpl);
+            Assert.Equal(0, Enemy.stateSystem.SufferDamage(AnimParam.attack_jab_left));
+            Assert.Equal(PlayerState.Ready, Enemy.CurrentStateKey);
+        }
+
+        [Fact]
         public void ARoundBetweenTheTwoFightersEndsWithAWinnerAndItsPoint()
         {
             EnterFight();
