@@ -10,14 +10,21 @@ namespace Player.state
     /// </summary>
     public class AggressorSubmissionFinished : ZALDERELAnimationState
     {
-        public AggressorSubmissionFinished(PlayerStateSystem system) : base(system)
+        private readonly string upAction;
+
+        public AggressorSubmissionFinished(PlayerStateSystem system) : this(system, AnimParam.attack_ground_up_move)
         {
+        }
+
+        protected AggressorSubmissionFinished(PlayerStateSystem system, string upAction) : base(system)
+        {
+            this.upAction = upAction;
         }
 
         public override void Enter(object[] args)
         {
             base.Enter(args);
-            PlayAction(AnimParam.attack_ground_up_move);
+            PlayAction(upAction);
         }
 
         public override void Update()
