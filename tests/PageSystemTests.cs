@@ -121,5 +121,27 @@ namespace Tests
             Assert.Same(a, b.LastPage);
             Assert.Same(a, manager.CurrentPage);
         }
+
+        [Fact]
+        public void EveryPageOfTheMenuSceneIsBuiltFromItsView()
+        {
+            EngineLoop.SceneBuilder = Host.Scenes.Build;
+            GlobalSingletonScript<brinenor.scene.SceneSwitcher>.Instance.EnterScene(brinenor.scene.SceneName.Main);
+            Assert.True(RunUntil(() => Game.GlobalData.Instance.isFirstLoadingFinished, 60));
+            System.Reflection.MethodInfo getPage = typeof(DalmeDorManager).GetMethod("GetPage");
+            int built = 0;
+            foreach (System.Type type in typeof(PageMain).Assembly.GetTypes())
+            {
+                // The fight's page and its debug dialog stand on the fighters of the Playing scene.
+                if (type.IsAbstract || !typeof(AbsPage).IsAssignableFrom(type) || type.GetConstructor(System.Type.EmptyTypes) == null
+                    || type == typeof(PageGamePlay) || type == typeof(DialogAnimationTest))
+                    continue;
+                AbsPage page = (AbsPage)getPage.MakeGenericMethod(type).Invoke(manager, null);
+                Assert.True(page.panelTrans != null, type.Name);
+                built++;
+            }
+            Assert.True(built > 30);
+            Assert.Empty(EngineLoop.Errors);
+        }
     }
 }
