@@ -1,21 +1,14 @@
-// Stand-in for the MLSpace ragdoll asset (RagdollManagerHum): remembers whether the body has gone limp; a blend
-// back to the animator plays the named state.
+// Stand-in for the MLSpace ragdoll asset's humanoid RagdollManagerHum: a RagdollManager whose blend back to the
+// animator plays the named state.
 using UnityEngine;
 
 namespace MLSpace
 {
-    public class RagdollManagerHum : MonoBehaviour
+    public class RagdollManagerHum : RagdollManager
     {
-        public bool isRagdoll { get; private set; }
-
-        public void StartRagdoll()
-        {
-            isRagdoll = true;
-        }
-
         public void BlendToMecanim(string stateName)
         {
-            isRagdoll = false;
+            BlendToMecanim();
             Animator animator = GetComponentInParent<Animator>() ?? transform.root.gameObject.GetComponentInChildren<Animator>();
             if (animator != null)
             {

@@ -19,6 +19,7 @@ namespace UnityEngine
     public class AnimationClip : Object
     {
         public float length;
+        public WrapMode wrapMode;
         public readonly List<AnimationEvent> events = new List<AnimationEvent>();
         public void AddEvent(AnimationEvent e) { events.Add(e); }
     }

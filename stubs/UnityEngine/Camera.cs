@@ -24,6 +24,15 @@ namespace UnityEngine
             return new Vector3((v.x / w + 1) * 0.5f * Screen.width, (v.y / h + 1) * 0.5f * Screen.height, v.z);
         }
 
+        /// The ray from the camera through a point in pixels of the screen.
+        public Ray ScreenPointToRay(Vector3 p)
+        {
+            float h = orthographic ? orthographicSize : (float)System.Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+            Vector3 v = new Vector3((p.x / Screen.width * 2 - 1) * h * Screen.width / Screen.height, (p.y / Screen.height * 2 - 1) * h, 1f);
+            if (orthographic) return new Ray(transform.TransformPoint(new Vector3(v.x, v.y, 0f)), transform.forward);
+            return new Ray(transform.position, transform.TransformDirection(v));
+        }
+
         /// The first enabled camera tagged MainCamera.
         public static Camera main
         {

@@ -12,6 +12,15 @@ namespace UnityEngine
             return System.Array.IndexOf(names, name);
         }
 
+        /// The mask of the named layers; a name that is no layer adds nothing.
+        public static int GetMask(params string[] layerNames)
+        {
+            int mask = 0;
+            foreach (string n in layerNames)
+                if (NameToLayer(n) >= 0) mask |= 1 << NameToLayer(n);
+            return mask;
+        }
+
         public static string LayerToName(int layer)
         {
             return layer >= 0 && layer < names.Length ? names[layer] : "";

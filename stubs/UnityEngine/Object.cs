@@ -73,6 +73,7 @@ namespace UnityEngine
         public bool active { get { return go.active; } set { go.active = value; } }
         public Renderer renderer { get { return go.GetComponent<Renderer>(); } }
         public Camera camera { get { return go.GetComponent<Camera>(); } }
+        public Animation animation { get { return go.GetComponent<Animation>(); } }
         public T GetComponent<T>() { return go.GetComponent<T>(); }
         public Component GetComponent(Type t) { return go.GetComponent(t); }
         public Component GetComponent(string t) { return go.GetComponent(t); }
