@@ -60,24 +60,34 @@ public static class GameObjectHelper
         return AddButtonScript(child.gameObject, callback, type, clearColor);
     }
 
+    /// <summary>
+    /// 显示物体和它下面的所有物体；页面里被一起隐藏的父物体也显示出来（不打开关着的页面）
+    /// </summary>
     public static void UIShow(this GameObject go)
     {
-        go.SetActive(true);
+        go.SetActiveRecursively(true);
+        for (Transform p = go.transform.parent; p != null && !p.gameObject.activeSelf && p.GetComponent<UIPanel>() == null; p = p.parent)
+        {
+            p.gameObject.SetActive(true);
+        }
     }
 
     public static void UIShow(this Component c)
     {
-        c.gameObject.SetActive(true);
+        UIShow(c.gameObject);
     }
 
+    /// <summary>
+    /// 隐藏物体和它下面的所有物体
+    /// </summary>
     public static void UIHide(this GameObject go)
     {
-        go.SetActive(false);
+        go.SetActiveRecursively(false);
     }
 
     public static void UIHide(this Component c)
     {
-        c.gameObject.SetActive(false);
+        c.gameObject.SetActiveRecursively(false);
     }
 
     /// <summary>

@@ -64,5 +64,19 @@ namespace Tests
             Assert.Contains("Camera/NormalRoot/mainpanel\n", menu);
             Assert.Contains("main_silver_num  UILabel=800", menu);
         }
+
+        [Fact]
+        public void NewPlayersCareerCardsShowOnlyWhatTheirStateSays()
+        {
+            string career = LastScreen(Boot("wait 5", "tap Camera/NormalRoot/skippanel/lb_skip", "wait 2",
+                "tap Camera/NormalRoot/mainpanel/main_down/main_careerpanel/main_di", "wait 2", "screen"));
+            Assert.Contains("Table/00/item/lb_champion  UILabel=[ffd300]1/4[-] QUALIFYING", career);
+            Assert.Contains("Table/00/item/champion_ship/btn_leaderboard", career);
+            Assert.DoesNotContain("Table/01/item/champion_ship", career);
+            Assert.DoesNotContain("Table/02/item/vs_name", career);
+            Assert.DoesNotContain("btn_reward", career);
+            // The tutor page waits for the tutorial fight: none of its steps' widgets stand on the menu.
+            Assert.DoesNotContain("tutor/gesture", career);
+        }
     }
 }
