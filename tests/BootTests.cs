@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using UnityEngine;
 using Xunit;
 
 namespace Tests
@@ -77,6 +78,21 @@ namespace Tests
             Assert.DoesNotContain("btn_reward", career);
             // The tutor page waits for the tutorial fight: none of its steps' widgets stand on the menu.
             Assert.DoesNotContain("tutor/gesture", career);
+        }
+
+        [Fact]
+        public void AchievementFinishedOnTheMenuPopsUpAndDotsTheTrophy()
+        {
+            BFController.isInit = false;
+            Host.Program.Start();
+            foreach (string command in new[] { "wait 5", "tap Camera/NormalRoot/skippanel/lb_skip", "wait 2" }) Host.Program.Run(command);
+            // Five seconds short of WARMING UP's ten minutes on the menu.
+            Database.BFAchievement.SetParm(1, 595);
+            UI.DALMEDOR.PageAchivePopup popup = brinenor.ui.DalmeDorManager.Instance.GetPage<UI.DALMEDOR.PageAchivePopup>();
+            Assert.True(RunUntil(() => popup.IsShow, 12f));
+            Assert.Equal("WARMING UP", popup.panelTrans.FindComponent<UILabel>("achievement_popup_win3matches33").text);
+            Transform topBar = brinenor.ui.DalmeDorManager.Instance.GetPage<brinenor.ui.PageTopBar>().panelTrans;
+            Assert.True(topBar.Find("main_achievement/main_red_cion").gameObject.activeInHierarchy);
         }
     }
 }

@@ -128,6 +128,7 @@ namespace Game
             base.OnFinished();
 
             GlobalSingletonScript<GlobalData>.Instance.isFirstLoadingFinished = true;
+            GlobalSingletonScript<GlobalData>.Instance.isFirstGoMain = false;
             DoodlePlatform.PullServerTime();
 
             GlobalSingletonScript<brinenor.ui.DalmeDorManager>.Instance.CloseAll();
