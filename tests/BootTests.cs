@@ -52,6 +52,14 @@ namespace Tests
         }
 
         [Fact]
+        public void FirstBootsIntroEndsByItselfInTheMenu()
+        {
+            string menu = LastScreen(Boot("wait 15", "screen"));
+            Assert.Contains("Camera/NormalRoot/mainpanel\n", menu);
+            Assert.DoesNotContain("skippanel", menu);
+        }
+
+        [Fact]
         public void NextBootShowsWhatTheLastOneSaved()
         {
             const string power = "tap Camera/NormalRoot/gyplaypanel/gyplay_detail/gyplay_power/gyplay_buy/gyplay_btn_red";
