@@ -1,0 +1,67 @@
+using brinenor.scene;
+using Game;
+using jalriNor.Unity;
+using UI.DALMEDOR;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    public class MenuViewTests : PageTest
+    {
+        [Fact]
+        public void ShopShowsEachPacksAmountAndPrice()
+        {
+            PageInPurchase shop = manager.Show<PageInPurchase>(1);
+            for (int i = 0; i < 6; i++)
+            {
+                string pack = (i < 3 ? "shop_up/shop_" : "shop_down/shop_") + (i + 1);
+                Assert.Equal(PageInPurchase.goldNum[i].ToString(), shop.panelTrans.FindComponent<UILabel>("shop_gold/" + pack + "/shop_num").text);
+                Assert.Equal(PageInPurchase.silverNum[i].ToString(), shop.panelTrans.FindComponent<UILabel>("shop_coin/" + pack + "/shop_num").text);
+                Assert.Equal("$" + PageInPurchase.dollarNum[i], shop.panelTrans.FindComponent<UILabel>("shop_gold/" + pack + "/shop_price").text);
+                Assert.Equal("$" + PageInPurchase.dollarNum[i + 6], shop.panelTrans.FindComponent<UILabel>("shop_coin/" + pack + "/shop_price").text);
+            }
+        }
+
+        [Fact]
+        public void DailyBonusSlotsShowTheirDays()
+        {
+            DialogDailyBonus daily = manager.Show<DialogDailyBonus>();
+            for (int i = 1; i <= 7; i++)
+                Assert.Equal("DAY " + i, daily.panelTrans.FindComponent<UILabel>("daily_day" + i + "/daily_day").text);
+        }
+
+        [Fact]
+        public void EachBoxingHitShakesTheSandbagAndTheModelPunches()
+        {
+            EngineLoop.SceneBuilder = Host.Scenes.Build;
+            GlobalSingletonScript<SceneSwitcher>.Instance.EnterScene(SceneName.Main);
+            Assert.True(RunUntil(() => GlobalData.Instance.isFirstLoadingFinished, 60));
+            PageSmallGame page = manager.Show<PageSmallGame>(1);
+            page.BeginGame();
+            UILabel score = page.panelTrans.FindComponent<UILabel>("gyplay1_detail/lb_score");
+            Animator model = SingletonComponent<MainPageContext>.Instance.uiPlayerModel.skillAnimator.animatorController.mAnimator;
+            string last = score.text;
+            int hits = 0;
+            for (int i = 0; i < 450 && page.isGameBegin; i++)
+            {
+                if (i % 3 == 0)
+                {
+                    Tap(page, "gyplay1_gy2/left_screen");
+                    Tap(page, "gyplay1_gy2/right_screen");
+                }
+                if (score.text != last)
+                {
+                    last = score.text;
+                    hits++;
+                    AnimatorStateInfo state = model.GetCurrentAnimatorStateInfo(0);
+                    Assert.True(state.IsName("attack_jab_left") || state.IsName("attack_hook_left") || state.IsName("attack_hook_right"));
+                    Assert.True(OutCameraManager.Instance.particleSandbag.isPlaying);
+                }
+                EngineLoop.Frame();
+            }
+            Assert.True(hits > 3);
+            Assert.Empty(EngineLoop.Errors);
+        }
+    }
+}
