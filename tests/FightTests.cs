@@ -128,6 +128,28 @@ namespace Tests
         }
 
         [Fact]
+        public void AfterAKnockOutTheNextRoundCountsDownFromThreeAndTheAIForgetsAndTheTapHurts()
+        {
+            EnterFight(3);
+            Face(PlayerState.Ready);
+            Jab();
+            Enemy.playerHealth.CurrentHealth = 1;
+            Jab();
+            Assert.True(Enemy.strategy.hittedNum > 0);
+            Assert.True(RunUntil(() => manager.GetPage<UI.DALMEDOR.PageSkip>().IsShow, 15));
+            Tap(manager.GetPage<UI.DALMEDOR.PageSkip>(), "lb_tap_continue");
+            GameObject three = manager.GetPage<UI.DALMEDOR.PageGamePlay>().panelTrans.Find("gameplay_time/gameplay_3").gameObject;
+            Assert.True(RunUntil(() => three.activeInHierarchy, 20));
+            Assert.True(RunUntil(() => GameLoop.Instance.isGameStart, 10));
+            Assert.Equal(0, Enemy.strategy.hittedNum);
+            Face(PlayerState.Ready);
+            int hp = Enemy.playerHealth.CurrentHealth;
+            SingletonComponent<FingerGestureInput>.Instance.BtnTap();
+            EngineLoop.Run(0.7f);
+            Assert.True(Enemy.playerHealth.CurrentHealth < hp);
+        }
+
+        [Fact]
         public void ATimeOutGoesToTheHigherShareOfHealth()
         {
             EnterFight(3, 5);

@@ -143,5 +143,19 @@ namespace Tests
             Assert.True(built > 30);
             Assert.Empty(EngineLoop.Errors);
         }
+
+        [Fact]
+        public void TheGymsBoxingGameGoesOnWhileItsLastItemFalls()
+        {
+            EngineLoop.SceneBuilder = Host.Scenes.Build;
+            GlobalSingletonScript<brinenor.scene.SceneSwitcher>.Instance.EnterScene(brinenor.scene.SceneName.Main);
+            Assert.True(RunUntil(() => Game.GlobalData.Instance.isFirstLoadingFinished, 60));
+            manager.Show<PageTrain>();
+            Tap(manager.GetPage<PageTrain>(), "gyplay_dailytraining/gyplay_training2/gyplay_training1/gyplay_skillSlot2");
+            PageSmallGame game = manager.GetPage<PageSmallGame>();
+            UILabel qte = game.panelTrans.Find("gyplay1_detail/lb_qte_num").GetComponent<UILabel>();
+            Assert.True(RunUntil(() => qte.text == "10/10", 20));
+            Assert.True(game.isGameBegin);
+        }
     }
 }

@@ -57,6 +57,8 @@ namespace Game {
 			ResetModelPosition();
 			context1.playerSkills.Reset();
 			context2.playerSkills.Reset();
+			context1.strategy.Reset();
+			context2.strategy.Reset();
 			var pageGamePlay = brinenor.ui.DalmeDorManager.Instance.GetPage<UI.DALMEDOR.PageGamePlay>();
 
 			pageGamePlay.GetWidget<BtnGameLoop>().Reset();

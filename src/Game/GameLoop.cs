@@ -70,6 +70,7 @@ namespace Game {
             SingletonComponent<ThirdPersonCamera>.Instance.on = true;
             SingletonScript<GameContext>.Instance.AIPlayer.Ready();
             SingletonScript<GameContext>.Instance.AIEnemy.Ready();
+            SingletonComponent<FingerGestureInput>.Instance.on = true;
             
             if (!BFTutorial.IsFinished) {
                 ((AIBoxerBehaviorTree)SingletonScript<GameContext>.Instance.AIEnemy).attackBranch.enable = false;

@@ -45,14 +45,15 @@ namespace Util
                 while (!done && acc >= interval)
                 {
                     acc -= interval;
-                    curTime++;
-                    if (onTick != null) onTick(curTime, count);
-                    if (onEachTick != null) onEachTick(totAcc, curTime);
                     if (count >= 0 && curTime >= count)
                     {
                         done = true;
                         if (onDone != null) onDone();
+                        break;
                     }
+                    if (onTick != null) onTick(curTime, count);
+                    if (onEachTick != null) onEachTick(totAcc, curTime);
+                    curTime++;
                     if (interval <= 0) break;
                 }
             }
@@ -63,11 +64,11 @@ namespace Util
         public bool active = true;
 
         /// <summary>
-        /// 每interval秒一次，共count次（-1不停），每次调用onTick(第几次, 总次数)与onEachTick(累计时间, 第几次)，完成后onDone
+        /// 每interval秒一次，共count次（-1不停），第一次在下一帧，每次调用onTick(第几次，从0起, 总次数)与onEachTick(累计时间, 第几次)，最后一次再过interval后onDone
         /// </summary>
         public ITimeEvent Schedule(float interval, int count, TickCallback onTick, Action<float, int> onEachTick = null, Action onDone = null)
         {
-            var e = new TimeEvent { interval = interval, count = count, onTick = onTick, onEachTick = onEachTick, onDone = onDone };
+            var e = new TimeEvent { interval = interval, count = count, acc = interval, onTick = onTick, onEachTick = onEachTick, onDone = onDone };
             events.Add(e);
             return e;
         }
