@@ -36,7 +36,7 @@ namespace Tests
         {
             EngineLoop.SceneBuilder = Host.Scenes.Build;
             GlobalSingletonScript<SceneSwitcher>.Instance.EnterScene(SceneName.Main);
-            Assert.True(RunUntil(() => GlobalData.Instance.isFirstLoadingFinished, 60));
+            Assert.True(RunUntil(() => manager.GetPage<PageMain>().IsShow, 60));
             PageSmallGame page = manager.Show<PageSmallGame>(1);
             page.BeginGame();
             UILabel score = page.panelTrans.FindComponent<UILabel>("gyplay1_detail/lb_score");

@@ -149,7 +149,8 @@ namespace Tests
         {
             EngineLoop.SceneBuilder = Host.Scenes.Build;
             GlobalSingletonScript<brinenor.scene.SceneSwitcher>.Instance.EnterScene(brinenor.scene.SceneName.Main);
-            Assert.True(RunUntil(() => Game.GlobalData.Instance.isFirstLoadingFinished, 60));
+            // The first start's intro ends on the menu.
+            Assert.True(RunUntil(() => manager.GetPage<PageMain>().IsShow, 60));
             manager.Show<PageTrain>();
             Tap(manager.GetPage<PageTrain>(), "gyplay_dailytraining/gyplay_training2/gyplay_training1/gyplay_skillSlot2");
             PageSmallGame game = manager.GetPage<PageSmallGame>();
