@@ -172,6 +172,63 @@ namespace Tests
         }
 
         [Fact]
+        public void TheGuardAndSkillButtonsShowWhenTheRoundBegins()
+        {
+            EnterFight();
+            Transform panel = manager.GetPage<UI.DALMEDOR.PageGamePlay>().panelTrans;
+            Assert.True(panel.Find("gameplay_defence").gameObject.activeInHierarchy);
+            Assert.True(panel.Find("gameplay_skill/gameplay_skill_1/gameplay_skill_active").gameObject.activeInHierarchy);
+        }
+
+        [Fact]
+        public void ALeapMovesTheFighterByItsRowOfTheMoveSheet()
+        {
+            EnterFight();
+            Face(PlayerState.Ready);
+            Vector3 from = Player1.transform.position;
+            Assert.True(Player1.playerController.Input(InputSignal.Leap, PlayerDirection.BACK));
+            Assert.True(RunUntil(() => Player1.CurrentStateKey == PlayerState.Leap, 1));
+            Assert.True(RunUntil(() => Player1.CurrentStateKey == PlayerState.Ready, 3));
+            Assert.Equal(0.8f, Vector3.Distance(from, Player1.transform.position), 2);
+        }
+
+        /// The player's clinch_2 takedown of the opponent, run until the player is on top.
+        UISlider TakeDown()
+        {
+            EnterFight();
+            Face(PlayerState.Ready);
+            GameContext.Instance.clinchSignal = InputSignal.Clinch2;
+            Player1.stateSystem.OnClinchTakeDown(false);
+            Assert.True(RunUntil(() => Player1.CurrentStateKey == PlayerState.AggressorSubmissionReady, 5));
+            return manager.GetPage<UI.DALMEDOR.PageGamePlay>().panelTrans.Find("ground_submission_2_player/slider").GetComponent<UISlider>();
+        }
+
+        [Fact]
+        public void GroundPunchesFillTheEnergyAndAFullBarStartsTheGroundSkill()
+        {
+            UISlider energy = TakeDown();
+            float before = energy.value;
+            Assert.True(Player1.playerController.Input(InputSignal.AggressorClinchAttack));
+            EngineLoop.Run(1.2f);
+            Assert.True(energy.value > before);
+            energy.value = 0.99f;
+            Assert.True(Player1.playerController.Input(InputSignal.AggressorClinchAttack));
+            Assert.True(RunUntil(() => Player1.CurrentStateKey == PlayerState.GroundSkillA, 2));
+        }
+
+        [Fact]
+        public void AHoldOfTheGroundSkillThatEmptiesTheHealthKnocksOut()
+        {
+            TakeDown();
+            Player1.stateSystem.machine.ChangeState(PlayerState.GroundSkillA);
+            Assert.True(RunUntil(() => manager.GetPage<UI.DALMEDOR.PageGamePlay>().panelTrans.Find("ground_skill_aggresor_qte1/btn_icon").gameObject.activeInHierarchy, 3));
+            Enemy.playerHealth.CurrentHealth = 1;
+            Tap(manager.GetPage<UI.DALMEDOR.PageGamePlay>(), "ground_skill_aggresor_qte1/btn_icon");
+            Assert.True(GameLoop.Instance.isGameOver);
+            Assert.Equal(PlayerState.GroundFinishedB, Enemy.CurrentStateKey);
+        }
+
+        [Fact]
         public void TheAIAttacksInReachAfterItsCoolDownAndLeapsBackWhenHitTooOften()
         {
             EnterFight();

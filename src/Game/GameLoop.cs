@@ -78,6 +78,9 @@ namespace Game {
 
             var pageGamePlay = DalmeDorManager.Instance.GetPage<UI.DALMEDOR.PageGamePlay>();
             pageGamePlay.GetWidget<BtnGameLoop>().Start();
+            if (BFTutorial.IsFinished) {
+                pageGamePlay.ShowSkill2Defence();
+            }
 
             if (onStartGame != null) {
                 onStartGame();

@@ -42,7 +42,9 @@ namespace player
                 damage = Mathf.Max(1, Mathf.RoundToInt(harm));
             }
             context.playerHealth.CurrentHealth -= damage;
+            Page.GetWidget<GroundSkillEnergy>().AddEnergy(attacker, damage / 100f);
             DalmeDorManager.Instance.GetPage<PageEffect>().gamePlay.Damage(damage, context.bodyHitPosition.transform, context.isPlayer, attacker.isDoubleHarm);
+            CheckIsDead(context, attackAction);
             return damage;
         }
 

@@ -32,6 +32,19 @@ namespace Player.state
             }
         }
 
+        /// <summary>
+        /// the blow that fills the ground skill's energy starts the skill at once.
+        /// </summary>
+        public override bool Input(InputSignal signal, object[] parms)
+        {
+            if (signal != InputSignal.GroundSkill)
+            {
+                return false;
+            }
+            ChangeState(PlayerState.GroundSkillA);
+            return true;
+        }
+
         public override bool CanChangeState()
         {
             return false;

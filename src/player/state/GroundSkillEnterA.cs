@@ -44,7 +44,7 @@ namespace Player.state
         /// </summary>
         public static string GetHoldDamageID()
         {
-            return "ground_skill" + suffix;
+            return R.Skill.holding_1;
         }
 
         public override bool CanChangeState()
