@@ -78,5 +78,23 @@ namespace Tests
             // The tutor page waits for the tutorial fight: none of its steps' widgets stand on the menu.
             Assert.DoesNotContain("tutor/gesture", career);
         }
+
+        [Fact]
+        public void NotificationsTurnedOffInTheSettingsStayOffOnTheNextBoot()
+        {
+            Boot("wait 5", "tap Camera/NormalRoot/skippanel/lb_skip", "wait 2", "tap Camera/FixedRoot/topbar/main_topbar_backpanel/main_topbar_backbutton",
+                "wait 1", "tap Camera/PopupRoot/settingpanel/setting_notifi/setting_fangkuai");
+            string next = Boot("wait 1");
+            Assert.Contains("notifications: off", next);
+            Assert.DoesNotContain("notifications: on", next);
+        }
+
+        [Fact]
+        public void TheNameBoxShowsTheTypedName()
+        {
+            string info = LastScreen(Boot("wait 5", "tap Camera/NormalRoot/skippanel/lb_skip", "wait 2", "tap Camera/FixedRoot/topbar/main_flag", "wait 1",
+                "type Camera/FixedRoot/information1panel/information1_name/information1_input Rocky", "screen"));
+            Assert.Contains("information1_input  UIInput=Rocky  UILabel=Rocky", info);
+        }
     }
 }

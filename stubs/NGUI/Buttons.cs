@@ -1,5 +1,6 @@
 // Stand-in for NGUI's UIButton, UIImageButton, UIEventListener, UIToggle and UIInput: a click (the OnClick message)
-// runs the button's onClick list, a listener routes OnClick / OnPress / OnDrag, a toggle flips and runs onChange.
+// runs the button's onClick list, a listener routes OnClick / OnPress / OnDrag, a toggle flips and runs onChange,
+// an input shows its value in its label.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -130,6 +131,8 @@ public class UIInput : MonoBehaviour
 
     public List<EventDelegate> onSubmit = new List<EventDelegate>();
     public List<EventDelegate> onChange = new List<EventDelegate>();
+    /// Shows the value, as NGUI's input does.
+    public UILabel label;
     public int characterLimit;
     public bool isSelected;
     string mValue = "";
@@ -143,6 +146,7 @@ public class UIInput : MonoBehaviour
             if (characterLimit > 0 && v.Length > characterLimit) v = v.Substring(0, characterLimit);
             if (v == mValue) return;
             mValue = v;
+            if (label != null) label.text = v;
             Run(onChange);
         }
     }

@@ -1,8 +1,10 @@
 // Stand-in for the maker's platform SDK (DoodlePlatform): ads are recorded and never shown; the store answers
 // every purchase unpaid until a test's own call pays it; the network is the start's `network` setting; server time
-// is this machine's clock; toasts, more games, rate and notifications are printed as one line each.
+// is this machine's clock; toasts, more games, rate and notifications are printed as one line each; the notification
+// switch is kept on the device, in Application.persistentDataPath.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 
 public static class DoodlePlatform
@@ -17,7 +19,8 @@ public static class DoodlePlatform
     /// Products asked of the store and not paid yet.
     public static readonly List<int> unpaid = new List<int>();
     public static bool adFree;
-    public static bool notifySwitch = true;
+    public static bool notifySwitch { get { return !File.Exists(NotifyFile) || File.ReadAllText(NotifyFile) != "off"; } }
+    static string NotifyFile { get { return Path.Combine(Application.persistentDataPath, "notify.txt"); } }
     static string flushed;
 
     // The remote switches as the maker's server hands them out.
@@ -45,7 +48,11 @@ public static class DoodlePlatform
     public static void MoreGames() { Say("more games"); }
     public static void Rate(string package) { Say("rate " + package); }
 
-    public static void SetNotifiSwitch(bool on) { notifySwitch = on; }
+    public static void SetNotifiSwitch(bool on)
+    {
+        Directory.CreateDirectory(Application.persistentDataPath);
+        File.WriteAllText(NotifyFile, on ? "on" : "off");
+    }
     public static void ClaimDailyBonus() { Say("notification: daily bonus claimed"); }
     /// Hands the scheduled notifications to the device: said once a change.
     public static void FlushNotify()
@@ -79,7 +86,6 @@ public static class DoodlePlatform
         ads.Clear();
         unpaid.Clear();
         adFree = false;
-        notifySwitch = true;
         flushed = null;
     }
 

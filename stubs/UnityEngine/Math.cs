@@ -245,10 +245,10 @@ namespace UnityEngine
         public bool Contains(Vector2 p) { return p.x >= x && p.x < x + width && p.y >= y && p.y < y + height; }
     }
 
-    /// Seeded, so that a run repeats exactly.
+    /// Seeded from the clock at each start, as Unity's; a run that must repeat sets its own seed.
     public static class Random
     {
-        static System.Random rng = new System.Random(1);
+        static System.Random rng = new System.Random(Environment.TickCount);
         public static int seed { set { rng = new System.Random(value); } }
         public static float value { get { return (float)rng.NextDouble(); } }
         public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
