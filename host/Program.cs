@@ -12,10 +12,12 @@ namespace Host
     {
         public static int Main(string[] args)
         {
+            string scene = Scenes.First;
             for (int i = 0; i + 1 < args.Length; i++)
                 if (args[i] == "--data") Application.persistentDataPath = Path.GetFullPath(args[i + 1]);
+                else if (args[i] == "--scene") scene = args[i + 1];
             Console.WriteLine("data: " + Application.persistentDataPath);
-            Start();
+            Start(scene);
             EngineLoop.Frame();
             string line;
             while (!Application.quit && (line = Console.ReadLine()) != null)
@@ -36,10 +38,11 @@ namespace Host
             return 0;
         }
 
-        public static void Start()
+        /// Loads the first scene, or the scene named (`--scene`), as the editor opened it.
+        public static void Start(string scene = Scenes.First)
         {
             EngineLoop.SceneBuilder = Scenes.Build;
-            Application.LoadLevel(Scenes.First);
+            Application.LoadLevel(scene);
         }
 
         /// Carries out one command of the start, as typed.

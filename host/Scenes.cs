@@ -1,4 +1,8 @@
 using System;
+using System.Collections;
+using Game;
+using jalriNor.Unity;
+using UI.DALMEDOR;
 using UnityEngine;
 
 namespace Host
@@ -9,6 +13,8 @@ namespace Host
         public const string First = "Launch";
         const string Main = "Main";
         const string Playing = "Playing";
+        const string AnimationTest = "AnimationTest";
+        const string PlayingTest = "PlayingTest";
 
         public static void Build(string scene)
         {
@@ -36,7 +42,23 @@ namespace Host
                     Add(new GameObject("FingerGestureInput"), "FingerGestureInput");
                     View("Prefabs/Scenes/Playing/LightPillarInfo");
                     break;
+                case AnimationTest:
+                case PlayingTest:
+                    // the editor's test scenes: the fight of a quick play, the Playing scene and the test's object
+                    GlobalSingletonScript<GlobalData>.Instance.StartCoroutine(QuickPlay());
+                    Build(Playing);
+                    Add(new GameObject(scene), scene == AnimationTest ? "Game.AnimationTest" : "PlayingTest");
+                    break;
             }
+        }
+
+        /// The fight's GlobalData as the menu's quick play button sets it (PageMain.BtnQuickPlay), once the saved game is loaded.
+        static IEnumerator QuickPlay()
+        {
+            BFController controller = GlobalSingletonScript<BFController>.Instance;
+            yield return null;
+            PageQuickPlay.SetQuickPlayRandomEnemy();
+            GlobalSingletonScript<GlobalData>.Instance.enemyChooseBean.skill = "clinch_1,ragepunch_1";
         }
 
         /// Adds the game's component by name; a class not in the build yet is said and skipped.

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Tests
@@ -8,6 +9,8 @@ namespace Tests
     /// The start as a player meets it: a run of the host, typed commands in, the screen read back.
     public class BootTests : GameTest
     {
+        string scene;
+
         string Boot(params string[] commands)
         {
             ProcessStartInfo start = new ProcessStartInfo("dotnet")
@@ -19,6 +22,8 @@ namespace Tests
             start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "host.dll"));
             start.ArgumentList.Add("--data");
             start.ArgumentList.Add(dataDir);
+            if (scene != null) start.ArgumentList.Add("--scene");
+            if (scene != null) start.ArgumentList.Add(scene);
             using (Process host = Process.Start(start))
             {
                 host.StandardInput.Write(string.Join("\n", commands) + "\nquit\n");
@@ -95,6 +100,20 @@ namespace Tests
             string info = LastScreen(Boot("wait 5", "tap Camera/NormalRoot/skippanel/lb_skip", "wait 2", "tap Camera/FixedRoot/topbar/main_flag", "wait 1",
                 "type Camera/FixedRoot/information1panel/information1_name/information1_input Rocky", "screen"));
             Assert.Contains("information1_input  UIInput=Rocky  UILabel=Rocky", info);
+        }
+
+        [Fact]
+        public void TheAnimationTestSceneHandsTheSkillsToThePlayersFighter()
+        {
+            scene = "AnimationTest";
+            const string panel = "tap Camera/PopupRoot/test_animation_panel/";
+            string output = Boot("wait 20", "screen", panel + "ragepunch1", "wait 3", "screen", panel + "clinch_1", "wait 1", "screen");
+            string[] screens = output.Split("> screen");
+            Func<int, int> enemyHp = i => int.Parse(Regex.Match(screens[i], @"gameplay_right/gameplay_hpl/gameplay_num  UILabel=(\d+)").Groups[1].Value);
+            Assert.Contains("test_animation_panel/clinch_1", screens[1]);
+            Assert.True(enemyHp(2) < enemyHp(1));
+            Assert.Contains("gameplay_baoshuai/slider", screens[3]);
+            Assert.DoesNotContain("Exception", output);
         }
     }
 }

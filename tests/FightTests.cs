@@ -229,5 +229,16 @@ namespace Tests
             Assert.Equal(1, GlobalData.Instance.playerPoint + GlobalData.Instance.enemyPoint);
             Assert.True(Enemy.playerHealth.CurrentHealth < hp);
         }
+
+        [Fact]
+        public void ThePlayingTestSceneRunsAQuickPlayFightFromRoundOne()
+        {
+            BFTutorial.Finish();
+            Host.Program.Start("PlayingTest");
+            Assert.True(RunUntil(() => GameLoop.Instance.isGameStart, 60));
+            Assert.True(BFTemp.IsQuickPlay);
+            Assert.Equal(0, GlobalData.Instance.curRound);
+            Assert.True(GameContext.Instance.AIEnemy.on);
+        }
     }
 }
