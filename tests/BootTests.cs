@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -9,6 +10,8 @@ namespace Tests
     /// The start as a player meets it: a run of the host, typed commands in, the screen read back.
     public class BootTests : GameTest
     {
+        string scene;
+
         string Boot(params string[] commands)
         {
             ProcessStartInfo start = new ProcessStartInfo("dotnet")
@@ -20,6 +23,8 @@ namespace Tests
             start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "host.dll"));
             start.ArgumentList.Add("--data");
             start.ArgumentList.Add(dataDir);
+            if (scene != null) start.ArgumentList.Add("--scene");
+            if (scene != null) start.ArgumentList.Add(scene);
             using (Process host = Process.Start(start))
             {
                 host.StandardInput.Write(string.Join("\n", commands) + "\nquit\n");
@@ -101,6 +106,38 @@ namespace Tests
             Assert.Equal("WARMING UP", popup.panelTrans.FindComponent<UILabel>("achievement_popup_win3matches33").text);
             Transform topBar = brinenor.ui.DalmeDorManager.Instance.GetPage<brinenor.ui.PageTopBar>().panelTrans;
             Assert.True(topBar.Find("main_achievement/main_red_cion").gameObject.activeInHierarchy);
+        }
+
+        [Fact]
+        public void NotificationsTurnedOffInTheSettingsStayOffOnTheNextBoot()
+        {
+            Boot("wait 5", "tap Camera/NormalRoot/skippanel/lb_skip", "wait 2", "tap Camera/FixedRoot/topbar/main_topbar_backpanel/main_topbar_backbutton",
+                "wait 1", "tap Camera/PopupRoot/settingpanel/setting_notifi/setting_fangkuai");
+            string next = Boot("wait 1");
+            Assert.Contains("notifications: off", next);
+            Assert.DoesNotContain("notifications: on", next);
+        }
+
+        [Fact]
+        public void TheNameBoxShowsTheTypedName()
+        {
+            string info = LastScreen(Boot("wait 5", "tap Camera/NormalRoot/skippanel/lb_skip", "wait 2", "tap Camera/FixedRoot/topbar/main_flag", "wait 1",
+                "type Camera/FixedRoot/information1panel/information1_name/information1_input Rocky", "screen"));
+            Assert.Contains("information1_input  UIInput=Rocky  UILabel=Rocky", info);
+        }
+
+        [Fact]
+        public void TheAnimationTestSceneHandsTheSkillsToThePlayersFighter()
+        {
+            scene = "AnimationTest";
+            const string panel = "tap Camera/PopupRoot/test_animation_panel/";
+            string output = Boot("wait 20", "screen", panel + "ragepunch1", "wait 3", "screen", panel + "clinch_1", "wait 1", "screen");
+            string[] screens = output.Split("> screen");
+            Func<int, int> enemyHp = i => int.Parse(Regex.Match(screens[i], @"gameplay_right/gameplay_hpl/gameplay_num  UILabel=(\d+)").Groups[1].Value);
+            Assert.Contains("test_animation_panel/clinch_1", screens[1]);
+            Assert.True(enemyHp(2) < enemyHp(1));
+            Assert.Contains("gameplay_baoshuai/slider", screens[3]);
+            Assert.DoesNotContain("Exception", output);
         }
     }
 }
