@@ -87,7 +87,7 @@ public static class GameObjectHelper
 
     public static void UIHide(this Component c)
     {
-        c.gameObject.SetActiveRecursively(false);
+        UIHide(c.gameObject);
     }
 
     /// <summary>

@@ -1,4 +1,3 @@
-using brinenor.scene;
 using Game;
 using jalriNor.Unity;
 using UI.DALMEDOR;
@@ -34,9 +33,7 @@ namespace Tests
         [Fact]
         public void EachBoxingHitShakesTheSandbagAndTheModelPunches()
         {
-            EngineLoop.SceneBuilder = Host.Scenes.Build;
-            GlobalSingletonScript<SceneSwitcher>.Instance.EnterScene(SceneName.Main);
-            Assert.True(RunUntil(() => manager.GetPage<PageMain>().IsShow, 60));
+            EnterMenu();
             PageSmallGame page = manager.Show<PageSmallGame>(1);
             page.BeginGame();
             UILabel score = page.panelTrans.FindComponent<UILabel>("gyplay1_detail/lb_score");

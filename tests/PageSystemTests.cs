@@ -147,10 +147,7 @@ namespace Tests
         [Fact]
         public void TheGymsBoxingGameGoesOnWhileItsLastItemFalls()
         {
-            EngineLoop.SceneBuilder = Host.Scenes.Build;
-            GlobalSingletonScript<brinenor.scene.SceneSwitcher>.Instance.EnterScene(brinenor.scene.SceneName.Main);
-            // The first start's intro ends on the menu.
-            Assert.True(RunUntil(() => manager.GetPage<PageMain>().IsShow, 60));
+            EnterMenu();
             manager.Show<PageTrain>();
             Tap(manager.GetPage<PageTrain>(), "gyplay_dailytraining/gyplay_training2/gyplay_training1/gyplay_skillSlot2");
             PageSmallGame game = manager.GetPage<PageSmallGame>();

@@ -19,6 +19,14 @@ namespace Tests
             manager = DalmeDorManager.Instance;
         }
 
+        /// Enters the menu scene as the game does and runs until the menu shows (after a first start's intro).
+        protected void EnterMenu()
+        {
+            EngineLoop.SceneBuilder = Host.Scenes.Build;
+            GlobalSingletonScript<brinenor.scene.SceneSwitcher>.Instance.EnterScene(brinenor.scene.SceneName.Main);
+            Xunit.Assert.True(RunUntil(() => manager.GetPage<UI.DALMEDOR.PageMain>().IsShow, 60));
+        }
+
         /// As NGUI's UICamera does for a tap on the object at the page's path.
         protected static void Tap(AbsPage page, string path)
         {
