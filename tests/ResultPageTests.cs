@@ -54,20 +54,44 @@ namespace Tests
         }
 
         [Fact]
-        public void CareerLossLeavesTheLevelAndLeaderboardAndContinuesToTheLeaderboard()
+        public void CareerLossCountsOnTheLeaderboardMovesTheLevelOnAndContinuesToTheLeaderboard()
         {
+            string enemy = config.shLevel.GetCurrentLevelBean(1).player;
             PageWinLose page = CareerFight(false);
 
             Assert.Equal("YOU LOSE", Text(page, "winlose_title"));
             Assert.False(page.panelTrans.Find("winlose_reward").gameObject.activeSelf);
-            Assert.Equal(0, BFCareer.GetChapterCurIdx(1));
-            Assert.All(BFCareer.GetRank(1), r => Assert.Equal(0, r.win + r.lose));
+            Assert.Equal(1, BFCareer.GetChapterCurIdx(1));
+            var rank = BFCareer.GetRank(1);
+            Assert.Equal(1, rank.Single(r => r.isPlayer).lose);
+            Assert.Equal(0, rank.Single(r => r.isPlayer).win);
+            Assert.Equal(1, rank.Single(r => r.uid == enemy).win);
 
             Tap(page, "winlose_continue");
             PageLadder ladder = manager.GetPage<PageLadder>();
             Assert.Same(ladder, manager.CurrentPage);
             Assert.Equal("NEXT\nROUND", ladder.panelTrans.FindComponent<UILabel>("leaderboard_right/leaderboard_red/leaderboard_next").text);
             Assert.False(page.IsShow);
+        }
+
+        [Fact]
+        public void ALeagueSeasonEndingInSecondPlacePaysThatPlacesRewardAndStaysLocked()
+        {
+            BFCareer.SetChapterCurIdx(1, BFCareer.GetChapterLevelNum(1) - 1);
+            string enemy = config.shLevel.GetCurrentLevelBean(1).player;
+            BFCareer.GetRank(1).First(r => !r.isPlayer && r.uid != enemy).win = 10;
+            CareerFight(true);
+
+            Assert.Equal(2, BFCareer.GetPlayerRank(1));
+            Assert.False(BFCareer.IsChapterPass(1));
+            Assert.False(BFCareer.IsChapterUnlock(2));
+            Assert.Equal(0, BFCareer.GetChapterCurIdx(1));
+            // the card's reward button pays the second place
+            int gold = BFWealth.Gold;
+            PageCareer career = manager.Show<PageCareer>();
+            Assert.Equal("X 20", career.panelTrans.FindComponent<UILabel>("Scroll View/Table/00/item/reward/gold_num").text);
+            Tap(career, "Scroll View/Table/00/item/reward/btn_reward");
+            Assert.Equal(gold + 20, BFWealth.Gold);
         }
 
         [Fact]

@@ -70,7 +70,7 @@ namespace UI.DALMEDOR
         }
 
         /// <summary>
-        /// 一场比赛只结算一次：快速比赛赢了得银币；生涯赢了记入排行榜并进入下一关
+        /// 一场比赛只结算一次：快速比赛赢了得银币；生涯胜负都记入排行榜并进入下一关
         /// </summary>
         private void Settle()
         {
@@ -87,13 +87,13 @@ namespace UI.DALMEDOR
                     GlobalSingletonScript<BFController>.Instance.ChangeSilver(reward);
                 }
             }
-            else if (isWin)
+            else
             {
                 int chapter = BFTemp.ChapterChoose;
                 BattleBean battle = new BattleBean();
                 battle.player_1 = PlayerUID;
                 battle.player_2 = data.enemyChooseBean.uid;
-                battle.result = 1;
+                battle.result = isWin ? 1 : 2;
                 BFCareer.RecordResult(chapter, battle);
                 BFCareer.SimulateOtherRecord(chapter, battle.player_1, battle.player_2);
                 BFCareer.ForwardLevel(chapter);
