@@ -106,6 +106,11 @@ namespace Tests
             Assert.Equal("WARMING UP", popup.panelTrans.FindComponent<UILabel>("achievement_popup_win3matches33").text);
             Transform topBar = brinenor.ui.DalmeDorManager.Instance.GetPage<brinenor.ui.PageTopBar>().panelTrans;
             Assert.True(topBar.Find("main_achievement/main_red_cion").gameObject.activeInHierarchy);
+            // It slides in (0.8 s), stays 1.5 s and fades out over 1 s.
+            EngineLoop.Run(2f);
+            Assert.True(popup.panelTrans.gameObject.activeInHierarchy);
+            EngineLoop.Run(1.5f);
+            Assert.False(popup.panelTrans.gameObject.activeInHierarchy);
         }
 
         [Fact]

@@ -31,6 +31,15 @@ namespace Tests
         }
 
         [Fact]
+        public void TheFirstMiniGameOfAStartShowsItsOwnTotalFromItsStart()
+        {
+            EnterMenu();
+            PageSmallGame page = manager.Show<PageSmallGame>(0);
+            page.BeginGame();
+            Assert.Equal("0/" + Config.Sheet.ShGym.G.weightlifting_number * 2, page.panelTrans.FindComponent<UILabel>("gyplay1_detail/lb_score").text);
+        }
+
+        [Fact]
         public void EachBoxingHitShakesTheSandbagAndTheModelPunches()
         {
             EnterMenu();

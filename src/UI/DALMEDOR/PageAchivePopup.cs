@@ -55,7 +55,7 @@ namespace UI.DALMEDOR
                 {
                     panel.TweenPanelAlpha(1, 0, 1, UITweener.Style.Once, true);
                 });
-            });
+            }, NguiExtensions.DeActiveType.None);
 
         }
     }

@@ -381,10 +381,10 @@ namespace UI.DALMEDOR
 
             public override void StartGame()
             {
+                detail.SetGame(0);
                 base.StartGame();
                 isBeginOneLift = false;
                 animatorController.Play(animPrepare);
-                detail.SetGame(0);
                 curLiftTime = 0;
                 totLiftTime = Config.Sheet.ShGym.G.weightlifting_number;
                 dampEvent = TimeHandler.Instance.Call<PageSmallGame>().Schedule((float)Config.Sheet.ShGym.G.weightlifting_reduce_frequency, -1, null, (time, i) =>
@@ -638,12 +638,12 @@ namespace UI.DALMEDOR
 
             public override void StartGame()
             {
+                detail.SetGame(1);
                 base.StartGame();
                 for (int i = 0; i < fallItems.Length; i++)
                 {
                     fallItems[i].Stop();
                 }
-                detail.SetGame(1);
 
                 this.curQteIdx = 0;
                 timeEvent = TimeHandler.Instance.Call<PageSmallGame>().Schedule((float)Config.Sheet.ShGym.G.boxing_time, Config.Sheet.ShGym.G.boxing_number, FallOne, null, () =>
@@ -824,8 +824,8 @@ namespace UI.DALMEDOR
 
             public override void StartGame()
             {
-                base.StartGame();
                 this.detail.SetGame(2);
+                base.StartGame();
                 curCount = 0;
                 gp.UIHide();
                 BeginOneQte();
