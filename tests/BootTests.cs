@@ -109,21 +109,22 @@ namespace Tests
         }
 
         [Fact]
-        public void NotificationsTurnedOffInTheSettingsStayOffOnTheNextBoot()
+        public void NotificationsTurnedOffInTheSettingsAreTurnedOffOnThePlatform()
         {
-            Boot("wait 5", "tap Camera/NormalRoot/skippanel/lb_skip", "wait 2", "tap Camera/FixedRoot/topbar/main_topbar_backpanel/main_topbar_backbutton",
-                "wait 1", "tap Camera/PopupRoot/settingpanel/setting_notifi/setting_fangkuai");
-            string next = Boot("wait 1");
-            Assert.Contains("notifications: off", next);
-            Assert.DoesNotContain("notifications: on", next);
+            string output = Boot("wait 5", "tap Camera/NormalRoot/skippanel/lb_skip", "wait 2", "tap Camera/FixedRoot/topbar/main_topbar_backpanel/main_topbar_backbutton",
+                "wait 1", "tap Camera/PopupRoot/settingpanel/setting_notifi/setting_fangkuai", "wait 11");
+            // The game hands its notifications to the platform every ten seconds: after the tap, with the switch off.
+            Assert.Contains("notifications: off", output.Substring(output.IndexOf("setting_fangkuai", StringComparison.Ordinal)));
         }
 
         [Fact]
-        public void TheNameBoxShowsTheTypedName()
+        public void TheNameTypedInTheInfoDialogNamesTheFighterOnTheTopBar()
         {
-            string info = LastScreen(Boot("wait 5", "tap Camera/NormalRoot/skippanel/lb_skip", "wait 2", "tap Camera/FixedRoot/topbar/main_flag", "wait 1",
-                "type Camera/FixedRoot/information1panel/information1_name/information1_input Rocky", "screen"));
-            Assert.Contains("information1_input  UIInput=Rocky  UILabel=Rocky", info);
+            const string info = "Camera/FixedRoot/information1panel/";
+            string menu = LastScreen(Boot("wait 5", "tap Camera/NormalRoot/skippanel/lb_skip", "wait 2", "tap Camera/FixedRoot/topbar/main_flag", "wait 1",
+                "type " + info + "information1_name/information1_input Rocky", "tap " + info + "information1_tanchuang/information1_close", "wait 1", "screen"));
+            Assert.DoesNotContain("information1panel", menu);
+            Assert.Contains("topbar/main_flag/main_name  UILabel=Rocky", menu);
         }
 
         [Fact]

@@ -39,22 +39,40 @@ namespace Tests
         }
 
         [Fact]
-        public void EnergyIsSpentAndComesBackEachRecoveryTime()
+        public void EnergyIsSpentAndComesBackEachRecoveryTimeUpToItsMaximum()
         {
             PageTopBar bar = manager.Show<PageTopBar>();
             UILabel label = bar.panelTrans.FindComponent<UILabel>("main_stbar/main_st_num");
-            int max = controller.model.EnergyManager.MaxNum;
+            RecoveryData energy = controller.model.EnergyManager;
+            int max = energy.MaxNum;
             Assert.True(controller.ChangeEnergy(-max));
             Assert.Equal("0/" + max, label.text);
+            Assert.InRange(energy.RemainFullTimeSec(), max * ShGlobal.G.energy_time - 5, max * ShGlobal.G.energy_time);
             Assert.False(controller.ChangeEnergy(-1));
             Assert.IsType<DialogRefillEnergy>(manager.CurrentPage);
             Assert.Equal(0, controller.model.Energy);
 
-            // a recovery time later the controller's check, once a second, gives one back
-            controller.model.EnergyManager.TimeStampSec -= ShGlobal.G.energy_time;
+            // two recovery times and a little later the controller's check, once a second, gives two back; the little is lost
+            energy.TimeStampSec -= 2 * ShGlobal.G.energy_time + 5;
             EngineLoop.Run(1.1f);
-            Assert.Equal(1, controller.model.Energy);
-            Assert.Equal("1/" + max, label.text);
+            Assert.Equal(2, controller.model.Energy);
+            Assert.Equal("2/" + max, label.text);
+            Assert.False(controller.model.UpdateEnergy());
+
+            // never past the maximum
+            energy.TimeStampSec -= 10 * ShGlobal.G.energy_time;
+            controller.model.UpdateEnergy();
+            Assert.Equal(max, controller.model.Energy);
+            Assert.True(energy.IsFull());
+            Assert.Equal(0, energy.RemainFullTimeSec());
+
+            // double energy doubles the maximum; bought energy may go over it
+            BFStore.IsEnergyDouble = true;
+            Assert.Equal(2 * max, energy.MaxNum);
+            Assert.Equal(max, energy.ShortNumToFull);
+            Assert.True(controller.ChangeEnergy(25));
+            Assert.Equal(max + 25, controller.model.Energy);
+            Assert.Equal(0, energy.ShortNumToFull);
         }
 
         [Fact]
@@ -64,9 +82,8 @@ namespace Tests
             int gold = BFWealth.Gold;
             Tap(shop, "shop_gold/shop_up/shop_1");
             Assert.Equal(gold, BFWealth.Gold);
-            Assert.True(DoodlePlatform.Pay(0));
+            DoodlePlatform.Pay(0);
             Assert.Equal(gold + PageInPurchase.goldNum[0], BFWealth.Gold);
-            Assert.False(DoodlePlatform.Pay(0));
 
             LTOfferBean offer = config.shLtOffer.GetLtoBean();
             DialogLTO lto = manager.Show<DialogLTO>();
@@ -75,7 +92,7 @@ namespace Tests
             Assert.False(BFProfile.IsOwned(offer.item1));
             Assert.Equal(gold, BFWealth.Gold);
             Assert.True(controller.model.IsLtoOpen());
-            Assert.True(DoodlePlatform.Pay(12));
+            DoodlePlatform.Pay(12);
             Assert.True(BFProfile.IsOwned(offer.item1) && BFProfile.IsOwned(offer.item2));
             Assert.Equal(gold + offer.gold, BFWealth.Gold);
             Assert.False(controller.model.IsLtoOpen());

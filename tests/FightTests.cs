@@ -79,56 +79,27 @@ namespace Tests
             Assert.Equal(0, Jab());
         }
 
-        /// A drag of the mouse across the screen, as the start's swipe.
-        static void Swipe(Vector3 dir)
-        {
-            Vector3 from = new Vector3(Screen.width / 2f, Screen.height / 2f, 0) - dir * Screen.height / 3f;
-            Input.mousePosition = from;
-            Input.Press(KeyCode.Mouse0);
-            for (int i = 1; i <= 4; i++)
-            {
-                EngineLoop.Frame();
-                Input.mousePosition = from + dir * (Screen.height * 2f / 3f * i / 4f);
-            }
-            Input.Release(KeyCode.Mouse0);
-            EngineLoop.Frame();
-            EngineLoop.Frame();
-        }
-
         [Fact]
         public void SwipesThrowHooksUppercutsAndKicksOrDodge()
         {
             EnterFight();
             Face(PlayerState.Ready);
-            Swipe(Vector3.right);
+            Host.Program.Run("swipe right");
             Assert.Equal(PlayerState.Attacking, Player1.CurrentStateKey);
             Assert.StartsWith("attack_hook_", Player1.lastAttackAction);
             EngineLoop.Run(1.2f);
-            Swipe(Vector3.up);
+            Host.Program.Run("swipe up");
             Assert.StartsWith("attack_uppercut_", Player1.lastAttackAction);
             EngineLoop.Run(1.2f);
-            Swipe(Vector3.down);
+            Host.Program.Run("swipe down");
             Assert.StartsWith("attack_upperkick_", Player1.lastAttackAction);
             EngineLoop.Run(1.2f);
-            Swipe(Vector3.left);
+            Host.Program.Run("swipe left");
             Assert.Equal(PlayerState.Dodge, Player1.CurrentStateKey);
         }
 
         [Fact]
-        public void AKnockOutEndsTheRoundThroughTheJudge()
-        {
-            EnterFight();
-            Face(PlayerState.Ready);
-            Enemy.playerHealth.CurrentHealth = 1;
-            Jab();
-            Assert.True(GameLoop.Instance.isGameOver);
-            Assert.True(RunUntil(() => GlobalData.Instance.curRound == 1, 5));
-            Assert.Equal(1, GlobalData.Instance.playerPoint);
-            Assert.Equal(0, GlobalData.Instance.enemyPoint);
-        }
-
-        [Fact]
-        public void AfterAKnockOutTheNextRoundCountsDownFromThreeAndTheAIForgetsAndTheTapHurts()
+        public void AKnockOutWinsTheRoundThroughTheJudgeThenTheNextCountsDownFromThreeTheAIForgetsAndTheTapHurts()
         {
             EnterFight(3);
             Face(PlayerState.Ready);
@@ -136,6 +107,10 @@ namespace Tests
             Enemy.playerHealth.CurrentHealth = 1;
             Jab();
             Assert.True(Enemy.strategy.hittedNum > 0);
+            Assert.True(GameLoop.Instance.isGameOver);
+            Assert.True(RunUntil(() => GlobalData.Instance.curRound == 1, 5));
+            Assert.Equal(1, GlobalData.Instance.playerPoint);
+            Assert.Equal(0, GlobalData.Instance.enemyPoint);
             Assert.True(RunUntil(() => manager.GetPage<UI.DALMEDOR.PageSkip>().IsShow, 15));
             Tap(manager.GetPage<UI.DALMEDOR.PageSkip>(), "lb_tap_continue");
             GameObject three = manager.GetPage<UI.DALMEDOR.PageGamePlay>().panelTrans.Find("gameplay_time/gameplay_3").gameObject;
@@ -150,7 +125,7 @@ namespace Tests
         }
 
         [Fact]
-        public void ATimeOutGoesToTheHigherShareOfHealth()
+        public void ATimeOutGoesToTheHigherShareOfHealthAndContinuingBringsTheRoundGirlAndTheNextRoundAtFullHealth()
         {
             EnterFight(3, 5);
             GameContext.Instance.AIPlayer.on = GameContext.Instance.AIEnemy.on = false;
@@ -160,15 +135,6 @@ namespace Tests
             Assert.True(RunUntil(() => GlobalData.Instance.curRound == 1, 5));
             Assert.Equal(0, GlobalData.Instance.playerPoint);
             Assert.Equal(1, GlobalData.Instance.enemyPoint);
-        }
-
-        [Fact]
-        public void ContinuingAfterARoundBringsTheRoundGirlAndTheNextRoundAtFullHealth()
-        {
-            EnterFight(3, 5);
-            GameContext.Instance.AIPlayer.on = GameContext.Instance.AIEnemy.on = false;
-            Player1.playerHealth.CurrentHealth = 10;
-            Assert.True(RunUntil(() => GlobalData.Instance.curRound == 1, 10));
             Assert.True(RunUntil(() => manager.GetPage<UI.DALMEDOR.PageSkip>().IsShow, 10));
             Tap(manager.GetPage<UI.DALMEDOR.PageSkip>(), "lb_tap_continue");
             Assert.False(ShowGirl.Instance.isEnd);

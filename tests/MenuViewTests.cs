@@ -31,16 +31,20 @@ namespace Tests
         }
 
         [Fact]
-        public void EachBoxingHitShakesTheSandbagAndTheModelPunches()
+        public void TheGymsBoxingGameGoesOnWhileItsLastItemFallsAndEachHitShakesTheSandbagAndTheModelPunches()
         {
             EnterMenu();
-            PageSmallGame page = manager.Show<PageSmallGame>(1);
-            page.BeginGame();
+            manager.Show<PageTrain>();
+            Tap(manager.GetPage<PageTrain>(), "gyplay_dailytraining/gyplay_training2/gyplay_training1/gyplay_skillSlot2");
+            PageSmallGame page = manager.GetPage<PageSmallGame>();
+            Assert.True(RunUntil(() => page.isGameBegin, 10));
             UILabel score = page.panelTrans.FindComponent<UILabel>("gyplay1_detail/lb_score");
+            UILabel qte = page.panelTrans.FindComponent<UILabel>("gyplay1_detail/lb_qte_num");
             Animator model = SingletonComponent<MainPageContext>.Instance.uiPlayerModel.skillAnimator.animatorController.mAnimator;
             string last = score.text;
             int hits = 0;
-            for (int i = 0; i < 450 && page.isGameBegin; i++)
+            bool lastItem = false;
+            for (int i = 0; i < 900 && page.isGameBegin; i++)
             {
                 if (i % 3 == 0)
                 {
@@ -55,8 +59,11 @@ namespace Tests
                     Assert.True(state.IsName("attack_jab_left") || state.IsName("attack_hook_left") || state.IsName("attack_hook_right"));
                     Assert.True(OutCameraManager.Instance.particleSandbag.isPlaying);
                 }
+                // the game is still on (the loop's condition) while its last item falls
+                if (qte.text == "10/10") lastItem = true;
                 EngineLoop.Frame();
             }
+            Assert.True(lastItem);
             Assert.True(hits > 3);
             Assert.Empty(EngineLoop.Errors);
         }

@@ -143,17 +143,5 @@ namespace Tests
             Assert.True(built > 30);
             Assert.Empty(EngineLoop.Errors);
         }
-
-        [Fact]
-        public void TheGymsBoxingGameGoesOnWhileItsLastItemFalls()
-        {
-            EnterMenu();
-            manager.Show<PageTrain>();
-            Tap(manager.GetPage<PageTrain>(), "gyplay_dailytraining/gyplay_training2/gyplay_training1/gyplay_skillSlot2");
-            PageSmallGame game = manager.GetPage<PageSmallGame>();
-            UILabel qte = game.panelTrans.Find("gyplay1_detail/lb_qte_num").GetComponent<UILabel>();
-            Assert.True(RunUntil(() => qte.text == "10/10", 20));
-            Assert.True(game.isGameBegin);
-        }
     }
 }

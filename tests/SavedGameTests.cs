@@ -91,35 +91,6 @@ namespace Tests
         }
 
         [Fact]
-        public void EnergyRecoversOverTimeUpToItsMaximum()
-        {
-            RecoveryData energy = model.EnergyManager;
-            Assert.False(energy.ChangeRemainNum(-(ShGlobal.G.energy_max + 1)));
-            Assert.True(energy.ChangeRemainNum(-3));
-            Assert.Equal(7, model.Energy);
-            Assert.InRange(energy.RemainFullTimeSec(), 3 * ShGlobal.G.energy_time - 5, 3 * ShGlobal.G.energy_time);
-
-            energy.TimeStampSec -= 2 * ShGlobal.G.energy_time + 5;
-            Assert.True(model.UpdateEnergy());
-            Assert.Equal(9, model.Energy);
-            Assert.False(model.UpdateEnergy());
-
-            energy.TimeStampSec -= 10 * ShGlobal.G.energy_time;
-            model.UpdateEnergy();
-            Assert.Equal(ShGlobal.G.energy_max, model.Energy);
-            Assert.True(energy.IsFull());
-            Assert.Equal(0, energy.RemainFullTimeSec());
-
-            // double energy doubles the maximum; bought energy may go over it
-            BFStore.IsEnergyDouble = true;
-            Assert.Equal(2 * ShGlobal.G.energy_max, energy.MaxNum);
-            Assert.Equal(ShGlobal.G.energy_max, energy.ShortNumToFull);
-            energy.ChangeRemainNum(25);
-            Assert.Equal(35, model.Energy);
-            Assert.Equal(0, energy.ShortNumToFull);
-        }
-
-        [Fact]
         public void StoreRefreshesItsSlotsFromTheSheetAndSellsEachOnce()
         {
             Assert.False(BFStore.IsNeedRefresh);

@@ -52,10 +52,6 @@ namespace Tests
             sound.StopLoop();
             sound.TurnBgMusic(false);
             Assert.False(bg.isPlaying || rope.isPlaying);
-
-            // The notification switch of the settings reaches the device.
-            BFSetting.ToggleNotification = false;
-            Assert.False(DoodlePlatform.notifySwitch);
         }
 
         [Fact]
