@@ -211,7 +211,7 @@ namespace Tests
             Assert.True(Player1.playerController.Input(InputSignal.Leap, PlayerDirection.BACK));
             Assert.True(RunUntil(() => Player1.CurrentStateKey == PlayerState.Leap, 1));
             Assert.True(RunUntil(() => Player1.CurrentStateKey == PlayerState.Ready, 3));
-            Assert.Equal(0.8f, Vector3.Distance(from, Player1.transform.position), 2);
+            Assert.Equal(0.8f, (from - Player1.transform.position).magnitude, 2);
         }
 
         /// The player's clinch_2 takedown of the opponent, run until the player is on top.

@@ -1,5 +1,5 @@
 // Stand-in for the MLSpace ragdoll asset's RagdollManager (the base of RagdollManagerHum) and BodyColliderScript:
-// remembers whether the body has gone limp. No physics: a blow's force moves nothing, and a hit reaction (the
+// going limp and blending back change nothing. No physics: a blow's force moves nothing, and a hit reaction (the
 // struck parts give for a moment while the animation plays on) leaves the body on its feet.
 using UnityEngine;
 
@@ -11,12 +11,9 @@ namespace MLSpace
         public string activeColLayerName = "ColliderLayer";
         public string inactiveColLayerName = "ColliderInactiveLayer";
 
-        public bool isRagdoll { get; private set; }
-
         /// The body goes limp; bodyParts are the struck parts' indices (null: none) and hitForce the blow on them.
         public void StartRagdoll(int[] bodyParts = null, Vector3? hitForce = null)
         {
-            isRagdoll = true;
         }
 
         public void StartHitReaction(int[] bodyParts, Vector3 hitForce)
@@ -26,7 +23,6 @@ namespace MLSpace
         /// The body leaves the ragdoll for the animator's current state.
         public void BlendToMecanim()
         {
-            isRagdoll = false;
         }
     }
 

@@ -30,7 +30,6 @@ namespace UnityEngine
     public class AnimationClipPair
     {
         public AnimationClip originalClip;
-        public AnimationClip overrideClip;
     }
 
     public class AnimatorOverrideController : RuntimeAnimatorController
@@ -43,7 +42,7 @@ namespace UnityEngine
             {
                 List<AnimationClipPair> pairs = new List<AnimationClipPair>();
                 if (runtimeAnimatorController != null)
-                    foreach (AnimationClip c in runtimeAnimatorController.animationClips) pairs.Add(new AnimationClipPair { originalClip = c, overrideClip = c });
+                    foreach (AnimationClip c in runtimeAnimatorController.animationClips) pairs.Add(new AnimationClipPair { originalClip = c });
                 return pairs.ToArray();
             }
         }
@@ -116,8 +115,6 @@ namespace UnityEngine
         }
 
         public void SetBool(string name, bool value) { parameters[name] = value; }
-        public void SetFloat(string name, float value) { parameters[name] = value; }
-        public void SetInteger(string name, int value) { parameters[name] = value; }
         public void SetTrigger(string name) { parameters[name] = true; }
         public bool GetBool(string name) { object v; return parameters.TryGetValue(name, out v) && v is bool && (bool)v; }
     }

@@ -10,33 +10,25 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
-        public static float unscaledTime { get; private set; }
         public static float realtimeSinceStartup { get; private set; }
-        public static float timeSinceLevelLoad { get { return time - levelStart; } }
-        public static int frameCount { get; private set; }
-        public static float fixedDeltaTime = 0.02f;
-        internal static float levelStart;
         public static float timeScale { get { return scale; } set { scale = Math.Max(0f, value); } }
 
         internal static void Advance(float step)
         {
-            frameCount++;
             unscaledDeltaTime = step;
             deltaTime = step * scale;
             time += deltaTime;
-            unscaledTime += step;
             realtimeSinceStartup += step;
         }
 
         internal static void Reset()
         {
             scale = 1f;
-            deltaTime = unscaledDeltaTime = time = unscaledTime = realtimeSinceStartup = levelStart = 0;
-            frameCount = 0;
+            deltaTime = unscaledDeltaTime = time = realtimeSinceStartup = 0;
         }
     }
 
-    public enum RuntimePlatform { WindowsEditor, OSXEditor, Android, IPhonePlayer, LinuxPlayer }
+    public enum RuntimePlatform { Android, LinuxPlayer }
 
     public static class Application
     {
@@ -47,11 +39,6 @@ namespace UnityEngine
         public static bool isLoadingLevel { get { return pending.Count > 0; } }
         public static string persistentDataPath = System.IO.Path.GetTempPath();
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-        public static bool isEditor { get { return false; } }
-        public static bool isMobilePlatform { get { return false; } }
-        public static int targetFrameRate = 30;
-        public static bool runInBackground;
-        public static string version = "1.0";
         public static bool quit;
 
         /// The scene is swapped on the next frame: roots not kept are destroyed, then the start builds the scene.
@@ -80,28 +67,22 @@ namespace UnityEngine
             EngineLoop.UnloadScene();
             if (!levels.Contains(name)) levels.Add(name);
             loadedLevelName = name;
-            Time.levelStart = Time.time;
             if (EngineLoop.SceneBuilder != null) EngineLoop.SceneBuilder(name);
         }
 
         public static void Quit() { quit = true; }
-        public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
     }
 
     public static class Screen
     {
         public static int width = 1280;
         public static int height = 720;
-        public static int sleepTimeout;
-        public static bool multiTouchEnabled;
     }
 
     public static class Debug
     {
         public static void Log(object message) { Console.WriteLine(message); }
-        public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
         public static void LogError(object message) { Console.WriteLine("Error: " + message); }
         public static void LogException(Exception e) { Console.WriteLine("Exception: " + e); }
-        public static void DrawLine(Vector3 a, Vector3 b, Color c = default(Color)) { }
     }
 }

@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.Camera: remembers its settings; nothing is drawn.
 namespace UnityEngine
 {
-    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
+    public enum CameraClearFlags { Skybox = 1, Depth = 3 }
 
     public class Camera : Behaviour
     {

@@ -26,7 +26,6 @@ namespace UnityEngine
     }
 
     public class WaitForEndOfFrame : YieldInstruction { }
-    public class WaitForFixedUpdate : YieldInstruction { }
 
     public class Coroutine : YieldInstruction
     {
@@ -103,7 +102,6 @@ namespace UnityEngine
         internal bool finished;
         public bool isDone { get { return finished; } }
         public float progress { get { return finished ? 1f : 0f; } }
-        public bool allowSceneActivation = true;
         internal override bool KeepWaiting { get { return !finished; } }
     }
 

@@ -5,8 +5,6 @@ namespace UnityEngine
     {
         static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Scene", "Floor", "UI3DEffect", "UIEffect", "Player", "Enemy" };
 
-        public int value;
-
         public static int NameToLayer(string name)
         {
             return System.Array.IndexOf(names, name);
@@ -19,11 +17,6 @@ namespace UnityEngine
             foreach (string n in layerNames)
                 if (NameToLayer(n) >= 0) mask |= 1 << NameToLayer(n);
             return mask;
-        }
-
-        public static string LayerToName(int layer)
-        {
-            return layer >= 0 && layer < names.Length ? names[layer] : "";
         }
     }
 }

@@ -4,7 +4,6 @@ namespace UnityEngine
     public class LightmapData
     {
         public Texture2D lightmapFar;
-        public Texture2D lightmapNear;
     }
 
     public class LightProbes : Object { }

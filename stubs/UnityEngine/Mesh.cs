@@ -1,13 +1,10 @@
-// Stand-in for UnityEngine.Mesh, MeshFilter and MeshCollider: a mesh keeps its vertices and triangles and works
-// out its vertex normals; a filter's mesh is its own, made on first use. Nothing is drawn; a mesh collider
-// touches nothing.
+// Stand-in for UnityEngine.Mesh, MeshFilter and MeshCollider: a mesh keeps its vertices; a filter's mesh is its
+// own, made on first use. Nothing is drawn; a mesh collider touches nothing.
 namespace UnityEngine
 {
     public class Mesh : Object
     {
         Vector3[] points = new Vector3[0];
-        public int[] triangles = new int[0];
-        public Vector3[] normals = new Vector3[0];
 
         public Vector3[] vertices
         {
@@ -15,20 +12,8 @@ namespace UnityEngine
             set { points = (Vector3[])value.Clone(); }
         }
 
-        /// Each vertex's normal: the sum of its triangles' normals (weighted by their areas), normalized.
-        public void RecalculateNormals()
-        {
-            normals = new Vector3[points.Length];
-            for (int i = 0; i + 2 < triangles.Length; i += 3)
-            {
-                int a = triangles[i], b = triangles[i + 1], c = triangles[i + 2];
-                Vector3 n = Vector3.Cross(points[b] - points[a], points[c] - points[a]);
-                normals[a] += n;
-                normals[b] += n;
-                normals[c] += n;
-            }
-            for (int i = 0; i < normals.Length; i++) normals[i] = normals[i].normalized;
-        }
+        /// Nothing is lit: there are no normals to work out.
+        public void RecalculateNormals() { }
     }
 
     public class MeshFilter : Component
@@ -38,7 +23,6 @@ namespace UnityEngine
         public Mesh mesh
         {
             get { return own ?? (own = new Mesh { name = name + " Instance" }); }
-            set { own = value; }
         }
     }
 

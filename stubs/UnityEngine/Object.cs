@@ -8,7 +8,6 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public enum HideFlags { None = 0, HideAndDontSave = 61 }
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
     public class Object
@@ -19,8 +18,6 @@ namespace UnityEngine
         internal bool destroyed;
 
         public virtual string name { get { return objName; } set { objName = value; } }
-        public HideFlags hideFlags;
-        public int GetInstanceID() { return id; }
         public override string ToString() { return name; }
         public override int GetHashCode() { return id; }
         public override bool Equals(object other) { return this == (other as Object); }
@@ -35,31 +32,15 @@ namespace UnityEngine
         public static implicit operator bool(Object o) { return !Dead(o); }
 
         public static Object Instantiate(Object original) { return Views.Clone(original, null); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            Object o = Views.Clone(original, null);
-            Transform t = o is GameObject ? ((GameObject)o).transform : o is Component ? ((Component)o).transform : null;
-            if (t != null) { t.position = position; t.rotation = rotation; }
-            return o;
-        }
         public static T Instantiate<T>(T original) where T : Object { return (T)Views.Clone(original, null); }
 
         public static void Destroy(Object o) { EngineLoop.Destroy(o); }
-        public static void Destroy(Object o, float t) { EngineLoop.Destroy(o, Time.time + t); }
         public static void DestroyImmediate(Object o) { EngineLoop.Destroy(o); }
         public static void DontDestroyOnLoad(Object o)
         {
             GameObject go = o as GameObject ?? (o is Component ? ((Component)o).gameObject : null);
             if (go != null) go.transform.root.gameObject.keep = true;
         }
-        public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-        public static Object FindObjectOfType(Type type) { return FindObjectsOfType(type).FirstOrDefault(); }
-        public static Object[] FindObjectsOfType(Type type)
-        {
-            return EngineLoop.AllObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.components)
-                .Where(c => type.IsInstanceOfType(c) && !c.destroyed).Cast<Object>().ToArray();
-        }
-        public static T[] FindObjectsOfType<T>() where T : Object { return FindObjectsOfType(typeof(T)).Cast<T>().ToArray(); }
     }
 
     public class Component : Object
@@ -68,23 +49,17 @@ namespace UnityEngine
         public GameObject gameObject { get { return go; } }
         public Transform transform { get { return go.transform; } }
         public override string name { get { return go.name; } set { go.name = value; } }
-        public string tag { get { return go.tag; } set { go.tag = value; } }
         /// Unity 4's shortcut to the object's active.
         public bool active { get { return go.active; } set { go.active = value; } }
         public Renderer renderer { get { return go.GetComponent<Renderer>(); } }
         public Camera camera { get { return go.GetComponent<Camera>(); } }
         public Animation animation { get { return go.GetComponent<Animation>(); } }
         public T GetComponent<T>() { return go.GetComponent<T>(); }
-        public Component GetComponent(Type t) { return go.GetComponent(t); }
-        public Component GetComponent(string t) { return go.GetComponent(t); }
         public T[] GetComponents<T>() { return go.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
-        public bool CompareTag(string t) { return go.tag == t; }
         public void SendMessage(string method, object value = null, SendMessageOptions o = SendMessageOptions.RequireReceiver) { go.SendMessage(method, value, o); }
-        public void SendMessage(string method, SendMessageOptions o) { go.SendMessage(method, null, o); }
-        public void BroadcastMessage(string method, object value = null, SendMessageOptions o = SendMessageOptions.RequireReceiver) { go.BroadcastMessage(method, value, o); }
     }
 
     public class Behaviour : Component
@@ -107,7 +82,6 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         internal List<Coroutine> routines = new List<Coroutine>();
-        public bool useGUILayout;
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
@@ -116,14 +90,6 @@ namespace UnityEngine
             c.Resume(true);
             return c;
         }
-        public Coroutine StartCoroutine(string method)
-        {
-            return StartCoroutine((IEnumerator)EngineLoop.Call(this, method));
-        }
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine c in routines.ToArray()) if (c.Root == routine) c.Stop();
-        }
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.Stop(); }
         public void StopCoroutine(string method)
         {
@@ -131,8 +97,6 @@ namespace UnityEngine
         }
         public void StopAllCoroutines() { foreach (Coroutine c in routines.ToArray()) c.Stop(); }
 
-        public void Invoke(string method, float time) { StartCoroutine(EngineLoop.Later(time, () => EngineLoop.Call(this, method))); }
-        public void CancelInvoke() { }
         public static void print(object message) { Debug.Log(message); }
     }
 
@@ -190,31 +154,18 @@ namespace UnityEngine
             }
             roots.Clear();
             doomed.Clear();
-            later.Clear();
             Errors.Clear();
             Application.Reset();
             Time.Reset();
         }
-
-        static readonly List<KeyValuePair<float, Object>> later = new List<KeyValuePair<float, Object>>();
 
         internal static void Destroy(Object o)
         {
             if (!ReferenceEquals(o, null) && !doomed.Contains(o)) doomed.Add(o);
         }
 
-        internal static void Destroy(Object o, float at)
-        {
-            later.Add(new KeyValuePair<float, Object>(at, o));
-        }
-
         internal static void Flush()
         {
-            foreach (KeyValuePair<float, Object> d in later.Where(d => d.Key <= Time.time).ToList())
-            {
-                later.Remove(d);
-                Destroy(d.Value);
-            }
             while (doomed.Count > 0)
             {
                 Object o = doomed[0];
@@ -243,8 +194,6 @@ namespace UnityEngine
             return m;
         }
 
-        internal static bool Has(object target, string name) { return Find(target.GetType(), name) != null; }
-
         /// Calls a Unity message on one component; an IEnumerator result runs as a coroutine when asked.
         public static object Call(object target, string name, object arg = null, bool coroutine = false)
         {
@@ -270,12 +219,6 @@ namespace UnityEngine
         {
             Errors.Add(e);
             Debug.LogException(e);
-        }
-
-        internal static IEnumerator Later(float time, Action action)
-        {
-            yield return new WaitForSeconds(time);
-            action();
         }
     }
 }

@@ -15,13 +15,12 @@ namespace UnityEngine
             dir = direction.normalized;
         }
 
-        public Vector3 direction { get { return dir; } set { dir = value.normalized; } }
+        public Vector3 direction { get { return dir; } }
     }
 
     public struct RaycastHit
     {
         public Collider collider;
-        public Vector3 point;
         public float distance;
     }
 
@@ -35,7 +34,7 @@ namespace UnityEngine
             {
                 float d = Enter(ray, box);
                 if (d <= maxDistance && d < hitInfo.distance)
-                    hitInfo = new RaycastHit { collider = box, point = ray.origin + ray.direction * d, distance = d };
+                    hitInfo = new RaycastHit { collider = box, distance = d };
             }
             return hitInfo.collider != null;
         }

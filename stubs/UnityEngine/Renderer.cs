@@ -41,6 +41,5 @@ namespace UnityEngine
         public bool isPlaying;
 
         public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
     }
 }
