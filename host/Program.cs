@@ -78,7 +78,7 @@ namespace Host
                     TypeText(w[1], w.Length > 2 ? w[2] : "");
                     break;
                 case "network":
-                    SetStatic("DoodlePlatform", "networkOn", arg == "on");
+                    DoodlePlatform.networkOn = arg == "on";
                     break;
                 case "screen":
                     Screen();
@@ -133,38 +133,23 @@ namespace Host
         static void TypeText(string path, string text)
         {
             GameObject go = Find(path);
-            Component input = go == null ? null : go.GetComponents<Component>().FirstOrDefault(c => c.GetType().Name == "UIInput");
+            UIInput input = go == null ? null : go.GetComponent<UIInput>();
             if (input == null)
             {
                 if (go != null) Console.WriteLine(path + " has no UIInput");
                 return;
             }
-            Member(input, "value", text);
-            MethodInfo submit = input.GetType().GetMethod("Submit");
-            if (submit != null) submit.Invoke(input, null);
+            input.value = text;
+            input.Submit();
             EngineLoop.Frame();
         }
 
-        static void SetStatic(string type, string field, object value)
-        {
-            Type t = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(type)).FirstOrDefault(x => x != null);
-            FieldInfo f = t == null ? null : t.GetField(field, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
-            if (f == null) Console.WriteLine("(" + type + " is not in the build yet)");
-            else f.SetValue(null, value);
-        }
-
-        /// Reads, or with a value writes, a field or property by name.
-        static object Member(object o, string name, object value = null)
+        /// Reads a field or property by name.
+        static object Member(object o, string name)
         {
             Type t = o.GetType();
             PropertyInfo p = t.GetProperty(name);
             FieldInfo f = p == null ? t.GetField(name) : null;
-            if (value != null)
-            {
-                if (p != null) p.SetValue(o, value);
-                else if (f != null) f.SetValue(o, value);
-                return value;
-            }
             return p != null ? p.GetValue(o) : f != null ? f.GetValue(o) : null;
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Text;
+using UI.DALMEDOR;
 using UnityEngine;
 using jalriNor.Cs;
 using jalriNor.Unity;

@@ -26,7 +26,7 @@ public class FlagWave : MonoBehaviour
             Vector3 vertex = baseHeight[j];
             Vector3 curVertex = vertex;
             float xy = curVertex.x + curVertex.y + curVertex.z;
-            float time = Time.time;
+            float time = Time.deltaTime;
             float amplitude = curVertex.x;
             float ySub = curVertex.x + curVertex.y;
             curVertex.x += Mathf.Sin(time * 1.45f + xy) * amplitude * 0.5f;

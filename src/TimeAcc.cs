@@ -31,11 +31,6 @@ public class TimeAcc
         return false;
     }
 
-    public void Reset()
-    {
-        acc = 0;
-    }
-
     public void Reset(float duration)
     {
         this.duration = duration;

@@ -7,6 +7,7 @@ using Config.Sheet;
 
 namespace Database{
     using jalriNor.Unity;
+    using UI.DALMEDOR;
     using UnityEngine;
 
 public static class GameDataHelper

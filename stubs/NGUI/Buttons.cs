@@ -1,5 +1,5 @@
 // Stand-in for NGUI's UIButton, UIImageButton, UIEventListener, UIToggle and UIInput: a click (the OnClick message)
-// runs the button's onClick list, a listener routes OnClick / OnPress / OnDrag, a toggle flips and runs onChange,
+// runs the button's onClick list, a listener routes OnPress, a toggle flips and runs onChange,
 // an input shows its value in its label.
 using System.Collections.Generic;
 using UnityEngine;
@@ -17,17 +17,10 @@ public class UIButton : MonoBehaviour
     public Color hover = new Color(0.88f, 0.88f, 0.88f, 1f);
     public Color pressed = new Color(0.72f, 0.72f, 0.72f, 1f);
     public GameObject tweenTarget;
-    bool mIsEnabled = true;
-
-    public bool isEnabled
-    {
-        get { return enabled && mIsEnabled; }
-        set { mIsEnabled = value; }
-    }
 
     void OnClick()
     {
-        if (current != null || !isEnabled) return;
+        if (current != null || !enabled) return;
         current = this;
         try
         {
@@ -40,30 +33,18 @@ public class UIButton : MonoBehaviour
     }
 }
 
-/// NGUI's older sprite button: shows one sprite per state.
+/// NGUI's older sprite button.
 public class UIImageButton : MonoBehaviour
 {
-    public UISprite target;
-    public string normalSprite;
-    public string hoverSprite;
-    public string pressedSprite;
-    public string disabledSprite;
 }
 
 public class UIEventListener : MonoBehaviour
 {
-    public delegate void VoidDelegate(GameObject go);
     public delegate void BoolDelegate(GameObject go, bool state);
-    public delegate void VectorDelegate(GameObject go, Vector2 delta);
 
-    public object parameter;
-    public VoidDelegate onClick;
     public BoolDelegate onPress;
-    public VectorDelegate onDrag;
 
-    void OnClick() { if (onClick != null) onClick(gameObject); }
     void OnPress(bool isPressed) { if (onPress != null) onPress(gameObject, isPressed); }
-    void OnDrag(Vector2 delta) { if (onDrag != null) onDrag(gameObject, delta); }
 
     public static UIEventListener Get(GameObject go)
     {
@@ -78,7 +59,6 @@ public class UIToggle : MonoBehaviour
     public static UIToggle current;
 
     public List<EventDelegate> onChange = new List<EventDelegate>();
-    public int group;
     public bool startsActive;
     bool mValue;
     bool mStarted;
@@ -127,10 +107,7 @@ public class UIToggle : MonoBehaviour
 
 public class UIInput : MonoBehaviour
 {
-    public static UIInput current;
-
     public List<EventDelegate> onSubmit = new List<EventDelegate>();
-    public List<EventDelegate> onChange = new List<EventDelegate>();
     /// Shows the value, as NGUI's input does.
     public UILabel label;
     public int characterLimit;
@@ -147,26 +124,11 @@ public class UIInput : MonoBehaviour
             if (v == mValue) return;
             mValue = v;
             if (label != null) label.text = v;
-            Run(onChange);
         }
     }
 
     public void Submit()
     {
-        Run(onSubmit);
-    }
-
-    void Run(List<EventDelegate> list)
-    {
-        UIInput previous = current;
-        current = this;
-        try
-        {
-            EventDelegate.Execute(list);
-        }
-        finally
-        {
-            current = previous;
-        }
+        EventDelegate.Execute(onSubmit);
     }
 }

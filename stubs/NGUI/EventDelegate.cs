@@ -7,11 +7,8 @@ public class EventDelegate
     public delegate void CallbackF(float value);
 
     public Callback callback;
-    public bool oneShot;
 
     public EventDelegate(Callback call) { callback = call; }
-
-    public bool isValid { get { return callback != null; } }
 
     public bool Execute()
     {
@@ -23,16 +20,12 @@ public class EventDelegate
     public static void Execute(List<EventDelegate> list)
     {
         if (list == null) return;
-        foreach (EventDelegate d in list.ToArray())
-        {
-            d.Execute();
-            if (d.oneShot) list.Remove(d);
-        }
+        foreach (EventDelegate d in list.ToArray()) d.Execute();
     }
 
-    public static EventDelegate Add(List<EventDelegate> list, Callback callback, bool oneShot = false)
+    public static EventDelegate Add(List<EventDelegate> list, Callback callback)
     {
-        EventDelegate d = new EventDelegate(callback) { oneShot = oneShot };
+        EventDelegate d = new EventDelegate(callback);
         list.Add(d);
         return d;
     }
@@ -48,11 +41,6 @@ public class EventDelegate
     {
         list.Clear();
         return Add(list, callback);
-    }
-
-    public static bool Remove(List<EventDelegate> list, Callback callback)
-    {
-        return list.RemoveAll(d => d.callback == callback) > 0;
     }
 }
 

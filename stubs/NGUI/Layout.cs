@@ -1,6 +1,6 @@
 // Stand-in for NGUI's UIAnchor, UIStretch, UIScrollView, UIDragScrollView, UITable and UICenterOnChild, with the
 // maker's UIAnchor.rePosition and UIStretch.Resize. Anchors and stretches work in UI units of the root's manual
-// height (480 high, as wide as the screen's aspect); scroll views and tables only remember what the code reads back.
+// height (480 high, as wide as the screen's aspect); scroll views only remember what the code reads back.
 using UnityEngine;
 
 public class UIAnchor : MonoBehaviour
@@ -12,7 +12,6 @@ public class UIAnchor : MonoBehaviour
     public Side side = Side.Center;
     public bool runOnlyOnce = true;
     public Vector2 relativeOffset = Vector2.zero;
-    public Vector2 pixelOffset = Vector2.zero;
 
     /// The size of the UI in its own units.
     internal static Vector2 ScreenSize
@@ -26,7 +25,7 @@ public class UIAnchor : MonoBehaviour
         if (runOnlyOnce) enabled = false;
     }
 
-    /// The maker's change: places the object at once from side, relativeOffset and pixelOffset.
+    /// The maker's change: places the object at once from side and relativeOffset.
     public void rePosition()
     {
         Vector2 size = ScreenSize;
@@ -35,8 +34,8 @@ public class UIAnchor : MonoBehaviour
         float y = side == Side.Bottom || side == Side.BottomLeft || side == Side.BottomRight ? -0.5f
             : side == Side.Top || side == Side.TopLeft || side == Side.TopRight ? 0.5f : 0f;
         Vector3 p = transform.localPosition;
-        p.x = (x + relativeOffset.x) * size.x + pixelOffset.x;
-        p.y = (y + relativeOffset.y) * size.y + pixelOffset.y;
+        p.x = (x + relativeOffset.x) * size.x;
+        p.y = (y + relativeOffset.y) * size.y;
         transform.localPosition = p;
     }
 }
@@ -46,7 +45,6 @@ public class UIStretch : MonoBehaviour
     public enum Style { None, Horizontal, Vertical, Both, BasedOnHeight, FillKeepingRatio, FitInternalKeepingRatio }
 
     public Camera uiCamera;
-    public GameObject container;
     public Style style = Style.None;
     public bool runOnlyOnce = true;
     public Vector2 relativeSize = Vector2.one;
@@ -81,47 +79,23 @@ public class UIStretch : MonoBehaviour
 
 public class UIScrollView : MonoBehaviour
 {
-    public enum Movement { Horizontal, Vertical, Unrestricted, Custom }
-
-    public Movement movement = Movement.Horizontal;
-
     public UIPanel panel { get { return GetComponent<UIPanel>(); } }
 
-    /// Back to the start of the content.
-    public void ResetPosition()
-    {
-        transform.localPosition = Vector3.zero;
-    }
-
-    /// NGUI's older name for ResetPosition.
+    /// Back to the start of the content (NGUI's older name for ResetPosition).
     public void Reset()
     {
-        ResetPosition();
+        transform.localPosition = Vector3.zero;
     }
 }
 
 public class UIDragScrollView : MonoBehaviour
 {
-    public UIScrollView scrollView;
 }
 
 public class UITable : MonoBehaviour
 {
-    public int columns;
-    public bool repositionNow;
-
-    public void Reposition()
-    {
-        repositionNow = false;
-    }
 }
 
 public class UICenterOnChild : MonoBehaviour
 {
-    public GameObject centeredObject;
-
-    public void CenterOn(Transform target)
-    {
-        centeredObject = target == null ? null : target.gameObject;
-    }
 }

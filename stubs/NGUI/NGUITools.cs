@@ -19,9 +19,4 @@ public static class NGUITools
         box.center = Vector3.zero;
         box.size = new Vector3(w.width, w.height, 0f);
     }
-
-    public static void SetActive(GameObject go, bool state)
-    {
-        if (go != null) go.SetActive(state);
-    }
 }

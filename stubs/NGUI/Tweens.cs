@@ -6,23 +6,19 @@ using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
-    public enum Style { Once, Loop, PingPong }
+    public enum Style { Once, PingPong }
 
     /// The maker's easing curves, named as DOTween names them.
-    public enum Ease { Linear, InQuad, OutQuad, InOutQuad, InBounce, OutBounce }
-
-    public static UITweener current;
+    public enum Ease { Linear, InBounce }
 
     public Style style = Style.Once;
     public Ease ease = Ease.Linear;
     public AnimationCurve animationCurve;
     public bool ignoreTimeScale = true;
-    public float delay;
     public float duration = 1f;
     public List<EventDelegate> onFinished = new List<EventDelegate>();
     float mFactor;
     float mDirection = 1f;
-    float mDelayLeft;
 
     public float tweenFactor
     {
@@ -38,18 +34,9 @@ public abstract class UITweener : MonoBehaviour
     void Update()
     {
         float delta = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
-        if (mDelayLeft > 0)
-        {
-            mDelayLeft -= delta;
-            return;
-        }
         mFactor += duration > 0 ? mDirection * delta / duration : mDirection;
         bool finished = false;
-        if (style == Style.Loop)
-        {
-            if (mFactor > 1f) mFactor -= Mathf.Floor(mFactor);
-        }
-        else if (style == Style.PingPong)
+        if (style == Style.PingPong)
         {
             if (mFactor > 1f) { mFactor = 2f - mFactor; mDirection = -1f; }
             else if (mFactor < 0f) { mFactor = -mFactor; mDirection = 1f; }
@@ -62,26 +49,13 @@ public abstract class UITweener : MonoBehaviour
         Sample(mFactor, finished);
         if (!finished) return;
         enabled = false;
-        UITweener previous = current;
-        current = this;
-        try
-        {
-            EventDelegate.Execute(onFinished);
-        }
-        finally
-        {
-            current = previous;
-        }
+        EventDelegate.Execute(onFinished);
     }
 
     public void Sample(float factor, bool isFinished)
     {
         float t = Mathf.Clamp01(factor);
         if (animationCurve != null && animationCurve.length > 0) t = animationCurve.Evaluate(t);
-        else if (ease == Ease.InQuad) t = t * t;
-        else if (ease == Ease.OutQuad) t = t * (2f - t);
-        else if (ease == Ease.InOutQuad) t = t < 0.5f ? 2f * t * t : -1f + (4f - 2f * t) * t;
-        else if (ease == Ease.OutBounce) t = Bounce(t);
         else if (ease == Ease.InBounce) t = 1f - Bounce(1f - t);
         OnUpdate(t, isFinished);
     }
@@ -95,21 +69,17 @@ public abstract class UITweener : MonoBehaviour
         return 7.5625f * t * t + 0.984375f;
     }
 
-    public void Play() { Play(true); }
-    public void PlayForward() { Play(true); }
-    public void PlayReverse() { Play(false); }
-
-    public void Play(bool forward)
+    public void Play()
     {
-        mDirection = forward ? 1f : -1f;
-        mDelayLeft = delay;
+        mDirection = 1f;
         enabled = true;
     }
+
+    public void PlayForward() { Play(); }
 
     public void ResetToBeginning()
     {
         mFactor = mDirection < 0f ? 1f : 0f;
-        mDelayLeft = delay;
         Sample(mFactor, false);
     }
 
@@ -121,25 +91,14 @@ public class TweenAlpha : UITweener
     public float from = 1f;
     public float to = 1f;
 
-    public float value
+    protected override void OnUpdate(float factor, bool isFinished)
     {
-        get
-        {
-            UIWidget w = GetComponent<UIWidget>();
-            if (w != null) return w.alpha;
-            UIPanel p = GetComponent<UIPanel>();
-            return p != null ? p.alpha : 1f;
-        }
-        set
-        {
-            UIWidget w = GetComponent<UIWidget>();
-            if (w != null) w.alpha = value;
-            UIPanel p = GetComponent<UIPanel>();
-            if (p != null) p.alpha = value;
-        }
+        float value = Mathf.Lerp(from, to, factor);
+        UIWidget w = GetComponent<UIWidget>();
+        if (w != null) w.alpha = value;
+        UIPanel p = GetComponent<UIPanel>();
+        if (p != null) p.alpha = value;
     }
-
-    protected override void OnUpdate(float factor, bool isFinished) { value = Mathf.Lerp(from, to, factor); }
 }
 
 public class TweenScale : UITweener
@@ -148,14 +107,6 @@ public class TweenScale : UITweener
     public Vector3 to = Vector3.one;
 
     protected override void OnUpdate(float factor, bool isFinished) { transform.localScale = from * (1f - factor) + to * factor; }
-}
-
-public class TweenPosition : UITweener
-{
-    public Vector3 from;
-    public Vector3 to;
-
-    protected override void OnUpdate(float factor, bool isFinished) { transform.localPosition = from * (1f - factor) + to * factor; }
 }
 
 public class TweenRotation : UITweener

@@ -1,3 +1,4 @@
+using DG.Tweening;
 using player.Util.ngui;
 using UI.DALMEDOR;
 using UnityEngine;

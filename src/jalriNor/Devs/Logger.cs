@@ -14,15 +14,5 @@ namespace jalriNor.Devs
         {
             Debug.LogError(message);
         }
-
-        public static void Log(object message)
-        {
-            Debug.Log(message);
-        }
-
-        public static void LogError(object message)
-        {
-            Debug.LogError(message);
-        }
     }
 }
