@@ -167,6 +167,7 @@ public class AnimationHelper<TGroupName> : MonoBehaviour
         if (task != null)
         {
             task.Stop();
+            isPlayings[lastPlayName] = false;
         }
         task = Handler.Instance.StartCoroutineWrapper(PlayGroupC(name, normalizeTime, length));
     }
@@ -267,14 +268,14 @@ public class AnimationHelper<TGroupName> : MonoBehaviour
                     }
                     if (length != 0)
                     {
-                        animation[frag.name].speed = clip.length * (1.0f - animation[frag.name].normalizedTime)/length;
+                        animation[frag.name].speed = clip.length * (1.0f - normalizeTime)/length;
                     }
                     if (frag.method == PlayMethod.Play)
                     {
 						if(normalizeTime!=0)
                         animation[frag.name].normalizedTime = normalizeTime;
                         PlayAnimation(name, animation, frag.name);
-                        duration = clip.length / animation[frag.name].speed;
+                        duration = clip.length * (1.0f - normalizeTime) / animation[frag.name].speed;
                     }
                     else
                     {

@@ -231,6 +231,8 @@ public class BFController : GlobalSingletonScript<BFController>
         if (result < 0)
         {
             GlobalSingletonScript<DalmeDorManager>.Instance.Show<DialogNotEnoughCurrency>(R.CurrencyType.Gold);
+            if (failListener != null)
+                failListener();
             return false;
         }
         BFWealth.Gold += num;

@@ -210,7 +210,8 @@ public class BoxerUtils
             case Strategy.ragepunch03_hit:
             case Strategy.ragepunch03_hited:
             case Strategy.ragepunch04_hit:
-                return StrategyType.HITTED;
+            case Strategy.ragepunch04_hited:
+                return StrategyType.RAGE;
 
             case Strategy.hitted_hook_left:
             case Strategy.hitted_hook_right:

@@ -26,7 +26,7 @@ public class FlagWave : MonoBehaviour
             Vector3 vertex = baseHeight[j];
             Vector3 curVertex = vertex;
             float xy = curVertex.x + curVertex.y + curVertex.z;
-            float time = Time.deltaTime;
+            float time = Time.time;
             float amplitude = curVertex.x;
             float ySub = curVertex.x + curVertex.y;
             curVertex.x += Mathf.Sin(time * 1.45f + xy) * amplitude * 0.5f;
@@ -38,7 +38,7 @@ public class FlagWave : MonoBehaviour
         mesh.vertices = vertices;
         mesh.RecalculateNormals();
 
-        Destroy(GetComponent<MeshCollider>());
+        DestroyImmediate(GetComponent<MeshCollider>());
 
         MeshCollider coll = GetComponent<MeshCollider>();
         if (coll == null)

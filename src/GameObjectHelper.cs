@@ -43,6 +43,10 @@ public static class GameObjectHelper
         var button = go.GetComponentOrNew<UIButton>();
         EventDelegate.Set(button.onClick, callback);
         button.tweenTarget = type == BtnType.None ? null : go;
+        if (type == BtnType.Scale)
+        {
+            go.GetComponentOrNew<UIButtonScale>();
+        }
         if (clearColor)
         {
             button.hover = button.pressed = button.defaultColor;

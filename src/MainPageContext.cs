@@ -56,7 +56,8 @@ public class MainPageContext : SingletonComponent<MainPageContext>
         AnimationClipPair[] clips = overrideController.clips;
         foreach (var pair in clips)
         {
-            if (pair.originalClip.name == "roll")
+            if (pair.originalClip.name == "roll"
+                && !System.Array.Exists(pair.originalClip.events, e => e.functionName == "OnCamAnimatorFinished"))
             {
                 AnimationEvent a = new AnimationEvent();
                 a.time = pair.originalClip.length;

@@ -192,11 +192,11 @@ public class PlayerMovement : MonoBehaviour {
                 break;
 
         }
-        float start = Time.realtimeSinceStartup;
+        float start = Time.time;
         float speed = stepLength / stepTime;
         t.y = 0;
         isMoving = true;
-        while (Time.realtimeSinceStartup - start < stepTime && isMoving)
+        while (Time.time - start < stepTime && isMoving)
         {
             float dist2Center = this.transform.position.magnitude;
             if (dist2Center >= 4 && dir == PlayerDirection.BACK)

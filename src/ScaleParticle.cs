@@ -15,14 +15,14 @@ public class ScaleParticle : MonoBehaviour
         ParticleSystem[] particlelist = gameObject.GetComponentsInChildren<ParticleSystem>();
         foreach(ParticleSystem p in particlelist)
         {
-            p.startSize = initialSizes[i++] * gameObject.transform.localScale.magnitude;
+            p.startSize = initialSizes[i++] * ScaleSize;
             
             //renderer缩放
             ParticleSystemRenderer pr = p.GetComponent<ParticleSystemRenderer>();
             if (pr)
             {
-                pr.lengthScale = initialSizes[i++] * gameObject.transform.localScale.magnitude;
-                pr.velocityScale = initialSizes[i++] * gameObject.transform.localScale.magnitude;
+                pr.lengthScale = initialSizes[i++] * ScaleSize;
+                pr.velocityScale = initialSizes[i++] * ScaleSize;
             }
         }
 	}

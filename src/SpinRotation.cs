@@ -67,7 +67,7 @@ public class SpinRotation : MonoBehaviour {
 		if (Mathf.Abs(delta.x) > Mathf.Abs(delta.y)) {
 			rotateTarget -= delta.x;
 		} else { 
-			rotateTarget = delta.y;
+			rotateTarget += delta.y;
 		}
 	}
 

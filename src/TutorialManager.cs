@@ -162,10 +162,12 @@ public class TutorialManager : SingletonScript<TutorialManager>
         if (bean == null)
         {
             Debug.Log("bean null: " + BFTutorial.Step);
+            return false;
         }
         if (GlobalSingletonScript<DalmeDorManager>.Instance.CurrentPage == null)
         {
             Debug.Log("null page");
+            return false;
         }
 
         return bean.Panel == GlobalSingletonScript<DalmeDorManager>.Instance.CurrentPage.prefabName;
@@ -174,7 +176,7 @@ public class TutorialManager : SingletonScript<TutorialManager>
     void SetTutor(int step)
     {
         currentBean = GlobalSingletonScript<SdConfig>.Instance.shTutorial.GetBean(step);
-        step = currentBean.Step;
+        this.step = currentBean.Step;
 
         Singleton<FlurryLogger>.Instance.TutorialEnter(step);
 

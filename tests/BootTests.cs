@@ -114,6 +114,19 @@ namespace Tests
         }
 
         [Fact]
+        public void TheIntroRollCallsItsEndOnceHoweverOftenTheGameIsEntered()
+        {
+            BFController.isInit = false;
+            Host.Program.Start();
+            Host.Program.Run("wait 1");
+            MainPageContext context = SingletonComponent<MainPageContext>.Instance;
+            context.PrepareEnterGameCamMove();
+            context.PrepareEnterGameCamMove();
+            AnimationClip roll = Array.Find(context.animatorEnterCam.runtimeAnimatorController.animationClips, c => c.name == "roll");
+            Assert.Single(roll.events, e => e.functionName == "OnCamAnimatorFinished");
+        }
+
+        [Fact]
         public void NotificationsTurnedOffInTheSettingsAreTurnedOffOnThePlatform()
         {
             string output = Boot("wait 5", "tap Camera/NormalRoot/skippanel/lb_skip", "wait 2", "tap Camera/FixedRoot/topbar/main_topbar_backpanel/main_topbar_backbutton",

@@ -180,6 +180,23 @@ namespace Tests
             Assert.Equal(0.8f, (from - Player1.transform.position).magnitude, 2);
         }
 
+        [Fact]
+        public void TheOpponentsTakedownIsEscapedByATapInTheZoneThatShows()
+        {
+            EnterFight();
+            Face(PlayerState.Ready);
+            Transform qte = manager.GetPage<UI.DALMEDOR.PageGamePlay>().panelTrans.Find("ground_struggle");
+            Enemy.RaiseOutputEvent(AI.OutputEvent.TryEnterClinchQTE);
+            Assert.True(qte.gameObject.activeInHierarchy);
+            // the zone shows where the tap is judged: 0.7 to 1 of the line, centred at 0.85
+            Assert.Equal(0.85f, qte.Find("struggle_line/struggle_zone").GetComponent<UIAnchor>().relativeOffset.x, 3);
+            UISlider cursor = qte.GetComponentInChildren<UISlider>();
+            Assert.True(RunUntil(() => cursor.value >= 0.75f, 1.5f));
+            qte.Find("btn_struggle").gameObject.SendMessage("OnClick");
+            Assert.False(qte.gameObject.activeInHierarchy);
+            Assert.Equal(PlayerState.SubmissionClinchFailed, Enemy.CurrentStateKey);
+        }
+
         /// The player's clinch_2 takedown of the opponent, run until the player is on top.
         UISlider TakeDown()
         {

@@ -23,6 +23,21 @@ namespace Tests
         }
 
         [Fact]
+        public void ALockedSkillShowsItsOwnUnlockConditionsOnly()
+        {
+            EnterMenu();
+            PageSkill page = manager.Show<PageSkill>();
+            Tap(page, "skill_down/Scroll View/Table/08");
+            Assert.Equal("SPINNING BACKFIST", page.panelTrans.FindComponent<UILabel>("skill_detail/board_desc/skill_title").text);
+            Assert.Equal("STRENGTH>150", page.panelTrans.FindComponent<UILabel>("skill_detail/skill_unlock/skill_power").text);
+            Assert.Equal("STAMINA>150", page.panelTrans.FindComponent<UILabel>("skill_detail/skill_unlock/skill_speed").text);
+            Tap(page, "skill_down/Scroll View/Table/04");
+            Assert.Equal("UPPERCUT", page.panelTrans.FindComponent<UILabel>("skill_detail/board_desc/skill_title").text);
+            Assert.Equal("STRENGTH>110", page.panelTrans.FindComponent<UILabel>("skill_detail/skill_unlock/skill_power").text);
+            Assert.Equal("", page.panelTrans.FindComponent<UILabel>("skill_detail/skill_unlock/skill_speed").text);
+        }
+
+        [Fact]
         public void DailyBonusSlotsShowTheirDays()
         {
             DialogDailyBonus daily = manager.Show<DialogDailyBonus>();

@@ -14,11 +14,16 @@ namespace Tests
         {
             config = SdConfig.Instance;
             config.Init();
-            // BFProfile keeps the owned looks of the last saved game in memory: forget them with that game.
-            ((List<ProfileBean>)typeof(BFProfile).GetField("ownedProfileList", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+            ForgetOwnedLooks();
             model = new BFModel();
             model.NewUser();
             model.Init();
+        }
+
+        /// BFProfile keeps the owned looks of the last saved game in memory: a new start of the game forgets them.
+        protected static void ForgetOwnedLooks()
+        {
+            ((List<ProfileBean>)typeof(BFProfile).GetField("ownedProfileList", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
         }
     }
 }

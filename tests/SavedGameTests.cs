@@ -39,6 +39,17 @@ namespace Tests
             // a new look changes the fighter's attributes
             BFPlayer.EquipDecor(config.shProfile.GetBean("Glove_03"));
             Assert.Equal(120, BFPlayer.EquipStrength());
+
+            // a new fighter in the same run owns the looks it wears only
+            BFProfile.AddProfile("Hair_02");
+            BFProfile.NewUser();
+            Assert.False(BFProfile.IsOwned("Hair_02"));
+            Assert.Equal(8, BFProfile.OwnedProfile.Split(',').Length);
+            // a saved look that the sheet no longer has is passed over at the next start
+            BFProfile.OwnedProfile += ",Glove_99";
+            ForgetOwnedLooks();
+            Assert.False(BFProfile.IsOwned("Glove_99"));
+            Assert.True(BFProfile.IsOwned(BFPlayer.glove));
         }
 
         [Fact]

@@ -26,6 +26,7 @@ namespace Database
                 this.uid = uid;
                 this.isPlayer = isPlayer;
                 this.mPlayerBean = bean;
+                CachedRecord();
             }
 
             public PlayerBean playerBean
@@ -60,7 +61,7 @@ namespace Database
                 }
             }
 
-            private void CachedRecord()
+            public void CachedRecord()
             {
                 lastWin = win;
                 lastLose = lose;
@@ -436,6 +437,7 @@ namespace Database
             List<Record> lst = rankRecords[chapterID];
             Record record1 = lst.Find((BFCareer.Record record) => { return record.uid == battle.player_1; });
             Record record2 = lst.Find((BFCareer.Record record) => { return record.uid == battle.player_2; });
+            lst.ForEach((BFCareer.Record record) => { record.CachedRecord(); });
             //1. win；2. lose； 0. no result
 
             if (battle.result == 0)

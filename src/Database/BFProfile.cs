@@ -25,6 +25,7 @@ namespace Database
         public static void NewUser()
         {
             OwnedProfile = string.Empty;
+            ownedProfileList.Clear();
             AddProfile(BFPlayer.trunck);
             AddProfile(BFPlayer.glove);
             AddProfile(BFPlayer.hair);
@@ -86,7 +87,7 @@ namespace Database
             for (int i = 0; i < array.Length; i++)
             {
                 var bean = jalriNor.Unity.GlobalSingletonScript<SdConfig>.Instance.shProfile.GetBean(array[i]);
-                ownedProfileList.Add(bean);
+                if (bean != null) ownedProfileList.Add(bean);
             }
         }
     }

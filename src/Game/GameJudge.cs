@@ -43,7 +43,7 @@ namespace Game{
 			}else if(context1.playerHealth.RemainPercentHP < context2.playerHealth.RemainPercentHP){
 				isPlayerWin = false;
 			}else{
-				if(context1.playerHealth.CurrentHealth < context2.playerHealth.CurrentHealth){
+				if(context1.playerHealth.CurrentHealth > context2.playerHealth.CurrentHealth){
 					isPlayerWin = true;
 				}else{
 					isPlayerWin = false;

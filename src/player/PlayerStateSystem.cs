@@ -176,7 +176,7 @@ namespace player {
 
 		public void GoReadyAnimState(bool isCrossFade = false)
 		{
-			if (isCrossFade)
+			if (!isCrossFade)
 			{
 				context.animatorController.PlayReady();	
 			}

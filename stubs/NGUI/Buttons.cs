@@ -1,6 +1,6 @@
-// Stand-in for NGUI's UIButton, UIImageButton, UIEventListener, UIToggle and UIInput: a click (the OnClick message)
-// runs the button's onClick list, a listener routes OnPress, a toggle flips and runs onChange,
-// an input shows its value in its label.
+// Stand-in for NGUI's UIButton, UIButtonScale, UIImageButton, UIEventListener, UIToggle and UIInput: a click (the
+// OnClick message) runs the button's onClick list, a pressed scale button grows until let go, a listener routes
+// OnPress, a toggle flips and runs onChange, an input shows its value in its label.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -30,6 +30,21 @@ public class UIButton : MonoBehaviour
         {
             current = null;
         }
+    }
+}
+
+public class UIButtonScale : MonoBehaviour
+{
+    public Vector3 pressed = new Vector3(1.05f, 1.05f, 1.05f);
+    Vector3 mScale;
+    bool mPressed;
+
+    void OnPress(bool isPressed)
+    {
+        if (isPressed == mPressed) return;
+        mPressed = isPressed;
+        if (isPressed) mScale = transform.localScale;
+        transform.localScale = isPressed ? Vector3.Scale(mScale, pressed) : mScale;
     }
 }
 

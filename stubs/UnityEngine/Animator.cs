@@ -23,8 +23,8 @@ namespace UnityEngine
     {
         public float length;
         public WrapMode wrapMode;
-        public readonly List<AnimationEvent> events = new List<AnimationEvent>();
-        public void AddEvent(AnimationEvent e) { events.Add(e); }
+        public AnimationEvent[] events = new AnimationEvent[0];
+        public void AddEvent(AnimationEvent e) { events = new List<AnimationEvent>(events) { e }.ToArray(); }
     }
 
     public class AnimationClipPair
@@ -110,7 +110,7 @@ namespace UnityEngine
             state.normalizedTime += Time.deltaTime * speed / state.length;
             AnimationClip clip = Clip(state.name);
             if (clip != null)
-                foreach (AnimationEvent e in clip.events.ToArray())
+                foreach (AnimationEvent e in clip.events)
                     if (before < e.time && e.time <= state.normalizedTime * state.length) SendMessage(e.functionName);
         }
 

@@ -35,7 +35,7 @@ namespace UnityEngine
         public static T Instantiate<T>(T original) where T : Object { return (T)Views.Clone(original, null); }
 
         public static void Destroy(Object o) { EngineLoop.Destroy(o); }
-        public static void DestroyImmediate(Object o) { EngineLoop.Destroy(o); }
+        public static void DestroyImmediate(Object o) { EngineLoop.Kill(o); }
         public static void DontDestroyOnLoad(Object o)
         {
             GameObject go = o as GameObject ?? (o is Component ? ((Component)o).gameObject : null);
@@ -170,12 +170,17 @@ namespace UnityEngine
             {
                 Object o = doomed[0];
                 doomed.RemoveAt(0);
-                if (o.destroyed) continue;
-                GameObject go = o as GameObject;
-                if (go != null) go.DestroyNow();
-                else if (o is Component) ((Component)o).gameObject.RemoveComponent((Component)o);
-                else o.destroyed = true;
+                Kill(o);
             }
+        }
+
+        internal static void Kill(Object o)
+        {
+            if (ReferenceEquals(o, null) || o.destroyed) return;
+            GameObject go = o as GameObject;
+            if (go != null) go.DestroyNow();
+            else if (o is Component) ((Component)o).gameObject.RemoveComponent((Component)o);
+            else o.destroyed = true;
         }
 
         internal static void UnloadScene()

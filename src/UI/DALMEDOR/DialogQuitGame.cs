@@ -51,7 +51,7 @@ namespace UI.DALMEDOR
             }
             else
             {
-                gpNoAd.UIShow();
+                gpWithAd.UIShow();
             }
         }
 

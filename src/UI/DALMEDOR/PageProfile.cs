@@ -555,6 +555,7 @@ namespace UI.DALMEDOR
 
         public void SetProfileBuff(ProfileBean bean)
         {
+            OnPageShow();
             if (bean.power > 0)
             {
                 attributes[0].AddProfileBuff(bean, bean.power, (ProfileBean b) => b.power);

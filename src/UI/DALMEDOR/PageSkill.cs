@@ -307,6 +307,7 @@ namespace UI.DALMEDOR
 				GameObjectHelper.UIShow(gpUnlockCondition);//解锁的标示
 				string[] texts = new string[4]{"STRENGTH", "SPEED", "STAMINA", "HEALTH"};
 				int index = 0;
+				lbUnlockCon1.text = string.Empty;
 				int[] conditions = player.Util.StringHelper.Split2IntegerArray(skillBean.unlock, ',');
 				for (int i = 0; i < conditions.Length; i++)
 				{

@@ -205,7 +205,7 @@ namespace UI.DALMEDOR
                 {
                     Debug.LogError("Excel Gym error!");
                 }
-                int idx = 0;
+                int idx = point1.Length - 1;
                 for (int i = 0; i < point1.Length; i++)
                 {
                     if (score <= point1[i])

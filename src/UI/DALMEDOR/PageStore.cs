@@ -56,7 +56,7 @@ namespace UI.DALMEDOR
                 gp.AddButtonScriptInChild("store_buy/store_btn_red", BtnRefresh);
 
                 lbCost.text = ShGlobal.G.store_refresh_cost.ToString();
-                TimeHandler.Instance.Default.Schedule(1, -1, (time, totTime) => { Refresh(); });    
+                timeEvent = TimeHandler.Instance.Default.Schedule(1, -1, (time, totTime) => { Refresh(); });    
             }
 
             void BtnRefresh()

@@ -14,6 +14,7 @@ namespace UI.PageGamePlayWidget
         UISlider slider;
 
         UIStretch stretchHitZone;
+        UIAnchor anchorHitZone;
 
         public bool isQte;
 
@@ -31,6 +32,7 @@ namespace UI.PageGamePlayWidget
             this.gp = gp;
             slider = gp.GetComponentInChildren<UISlider>();
             stretchHitZone = gp.FindComponent<UIStretch>("struggle_line/struggle_zone");
+            anchorHitZone = gp.FindComponent<UIAnchor>("struggle_line/struggle_zone");
             gp.AddButtonScriptInChild("btn_struggle", BtnStruggle);
         }
 
@@ -50,6 +52,8 @@ namespace UI.PageGamePlayWidget
             accTime = 0;
             slider.value = 0;
             stretchHitZone.relativeSize.x = zoneWidth;
+            anchorHitZone.relativeOffset.x = zoneStart + zoneWidth / 2;
+            anchorHitZone.rePosition();
             isQte = true;
             GameObjectHelper.UIShow(gp);
         }

@@ -266,6 +266,9 @@ namespace brinenor.ui
             if (transform != null)
             {
                 transform.gameObject.RemoveComponent<UIImageButton>();
+                var box = transform.GetComponent<UnityEngine.BoxCollider>();
+                if (box != null)
+                    box.size = new UnityEngine.Vector3(box.size.x * colliderScaleX, box.size.y * colliderScaleY, box.size.z);
                 return GameObjectHelper.AddButtonScript(transform.gameObject, callback, type, clearColor);
             }
             return null;

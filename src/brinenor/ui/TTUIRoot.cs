@@ -45,6 +45,10 @@ namespace brinenor.ui
             DontDestroyOnLoad(uiRoot);
             uiRoot.layer = LayerMask.NameToLayer("UI");
             var r = uiRoot.GetComponent<TTUIRoot>();
+            if (r != null && r.fixedRoot != null)
+            {
+                return r;
+            }
             if (r == null)
             {
                 r = uiRoot.AddComponent<TTUIRoot>();
@@ -139,7 +143,8 @@ namespace brinenor.ui
 
         void OnDestroy()
         {
-            mInstance = null;
+            if (mInstance == this)
+                mInstance = null;
         }
     }
 }

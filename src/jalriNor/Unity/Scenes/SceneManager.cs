@@ -106,6 +106,7 @@ namespace jalriNor.Unity.Scenes
                 }
                 yield return null;
             }
+            isLoading = false;
             try
             {
                 if (onFinish != null)
@@ -117,7 +118,6 @@ namespace jalriNor.Unity.Scenes
             {
                 jalriNor.Devs.Logger.E(e);
             }
-            isLoading = false;
         }
     }
 }

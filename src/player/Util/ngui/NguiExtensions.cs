@@ -232,6 +232,7 @@ namespace player.Util.ngui
 
             tween.ResetToBeginning();
             tween.style = style;
+            tween.enabled = true;
             return tween;
         }
 
