@@ -44,7 +44,7 @@ namespace Host
                 case AnimationTest:
                 case PlayingTest:
                     // the editor's test scenes: the fight of a quick play, the Playing scene and the test's object
-                    GlobalSingletonScript<GlobalData>.Instance.StartCoroutine(QuickPlay());
+                    GlobalData.Instance.StartCoroutine(QuickPlay());
                     Build(Playing);
                     if (scene == AnimationTest) new GameObject(scene).AddComponent<Game.AnimationTest>();
                     else new GameObject(scene).AddComponent<global::PlayingTest>();
@@ -55,10 +55,10 @@ namespace Host
         /// The fight's GlobalData as the menu's quick play button sets it (PageMain.BtnQuickPlay), once the saved game is loaded.
         static IEnumerator QuickPlay()
         {
-            _ = GlobalSingletonScript<BFController>.Instance; // made now, it loads the saved game in its Start
+            _ = BFController.Instance; // made now, it loads the saved game in its Start
             yield return null;
             PageQuickPlay.SetQuickPlayRandomEnemy();
-            GlobalSingletonScript<GlobalData>.Instance.enemyChooseBean.skill = "clinch_1,ragepunch_1";
+            GlobalData.Instance.enemyChooseBean.skill = "clinch_1,ragepunch_1";
         }
 
         /// The scene's camera that Camera.main answers (tagged MainCamera in the scene).

@@ -67,7 +67,7 @@ public class BFController : GlobalSingletonScript<BFController>
         {
             if (model.UpdateEnergy())
             {
-                GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageTopBar>().Refresh();
+                PageManager.Instance.GetPage<PageTopBar>().Refresh();
             }
             if (energyWinUpdate != null)
             {
@@ -86,7 +86,7 @@ public class BFController : GlobalSingletonScript<BFController>
         if(flushAcc.Update(Time.deltaTime))
             DoodlePlatform.FlushNotify();
 
-        if (GlobalSingletonScript<SceneSwitcher>.Instance.IsPlayingScene && !PlatformInfo.IS_USE_ANDROID)
+        if (SceneSwitcher.Instance.IsPlayingScene && !PlatformInfo.IS_USE_ANDROID)
         {
 
             if (Input.GetKeyUp(KeyCode.W))
@@ -108,16 +108,16 @@ public class BFController : GlobalSingletonScript<BFController>
         }
         if (Input.GetKey(KeyCode.P)
                && !PlatformInfo.IS_USE_ANDROID
-               && GlobalSingletonScript<SceneSwitcher>.Instance.IsPlayingScene &&
+               && SceneSwitcher.Instance.IsPlayingScene &&
                SingletonScript<GameLoop>.Instance.isGameStart && !SingletonScript<GameLoop>.Instance.isGameOver
-               && !GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<DialogPause>().IsShow)
+               && !PageManager.Instance.GetPage<DialogPause>().IsShow)
         {
-            GlobalSingletonScript<DalmeDorManager>.Instance.Pause(DialogPause.PauseType.InGame);
+            PageManager.Instance.Pause(DialogPause.PauseType.InGame);
         }
 
         //Android Back
         if (BFTutorial.IsFinished && Input.GetKeyUp(KeyCode.Escape) && PageMain.canBack
-            && !GlobalSingletonScript<SceneSwitcher>.Instance.IsPlayingScene)
+            && !SceneSwitcher.Instance.IsPlayingScene)
         {
             if (DoodlePlatform.IsFullScreenShowing() || DoodlePlatform.IsFullScreenSmallIsShowing())
             {
@@ -125,16 +125,16 @@ public class BFController : GlobalSingletonScript<BFController>
                 return;
             }
 
-            if (GlobalSingletonScript<DalmeDorManager>.Instance.CurrentPage
-                == GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageMain>())
+            if (PageManager.Instance.CurrentPage
+                == PageManager.Instance.GetPage<PageMain>())
             {
-                GlobalSingletonScript<DalmeDorManager>.Instance.Show<DialogQuitGame>();
+                PageManager.Instance.Show<DialogQuitGame>();
             }
-            else if (GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageTopBar>().IsShow
-                     || (GlobalSingletonScript<DalmeDorManager>.Instance.CurrentPage.pageType == PageType.Dialogue
-                         && !(GlobalSingletonScript<DalmeDorManager>.Instance.CurrentPage is DialogPause)))
+            else if (PageManager.Instance.GetPage<PageTopBar>().IsShow
+                     || (PageManager.Instance.CurrentPage.pageType == PageType.Dialogue
+                         && !(PageManager.Instance.CurrentPage is DialogPause)))
             {
-                GlobalSingletonScript<DalmeDorManager>.Instance.Last();
+                PageManager.Instance.Last();
             }
         }
     }
@@ -175,24 +175,24 @@ public class BFController : GlobalSingletonScript<BFController>
 
 
 
-        if (GlobalSingletonScript<SdConfig>.Instance == null)
+        if (SdConfig.Instance == null)
         {
             jalriNor.Devs.Logger.D("SdConfig.Instance  null");
         }
 
-        if (GlobalSingletonScript<SdConfig>.Instance.shTutorial == null)
+        if (SdConfig.Instance.shTutorial == null)
         {
             jalriNor.Devs.Logger.D("SdConfig.Instance.shTutorial null");
         }
 
-        int n = GlobalSingletonScript<SdConfig>.Instance.shTutorial.Count();
+        int n = SdConfig.Instance.shTutorial.Count();
 
         if (BFTutorial.Step == n - 1)
             BFTutorial.Step = n;
 
         if (BFTutorial.IsFinished == false)
         {
-            BFTutorial.Step = GlobalSingletonScript<SdConfig>.Instance.shTutorial.GetBean(BFTutorial.Step).ResetStep;
+            BFTutorial.Step = SdConfig.Instance.shTutorial.GetBean(BFTutorial.Step).ResetStep;
         }
 
 
@@ -214,12 +214,12 @@ public class BFController : GlobalSingletonScript<BFController>
         int result = BFWealth.Silver + num;
         if (result < 0)
         {
-            GlobalSingletonScript<DalmeDorManager>.Instance.Show<DialogNotEnoughCurrency>(R.CurrencyType.Silver);
+            PageManager.Instance.Show<DialogNotEnoughCurrency>(R.CurrencyType.Silver);
             return false;
         }
-        GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageEffect>().consume.ChangeSilver(num);
+        PageManager.Instance.GetPage<PageEffect>().consume.ChangeSilver(num);
         BFWealth.Silver += num;
-        GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageTopBar>().Refresh();
+        PageManager.Instance.GetPage<PageTopBar>().Refresh();
         if (num > 0 && SoundManager.Instance != null)
             SoundManager.Instance.Play("sfx/fx_gold");
         return true;
@@ -230,14 +230,14 @@ public class BFController : GlobalSingletonScript<BFController>
         int result = BFWealth.Gold + num;
         if (result < 0)
         {
-            GlobalSingletonScript<DalmeDorManager>.Instance.Show<DialogNotEnoughCurrency>(R.CurrencyType.Gold);
+            PageManager.Instance.Show<DialogNotEnoughCurrency>(R.CurrencyType.Gold);
             if (failListener != null)
                 failListener();
             return false;
         }
         BFWealth.Gold += num;
-        GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageEffect>().consume.ChangeGold(num);
-        GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageTopBar>().Refresh();
+        PageManager.Instance.GetPage<PageEffect>().consume.ChangeGold(num);
+        PageManager.Instance.GetPage<PageTopBar>().Refresh();
         if (num > 0 && SoundManager.Instance != null)
             SoundManager.Instance.Play("sfx/fx_gold");
         return true;
@@ -247,13 +247,13 @@ public class BFController : GlobalSingletonScript<BFController>
     {
         if (model.EnergyManager.ChangeRemainNum(num))
         {
-            GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageEffect>().consume.ChangeEnergy(num);
-            GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageTopBar>().Refresh();
+            PageManager.Instance.GetPage<PageEffect>().consume.ChangeEnergy(num);
+            PageManager.Instance.GetPage<PageTopBar>().Refresh();
             return true;
         }
         else
         {
-            GlobalSingletonScript<DalmeDorManager>.Instance.Show<DialogRefillEnergy>();
+            PageManager.Instance.Show<DialogRefillEnergy>();
             return false;
         }
     }

@@ -49,7 +49,7 @@ public class BFProps
         {
             PlayerPrefs.SetInt(KEY_DOUBLE_ERNERGY, value ? 1 : 0);
             if (onChange != null) onChange();
-            jalriNor.Unity.GlobalSingletonScript<brinenor.ui.DalmeDorManager>.Instance.GetPage<brinenor.ui.PageTopBar>().Refresh();
+            brinenor.ui.PageManager.Instance.GetPage<brinenor.ui.PageTopBar>().Refresh();
         }
     }
 

@@ -29,7 +29,7 @@ public class ClinchLogic : SingletonScript<ClinchLogic> {
 		this.defender = defender;
 		this.attacker = attacker;
 		running = true;
-		clinchQte = DalmeDorManager.Instance.GetPage<PageGamePlay>().GetWidget<DefenceClinchQTE>();
+		clinchQte = PageManager.Instance.GetPage<PageGamePlay>().GetWidget<DefenceClinchQTE>();
 		acc.Reset(Random.Range(3, 7));
 	}
 	void Update(){
@@ -37,7 +37,7 @@ public class ClinchLogic : SingletonScript<ClinchLogic> {
 			return;
 		}
 		if(acc.Update()){
-			var challenge = GlobalSingletonScript<SdConfig>.Instance.shGlobal.GetClinchStruggleFactor(defender, attacker);
+			var challenge = SdConfig.Instance.shGlobal.GetClinchStruggleFactor(defender, attacker);
 			clinchQte.StartQTE(0.7f, 0.3f, 1f, 1.5f, challenge, null, () => {
 				running = false;
 				attacker.stateSystem.OnEnterClinchFinishedNoDead();

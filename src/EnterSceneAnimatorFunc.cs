@@ -15,7 +15,7 @@ public class EnterSceneAnimatorFunc : SingletonComponent<EnterSceneAnimatorFunc>
         context.animatorEnterCam.enabled = false;
         context.camEnterGame.enabled = false;
         context.camMainPage.enabled = true;
-        DalmeDorManager dalmeDorManager = GlobalSingletonScript<DalmeDorManager>.Instance;
+        PageManager dalmeDorManager = PageManager.Instance;
         dalmeDorManager.GetPage<PageSkip>().NextStep = null;
         dalmeDorManager.GetPage<PageSkip>().Close();
         dalmeDorManager.GetPage<brinenor.ui.PageLoading>().Close();

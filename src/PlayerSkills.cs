@@ -116,7 +116,7 @@ public class PlayerSkills : MonoBehaviour
 		get
 		{
 			if(skillButtonManager == null){
-				skillButtonManager = GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageGamePlay>()
+				skillButtonManager = PageManager.Instance.GetPage<PageGamePlay>()
 				.GetWidget<SkillButtonManager>();
 			}
 			return skillButtonManager;

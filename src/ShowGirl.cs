@@ -51,6 +51,6 @@ public class ShowGirl : SingletonComponent<ShowGirl>
         {
             model.SetActive(false);
         }
-        DalmeDorManager.Instance.ForceShow<PageGamePlay>(true, true);
+        PageManager.Instance.ForceShow<PageGamePlay>(true, true);
     }
 }

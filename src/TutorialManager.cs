@@ -44,7 +44,7 @@ public class TutorialManager : SingletonScript<TutorialManager>
         public const string tutor_start             = "tutor_start";
     }
 
-    private PageTutor pageTutor { get { return GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageTutor>(); } }
+    private PageTutor pageTutor { get { return PageManager.Instance.GetPage<PageTutor>(); } }
 
     public void Signal(string signal)
     {
@@ -137,7 +137,7 @@ public class TutorialManager : SingletonScript<TutorialManager>
 
         if (hideTutorUI)
         {
-            GlobalSingletonScript<DalmeDorManager>.Instance.Show<PageTutor>();
+            PageManager.Instance.Show<PageTutor>();
         }
 
         if (BFTutorial.IsFinished || !IsCurrentPanelHasTutor())
@@ -153,29 +153,29 @@ public class TutorialManager : SingletonScript<TutorialManager>
 
     void HideTutor()
     {
-        GlobalSingletonScript<DalmeDorManager>.Instance.Show<PageTutor>();
+        PageManager.Instance.Show<PageTutor>();
     }
 
     bool IsCurrentPanelHasTutor()
     {
-        var bean = GlobalSingletonScript<SdConfig>.Instance.shTutorial.GetBean(BFTutorial.Step);
+        var bean = SdConfig.Instance.shTutorial.GetBean(BFTutorial.Step);
         if (bean == null)
         {
             Debug.Log("bean null: " + BFTutorial.Step);
             return false;
         }
-        if (GlobalSingletonScript<DalmeDorManager>.Instance.CurrentPage == null)
+        if (PageManager.Instance.CurrentPage == null)
         {
             Debug.Log("null page");
             return false;
         }
 
-        return bean.Panel == GlobalSingletonScript<DalmeDorManager>.Instance.CurrentPage.prefabName;
+        return bean.Panel == PageManager.Instance.CurrentPage.prefabName;
     }
 
     void SetTutor(int step)
     {
-        currentBean = GlobalSingletonScript<SdConfig>.Instance.shTutorial.GetBean(step);
+        currentBean = SdConfig.Instance.shTutorial.GetBean(step);
         this.step = currentBean.Step;
 
         Singleton<FlurryLogger>.Instance.TutorialEnter(step);
@@ -269,7 +269,7 @@ public class TutorialManager : SingletonScript<TutorialManager>
     
     void SetTutorStart()
     {
-        GlobalSingletonScript<DalmeDorManager>.Instance.Show<PageTutorStart>();
+        PageManager.Instance.Show<PageTutorStart>();
     }
 
     IEnumerator SetTextTip()
@@ -296,7 +296,7 @@ public class TutorialManager : SingletonScript<TutorialManager>
     void SetIconTip()
     {
         string widgetName = currentBean.Widgets.Trim();
-        PageTutor pageTutor = GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageTutor>();
+        PageTutor pageTutor = PageManager.Instance.GetPage<PageTutor>();
         pageTutor.ShowUI(widgetName);
         pageTutor.ShowTipsDesc(currentBean.Text);
     }
@@ -363,13 +363,13 @@ public class TutorialManager : SingletonScript<TutorialManager>
         if (GameContext.Instance.isClinch) return;
 
 
-        if(!GlobalSingletonScript<SceneSwitcher>.Instance.IsPlayingScene)return;
+        if(!SceneSwitcher.Instance.IsPlayingScene)return;
 
 
         string[] skillButtons = currentBean.SkillButtons.Split2StringTrim(',');
 
-        PageGamePlayWidget.DefenceManager pageDefence = GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageGamePlay>().GetWidget<PageGamePlayWidget.DefenceManager>();
-        PageGamePlayWidget.SkillButtonManager pageSkillButton = GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageGamePlay>().GetWidget<PageGamePlayWidget.SkillButtonManager>();
+        PageGamePlayWidget.DefenceManager pageDefence = PageManager.Instance.GetPage<PageGamePlay>().GetWidget<PageGamePlayWidget.DefenceManager>();
+        PageGamePlayWidget.SkillButtonManager pageSkillButton = PageManager.Instance.GetPage<PageGamePlay>().GetWidget<PageGamePlayWidget.SkillButtonManager>();
         pageDefence.OnPageClose();
         pageSkillButton.OnPageClose();
 
@@ -392,26 +392,26 @@ public class TutorialManager : SingletonScript<TutorialManager>
 
     void SetDialogueMove()
     {
-        PageTutor pageTutor = GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageTutor>();
+        PageTutor pageTutor = PageManager.Instance.GetPage<PageTutor>();
         var move = pageTutor.GetWidget<PageTutor.MoveDialogue>();
         move.ShowDialogue();
     }
     void SetDialogueDodge()
     {
-        PageTutor pageTutor = GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageTutor>();
+        PageTutor pageTutor = PageManager.Instance.GetPage<PageTutor>();
         var dodge = pageTutor.GetWidget<PageTutor.DodgeDialogue>();
         dodge.ShowDialogue();
     }
     void SetTryClinchDialogue()
     {
-        PageTutor pageTutor = GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageTutor>();
+        PageTutor pageTutor = PageManager.Instance.GetPage<PageTutor>();
         var clinch = pageTutor.GetWidget<PageTutor.TryClinchDialogue>();
         clinch.ShowDialogue();
     }
 
     void SetDialogue()
     {
-        PageTutor pageTutor = GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageTutor>();
+        PageTutor pageTutor = PageManager.Instance.GetPage<PageTutor>();
         var window = pageTutor.GetWidget<PageTutor.TutorDialogue>();
         window.ShowDialogue(currentBean);
 
@@ -420,7 +420,7 @@ public class TutorialManager : SingletonScript<TutorialManager>
 
     void SetDialogueHPMP()
     {
-        PageTutor pageTutor = GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageTutor>();
+        PageTutor pageTutor = PageManager.Instance.GetPage<PageTutor>();
         var window = pageTutor.GetWidget<PageTutor.HPMPDialogue>();
         window.ShowDialogue();
 
@@ -429,7 +429,7 @@ public class TutorialManager : SingletonScript<TutorialManager>
 
     void SetIcon()
     {
-        PageTutor pageTutor = GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageTutor>();
+        PageTutor pageTutor = PageManager.Instance.GetPage<PageTutor>();
         pageTutor.ShowUI(currentBean.Widgets.Trim());
     }
 

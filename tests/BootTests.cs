@@ -101,10 +101,10 @@ namespace Tests
             foreach (string command in new[] { "wait 5", "tap Camera/NormalRoot/skippanel/lb_skip", "wait 2" }) Host.Program.Run(command);
             // Five seconds short of WARMING UP's ten minutes on the menu.
             Database.BFAchievement.SetParm(1, 595);
-            UI.DALMEDOR.PageAchivePopup popup = brinenor.ui.DalmeDorManager.Instance.GetPage<UI.DALMEDOR.PageAchivePopup>();
+            UI.DALMEDOR.PageAchivePopup popup = brinenor.ui.PageManager.Instance.GetPage<UI.DALMEDOR.PageAchivePopup>();
             Assert.True(RunUntil(() => popup.IsShow, 12f));
             Assert.Equal("WARMING UP", popup.panelTrans.FindComponent<UILabel>("achievement_popup_win3matches33").text);
-            Transform topBar = brinenor.ui.DalmeDorManager.Instance.GetPage<brinenor.ui.PageTopBar>().panelTrans;
+            Transform topBar = brinenor.ui.PageManager.Instance.GetPage<brinenor.ui.PageTopBar>().panelTrans;
             Assert.True(topBar.Find("main_achievement/main_red_cion").gameObject.activeInHierarchy);
             // It slides in (0.8 s), stays 1.5 s and fades out over 1 s.
             EngineLoop.Run(2f);

@@ -22,7 +22,7 @@ namespace Tests
             BFTutorial.Finish();
             EngineLoop.SceneBuilder = Host.Scenes.Build;
             GlobalData.Instance.ResetLevelData(rounds, seconds, config.shPlayer.GetBean("p01"));
-            GlobalSingletonScript<SceneSwitcher>.Instance.EnterScene(SceneName.Play);
+            SceneSwitcher.Instance.EnterScene(SceneName.Play);
             Assert.True(RunUntil(() => GameLoop.Instance.isGameStart, 60));
         }
 
@@ -268,7 +268,7 @@ namespace Tests
         {
             BFTutorial.Finish();
             EngineLoop.SceneBuilder = Host.Scenes.Build;
-            GlobalSingletonScript<SceneSwitcher>.Instance.EnterScene(SceneName.Main);
+            SceneSwitcher.Instance.EnterScene(SceneName.Main);
             Assert.True(RunUntil(() => GameContext.Instance.context2 != null && GameContext.Instance.AIEnemy.on, 30));
             Assert.False(Player1.isPlayer || Enemy.isPlayer);
             Assert.Same(Enemy, Player1.opponent);

@@ -126,9 +126,9 @@ namespace Tests
         public void EveryPageOfTheMenuSceneIsBuiltFromItsView()
         {
             EngineLoop.SceneBuilder = Host.Scenes.Build;
-            GlobalSingletonScript<brinenor.scene.SceneSwitcher>.Instance.EnterScene(brinenor.scene.SceneName.Main);
+            brinenor.scene.SceneSwitcher.Instance.EnterScene(brinenor.scene.SceneName.Main);
             Assert.True(RunUntil(() => Game.GlobalData.Instance.isFirstLoadingFinished, 60));
-            System.Reflection.MethodInfo getPage = typeof(DalmeDorManager).GetMethod("GetPage");
+            System.Reflection.MethodInfo getPage = typeof(PageManager).GetMethod("GetPage");
             int built = 0;
             foreach (System.Type type in typeof(PageMain).Assembly.GetTypes())
             {

@@ -8,22 +8,22 @@ namespace Tests
     public abstract class PageTest : SavedGameTest
     {
         protected readonly BFController controller;
-        protected readonly DalmeDorManager manager;
+        protected readonly PageManager manager;
 
         protected PageTest()
         {
             DoodlePlatform.Reset();
             BFController.isInit = false;
-            controller = GlobalSingletonScript<BFController>.Instance;
+            controller = BFController.Instance;
             EngineLoop.Frame();
-            manager = DalmeDorManager.Instance;
+            manager = PageManager.Instance;
         }
 
         /// Enters the menu scene as the game does and runs until the menu shows (after a first start's intro).
         protected void EnterMenu()
         {
             EngineLoop.SceneBuilder = Host.Scenes.Build;
-            GlobalSingletonScript<brinenor.scene.SceneSwitcher>.Instance.EnterScene(brinenor.scene.SceneName.Main);
+            brinenor.scene.SceneSwitcher.Instance.EnterScene(brinenor.scene.SceneName.Main);
             Xunit.Assert.True(RunUntil(() => manager.GetPage<UI.DALMEDOR.PageMain>().IsShow, 60));
         }
 

@@ -14,7 +14,7 @@ namespace Tests
 
         public ResultPageTests()
         {
-            data = GlobalSingletonScript<GlobalData>.Instance;
+            data = GlobalData.Instance;
         }
 
         /// A career fight against the chapter's first fighter, won or lost two rounds to none.
@@ -113,7 +113,7 @@ namespace Tests
 
             Tap(page, "winlose_continue");
             Assert.Equal(BFTemp.BackFromGameMode.QuickPlay, BFTemp.BackFromGame);
-            Assert.Equal(SceneName.Main, GlobalSingletonScript<SceneSwitcher>.Instance.currentScene);
+            Assert.Equal(SceneName.Main, SceneSwitcher.Instance.currentScene);
         }
     }
 }

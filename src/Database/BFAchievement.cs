@@ -58,7 +58,7 @@ namespace Database
                     if (parm > GetParm (id)) {
                         SetParm (id, Mathf.Min (parm, maxParm));
                         if (IsFullfill (id) && isFirstFulfill) {
-                            brinenor.ui.DalmeDorManager.Instance.GetPage<brinenor.ui.PageTopBar> ().Refresh ();
+                            brinenor.ui.PageManager.Instance.GetPage<brinenor.ui.PageTopBar> ().Refresh ();
                             AchivementMonitor.Instance.AddAchive (achive);
                         }
                     }
@@ -82,7 +82,7 @@ namespace Database
                         SetParm (id, Mathf.Min (maxParm, GetParm (id) + inc));
                         if (IsFullfill (id)) {
                             AchivementMonitor.Instance.AddAchive (achive);
-                            brinenor.ui.DalmeDorManager.Instance.GetPage<brinenor.ui.PageTopBar> ().Refresh ();
+                            brinenor.ui.PageManager.Instance.GetPage<brinenor.ui.PageTopBar> ().Refresh ();
                         }
                     }
                 }

@@ -149,7 +149,7 @@ namespace Database
         {
             InitLeaderBoards();
 
-            int n = jalriNor.Unity.GlobalSingletonScript<SdConfig>.Instance.shLevel.chapterCount;
+            int n = SdConfig.Instance.shLevel.chapterCount;
             for (int i = 1; i <= n; i++)
             {
                 PlayerPrefs.SetInt("KEY_IS_CHAPTER_NEW" + i, 0);
@@ -168,13 +168,13 @@ namespace Database
 
         private static void SaveCareerPlayer()
         {
-            List<PlayerBean> playerBeans = jalriNor.Unity.GlobalSingletonScript<SdConfig>.Instance.shPlayer.ListBean;
+            List<PlayerBean> playerBeans = SdConfig.Instance.shPlayer.ListBean;
             HashSet<string> hashset = new HashSet<string>();
             foreach (PlayerBean bean in playerBeans)
             {
                 while (true)
                 {//保证不同
-                    bean.name = jalriNor.Unity.GlobalSingletonScript<SdConfig>.Instance.randomName.GetName();
+                    bean.name = SdConfig.Instance.randomName.GetName();
                     if (!hashset.Contains(bean.name))
                     {
                         hashset.Add(bean.name);
@@ -182,7 +182,7 @@ namespace Database
                     }
                 }
 
-                bean.nation = jalriNor.Unity.GlobalSingletonScript<SdConfig>.Instance.shNations.GetRandomBean().name;
+                bean.nation = SdConfig.Instance.shNations.GetRandomBean().name;
 
                 Config.sheet.ShPlayer.RandomApperance(bean);
 
@@ -203,11 +203,11 @@ namespace Database
             if (rankRecords.Count != 0)
                 return;
 
-            int n = jalriNor.Unity.GlobalSingletonScript<SdConfig>.Instance.shLevel.chapterCount;
+            int n = SdConfig.Instance.shLevel.chapterCount;
             for (int i = 1; i <= n; i++)
             {
                 var lst = new List<Record>();
-                InitPlayerCareerRecord(lst, jalriNor.Unity.GlobalSingletonScript<SdConfig>.Instance.shLevel.GetCareerList(i),
+                InitPlayerCareerRecord(lst, SdConfig.Instance.shLevel.GetCareerList(i),
                     "ch" + i);
                 rankRecords.Add(i, lst);
             }
@@ -272,7 +272,7 @@ namespace Database
 
         public static int GetChapterLevelNum(int chapterID)
         {
-            return jalriNor.Unity.GlobalSingletonScript<SdConfig>.Instance.shLevel.CareerLevelCount(chapterID);
+            return SdConfig.Instance.shLevel.CareerLevelCount(chapterID);
         }
 
         public static void ForwardLevel(int chapterID)
@@ -280,11 +280,10 @@ namespace Database
             if (IsLastLevel(chapterID))
             {
                 SetChapterCurIdx(chapterID, 0);
-                ChapterBean bean = jalriNor.Unity.GlobalSingletonScript<SdConfig>
-                    .Instance.shChapter.GetBean(chapterID);
+                ChapterBean bean = SdConfig.Instance.shChapter.GetBean(chapterID);
                 if (GameDataHelper.IsFightNight(bean))
                 {
-                    if (jalriNor.Unity.GlobalSingletonScript<Game.GlobalData>.Instance.IsPlayerWin)
+                    if (Game.GlobalData.Instance.IsPlayerWin)
                     {
                         SetChapterPass(chapterID, true);
                         SetChapterUnlock(chapterID + 1, true);

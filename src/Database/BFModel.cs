@@ -13,7 +13,7 @@ public class BFModel
 
     public BFModel()
     {
-        ltOfferBean = jalriNor.Unity.GlobalSingletonScript<SdConfig>.Instance.shLtOffer.GetLtoBean();
+        ltOfferBean = SdConfig.Instance.shLtOffer.GetLtoBean();
         bfTrain = new BFTrain();
         energyManager = new RecoveryData("KEY_ENERGY", "KEY_ENERGY_TIME_STAMP", Config.Sheet.ShGlobal.G.energy_time, new RecoveryData.FullNum(() => Config.Sheet.ShGlobal.G.energy_max * (BFStore.IsEnergyDouble ? 2 : 1)), true, false);
     }
@@ -166,9 +166,9 @@ public class BFModel
     {
         BFModel.LtoStartTimeTicks = -2;
         IsAdFree = true;
-        LTOfferBean bean = jalriNor.Unity.GlobalSingletonScript<SdConfig>.Instance.shLtOffer.GetLtoBean();
-        jalriNor.Unity.GlobalSingletonScript<BFController>.Instance.ChangeGold((int)(bean.gold), null, string.Empty);
-        jalriNor.Unity.GlobalSingletonScript<BFController>.Instance.ChangeSilver((int)(bean.silver), string.Empty);
+        LTOfferBean bean = SdConfig.Instance.shLtOffer.GetLtoBean();
+        BFController.Instance.ChangeGold((int)(bean.gold), null, string.Empty);
+        BFController.Instance.ChangeSilver((int)(bean.silver), string.Empty);
         BFProfile.AddProfile(bean.item1);
         BFProfile.AddProfile(bean.item2);
         Singleton<FlurryLogger>.Instance.LimitedOffer_Purchased();

@@ -285,7 +285,7 @@ namespace Database
 
         public static void NewUser()
         {
-            playerName = jalriNor.Unity.GlobalSingletonScript<SdConfig>.Instance.randomName.GetName();
+            playerName = SdConfig.Instance.randomName.GetName();
             country = "Default";
             TotWin = TotLose = 0;
             strength = 100;
@@ -394,7 +394,7 @@ namespace Database
             int attr = initAttr;
             for (int i = 0, len = equipments.Length; i < len; i++)
             {
-                var m = jalriNor.Unity.GlobalSingletonScript<SdConfig>.Instance.shProfile.GetBean(equipments[i]);
+                var m = SdConfig.Instance.shProfile.GetBean(equipments[i]);
                 if (m != null)
                     attr += getProfileAttr(m);
             }

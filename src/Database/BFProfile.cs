@@ -64,7 +64,7 @@ namespace Database
 
         public static void AddProfile(string id)
         {
-            ProfileBean bean = jalriNor.Unity.GlobalSingletonScript<SdConfig>.Instance.shProfile.GetBean(id);
+            ProfileBean bean = SdConfig.Instance.shProfile.GetBean(id);
             if (bean != null) AddProfile(bean);
         }
 
@@ -86,7 +86,7 @@ namespace Database
             string[] array = OwnedProfile.Split(new char[]{','});
             for (int i = 0; i < array.Length; i++)
             {
-                var bean = jalriNor.Unity.GlobalSingletonScript<SdConfig>.Instance.shProfile.GetBean(array[i]);
+                var bean = SdConfig.Instance.shProfile.GetBean(array[i]);
                 if (bean != null) ownedProfileList.Add(bean);
             }
         }

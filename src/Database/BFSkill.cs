@@ -6,7 +6,7 @@ namespace Database
     {
         public static void NewUser()
         {
-            foreach (SkillBean bean in jalriNor.Unity.GlobalSingletonScript<SdConfig>.Instance.shSkill.upgradableSkills)
+            foreach (SkillBean bean in SdConfig.Instance.shSkill.upgradableSkills)
                 PlayerPrefs.SetInt(bean.id, 1);
         }
         public static int SkillLevel(string id)
@@ -25,7 +25,7 @@ namespace Database
 
         public static bool IsMaxLevel(string id)
         {
-            return SkillLevel(id) == jalriNor.Unity.GlobalSingletonScript<SdConfig>.Instance.shUpgrade.MaxLevel(id);
+            return SkillLevel(id) == SdConfig.Instance.shUpgrade.MaxLevel(id);
         }
     }
 }

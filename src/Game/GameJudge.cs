@@ -29,7 +29,7 @@ namespace Game{
 			isTimeout = true;
 
 			jalriNor.Unity.SingletonScript<GameLoop>.Instance.isGameOver = true;
-			var btnGameLoop = brinenor.ui.DalmeDorManager.Instance.GetPage<UI.DALMEDOR.PageGamePlay>().GetWidget<BtnGameLoop>();
+			var btnGameLoop = brinenor.ui.PageManager.Instance.GetPage<UI.DALMEDOR.PageGamePlay>().GetWidget<BtnGameLoop>();
 			btnGameLoop.TimeOut();
 			StopGameLogic();
 
@@ -71,7 +71,7 @@ namespace Game{
 		}
 		public static void StopGameLogic() {
 			jalriNor.Unity.SingletonScript<GameLoop>.Instance.isGameOver = true;
-			jalriNor.Unity.GlobalSingletonScript<brinenor.ui.DalmeDorManager>.Instance.GetPage<UI.DALMEDOR.PageGamePlay>().HideClinchUI();
+			brinenor.ui.PageManager.Instance.GetPage<UI.DALMEDOR.PageGamePlay>().HideClinchUI();
 			jalriNor.Unity.SingletonScript<Manager.EnviromentSound>.Instance.End();
 			jalriNor.Unity.SingletonScript<ClinchLogic>.Instance.End();
 
@@ -87,9 +87,9 @@ namespace Game{
 					SoundManager.Instance.Play("sfx/fx_lose_cheer");
 				}
 
-				var skillBean = jalriNor.Unity.GlobalSingletonScript<SdConfig>.Instance.shSkill.GetBean(attackAction);
+				var skillBean = SdConfig.Instance.shSkill.GetBean(attackAction);
 				// Hide UI
-				brinenor.ui.DalmeDorManager.Instance.GetPage<UI.DALMEDOR.PageGamePlay>().Close();
+				brinenor.ui.PageManager.Instance.GetPage<UI.DALMEDOR.PageGamePlay>().Close();
 				context1.stateSystem.customFightCallbackImpl.OnEnterClinchFinished(context);
 
 					if(skillBean.skill_type == 5){
@@ -135,14 +135,14 @@ namespace Game{
 			if(GlobalData.Instance.HasResult || GlobalData.Instance.IsRoundFull){
 				context1.stateSystem.EndState(isPlayerWin);
 				context2.stateSystem.EndState(!isPlayerWin);
-				brinenor.ui.DalmeDorManager.Instance.Show<UI.DALMEDOR.PageWinLose>();
+				brinenor.ui.PageManager.Instance.Show<UI.DALMEDOR.PageWinLose>();
 			}else{
-				var pageGamePlay = brinenor.ui.DalmeDorManager.Instance.GetPage<UI.DALMEDOR.PageGamePlay>();
+				var pageGamePlay = brinenor.ui.PageManager.Instance.GetPage<UI.DALMEDOR.PageGamePlay>();
 				pageGamePlay.GetWidget<ScoreBoard>().ShowRound();
 			}
 		}
 		public void RecordLastAttack(PlayerContext winner, string lastAttackAction){
-			var pageGamePlay = (UI.DALMEDOR.PageGamePlay)brinenor.ui.DalmeDorManager.Instance.GetPage<UI.DALMEDOR.PageGamePlay>();
+			var pageGamePlay = (UI.DALMEDOR.PageGamePlay)brinenor.ui.PageManager.Instance.GetPage<UI.DALMEDOR.PageGamePlay>();
 			pageGamePlay.Close();
 
 			jalriNor.Unity.SingletonScript<GameContext>.Instance.AIEnemy.on = false;

@@ -17,7 +17,7 @@ namespace Game{
 		}
 
 		void OnUpdateComplete(){
-			jalriNor.Unity.GlobalSingletonScript<SceneSwitcher>.Instance.EnterScene("Main");
+			SceneSwitcher.Instance.EnterScene("Main");
 		}
 	}
 }

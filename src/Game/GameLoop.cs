@@ -54,7 +54,7 @@ namespace Game {
             if (isGameStart) {
                 return;
             }
-            brinenor.ui.DalmeDorManager.Instance.GetPage<UI.DALMEDOR.PageGamePlay>()
+            brinenor.ui.PageManager.Instance.GetPage<UI.DALMEDOR.PageGamePlay>()
                 .GetWidget<UI.DALMEDOR.DebugWinLose>().GameStart();
 			SingletonScript<GameContext>.Instance.ResetModelPosition();
 			playerAIUpdate = new TimeAcc(PrefabSingleton<GlobalConfig>.Instance.AIDecisionDuration, false);
@@ -77,7 +77,7 @@ namespace Game {
                 ((AIBoxerBehaviorTree)SingletonScript<GameContext>.Instance.AIEnemy).standDefenceNode.enable = false;
             }
 
-            var pageGamePlay = DalmeDorManager.Instance.GetPage<UI.DALMEDOR.PageGamePlay>();
+            var pageGamePlay = PageManager.Instance.GetPage<UI.DALMEDOR.PageGamePlay>();
             pageGamePlay.GetWidget<BtnGameLoop>().Start();
             if (BFTutorial.IsFinished) {
                 pageGamePlay.ShowSkill2Defence();

@@ -23,13 +23,13 @@ namespace Game
 
             AddProcess(() =>
             {
-                var a = GlobalSingletonScript<SdConfig>.Instance;
+                var a = SdConfig.Instance;
                 a.Init();
             });
 
             AddProcess(() =>
             {
-                var a = GlobalSingletonScript<BFController>.Instance;
+                var a = BFController.Instance;
                 var b = UnityHandler.Instance;
             });
 
@@ -102,17 +102,17 @@ namespace Game
         {
             yield return null;
             float duration = 0.05f;
-            GlobalSingletonScript<brinenor.ui.DalmeDorManager>.Instance.Show<PageSkill>();
+            brinenor.ui.PageManager.Instance.Show<PageSkill>();
             yield return new WaitForSeconds(duration);
 
-            GlobalSingletonScript<brinenor.ui.DalmeDorManager>.Instance.Show<PageLadder>(
+            brinenor.ui.PageManager.Instance.Show<PageLadder>(
                 PageLadder.PageLadderShowMode.FromCareer);
             yield return new WaitForSeconds(duration);
 
-            GlobalSingletonScript<brinenor.ui.DalmeDorManager>.Instance.Show<PageCareer>(false);
+            brinenor.ui.PageManager.Instance.Show<PageCareer>(false);
             yield return new WaitForSeconds(duration);
 
-            GlobalSingletonScript<brinenor.ui.DalmeDorManager>.Instance.Show<PageProfile>(true);
+            brinenor.ui.PageManager.Instance.Show<PageProfile>(true);
 
             DoodlePlatform.HideAllAds();
             yield return new WaitForSeconds(duration);
@@ -127,15 +127,15 @@ namespace Game
         {
             base.OnFinished();
 
-            GlobalSingletonScript<GlobalData>.Instance.isFirstLoadingFinished = true;
-            GlobalSingletonScript<GlobalData>.Instance.isFirstGoMain = false;
+            GlobalData.Instance.isFirstLoadingFinished = true;
+            GlobalData.Instance.isFirstGoMain = false;
             DoodlePlatform.PullServerTime();
 
-            GlobalSingletonScript<brinenor.ui.DalmeDorManager>.Instance.CloseAll();
-            GlobalSingletonScript<brinenor.ui.DalmeDorManager>.Instance.Show<PageEffect>();
+            brinenor.ui.PageManager.Instance.CloseAll();
+            brinenor.ui.PageManager.Instance.Show<PageEffect>();
            
-            GlobalSingletonScript<brinenor.ui.DalmeDorManager>.Instance.SetDefaultPage(
-                GlobalSingletonScript<brinenor.ui.DalmeDorManager>.Instance.GetPage<PageMain>());
+            brinenor.ui.PageManager.Instance.SetDefaultPage(
+                brinenor.ui.PageManager.Instance.GetPage<PageMain>());
 
 			brinenor.ui.PageTopBar.canPress = true;
 
@@ -148,16 +148,16 @@ namespace Game
                     }
                     else
                     {
-                        GlobalSingletonScript<brinenor.ui.DalmeDorManager>.Instance.Show<PageMain>();
+                        brinenor.ui.PageManager.Instance.Show<PageMain>();
                     }
                     break;
                 case Database.BFTemp.BackFromGameMode.MainPage:
                     if (firstStart)
                     {
-                        GlobalSingletonScript<brinenor.ui.DalmeDorManager>.Instance.Show<brinenor.ui.PageLoading>();
+                        brinenor.ui.PageManager.Instance.Show<brinenor.ui.PageLoading>();
                         PageMain.ResetStage();
-                        GlobalSingletonScript<brinenor.ui.DalmeDorManager>.Instance.Show<PageSkip>();
-                        GlobalSingletonScript<brinenor.ui.DalmeDorManager>.Instance.GetPage<PageSkip>().NextStep = () =>
+                        brinenor.ui.PageManager.Instance.Show<PageSkip>();
+                        brinenor.ui.PageManager.Instance.GetPage<PageSkip>().NextStep = () =>
                         {
                             SingletonComponent<EnterSceneAnimatorFunc>.Instance.OnCamAnimatorFinished();
                         };
@@ -165,14 +165,14 @@ namespace Game
                     }
                     else
                     {
-                        GlobalSingletonScript<brinenor.ui.DalmeDorManager>.Instance.Show<PageMain>();
+                        brinenor.ui.PageManager.Instance.Show<PageMain>();
                     }
                     break;
                 case Database.BFTemp.BackFromGameMode.Career:
                     if (Database.BFCareer.GetChapterCurIdx(Database.BFTemp.ChapterChoose) == 0)
                     {
-                        GlobalSingletonScript<GlobalData>.Instance.isShowCareerFeatureView = true;
-                        GlobalSingletonScript<brinenor.ui.DalmeDorManager>.Instance.Show<PageCareer>(false);
+                        GlobalData.Instance.isShowCareerFeatureView = true;
+                        brinenor.ui.PageManager.Instance.Show<PageCareer>(false);
                     }
                     else
                     {

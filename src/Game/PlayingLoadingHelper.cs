@@ -55,7 +55,7 @@ namespace Game
                 // 使得AI不会发动攻击
                 SingletonScript<GameContext>.Instance.AIEnemy.on = false;
 
-                GlobalSingletonScript<brinenor.ui.DalmeDorManager>.Instance.Show<DialogAnimationTest>();
+                brinenor.ui.PageManager.Instance.Show<DialogAnimationTest>();
             };
         }
 
@@ -73,12 +73,12 @@ namespace Game
 
             AddProcess(() =>
             {
-                var a = GlobalSingletonScript<SdConfig>.Instance;
+                var a = SdConfig.Instance;
             });
 
             AddProcess(() =>
             {
-                var a = GlobalSingletonScript<BFController>.Instance;
+                var a = BFController.Instance;
                 var b = UnityHandler.Instance;
             });
 
@@ -120,7 +120,7 @@ namespace Game
             yield return null;
             float duration = 0.1f;
 
-            GlobalSingletonScript<brinenor.ui.DalmeDorManager>.Instance.Show<PageLadder>(
+            brinenor.ui.PageManager.Instance.Show<PageLadder>(
                 PageLadder.PageLadderShowMode.FromCareer);
             yield return new WaitForSeconds(duration);
         }
@@ -136,7 +136,7 @@ namespace Game
         {
             base.OnFinished();
 
-            GlobalSingletonScript<brinenor.ui.DalmeDorManager>.Instance.GetPage<PageEffect>().Show();
+            brinenor.ui.PageManager.Instance.GetPage<PageEffect>().Show();
             
             DoodlePlatform.FlushNotify();
 
@@ -148,20 +148,20 @@ namespace Game
             SoundManager.Instance.SettingBgm(BFSetting.ToggleMusic);
             SoundManager.Instance.SettingSfx(BFSetting.ToggleSfx);
 
-            if (!GlobalSingletonScript<GlobalData>.Instance.isTutorLevel)
+            if (!GlobalData.Instance.isTutorLevel)
             {
 				SingletonScript<PreFightCamera>.Instance.Go();
             }
             else
             {
                 SingletonComponent<ShowGirl>.Instance.isEnd = false;
-                GlobalSingletonScript<brinenor.ui.DalmeDorManager>.Instance.CloseAll();
+                brinenor.ui.PageManager.Instance.CloseAll();
                 SingletonComponent<ShowGirl>.Instance.End();
             }
         }
         static void Flurry()
         {
-            var beanId = GlobalSingletonScript<GlobalData>.Instance.enemyChooseBean.uid;
+            var beanId = GlobalData.Instance.enemyChooseBean.uid;
             if (Database.BFTemp.IsQuickPlay)
             {
                 Singleton<FlurryLogger>.Instance.QuickPlayEnter(beanId);

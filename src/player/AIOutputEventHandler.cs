@@ -27,9 +27,9 @@ namespace player
                 case OutputEvent.TryEnterClinchQTE:
                     PlayerContext userContext = SingletonScript<Game.GameContext>.Instance.context1;
                     PlayerContext aiContext = SingletonScript<Game.GameContext>.Instance.context2;
-                    float force = GlobalSingletonScript<SdConfig>.Instance.shGlobal.GetClinchStruggleFactor(userContext, aiContext);
+                    float force = SdConfig.Instance.shGlobal.GetClinchStruggleFactor(userContext, aiContext);
                     SingletonComponent<ThirdPersonCamera>.Instance.SetTryClinchQte(playerContext.cameraManager.enemyTryClinchQTE);
-                    GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<DALMEDOR.PageGamePlay>().GetWidget<DefenceClinchQTE>().StartQTE(0.7f, 0.3f, 1f, 1.5f, force,
+                    PageManager.Instance.GetPage<DALMEDOR.PageGamePlay>().GetWidget<DefenceClinchQTE>().StartQTE(0.7f, 0.3f, 1f, 1.5f, force,
                          delegate
                          {                             
                              playerContext.stateSystem.OnClinchTakeDown(true);

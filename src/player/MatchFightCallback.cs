@@ -19,7 +19,7 @@ namespace player
 
         private PageGamePlay Page
         {
-            get { return DalmeDorManager.Instance.GetPage<PageGamePlay>(); }
+            get { return PageManager.Instance.GetPage<PageGamePlay>(); }
         }
 
         public int OnSufferDamage(PlayerContext context, string attackAction)
@@ -43,7 +43,7 @@ namespace player
             }
             context.playerHealth.CurrentHealth -= damage;
             Page.GetWidget<GroundSkillEnergy>().AddEnergy(attacker, damage / 100f);
-            DalmeDorManager.Instance.GetPage<PageEffect>().gamePlay.Damage(damage, context.bodyHitPosition.transform, context.isPlayer, attacker.isDoubleHarm);
+            PageManager.Instance.GetPage<PageEffect>().gamePlay.Damage(damage, context.bodyHitPosition.transform, context.isPlayer, attacker.isDoubleHarm);
             CheckIsDead(context, attackAction);
             return damage;
         }
@@ -72,11 +72,11 @@ namespace player
             }
             if (isPerfect)
             {
-                DalmeDorManager.Instance.GetPage<PageEffect>().gamePlay.ClinchPerfect();
+                PageManager.Instance.GetPage<PageEffect>().gamePlay.ClinchPerfect();
             }
             else
             {
-                DalmeDorManager.Instance.GetPage<PageEffect>().gamePlay.ClinchGood();
+                PageManager.Instance.GetPage<PageEffect>().gamePlay.ClinchGood();
             }
         }
 
@@ -92,7 +92,7 @@ namespace player
         {
             if (context.isPlayer)
             {
-                DalmeDorManager.Instance.GetPage<PageEffect>().gamePlay.ClinchMiss();
+                PageManager.Instance.GetPage<PageEffect>().gamePlay.ClinchMiss();
             }
             Page.ShowSkill2Defence();
         }

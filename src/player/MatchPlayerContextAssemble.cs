@@ -23,7 +23,7 @@ namespace Player
 
         protected override PlayerBean EnemyBean
         {
-            get { return GlobalSingletonScript<GlobalData>.Instance.enemyChooseBean; }
+            get { return GlobalData.Instance.enemyChooseBean; }
         }
 
         protected override IFightCallback NewFightCallback()

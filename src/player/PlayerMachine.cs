@@ -11,13 +11,13 @@ namespace player
     /// </summary>
     public class PlayerMachine
     {
-        private Dictionary<PlayerState, ZALDERELAnimationState> states = new Dictionary<PlayerState, ZALDERELAnimationState>();
+        private Dictionary<PlayerState, AbsAnimationState> states = new Dictionary<PlayerState, AbsAnimationState>();
         private bool running;
 
         public PlayerState CurrentKey { get; private set; }
-        public ZALDERELAnimationState CurrentState { get; private set; }
+        public AbsAnimationState CurrentState { get; private set; }
         public PlayerState LastKey { get; private set; }
-        public ZALDERELAnimationState LastState { get; private set; }
+        public AbsAnimationState LastState { get; private set; }
 
         /// <summary>
         /// Time.time of the last change of state.
@@ -59,7 +59,7 @@ namespace player
             CurrentKey = LastKey = PlayerState.Undifined;
         }
 
-        private void Add(PlayerState key, ZALDERELAnimationState state)
+        private void Add(PlayerState key, AbsAnimationState state)
         {
             states[key] = state;
         }
@@ -85,7 +85,7 @@ namespace player
         /// </summary>
         public void ChangeState(PlayerState key, params object[] args)
         {
-            ZALDERELAnimationState next;
+            AbsAnimationState next;
             if (!states.TryGetValue(key, out next))
             {
                 Debug.LogError("no state " + key);

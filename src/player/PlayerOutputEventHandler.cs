@@ -22,7 +22,7 @@ namespace player {
 			switch (evt)
 			{
 				case OutputEvent.TryEnterClinchQTE:
-					TryClinchQTE ui = GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageGamePlay>().GetWidget<TryClinchQTE>();
+					TryClinchQTE ui = PageManager.Instance.GetPage<PageGamePlay>().GetWidget<TryClinchQTE>();
 					ui.StartQTE();
 					ThirdPersonCamera.Instance.SetTryClinchQte(context.cameraManager.playerTryClinchQTE);
 					break;

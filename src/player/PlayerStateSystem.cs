@@ -20,7 +20,7 @@ namespace player {
 		[HideInInspector]
 		public IFightCallback customFightCallbackImpl;
 
-		public ZALDERELAnimationState currentState => (ZALDERELAnimationState) machine.CurrentState;
+		public AbsAnimationState currentState => (AbsAnimationState) machine.CurrentState;
 
 		public bool IsDefence 
 		{

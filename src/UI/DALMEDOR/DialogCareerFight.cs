@@ -55,8 +55,8 @@ namespace UI.DALMEDOR
 			var player = BFCareer.GetPlayerBean (levelBean.player);
 			GlobalData.Instance.ResetLevelData (levelBean.round, levelBean.time, player, false);
 			BFTemp.IsQuickPlay = false;
-			var pageQuick = DalmeDorManager.Instance.Show<PageQuickPlay> ();
-			pageQuick.LastPage = DalmeDorManager.Instance.GetPage<PageCareer> ();
+			var pageQuick = PageManager.Instance.Show<PageQuickPlay> ();
+			pageQuick.LastPage = PageManager.Instance.GetPage<PageCareer> ();
 		}
 		#endregion
 

@@ -183,12 +183,12 @@ namespace UI.DALMEDOR
 					for (int i = 0; i < targetLength; i++) {
 						switch (bonusID [i]) {
 						case "silver":
-							GlobalSingletonScript<BFController>.Instance.ChangeSilver (bonusNum [i]);
-							DalmeDorManager.Instance.GetPage<PageEffect> ().coinEffect.Siliver ();
+							BFController.Instance.ChangeSilver (bonusNum [i]);
+							PageManager.Instance.GetPage<PageEffect> ().coinEffect.Siliver ();
 							break;
 						case "gold":
-							GlobalSingletonScript<BFController>.Instance.ChangeGold (bonusNum [i]);
-							DalmeDorManager.Instance.GetPage<PageEffect> ().coinEffect.Gold ();
+							BFController.Instance.ChangeGold (bonusNum [i]);
+							PageManager.Instance.GetPage<PageEffect> ().coinEffect.Gold ();
 							break;
 						default:
 							BFProfile.AddProfile (bonusID [i]);

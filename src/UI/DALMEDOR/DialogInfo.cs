@@ -87,7 +87,7 @@ namespace UI.DALMEDOR
 				if (input.value.Length > 0) {
 					Database.BFPlayer.playerName = input.value;
 				}
-				GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageTopBar> ().Refresh ();
+				PageManager.Instance.GetPage<PageTopBar> ().Refresh ();
 			}
 
 			public void OnPageShow ()

@@ -25,7 +25,7 @@ namespace UI.DALMEDOR
 
         void BtnGym()
         {
-            GlobalSingletonScript<DalmeDorManager>.Instance.Show<PageTrain>();
+            PageManager.Instance.Show<PageTrain>();
         }
 
         protected override string ClosePath()

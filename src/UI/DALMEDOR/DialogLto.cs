@@ -97,9 +97,9 @@ namespace UI.DALMEDOR
             if (id == LTO_ID)
             {
                 AddLto();
-                GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageEffect>().coinEffect.Gold();
+                PageManager.Instance.GetPage<PageEffect>().coinEffect.Gold();
 
-                GlobalSingletonScript<DalmeDorManager>.Instance.Last();
+                PageManager.Instance.Last();
 
             }
         }
@@ -111,7 +111,7 @@ namespace UI.DALMEDOR
                 BFModel.FlurryFirstDollarConsume("LTO", "4.99");
                 Singleton<FlurryLogger>.Instance.Charge("LTO", "4.99");
             }
-            GlobalSingletonScript<BFController>.Instance.model.BuyLto();
+            BFController.Instance.model.BuyLto();
         }
 
         void UpdateTimeLeft()
@@ -125,7 +125,7 @@ namespace UI.DALMEDOR
             var timeSpan = GetTimeSpanOfLto();
             if ((int)timeSpan.TotalSeconds <= 0)
             {
-                GlobalSingletonScript<DalmeDorManager>.Instance.Last();
+                PageManager.Instance.Last();
                 return;
             }
 

@@ -10,7 +10,7 @@ namespace UI.DALMEDOR
         /// </summary>
         void BtnGoShop()
         {
-            GlobalSingletonScript<DalmeDorManager>.Instance.Show<PageInPurchase>(type == R.CurrencyType.Silver ? 1 : 2);
+            PageManager.Instance.Show<PageInPurchase>(type == R.CurrencyType.Silver ? 1 : 2);
         }
     }
 }

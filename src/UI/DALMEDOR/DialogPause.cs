@@ -64,7 +64,7 @@ namespace UI.DALMEDOR
                 pauseType = (PauseType)(int)parms[0];
             }
 
-            GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageEffect>().smallGame.HideAll();
+            PageManager.Instance.GetPage<PageEffect>().smallGame.HideAll();
             DoodlePlatform.ShowFeatureviewRect(DoodlePlatform.LAND_BOTTOM);
         }
 
@@ -76,7 +76,7 @@ namespace UI.DALMEDOR
         void BtnContinue()
         {
             SingletonScript<GameLoop>.Instance.Resume();
-            GlobalSingletonScript<DalmeDorManager>.Instance.Resume();
+            PageManager.Instance.Resume();
             SoundManager.Instance.EnableAudioListener();
             this.panel.sortingOrder = originSortOrder;
         }
@@ -86,13 +86,13 @@ namespace UI.DALMEDOR
             SoundManager.Instance.EnableAudioListener();
             if (pauseType == PauseType.InGame)
             {
-                GlobalSingletonScript<SceneSwitcher>.Instance.EnterScene("Main");
+                SceneSwitcher.Instance.EnterScene("Main");
             }
             else if (pauseType == PauseType.InTrain)
             {
-                GlobalSingletonScript<DalmeDorManager>.Instance.Resume();
-                GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageSmallGame>().CleanJob();
-                GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageSmallGame>().ShowBalance();
+                PageManager.Instance.Resume();
+                PageManager.Instance.GetPage<PageSmallGame>().CleanJob();
+                PageManager.Instance.GetPage<PageSmallGame>().ShowBalance();
             }
         }
 

@@ -21,7 +21,7 @@ namespace UI.DALMEDOR
         {
             get
             {
-                return GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageMain>();
+                return PageManager.Instance.GetPage<PageMain>();
             }
         }
 
@@ -57,7 +57,7 @@ namespace UI.DALMEDOR
 
         void OnFullScreenClosed()
         {
-            if (GlobalSingletonScript<DalmeDorManager>.Instance.CurrentPage == this)
+            if (PageManager.Instance.CurrentPage == this)
             {
                 BtnNo();
             }
@@ -71,7 +71,7 @@ namespace UI.DALMEDOR
 
         void BtnNo()
         {
-            GlobalSingletonScript<DalmeDorManager>.Instance.Last();
+            PageManager.Instance.Last();
         }
 
         void BtnYes()

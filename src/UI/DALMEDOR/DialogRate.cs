@@ -19,7 +19,7 @@ namespace UI.DALMEDOR
 
         void BtnLater()
         {
-            brinenor.ui.DalmeDorManager.Instance.Last();
+            brinenor.ui.PageManager.Instance.Last();
         }
 
         void BtnRate()

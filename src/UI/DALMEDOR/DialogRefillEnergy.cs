@@ -55,17 +55,17 @@ namespace UI.DALMEDOR
         {
             if (BFController.Instance.model.EnergyManager.IsFull())
             {
-                GlobalSingletonScript<DalmeDorManager>.Instance.Last();
+                PageManager.Instance.Last();
             }
             else if (Cost())
             {
                 BFController.Instance.model.Energy =
                     BFController.Instance.model.EnergyManager.MaxNum;
 
-                GlobalSingletonScript<DalmeDorManager>.Instance.Last();
+                PageManager.Instance.Last();
             }
 
-            GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageTopBar>().Refresh();
+            PageManager.Instance.GetPage<PageTopBar>().Refresh();
         }
 
         bool Cost()

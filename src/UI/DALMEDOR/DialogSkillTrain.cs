@@ -23,7 +23,7 @@ namespace UI.DALMEDOR
 
         void BtnGoGym()
         {
-            brinenor.ui.DalmeDorManager.Instance.Show<PageTrain>();
+            brinenor.ui.PageManager.Instance.Show<PageTrain>();
         }
     }
 }

@@ -58,7 +58,7 @@ namespace UI.DALMEDOR
 
         void BtnClose()
         {
-            GlobalSingletonScript<brinenor.ui.DalmeDorManager>.Instance.Last();
+            brinenor.ui.PageManager.Instance.Last();
         }
     }
 }

@@ -10,7 +10,7 @@ namespace UI.DALMEDOR
         UISprite iconCurrency;
         UILabel lbNum;
 
-        brinenor.ui.DalmeDorManager.CallbackWrapper callback;
+        brinenor.ui.PageManager.CallbackWrapper callback;
 
         public DialogStoreBuy()
             : base(brinenor.ui.UILife.Local, "store_buy")
@@ -47,12 +47,12 @@ namespace UI.DALMEDOR
 
             lbNum.text = num.ToString();
 
-            callback = (brinenor.ui.DalmeDorManager.CallbackWrapper)parms[2];
+            callback = (brinenor.ui.PageManager.CallbackWrapper)parms[2];
         }
 
         void BtnBuy()
         {
-            GlobalSingletonScript<brinenor.ui.DalmeDorManager>.Instance.Last();
+            brinenor.ui.PageManager.Instance.Last();
             callback.Exceute();
         }
     }

@@ -34,7 +34,7 @@ namespace UI.DALMEDOR
 
 			public void OnPageShow()
 			{
-				List<AchievementBean> typeFilterSortedList = GlobalSingletonScript<SdConfig>.Instance.shAchievement.GetTypeFilterSortedList();
+				List<AchievementBean> typeFilterSortedList = SdConfig.Instance.shAchievement.GetTypeFilterSortedList();
 				for (int i = 0; i < typeFilterSortedList.Count && i < itemList.Count; i++)
 				{
 					AchievementBean achievementBean = typeFilterSortedList[i];
@@ -116,13 +116,13 @@ namespace UI.DALMEDOR
 				BFAchievement.SetClaimed(bean.id, true);
 				if (bean.award_type == 1)
 				{
-					GlobalSingletonScript<BFController>.Instance.ChangeSilver(bean.award);
-					GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageEffect>().coinEffect.Siliver();
+					BFController.Instance.ChangeSilver(bean.award);
+					PageManager.Instance.GetPage<PageEffect>().coinEffect.Siliver();
 				}
 				else
 				{
-					GlobalSingletonScript<BFController>.Instance.ChangeGold(bean.award);
-					GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageEffect>().coinEffect.Gold();
+					BFController.Instance.ChangeGold(bean.award);
+					PageManager.Instance.GetPage<PageEffect>().coinEffect.Gold();
 				}
 				SetAchive(bean);
 				refreshList();
@@ -142,15 +142,15 @@ namespace UI.DALMEDOR
 				case 6:
 				case 7:
 				case 8:
-					GlobalSingletonScript<DalmeDorManager>.Instance.Show<PageTrain>();
+					PageManager.Instance.Show<PageTrain>();
 					break;
 				case 9:
-					GlobalSingletonScript<DalmeDorManager>.Instance.Show<PageSkill>();
+					PageManager.Instance.Show<PageSkill>();
 					break;
 				case 10:
 				case 11:
 				case 12:
-					GlobalSingletonScript<DalmeDorManager>.Instance.Show<PageCareer>();
+					PageManager.Instance.Show<PageCareer>();
 					break;
 				}
 			}
@@ -229,11 +229,11 @@ namespace UI.DALMEDOR
 		{
 			get
 			{
-				if (GlobalSingletonScript<brinenor.scene.SceneSwitcher>.Instance.IsPlayingScene)
+				if (brinenor.scene.SceneSwitcher.Instance.IsPlayingScene)
 				{
-					return GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageWinLose>();
+					return PageManager.Instance.GetPage<PageWinLose>();
 				}
-				return GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageMain>();
+				return PageManager.Instance.GetPage<PageMain>();
 			}
 		}
 

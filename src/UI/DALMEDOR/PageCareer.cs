@@ -36,7 +36,7 @@ namespace UI.DALMEDOR
 
 			public void OnPageShow()
 			{
-				cachedChapterNum = GlobalSingletonScript<SdConfig>.Instance.shLevel.chapterCount;
+				cachedChapterNum = SdConfig.Instance.shLevel.chapterCount;
 				for (int i = 1; i <= cachedChapterNum; i++)
 				{
 					chapters[i - 1].SetChapter(i);
@@ -115,10 +115,10 @@ namespace UI.DALMEDOR
 
 			private void BtnClaimReward()
 			{
-				ChapterBean bean = GlobalSingletonScript<SdConfig>.Instance.shChapter.GetBean(chapterID);
+				ChapterBean bean = SdConfig.Instance.shChapter.GetBean(chapterID);
 				int[] array = StringHelper.Split2IntegerArray(bean.reward, ',');
 				int playerRank = BFCareer.GetPlayerRank(chapterID);
-				GlobalSingletonScript<BFController>.Instance.ChangeGold(array[playerRank - 1]);
+				BFController.Instance.ChangeGold(array[playerRank - 1]);
 				BFCareer.SetChapterReward(chapterID, false);
 				BFCareer.ClearRank(chapterID);
 				SetChapter(chapterID);
@@ -131,7 +131,7 @@ namespace UI.DALMEDOR
 					return;
 				}
 				BFTemp.ChapterChoose = chapterID;
-				GlobalSingletonScript<DalmeDorManager>.Instance.Show<PageLadder>(PageLadder.PageLadderShowMode.FromCareer);
+				PageManager.Instance.Show<PageLadder>(PageLadder.PageLadderShowMode.FromCareer);
 			}
 
 			private void BtnClick()
@@ -141,11 +141,11 @@ namespace UI.DALMEDOR
 					BFTemp.ChapterChoose = chapterID;
 					if (BFCareer.IsChapterUnlock(chapterID))
 					{
-						GlobalSingletonScript<DalmeDorManager>.Instance.Show<DialogCareerFight>();
+						PageManager.Instance.Show<DialogCareerFight>();
 					}
 					else
 					{
-						GlobalSingletonScript<DalmeDorManager>.Instance.Show<DialogStageOpen>();
+						PageManager.Instance.Show<DialogStageOpen>();
 					}
 				}
 			}
@@ -153,7 +153,7 @@ namespace UI.DALMEDOR
 			public void SetChapter(int chapterID)
 			{
 				this.chapterID = chapterID;
-				ShChapter shChapter = GlobalSingletonScript<SdConfig>.Instance.shChapter;
+				ShChapter shChapter = SdConfig.Instance.shChapter;
 				chapterBean = shChapter.GetBean(chapterID);
 				lbName.text = chapterBean.name;
 				iconBelt.spriteName = string.Format("career_r{0}", chapterBean.belt);
@@ -161,7 +161,7 @@ namespace UI.DALMEDOR
 				if (GameDataHelper.IsFightNight(chapterBean))
 				{
 					lbSeason.text = string.Format("Season {0}", shChapter.GetFightNightIndex(chapterID) + 1);
-					LevelBean levelBean = GlobalSingletonScript<SdConfig>.Instance.shLevel.GetLevelBean(chapterID, 0);
+					LevelBean levelBean = SdConfig.Instance.shLevel.GetLevelBean(chapterID, 0);
 					PlayerBean playerBean = BFCareer.GetPlayerBean(levelBean.player);
 					lbEnemyName.text = string.Format("VS {0}", playerBean.name);
 				}
@@ -200,7 +200,7 @@ namespace UI.DALMEDOR
 				if (BFCareer.HasChapterReward(chapterID))
 				{
 					GameObjectHelper.UIShow(gpReward);
-					ChapterBean bean = GlobalSingletonScript<SdConfig>.Instance.shChapter.GetBean(chapterID);
+					ChapterBean bean = SdConfig.Instance.shChapter.GetBean(chapterID);
 					int[] array = StringHelper.Split2IntegerArray(bean.reward, ',');
 					int playerRank = BFCareer.GetPlayerRank(chapterID);
 					GameObjectHelper.UIHide(lbChampionProgress.transform);
@@ -262,7 +262,7 @@ namespace UI.DALMEDOR
 
 			public void UpdateChampionProgress()
 			{
-				lbChampionProgress.text = string.Format("[ffd300]{0}/{1}[-] QUALIFYING", BFCareer.GetChapterCurIdx(chapterID) + 1, GlobalSingletonScript<SdConfig>.Instance.shLevel.CareerLevelCount(chapterID));
+				lbChampionProgress.text = string.Format("[ffd300]{0}/{1}[-] QUALIFYING", BFCareer.GetChapterCurIdx(chapterID) + 1, SdConfig.Instance.shLevel.CareerLevelCount(chapterID));
 			}
 
 			private void HideAll()
@@ -294,7 +294,7 @@ namespace UI.DALMEDOR
 		{
 			get
 			{
-				return GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageMain>();
+				return PageManager.Instance.GetPage<PageMain>();
 			}
 		}
 
@@ -314,23 +314,23 @@ namespace UI.DALMEDOR
 			this.RegisterWidget<StatiumManager>(new StatiumManager(panelTrans, this));
 			InitButton("prefightstadium_paihangbang", delegate
 			{
-				GlobalSingletonScript<DalmeDorManager>.Instance.Show<PageLadder>(PageLadder.PageLadderShowMode.FromCareer);
+				PageManager.Instance.Show<PageLadder>(PageLadder.PageLadderShowMode.FromCareer);
 			});
 		}
 
 		public static void BtnGoQuickPlay()
 		{
-			LevelBean currentLevelBean = GlobalSingletonScript<SdConfig>.Instance.shLevel.GetCurrentLevelBean(BFTemp.ChapterChoose);
-			GlobalSingletonScript<GlobalData>.Instance.ResetLevelData(currentLevelBean.round, currentLevelBean.time, BFCareer.GetPlayerBean(currentLevelBean.player));
+			LevelBean currentLevelBean = SdConfig.Instance.shLevel.GetCurrentLevelBean(BFTemp.ChapterChoose);
+			GlobalData.Instance.ResetLevelData(currentLevelBean.round, currentLevelBean.time, BFCareer.GetPlayerBean(currentLevelBean.player));
 			BFTemp.IsQuickPlay = false;
-			PageQuickPlay pageQuickPlay = GlobalSingletonScript<DalmeDorManager>.Instance.Show<PageQuickPlay>();
-			pageQuickPlay.LastPage = GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageCareer>();
+			PageQuickPlay pageQuickPlay = PageManager.Instance.Show<PageQuickPlay>();
+			pageQuickPlay.LastPage = PageManager.Instance.GetPage<PageCareer>();
 		}
 
 		public override void Show(params object[] parms)
 		{
 			base.Show(parms);
-			if (!GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageLoading>().IsShow)
+			if (!PageManager.Instance.GetPage<PageLoading>().IsShow)
 			{
 				PageMain.canBack = true;
 			}

@@ -121,11 +121,11 @@ namespace UI.DALMEDOR
 					BFModel.IsAdFree = true;
 				}
 
-				GlobalSingletonScript<BFController>.Instance.ChangeSilver(silverNum[idx], string.Empty);
+				BFController.Instance.ChangeSilver(silverNum[idx], string.Empty);
 				if (SoundManager.Instance != null) {
 					SoundManager.Instance.Play("sfx/fx_gold");
 				}
-				GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageEffect>().coinEffect.Siliver();
+				PageManager.Instance.GetPage<PageEffect>().coinEffect.Siliver();
 
 			}
 		}
@@ -143,8 +143,8 @@ namespace UI.DALMEDOR
 					
 				}
 
-				GlobalSingletonScript<BFController>.Instance.ChangeGold(goldNum[id], null, string.Empty);
-				GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageEffect>().coinEffect.Gold();
+				BFController.Instance.ChangeGold(goldNum[id], null, string.Empty);
+				PageManager.Instance.GetPage<PageEffect>().coinEffect.Gold();
 
 			}
 		}
@@ -192,7 +192,7 @@ namespace UI.DALMEDOR
 			}
 
 			if (parms.Length >= 2 && parms[1] == (object)"winlose") {
-				GlobalSingletonScript<DalmeDorManager>.Instance.Show<PageTopBar>("winlose");
+				PageManager.Instance.Show<PageTopBar>("winlose");
 			}
 
 			UnityHandler.Instance.onPurchaseSuccess = null;

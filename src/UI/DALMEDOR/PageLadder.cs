@@ -49,11 +49,11 @@ namespace UI.DALMEDOR
 
         private void BtnNext() {
             if (mode == PageLadderShowMode.FromCareer) {
-                GlobalSingletonScript<DalmeDorManager>.Instance.Last();
+                PageManager.Instance.Last();
             }
             else {
                 Database.BFTemp.BackFromGame = Database.BFTemp.BackFromGameMode.Career;
-                GlobalSingletonScript<SceneSwitcher>.Instance.EnterScene("Main");
+                SceneSwitcher.Instance.EnterScene("Main");
             }
         }
 
@@ -166,7 +166,7 @@ namespace UI.DALMEDOR
 
                 bg.gameObject.SetActive(pos % 2 == 1);
 
-                ChapterBean chapterBean = GlobalSingletonScript<SdConfig>.Instance.shChapter.GetBean(Database.BFTemp.ChapterChoose);
+                ChapterBean chapterBean = SdConfig.Instance.shChapter.GetBean(Database.BFTemp.ChapterChoose);
 
                 if (pos <= 3 && !GameDataHelper.IsFightNight(chapterBean) && record.win + record.lose > 0) {
                     int[] rewards = chapterBean.reward.Split2IntegerArray(',');
@@ -238,12 +238,12 @@ namespace UI.DALMEDOR
             }
             else {
                 lbNextOrOK.text = "NEXT\nROUND";
-                GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageTopBar>().Close();
+                PageManager.Instance.GetPage<PageTopBar>().Close();
                 anchorBoard.RePosition(winlosePos);
             }
 
             lbRank.text = Database.BFCareer.GetPlayerRank(Database.BFTemp.ChapterChoose).ToString();
-            ChapterBean chapterBean = GlobalSingletonScript<SdConfig>.Instance.shChapter.GetBean(Database.BFTemp.ChapterChoose);
+            ChapterBean chapterBean = SdConfig.Instance.shChapter.GetBean(Database.BFTemp.ChapterChoose);
             lbTitle.text = chapterBean.name;
         }
 

@@ -68,8 +68,8 @@ namespace UI.DALMEDOR {
 
         private void BtnLto() {
             if (DoodlePlatform.IsNetworkOk()) {
-                if (GlobalSingletonScript<BFController>.Instance.model.IsLtoOpen()) {
-                    GlobalSingletonScript<DalmeDorManager>.Instance.Show<DialogLTO>();
+                if (BFController.Instance.model.IsLtoOpen()) {
+                    PageManager.Instance.Show<DialogLTO>();
                 }
             } else {
                 DoodlePlatform.ShowToastNetworkOffline();
@@ -78,34 +78,34 @@ namespace UI.DALMEDOR {
 
         public void BtnDailyBonus() {
             if (DoodlePlatform.IsNetworkOk()) {
-                GlobalSingletonScript<DalmeDorManager>.Instance.Show<DialogDailyBonus>();
+                PageManager.Instance.Show<DialogDailyBonus>();
             } else {
                 DoodlePlatform.ShowToastNetworkOffline();
             }
         }
 
         private void BtnSkill() {
-            GlobalSingletonScript<DalmeDorManager>.Instance.Show<PageSkill>();
+            PageManager.Instance.Show<PageSkill>();
         }
 
         private void BtnProfile() {
-            GlobalSingletonScript<DalmeDorManager>.Instance.Show<PageProfile>();
+            PageManager.Instance.Show<PageProfile>();
         }
 
         private void BtnGym() {
-            GlobalSingletonScript<DalmeDorManager>.Instance.Show<PageTrain>();
+            PageManager.Instance.Show<PageTrain>();
         } 
 
         private void BtnCareer() {
-            GlobalSingletonScript<DalmeDorManager>.Instance.Show<PageCareer>();
+            PageManager.Instance.Show<PageCareer>();
         }
 
         public static void BtnQuickPlay() {
             SingletonScript<TutorialManager>.Instance.Signal("btn_quickplay");
             PageQuickPlay.SetQuickPlayRandomEnemy();
-            GlobalSingletonScript<GlobalData>.Instance.enemyChooseBean.skill = "clinch_1,ragepunch_1";
-            GlobalSingletonScript<DalmeDorManager>.Instance.Show<PageQuickPlay>();
-            GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageQuickPlay>().LastPage = GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageMain>();
+            GlobalData.Instance.enemyChooseBean.skill = "clinch_1,ragepunch_1";
+            PageManager.Instance.Show<PageQuickPlay>();
+            PageManager.Instance.GetPage<PageQuickPlay>().LastPage = PageManager.Instance.GetPage<PageMain>();
         }
 
         private void PopBottomMenu() {
@@ -114,7 +114,7 @@ namespace UI.DALMEDOR {
                 canBack = true;
                 anchor.runOnlyOnce = true;
                 if (TutorialData.IsFinished) {
-                    GlobalSingletonScript<GlobalData>.Instance.isShowMainAd = true;
+                    GlobalData.Instance.isShowMainAd = true;
                     DoodlePlatform.ShowAds();
                 }
             }, NguiExtensions.DeActiveType.None);
@@ -122,7 +122,7 @@ namespace UI.DALMEDOR {
 
         public static void ResetStage() {
             SingletonScript<Game.OutCameraManager>.Instance.ResetMainPage();
-            GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageTopBar>().SetBackType(BackType.Setting);
+            PageManager.Instance.GetPage<PageTopBar>().SetBackType(BackType.Setting);
             SingletonScript<GameContext>.Instance.context1.ShowModel();
             SingletonScript<GameContext>.Instance.context2.ShowModel();
             SingletonScript<GameContext>.Instance.context1.playerDecor.SetAll(Database.BFPlayer.ToPlayerBean());
@@ -155,9 +155,9 @@ namespace UI.DALMEDOR {
         /// 限时礼包的剩余时间，每秒刷新，结束后隐藏
         /// </summary>
         System.Collections.IEnumerator UpdateLto() {
-            while (GlobalSingletonScript<BFController>.Instance.model.IsLtoOpen()) {
+            while (BFController.Instance.model.IsLtoOpen()) {
                 gpLto.UIShow();
-                TimeSpan left = TimeSpan.FromSeconds(GlobalSingletonScript<SdConfig>.Instance.shLtOffer.GetLtoBean().time)
+                TimeSpan left = TimeSpan.FromSeconds(SdConfig.Instance.shLtOffer.GetLtoBean().time)
                     - new TimeSpan(DateTime.UtcNow.Ticks - BFModel.LtoStartTimeTicks);
                 lbLtoTime.text = string.Format("{0:D2}:{1:D2}:{2:D2}", (int)left.TotalHours, left.Minutes, left.Seconds);
                 yield return new WaitForSeconds(1f);
@@ -170,13 +170,13 @@ namespace UI.DALMEDOR {
         /// </summary>
         System.Collections.IEnumerator PopDialog() {
             yield return new WaitForSeconds(0.5f);
-            if (!TutorialData.IsFinished || GlobalSingletonScript<DalmeDorManager>.Instance.CurrentPage != this) {
+            if (!TutorialData.IsFinished || PageManager.Instance.CurrentPage != this) {
                 yield break;
             }
             if (BFDailyBonus.HasUnClaimed() && DialogDailyBonus.showNum == 0 && DoodlePlatform.IsNetworkOk()) {
-                GlobalSingletonScript<DalmeDorManager>.Instance.Show<DialogDailyBonus>();
-            } else if (!GlobalSingletonScript<GlobalData>.Instance.isOpenLto && GlobalSingletonScript<BFController>.Instance.model.IsLtoOpen()) {
-                GlobalSingletonScript<GlobalData>.Instance.isOpenLto = true;
+                PageManager.Instance.Show<DialogDailyBonus>();
+            } else if (!GlobalData.Instance.isOpenLto && BFController.Instance.model.IsLtoOpen()) {
+                GlobalData.Instance.isOpenLto = true;
                 BtnLto();
             }
         }
@@ -192,7 +192,7 @@ namespace UI.DALMEDOR {
                 coroutineTask2.Stop();
             }
 
-            GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageTopBar>().SetBackType(BackType.Last);
+            PageManager.Instance.GetPage<PageTopBar>().SetBackType(BackType.Last);
             SingletonScript<GameContext>.Instance.HideModels();
             MainPageContext.Instance.Show();
         }
@@ -207,21 +207,21 @@ namespace UI.DALMEDOR {
                 redDailyBonus.UIHide();
             }
 
-            int num1 = GlobalSingletonScript<SdConfig>.Instance.shProfile.NumAffordProfileType();
+            int num1 = SdConfig.Instance.shProfile.NumAffordProfileType();
             if (num1 == 0 || PageProfile.isAreadyOpen) {
                 redDotProfile.UIHide();
             } else {
                 redDotProfile.UIShow();
             }
 
-            int num2 = GlobalSingletonScript<BFController>.Instance.model.bfTrain.NumFreeTrain();
+            int num2 = BFController.Instance.model.bfTrain.NumFreeTrain();
             if (num2 == 0 || PageTrain.isAreadyOpen) {
                 redDotGym.UIHide();
             } else {
                 redDotGym.UIShow();
             }
 
-            int num3 = GlobalSingletonScript<SdConfig>.Instance.shSkill.NumCanUpgradeSkill(); 
+            int num3 = SdConfig.Instance.shSkill.NumCanUpgradeSkill(); 
             if (num3 > 0 && !PageSkill.isAreadyOpen) {
                 redDotSkill.UIShow();
             } else {

@@ -31,7 +31,7 @@ namespace UI.DALMEDOR
 			{
 				if(base.LastPage ==null)
 				{
-					return GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageMain>();	
+					return PageManager.Instance.GetPage<PageMain>();	
 				}
 				return base.LastPage;
 			}
@@ -57,26 +57,26 @@ namespace UI.DALMEDOR
 		public static void SetQuickPlayRandomEnemy()
 		{
 			PlayerBean userProfileForPk2 = Database.BFPlayer.ToPlayerBean();
-			PlayerBean playerBean = jalriNor.Unity.GlobalSingletonScript<SdConfig>.Instance.shPlayer.RandomPickQuickPlayEnemy(userProfileForPk2);
+			PlayerBean playerBean = SdConfig.Instance.shPlayer.RandomPickQuickPlayEnemy(userProfileForPk2);
 
 			playerBean = Config.sheet.ShPlayer.RandomValues(ref playerBean,
 			                                                    Database.BFOneShot.CachedStrength, Database.BFOneShot.CachedSpeed,
 				Database.BFOneShot.CachedStamina, Database.BFOneShot.CachedHealth, 0.9f, 1.1f);
 			playerBean.dodge = UnityEngine.Random.Range(20, 35);
-			GlobalSingletonScript<Game.GlobalData>.Instance.ResetLevelData(3,Config.Sheet.ShGlobal.G.default_time,playerBean,false);
+			Game.GlobalData.Instance.ResetLevelData(3,Config.Sheet.ShGlobal.G.default_time,playerBean,false);
 			Database.BFTemp.IsQuickPlay = true;
 		}
 
 		private void BtnQuickPlay()
 		{
 			int level = Database.BFPlayer.EquipHealth() +Database.BFPlayer.EquipSpeed() + Database.BFPlayer.EquipStamina() + Database.BFPlayer.EquipStrength();
-			PlayerBean bean = jalriNor.Unity.GlobalSingletonScript<Game.GlobalData>.Instance.enemyChooseBean;
+			PlayerBean bean = Game.GlobalData.Instance.enemyChooseBean;
 			int level2 = bean.health + bean.speed + bean.stamina + bean.strength;
 			if(level2 > level*1.3f)
 			{
-				GlobalSingletonScript<DalmeDorManager>.Instance.Show<DialogLevelWarn>();
+				PageManager.Instance.Show<DialogLevelWarn>();
 			}
-			else if (GlobalSingletonScript<BFController>.Instance.ChangeEnergy(-1)){
+			else if (BFController.Instance.ChangeEnergy(-1)){
 				Play();
 			}
 		}
@@ -84,13 +84,13 @@ namespace UI.DALMEDOR
 		public static void Play()  //page play quick play button call
 		{
 			PrefabSingleton<GlobalConfig>.Instance.isFromGameLaunch = true;
-			GlobalSingletonScript<SceneSwitcher>.Instance.EnterScene("Playing");
+			SceneSwitcher.Instance.EnterScene("Playing");
 		}
 		
 		public override void Show(params object[] parms)
 		{
 			base.Show(parms);
-			if (!GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageLoading>().IsShow)
+			if (!PageManager.Instance.GetPage<PageLoading>().IsShow)
 			{
 				PageMain.canBack = true;
 			}
@@ -168,7 +168,7 @@ namespace UI.DALMEDOR
 			{
 				PlayerBean bean = Database.BFPlayer.ToPlayerBean();
 				
-				PlayerBean enemyBean = jalriNor.Unity.GlobalSingletonScript<Game.GlobalData>.Instance.enemyChooseBean;
+				PlayerBean enemyBean = Game.GlobalData.Instance.enemyChooseBean;
 				SetLabel(lbPlayerPower, lbEnemyPower, bean.strength, enemyBean.strength);
 				SetLabel(lbPlayerSpeed,lbEnemySpeed,bean.speed,enemyBean.speed);
 				SetLabel(lbPlayerHealth,lbEnemyHealth,bean.health,enemyBean.health);
@@ -237,7 +237,7 @@ namespace UI.DALMEDOR
 			public void OnPageShow()
 			{
 				SetSkill(playerSkillS, Database.BFPlayer.ToPlayerBean());
-				SetSkill(enemySkillS, jalriNor.Unity.GlobalSingletonScript<Game.GlobalData>.Instance.enemyChooseBean);
+				SetSkill(enemySkillS, Game.GlobalData.Instance.enemyChooseBean);
 			}
 			
 			private void SetSkill(IconSkill[] iconSkills, PlayerBean bean)
@@ -246,7 +246,7 @@ namespace UI.DALMEDOR
 				string[] skillValue  = bean.skill.Split (',');
 				for(int j=0;j<skillValue.Length;j++)
 				{
-					SkillBean bean2 = jalriNor.Unity.GlobalSingletonScript<SdConfig>.Instance.shSkill.GetBean(skillValue[j]);
+					SkillBean bean2 = SdConfig.Instance.shSkill.GetBean(skillValue[j]);
 					beans.Add(bean2);
 				}
 				beans.Sort((SkillBean lhs, SkillBean rhs) => { return lhs.sort - rhs.sort; });

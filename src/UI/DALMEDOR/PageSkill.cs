@@ -20,7 +20,7 @@ namespace UI.DALMEDOR
 		{
 			get
 			{
-				return GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageMain>();
+				return PageManager.Instance.GetPage<PageMain>();
 			}
 		}
 		
@@ -29,7 +29,7 @@ namespace UI.DALMEDOR
 			RegisterWidget<SkillButtons>(new SkillButtons(panelTrans,this));
 			GameObjectHelper.AddButtonScriptInChild(panelTrans,@"skill_button/skill_training/skill_btn_gry/skill_gry",()=>
 			                                        {
-				GlobalSingletonScript<DalmeDorManager>.Instance.Show<PageTrain>();
+				PageManager.Instance.Show<PageTrain>();
 			},GameObjectHelper.BtnType.Normal,false);
 		}
 		
@@ -39,7 +39,7 @@ namespace UI.DALMEDOR
 			base.Show(parms);
 			//刷新技能ICON
 			SingletonComponent<MainPageContext>.Instance.uiPlayerModel.ShowSkill(Database.BFPlayer.ToPlayerBean());
-			SingletonComponent<MainPageContext>.Instance.uiEenemeyModel.ShowSkill(GlobalSingletonScript<SdConfig>.Instance.shPlayer.GetFullRandomPlayer());
+			SingletonComponent<MainPageContext>.Instance.uiEenemeyModel.ShowSkill(SdConfig.Instance.shPlayer.GetFullRandomPlayer());
 			SingletonScript<OutCameraManager>.Instance.PageSkillView();
 			GameObjectHelper.SetPos2Rot(SingletonComponent<MainPageContext>.Instance.uiPlayerModel.transform, SingletonScript<PlaySkillHelper>.Instance.playerPos);
 			GameObjectHelper.SetPos2Rot(SingletonComponent<MainPageContext>.Instance.uiEenemeyModel.transform, SingletonScript<PlaySkillHelper>.Instance.enemyPos);
@@ -49,7 +49,7 @@ namespace UI.DALMEDOR
 		{
 			base.Close();
 			PageBackground.Instance.Close();
-			if (!GlobalSingletonScript<SceneSwitcher>.Instance.IsPlayingScene)
+			if (!SceneSwitcher.Instance.IsPlayingScene)
 			{
 				if (SingletonComponent<MainPageContext>.Instance != null && SingletonComponent<MainPageContext>.Instance.uiPlayerModel != null)
 				{
@@ -107,7 +107,7 @@ namespace UI.DALMEDOR
 			
 			public void OnPageShow()
 			{
-				List<SkillBean> beans = GlobalSingletonScript<SdConfig>.Instance.shSkill.GetSortedUpgradableSkill();
+				List<SkillBean> beans = SdConfig.Instance.shSkill.GetSortedUpgradableSkill();
 				for (int i = 0; i < beans.Count; i++)
 				{
 					skillItems[i].SetSkill(beans[i]);
@@ -237,7 +237,7 @@ namespace UI.DALMEDOR
 				
 				GameObjectHelper.AddButtonScriptInChild(gp, "skill_unlock/skill_unlock/skill_btn_red",() =>
 				                                        {
-					GlobalSingletonScript<DalmeDorManager>.Instance.Show<DialogSkillTrain>();
+					PageManager.Instance.Show<DialogSkillTrain>();
 				},GameObjectHelper.BtnType.Normal,false);
 				
 				GameObjectHelper.AddButtonScriptInChild(gp, "skill_upgrade/skill_upgrade/skill_btn_red",BtnUpgradeSkill,
@@ -246,9 +246,9 @@ namespace UI.DALMEDOR
 			
 			void BtnUpgradeSkill()
 			{
-				UpgradeBean upgradeBean = GlobalSingletonScript<SdConfig>.Instance.shUpgrade.GetNextLevelBean(skillBean.id);
+				UpgradeBean upgradeBean = SdConfig.Instance.shUpgrade.GetNextLevelBean(skillBean.id);
 
-				if (GlobalSingletonScript<BFController>.Instance.ChangeSilver(-upgradeBean.silver, string.Empty))
+				if (BFController.Instance.ChangeSilver(-upgradeBean.silver, string.Empty))
 				{
 					SoundManager.Instance.Play("sfx/fx_levelup");
 
@@ -281,7 +281,7 @@ namespace UI.DALMEDOR
 			{
 				GameObjectHelper.UIShow(gpUpgrade);
 				GameObjectHelper.UIHide(gpUnlockCondition);
-				UpgradeBean curBean = GlobalSingletonScript<SdConfig>.Instance.shUpgrade.GetPlayerCurrentLevelBean(skillBean.id);
+				UpgradeBean curBean = SdConfig.Instance.shUpgrade.GetPlayerCurrentLevelBean(skillBean.id);
 				red.value = (float) (curBean.harm * 1d / Database.ShUpgrade.maxSkillHarm);
 				if (Database.BFSkill.IsMaxLevel(skillBean.id))
 				{
@@ -294,7 +294,7 @@ namespace UI.DALMEDOR
 				else
 				{
 					GameObjectHelper.UIShow(gpUpgradeBtn);
-					UpgradeBean nextBean = GlobalSingletonScript<SdConfig>.Instance.shUpgrade.GetNextLevelBean(skillBean.id);
+					UpgradeBean nextBean = SdConfig.Instance.shUpgrade.GetNextLevelBean(skillBean.id);
 					green.value = (float)(nextBean.harm * 1d / Database.ShUpgrade.maxSkillHarm);
 					lbUpgradeCost.text = nextBean.silver.ToString();
 					lbAttrAdd.text = string.Format("[FF3820]{0}([-][71ff34]+{1:F1}[-][FF3820])[-]", curBean.harm, nextBean.harm - curBean.harm);

@@ -75,15 +75,15 @@ namespace UI.DALMEDOR
 
         void BtnPause()
         {
-            DalmeDorManager.Instance.GetPage<PageEffect>().smallGame.HideAll();
-            DalmeDorManager.Instance.Pause(DialogPause.PauseType.InTrain);
+            PageManager.Instance.GetPage<PageEffect>().smallGame.HideAll();
+            PageManager.Instance.Pause(DialogPause.PauseType.InTrain);
         }
         public override void Show(params object[] parms)
         {
             base.Show(parms);
 
             this.balanceManager.HideAll();
-            DalmeDorManager.Instance.GetPage<PageEffect>().smallGame.HideAll();
+            PageManager.Instance.GetPage<PageEffect>().smallGame.HideAll();
             if (parms.Length > 0)
             {
                 this.gameType = (int)parms[0];
@@ -157,7 +157,7 @@ namespace UI.DALMEDOR
             }
 
             Util.TimeHandler.Instance.Call<PageSmallGame>().Clear();
-            DalmeDorManager.Instance.GetPage<PageEffect>().smallGame.HideAll();
+            PageManager.Instance.GetPage<PageEffect>().smallGame.HideAll();
             SingletonComponent<MainPageContext>.Instance.uiPlayerModel.skillAnimator.Idle("idle_fighting");
             SingletonComponent<MainPageContext>.Instance.uiPlayerModel.ClearDummy();
         }
@@ -191,8 +191,8 @@ namespace UI.DALMEDOR
             {
                 SingletonComponent<MainPageContext>.Instance.uiPlayerModel.skillAnimator.animatorController.PlayReady();
                 HideAll();
-                DalmeDorManager.Instance.GetPage<PageSmallGame>().Close();
-                DalmeDorManager.Instance.Show<PageTrain>();
+                PageManager.Instance.GetPage<PageSmallGame>().Close();
+                PageManager.Instance.Show<PageTrain>();
                 GameLoop.Instance.Resume();
             }
 
@@ -444,7 +444,7 @@ namespace UI.DALMEDOR
                     liftEvent.Cancel();
                 }
                 isBeginOneLift = false;
-                PageEffect.SmallGame smallGameEffect = DalmeDorManager.Instance.GetPage<PageEffect>().smallGame;
+                PageEffect.SmallGame smallGameEffect = PageManager.Instance.GetPage<PageEffect>().smallGame;
                 if (slider.value >= 1)
                 {
                     smallGameEffect.Perfect();
@@ -575,7 +575,7 @@ namespace UI.DALMEDOR
                 {
                     return;
                 }
-                PageEffect.SmallGame smallGameEffect = DalmeDorManager.Instance.GetPage<PageEffect>().smallGame;
+                PageEffect.SmallGame smallGameEffect = PageManager.Instance.GetPage<PageEffect>().smallGame;
                 UnityEngine.Vector2 pos;
                 if (dir == 0)
                 {
@@ -763,11 +763,11 @@ namespace UI.DALMEDOR
                     isFalling = false;
                     if (dir == 0)
                     {
-                        DalmeDorManager.Instance.GetPage<PageEffect>().smallGame.Miss(leftFrom, leftFrom + new UnityEngine.Vector2(0, 0.3f));
+                        PageManager.Instance.GetPage<PageEffect>().smallGame.Miss(leftFrom, leftFrom + new UnityEngine.Vector2(0, 0.3f));
                     }
                     else
                     {
-                        DalmeDorManager.Instance.GetPage<PageEffect>().smallGame.Miss(rightFrom, rightFrom + new UnityEngine.Vector2(0, 0.3f));
+                        PageManager.Instance.GetPage<PageEffect>().smallGame.Miss(rightFrom, rightFrom + new UnityEngine.Vector2(0, 0.3f));
                     }
                 }
 
@@ -873,7 +873,7 @@ namespace UI.DALMEDOR
                 }
                 float val = endValue;
                 gp.UIHide();
-                PageEffect.SmallGame smallGameEffect = DalmeDorManager.Instance.GetPage<PageEffect>().smallGame;
+                PageEffect.SmallGame smallGameEffect = PageManager.Instance.GetPage<PageEffect>().smallGame;
                 if (val >= Config.Sheet.ShGym.G.rope_inner && val <= Config.Sheet.ShGym.G.rope_outer)
                 {
                     this.detail.AddScore(2);

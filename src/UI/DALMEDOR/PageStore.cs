@@ -21,7 +21,7 @@ namespace UI.DALMEDOR
         }
         protected override void Initiate()
         {
-            RegisterWidget<LeftItem>(new LeftItem(panelTrans.Find("store_left"), GlobalSingletonScript<SdConfig>.Instance.store.GetBean(0)));
+            RegisterWidget<LeftItem>(new LeftItem(panelTrans.Find("store_left"), SdConfig.Instance.store.GetBean(0)));
             RightItemManager rightManager = new RightItemManager(panelTrans.Find("store_right"));
             RegisterWidget<RightItemManager>(rightManager);
             RegisterWidget<RefreshManager>(new RefreshManager(panelTrans.Find("store_refresh"), rightManager));
@@ -135,7 +135,7 @@ namespace UI.DALMEDOR
             {
                 for (int i = 0; i < items.Length; i++)
                 {
-                    var bean = GlobalSingletonScript<SdConfig>.Instance.store.GetBean(i + 1);
+                    var bean = SdConfig.Instance.store.GetBean(i + 1);
                     Transform itemGp = gp.Find("store_item" + (i + 1));
                     if (i == 0)//冒险点数
                     {
@@ -253,7 +253,7 @@ namespace UI.DALMEDOR
             protected override void AddItem()
             {
                 BFStore.IsEnergyDouble = true;
-                GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageTopBar>().Refresh();
+                PageManager.Instance.GetPage<PageTopBar>().Refresh();
             }
         }
 
@@ -316,7 +316,7 @@ namespace UI.DALMEDOR
             protected void BtnBuy()
             {
                 var item = BFStore.GetStoreItem(bean.slot);
-                GlobalSingletonScript<DalmeDorManager>.Instance.Show<DialogStoreBuy>(item.PriceType, item.Price, new DalmeDorManager.CallbackWrapper(() =>
+                PageManager.Instance.Show<DialogStoreBuy>(item.PriceType, item.Price, new PageManager.CallbackWrapper(() =>
                 {
                     if (item.PriceType == 1)
                     {
@@ -374,7 +374,7 @@ namespace UI.DALMEDOR
                     GameObjectHelper.UIHide(gpOwned);
                     GameObjectHelper.UIHide(gpSoldOut);
                 }
-                ZalderelUIHelper.SetCurrencyIcon(iconCurrency, item.PriceType);
+                UIHelper.SetCurrencyIcon(iconCurrency, item.PriceType);
                 lbCost.text = item.Price.ToString();
 
                 lbName.text = bean.name;

@@ -26,7 +26,7 @@ namespace UI.DALMEDOR
 
         public override AbsPage LastPage
         {
-            get { return GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageMain>(); }
+            get { return PageManager.Instance.GetPage<PageMain>(); }
 
         }
 
@@ -112,27 +112,27 @@ namespace UI.DALMEDOR
                     () => { return BFTrain.StrengthLevel; },
                     () => { return SdConfig.Instance.shAttribute.GetMoneyIcon(BFTrain.StrengthLevel); },
                     () => { BFTrain.UpgradeStrength(); },
-                    () => { int add = SdConfig.Instance.shAttribute.GetBean(BFTrain.StrengthLevel - 1).point; DalmeDorManager.Instance.GetPage<PageEffect>().train.PopStrength("STRENGTH +" + add); });
+                    () => { int add = SdConfig.Instance.shAttribute.GetBean(BFTrain.StrengthLevel - 1).point; PageManager.Instance.GetPage<PageEffect>().train.PopStrength("STRENGTH +" + add); });
                 attributes[1] = new Attribute(gp.Find("gyplay_speed"),
                    () => { return BFPlayer.speed; }, () => { return BFPlayer.EquipSpeed(); }, () => { return BFTrain.NextSpeed; },
                     () => { return SdConfig.Instance.shAttribute.GetCost(BFTrain.SpeedLevel); },
                    () => { return BFTrain.SpeedLevel; },
                     () => { return SdConfig.Instance.shAttribute.GetMoneyIcon(BFTrain.SpeedLevel); },
                     () => { BFTrain.UpgradeSpeed(); },
-                    () => { int add = SdConfig.Instance.shAttribute.GetBean(BFTrain.SpeedLevel - 1).point; DalmeDorManager.Instance.GetPage<PageEffect>().train.PopSpeed("SPEED +" + add); });
+                    () => { int add = SdConfig.Instance.shAttribute.GetBean(BFTrain.SpeedLevel - 1).point; PageManager.Instance.GetPage<PageEffect>().train.PopSpeed("SPEED +" + add); });
                 attributes[2] = new Attribute(gp.Find("gyplay_stamina"),
                     () => { return BFPlayer.stamina; }, () => { return BFPlayer.EquipStamina(); }, () => { return BFTrain.NextStamina; },
                      () => { return SdConfig.Instance.shAttribute.GetCost(BFTrain.StaminaLevel); },
                     () => { return BFTrain.StaminaLevel; },
                     () => { return SdConfig.Instance.shAttribute.GetMoneyIcon(BFTrain.StaminaLevel); },
                     () => { BFTrain.UpgradeStamina(); },
-                    () => { int add = SdConfig.Instance.shAttribute.GetBean(BFTrain.StaminaLevel - 1).point; DalmeDorManager.Instance.GetPage<PageEffect>().train.PopStamina("STAMINA +" + add); });
+                    () => { int add = SdConfig.Instance.shAttribute.GetBean(BFTrain.StaminaLevel - 1).point; PageManager.Instance.GetPage<PageEffect>().train.PopStamina("STAMINA +" + add); });
                 attributes[3] = new Attribute(gp.Find("gyplay_health"),
                       () => { return BFPlayer.health; }, () => { return BFPlayer.EquipHealth(); }, () => { return BFTrain.NextHealth; },
                      () => { return SdConfig.Instance.shAttribute.GetCost(BFTrain.HealthLevel); },
                        () => { return BFTrain.HealthLevel; },
                     () => { return SdConfig.Instance.shAttribute.GetMoneyIcon(BFTrain.HealthLevel); }, () => { BFTrain.UpgradeHealth(); },
-                    () => { int add = SdConfig.Instance.shAttribute.GetBean(BFTrain.HealthLevel - 1).point; DalmeDorManager.Instance.GetPage<PageEffect>().train.PopHealth("HEALTH +" + add); });
+                    () => { int add = SdConfig.Instance.shAttribute.GetBean(BFTrain.HealthLevel - 1).point; PageManager.Instance.GetPage<PageEffect>().train.PopHealth("HEALTH +" + add); });
             }
 
             public void OnPageShow()
@@ -198,18 +198,18 @@ namespace UI.DALMEDOR
             }
             void BtnTrainGold()
             {
-                GlobalSingletonScript<DalmeDorManager>.Instance.Show<DialogTrainBuy>(trainID);
+                PageManager.Instance.Show<DialogTrainBuy>(trainID);
             }
 
             public static void DoTrain(int trainID)
             {
-                GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageLoading>().Transit(() =>
+                PageManager.Instance.GetPage<PageLoading>().Transit(() =>
                 {
-                    GlobalSingletonScript<DalmeDorManager>.Instance.Show<PageSmallGame>(trainID);
+                    PageManager.Instance.Show<PageSmallGame>(trainID);
                 }, () => {
                     BFAchievement.AddParmWithType(4, 1);
                     Singleton<FlurryLogger>.Instance.Train_Num();
-                    GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<PageSmallGame>().BeginGame();
+                    PageManager.Instance.GetPage<PageSmallGame>().BeginGame();
                 });
             }
 

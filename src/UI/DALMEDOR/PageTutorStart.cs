@@ -15,8 +15,8 @@ namespace UI.DALMEDOR {
 			SingletonScript<TutorialManager>.Instance.Signal("continue");
 
 			PageQuickPlay.SetQuickPlayRandomEnemy();
-			GlobalSingletonScript<Game.GlobalData>.Instance.ResetLevelData(1, 1200, GlobalSingletonScript<Game.GlobalData>.Instance.enemyChooseBean, true);
-			GlobalSingletonScript<SceneSwitcher>.Instance.EnterScene("Playing");
+			Game.GlobalData.Instance.ResetLevelData(1, 1200, Game.GlobalData.Instance.enemyChooseBean, true);
+			SceneSwitcher.Instance.EnterScene("Playing");
 		}
 	}
 }

@@ -54,9 +54,9 @@ namespace UI.DALMEDOR
                 isSettled = true;
             }
 
-            GlobalSingletonScript<DalmeDorManager>.Instance.Show<PageTopBar>(BackType.HomePage, false);
+            PageManager.Instance.Show<PageTopBar>(BackType.HomePage, false);
 
-            GlobalData data = GlobalSingletonScript<GlobalData>.Instance;
+            GlobalData data = GlobalData.Instance;
             lbTitle.text = isWin ? "YOU WIN" : "YOU LOSE";
             lbScore.text = string.Format("{0} : {1}", data.playerPoint, data.enemyPoint);
             if (reward > 0)
@@ -74,7 +74,7 @@ namespace UI.DALMEDOR
         /// </summary>
         private void Settle()
         {
-            GlobalData data = GlobalSingletonScript<GlobalData>.Instance;
+            GlobalData data = GlobalData.Instance;
             isWin = data.IsPlayerWin;
             BFTemp.IsBalance = true;
             SoundManager.Instance.Play(isWin ? R.Sound.v_win : R.Sound.v_defect);
@@ -83,8 +83,8 @@ namespace UI.DALMEDOR
             {
                 if (isWin)
                 {
-                    reward = GlobalSingletonScript<SdConfig>.Instance.quickPlayReward.getReward(data.enemyChooseBean.GetRankOfPlayer());
-                    GlobalSingletonScript<BFController>.Instance.ChangeSilver(reward);
+                    reward = SdConfig.Instance.quickPlayReward.getReward(data.enemyChooseBean.GetRankOfPlayer());
+                    BFController.Instance.ChangeSilver(reward);
                 }
             }
             else
@@ -105,11 +105,11 @@ namespace UI.DALMEDOR
             if (BFTemp.IsQuickPlay)
             {
                 BFTemp.BackFromGame = BFTemp.BackFromGameMode.QuickPlay;
-                GlobalSingletonScript<SceneSwitcher>.Instance.EnterScene(SceneName.Main);
+                SceneSwitcher.Instance.EnterScene(SceneName.Main);
             }
             else
             {
-                GlobalSingletonScript<DalmeDorManager>.Instance.Show<PageLadder>(PageLadder.PageLadderShowMode.FromBalance);
+                PageManager.Instance.Show<PageLadder>(PageLadder.PageLadderShowMode.FromBalance);
             }
         }
     }

@@ -27,9 +27,9 @@ namespace UI.PageGamePlayWidget
         void BtnPause()
         {
             if (SingletonScript<GameLoop>.Instance.isGameStart && !SingletonScript<GameLoop>.Instance.isGameOver
-                && !GlobalSingletonScript<DalmeDorManager>.Instance.GetPage<DialogPause>().IsShow)
+                && !PageManager.Instance.GetPage<DialogPause>().IsShow)
             {
-                GlobalSingletonScript<DalmeDorManager>.Instance.Pause(DialogPause.PauseType.InGame);
+                PageManager.Instance.Pause(DialogPause.PauseType.InGame);
             }
         }
 
@@ -41,7 +41,7 @@ namespace UI.PageGamePlayWidget
         public void Reset()
         {
             running = false;
-            remainSec = GlobalSingletonScript<GlobalData>.Instance.roundDurationSec;
+            remainSec = GlobalData.Instance.roundDurationSec;
             Refresh();
         }
 

@@ -86,7 +86,7 @@ namespace UI.PageGamePlayWidget
         public PlayerStatusUI(Transform panel)
         {
             player = new StatusManager(panel.Find("gameplay_top/gameplay_left"),UIProgressBar.FillDirection.RightToLeft, Database.BFPlayer.ToPlayerBean());
-            enemy = new StatusManager(panel.Find("gameplay_top/gameplay_right"),UIProgressBar.FillDirection.LeftToRight, GlobalSingletonScript<Game.GlobalData>.Instance.enemyChooseBean);
+            enemy = new StatusManager(panel.Find("gameplay_top/gameplay_right"),UIProgressBar.FillDirection.LeftToRight, Game.GlobalData.Instance.enemyChooseBean);
         }
 
         public void UpdatePlayer(Player.PlayerHealth health)

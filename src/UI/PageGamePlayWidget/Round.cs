@@ -19,7 +19,7 @@ namespace UI.PageGamePlayWidget
 
         public void OnPageShow()
         {
-            lbRound.text = string.Format("ROUND {0}", GlobalSingletonScript<GlobalData>.Instance.curRound + 1);
+            lbRound.text = string.Format("ROUND {0}", GlobalData.Instance.curRound + 1);
         }
 
         public void OnPageClose()

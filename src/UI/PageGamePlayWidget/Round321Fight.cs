@@ -58,7 +58,7 @@ namespace UI.PageGamePlayWidget
             tweenBg.Play();
             tweenNum.Play();
 
-            lbRound.text = string.Format("ROUND {0}", GlobalSingletonScript<GlobalData>.Instance.curRound + 1);
+            lbRound.text = string.Format("ROUND {0}", GlobalData.Instance.curRound + 1);
 
             SingletonScript<Handler>.Instance.ExecDelay(1, () =>
             {
@@ -67,7 +67,7 @@ namespace UI.PageGamePlayWidget
 
             SingletonScript<Handler>.Instance.ExecDelay(1.5f, () =>
            {
-               SoundManager.Instance.Play(R.Sound.Number(GlobalSingletonScript<GlobalData>.Instance.curRound + 1));
+               SoundManager.Instance.Play(R.Sound.Number(GlobalData.Instance.curRound + 1));
            });
 
             EventDelegate.AddWithClear(tweenBg.onFinished, Ready321Fight);

@@ -34,7 +34,7 @@ namespace UI.PageGamePlayWidget
                 return;
             }
 
-            if (GlobalSingletonScript<GlobalData>.Instance.totRound == 3)
+            if (GlobalData.Instance.totRound == 3)
             {
                 GameObjectHelper.UIHide(gpLeft[2]);
                 GameObjectHelper.UIHide(gpRight[2]);
@@ -44,11 +44,11 @@ namespace UI.PageGamePlayWidget
                 GameObjectHelper.UIHide(greenLeft[i]);
                 GameObjectHelper.UIHide(greenRight[i]);
             }
-            for (int i = 0; i < GlobalSingletonScript<GlobalData>.Instance.playerPoint; i++)
+            for (int i = 0; i < GlobalData.Instance.playerPoint; i++)
             {
                 GameObjectHelper.UIShow(greenLeft[i]);
             }
-            for (int i = 0; i < GlobalSingletonScript<GlobalData>.Instance.enemyPoint; i++)
+            for (int i = 0; i < GlobalData.Instance.enemyPoint; i++)
             {
                 GameObjectHelper.UIShow(greenRight[i]);
             }

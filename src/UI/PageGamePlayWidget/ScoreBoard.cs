@@ -28,18 +28,18 @@ namespace UI.PageGamePlayWidget
         {
             EventDelegate.AddWithClear(UnityHandler.Instance.onFullScreenClosed,OnAdClose);
 
-            GlobalSingletonScript<brinenor.ui.DalmeDorManager>.Instance.GetPage<PageGamePlay>().HideClinchUI();
+            brinenor.ui.PageManager.Instance.GetPage<PageGamePlay>().HideClinchUI();
             GameObjectHelper.UIShow(gp);
 
-            if (GlobalSingletonScript<GlobalData>.Instance.IsPlayerWin)
+            if (GlobalData.Instance.IsPlayerWin)
             {
-                lbWinNum.text = Format(GlobalSingletonScript<GlobalData>.Instance.playerPoint - 1);
-                lbLoseNum.text = Format(GlobalSingletonScript<GlobalData>.Instance.enemyPoint);
+                lbWinNum.text = Format(GlobalData.Instance.playerPoint - 1);
+                lbLoseNum.text = Format(GlobalData.Instance.enemyPoint);
             }
             else
             {
-                lbWinNum.text = Format(GlobalSingletonScript<GlobalData>.Instance.playerPoint);
-                lbLoseNum.text = Format(GlobalSingletonScript<GlobalData>.Instance.enemyPoint - 1);
+                lbWinNum.text = Format(GlobalData.Instance.playerPoint);
+                lbLoseNum.text = Format(GlobalData.Instance.enemyPoint - 1);
             }
             SingletonScript<Handler>.Instance.StartCoroutineWrapper(CC());
         }
@@ -59,8 +59,8 @@ namespace UI.PageGamePlayWidget
         IEnumerator CC()
         {
             yield return new WaitForRealSeconds(1f);
-            lbWinNum.text = Format(GlobalSingletonScript<GlobalData>.Instance.playerPoint);
-            lbLoseNum.text = Format(GlobalSingletonScript<GlobalData>.Instance.enemyPoint);
+            lbWinNum.text = Format(GlobalData.Instance.playerPoint);
+            lbLoseNum.text = Format(GlobalData.Instance.enemyPoint);
 
             yield return new WaitForRealSeconds(1.5f);
      
@@ -70,7 +70,7 @@ namespace UI.PageGamePlayWidget
             }
             else
             {
-                PageSkip pageSkip = GlobalSingletonScript<brinenor.ui.DalmeDorManager>.Instance.GetPage<PageSkip>();
+                PageSkip pageSkip = brinenor.ui.PageManager.Instance.GetPage<PageSkip>();
                 pageSkip.ShowRoundContinue();
 
                 pageSkip.NextStep = () =>
@@ -84,12 +84,12 @@ namespace UI.PageGamePlayWidget
 
         void GoNextRound()
         {
-            PageSkip pageSkip = GlobalSingletonScript<brinenor.ui.DalmeDorManager>.Instance.GetPage<PageSkip>();
+            PageSkip pageSkip = brinenor.ui.PageManager.Instance.GetPage<PageSkip>();
             pageSkip.NextStep = null;
             pageSkip.Close();
             GameObjectHelper.UIHide(gp);
             SingletonScript<GameContext>.Instance.Reset();
-            SingletonComponent<ShowGirl>.Instance.Go(GlobalSingletonScript<GlobalData>.Instance.curRound);
+            SingletonComponent<ShowGirl>.Instance.Go(GlobalData.Instance.curRound);
         }
 
         public void OnPageShow()

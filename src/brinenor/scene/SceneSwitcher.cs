@@ -44,8 +44,8 @@ namespace brinenor.scene
 
         private void DirtyClear()
         {
-            DalmeDorManager.Instance.ClearOnLoading();
-            this.pageLoading = DalmeDorManager.Instance.Show<PageLoading>();
+            PageManager.Instance.ClearOnLoading();
+            this.pageLoading = PageManager.Instance.Show<PageLoading>();
             this.isLoading = true;
             this.progress = 0f;
         }
@@ -62,7 +62,7 @@ namespace brinenor.scene
             }
             if (pageLoading == null)
             {
-                pageLoading = DalmeDorManager.Instance.GetPage<PageLoading>();
+                pageLoading = PageManager.Instance.GetPage<PageLoading>();
             }
             this.pageLoading.UpdateProgress(this.progress);
         }
@@ -169,7 +169,7 @@ namespace brinenor.scene
             {
                 onFinished();
             }
-            DalmeDorManager.Instance.GetPage<PageLoading>().Close();
+            PageManager.Instance.GetPage<PageLoading>().Close();
             currentScene = sceneName;
         }
     }

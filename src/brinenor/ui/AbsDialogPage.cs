@@ -25,7 +25,7 @@ namespace brinenor.ui
 
         protected virtual void BtnClosePage()
         {
-            DalmeDorManager.Instance.Last();
+            PageManager.Instance.Last();
         }
 
         public override void Show(params object[] parms)

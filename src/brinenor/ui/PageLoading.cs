@@ -55,7 +55,7 @@ namespace brinenor.ui
             base.Show(parms);
             hideAdOnClose = true;
             this.slider.value = 0f;
-            lbTip.text= GlobalSingletonScript<SdConfig>.Instance.shLoadingTips.GetRandomBean().Text;
+            lbTip.text= SdConfig.Instance.shLoadingTips.GetRandomBean().Text;
             DoodlePlatform.HideAllAds();
         }
 

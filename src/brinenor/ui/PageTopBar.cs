@@ -48,7 +48,7 @@ namespace brinenor.ui
         {
             if (backType != BackType.HomePage)
             {
-                DalmeDorManager.Instance.Show<PageAchivement>();
+                PageManager.Instance.Show<PageAchivement>();
                 achieveReddot.UIHide();
             }
         }
@@ -61,9 +61,9 @@ namespace brinenor.ui
 
         void BtnBack()
         {
-            if (GlobalSingletonScript<SceneSwitcher>.Instance.IsPlayingScene)
+            if (SceneSwitcher.Instance.IsPlayingScene)
             {
-                DalmeDorManager.Instance.Show<PageWinLose>();
+                PageManager.Instance.Show<PageWinLose>();
                 this.Refresh();
                 return;
             }
@@ -73,14 +73,14 @@ namespace brinenor.ui
                 {
                     case BackType.Setting:
                         {
-                            DalmeDorManager.Instance.Show<DialogSetting>();
+                            PageManager.Instance.Show<DialogSetting>();
                             break;
                         }
                     case BackType.Last:
                         {
                             if (canPress)
                             {
-                                DalmeDorManager.Instance.Last();
+                                PageManager.Instance.Last();
                             }
                             break;
                         }
@@ -91,11 +91,11 @@ namespace brinenor.ui
                                 if (BFTemp.IsQuickPlay)
                                 {
                                     BFTemp.BackFromGame = BFTemp.BackFromGameMode.QuickPlay;
-                                    GlobalSingletonScript<SceneSwitcher>.Instance.EnterScene(SceneName.Main);
+                                    SceneSwitcher.Instance.EnterScene(SceneName.Main);
                                 }
-                                else if (DalmeDorManager.Instance.CurrentPage == DalmeDorManager.Instance.GetPage<PageLadder>())
+                                else if (PageManager.Instance.CurrentPage == PageManager.Instance.GetPage<PageLadder>())
                                 {
-                                    GlobalSingletonScript<SceneSwitcher>.Instance.EnterScene(SceneName.Main);
+                                    SceneSwitcher.Instance.EnterScene(SceneName.Main);
                                 }
                             }
                             break;
@@ -206,13 +206,13 @@ namespace brinenor.ui
 
             void UpdatePopTime()
             {
-                if (GlobalSingletonScript<BFController>.Instance.model.EnergyManager.IsFull())
+                if (BFController.Instance.model.EnergyManager.IsFull())
                 {
                     gpPop.UIHide();
                 }
                 else
                 {
-                    int remainSec = GlobalSingletonScript<BFController>.Instance.model.EnergyManager.RemainRecoveryTimeSec();
+                    int remainSec = BFController.Instance.model.EnergyManager.RemainRecoveryTimeSec();
                     if (remainSec > 60 || !curPage.IsShow)
                     {
                         gpPop.UIHide();
@@ -230,9 +230,9 @@ namespace brinenor.ui
             {
                 if (curPage.backType != BackType.HomePage)
                 {
-                    if (!GlobalSingletonScript<BFController>.Instance.model.EnergyManager.IsFull())
+                    if (!BFController.Instance.model.EnergyManager.IsFull())
                     {
-                        DalmeDorManager.Instance.Show<DialogRefillEnergy>();
+                        PageManager.Instance.Show<DialogRefillEnergy>();
                     }
                 }
             }
@@ -269,8 +269,8 @@ namespace brinenor.ui
 
             public void Refresh()
             {
-                lbEnergy.text = string.Format("{0}/{1}", GlobalSingletonScript<BFController>.Instance.model.Energy,
-                                              GlobalSingletonScript<BFController>.Instance.model.EnergyManager.MaxNum);
+                lbEnergy.text = string.Format("{0}/{1}", BFController.Instance.model.Energy,
+                                              BFController.Instance.model.EnergyManager.MaxNum);
             }
         }
 
@@ -288,7 +288,7 @@ namespace brinenor.ui
                 iconFlag = gp.GetComponent<UISprite>();
                 button = gp.gameObject.AddButtonScript(() =>
                {
-                   DalmeDorManager.Instance.Show<DialogInfo>();
+                   PageManager.Instance.Show<DialogInfo>();
                }
                     );
             }

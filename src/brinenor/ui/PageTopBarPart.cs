@@ -16,7 +16,7 @@ namespace brinenor.ui
         {
             if (backType != BackType.HomePage)
             {
-                DalmeDorManager.Instance.Show<PageInPurchase>(2);
+                PageManager.Instance.Show<PageInPurchase>(2);
             }
         }
 
@@ -27,7 +27,7 @@ namespace brinenor.ui
         {
             if (backType != BackType.HomePage)
             {
-                DalmeDorManager.Instance.Show<PageInPurchase>(1);
+                PageManager.Instance.Show<PageInPurchase>(1);
             }
         }
     }

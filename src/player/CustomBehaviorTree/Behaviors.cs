@@ -106,7 +106,7 @@ namespace player.CustomBehaviorTree
         {
             AIBoxerInput input2 = input as AIBoxerInput;
             PlayerContext context = input2.context;
-            Config.AnimConfig.MoveBean mf = GlobalSingletonScript<SdConfig>.Instance.shMove.JumpFront;
+            Config.AnimConfig.MoveBean mf = SdConfig.Instance.shMove.JumpFront;
 
             if (SingletonComponent<PlayerDistance>.Instance.IsDistanceFarAddAcc(-mf.dis))
             {

@@ -8,7 +8,7 @@ namespace Player.state
     /// <summary>
     /// the aggressor punches the defender on the ground.
     /// </summary>
-    public class AggressorSubmissionAttack : ZALDERELAnimationState
+    public class AggressorSubmissionAttack : AbsAnimationState
     {
         public AggressorSubmissionAttack(PlayerStateSystem system) : base(system)
         {

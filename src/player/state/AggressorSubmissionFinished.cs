@@ -8,7 +8,7 @@ namespace Player.state
     /// <summary>
     /// the aggressor lets go and stands up; after a knock-out it stays the winner.
     /// </summary>
-    public class AggressorSubmissionFinished : ZALDERELAnimationState
+    public class AggressorSubmissionFinished : AbsAnimationState
     {
         private readonly string upAction;
 

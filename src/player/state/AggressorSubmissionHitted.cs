@@ -8,7 +8,7 @@ namespace Player.state
     /// <summary>
     /// the aggressor takes a punch from below.
     /// </summary>
-    public class AggressorSubmissionHitted : ZALDERELAnimationState
+    public class AggressorSubmissionHitted : AbsAnimationState
     {
         public AggressorSubmissionHitted(PlayerStateSystem system) : base(system)
         {

@@ -8,7 +8,7 @@ namespace Player.state
     /// <summary>
     /// the aggressor on top: punches, or the ground skill when its energy is full.
     /// </summary>
-    public class AggressorSubmissionReady : ZALDERELAnimationState
+    public class AggressorSubmissionReady : AbsAnimationState
     {
         public AggressorSubmissionReady(PlayerStateSystem system) : base(system)
         {

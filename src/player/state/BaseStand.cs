@@ -8,7 +8,7 @@ namespace Player.state
     /// <summary>
     /// a standing state: a blow that reaches it hurts.
     /// </summary>
-    public abstract class BaseStand : ZALDERELAnimationState
+    public abstract class BaseStand : AbsAnimationState
     {
         protected BaseStand(PlayerStateSystem system) : base(system)
         {

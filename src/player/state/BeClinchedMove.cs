@@ -8,7 +8,7 @@ namespace Player.state
     /// <summary>
     /// the opponent grabs this fighter: it waits for the take-down or the push back.
     /// </summary>
-    public class BeClinchedMove : ZALDERELAnimationState
+    public class BeClinchedMove : AbsAnimationState
     {
         public BeClinchedMove(PlayerStateSystem system) : base(system)
         {

@@ -8,7 +8,7 @@ namespace Player.state
     /// <summary>
     /// the clinch skill closes in and grabs; at the end of the grab the quick-time event decides the take-down.
     /// </summary>
-    public class ClinchMove : ZALDERELAnimationState
+    public class ClinchMove : AbsAnimationState
     {
         public ClinchMove(PlayerStateSystem system) : base(system)
         {

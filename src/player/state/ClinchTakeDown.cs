@@ -8,7 +8,7 @@ namespace Player.state
     /// <summary>
     /// the take-down: the aggressor (no argument) throws the defender (argument true) to the ground; where they land the submission starts.
     /// </summary>
-    public class ClinchTakeDown : ZALDERELAnimationState
+    public class ClinchTakeDown : AbsAnimationState
     {
         public ClinchTakeDown(PlayerStateSystem system) : base(system)
         {

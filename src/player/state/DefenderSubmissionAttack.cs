@@ -8,7 +8,7 @@ namespace Player.state
     /// <summary>
     /// the defender punches back from under the aggressor.
     /// </summary>
-    public class DefenderSubmissionAttack : ZALDERELAnimationState
+    public class DefenderSubmissionAttack : AbsAnimationState
     {
         public DefenderSubmissionAttack(PlayerStateSystem system) : base(system)
         {

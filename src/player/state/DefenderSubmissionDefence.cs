@@ -8,7 +8,7 @@ namespace Player.state
     /// <summary>
     /// the defender guards on the ground: punches hurt less.
     /// </summary>
-    public class DefenderSubmissionDefence : ZALDERELAnimationState
+    public class DefenderSubmissionDefence : AbsAnimationState
     {
         public DefenderSubmissionDefence(PlayerStateSystem system) : base(system)
         {

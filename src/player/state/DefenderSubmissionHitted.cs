@@ -8,7 +8,7 @@ namespace Player.state
     /// <summary>
     /// the defender takes a punch on the ground.
     /// </summary>
-    public class DefenderSubmissionHitted : ZALDERELAnimationState
+    public class DefenderSubmissionHitted : AbsAnimationState
     {
         public DefenderSubmissionHitted(PlayerStateSystem system) : base(system)
         {

@@ -8,7 +8,7 @@ namespace Player.state
     /// <summary>
     /// the defender under the aggressor: punches back or guards.
     /// </summary>
-    public class DefenderSubmissionReady : ZALDERELAnimationState
+    public class DefenderSubmissionReady : AbsAnimationState
     {
         public DefenderSubmissionReady(PlayerStateSystem system) : base(system)
         {

@@ -8,7 +8,7 @@ namespace Player.state
     /// <summary>
     /// the match is over: the winner cheers, the loser is down.
     /// </summary>
-    public class End : ZALDERELAnimationState
+    public class End : AbsAnimationState
     {
         public End(PlayerStateSystem system) : base(system)
         {

@@ -8,7 +8,7 @@ namespace Player.state
     /// <summary>
     /// the aggressor lets the ground skill go and stands up.
     /// </summary>
-    public class GroundFinishedA : ZALDERELAnimationState
+    public class GroundFinishedA : AbsAnimationState
     {
         public GroundFinishedA(PlayerStateSystem system) : base(system)
         {

@@ -8,7 +8,7 @@ namespace Player.state
     /// <summary>
     /// the defender released from the ground skill gets up; with "fail" it stays down, beaten.
     /// </summary>
-    public class GroundFinishedB : ZALDERELAnimationState
+    public class GroundFinishedB : AbsAnimationState
     {
         public GroundFinishedB(PlayerStateSystem system) : base(system)
         {

@@ -8,7 +8,7 @@ namespace Player.state
     /// <summary>
     /// the defender held in the ground skill.
     /// </summary>
-    public class GroundSkillB : ZALDERELAnimationState
+    public class GroundSkillB : AbsAnimationState
     {
         public GroundSkillB(PlayerStateSystem system) : base(system)
         {

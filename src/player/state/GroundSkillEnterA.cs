@@ -8,7 +8,7 @@ namespace Player.state
     /// <summary>
     /// the aggressor locks the ground skill (its action one of three, by suffix); once locked its quick-time event deals the hold damage.
     /// </summary>
-    public class GroundSkillEnterA : ZALDERELAnimationState
+    public class GroundSkillEnterA : AbsAnimationState
     {
         public GroundSkillEnterA(PlayerStateSystem system) : base(system)
         {

@@ -8,7 +8,7 @@ namespace Player.state
     /// <summary>
     /// the loser of a round on time: it hangs its head until the next round.
     /// </summary>
-    public class Lose : ZALDERELAnimationState
+    public class Lose : AbsAnimationState
     {
         public Lose(PlayerStateSystem system) : base(system)
         {

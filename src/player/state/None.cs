@@ -8,7 +8,7 @@ namespace Player.state
     /// <summary>
     /// no fight: the fighter does nothing and takes no input.
     /// </summary>
-    public class None : ZALDERELAnimationState
+    public class None : AbsAnimationState
     {
         public None(PlayerStateSystem system) : base(system)
         {

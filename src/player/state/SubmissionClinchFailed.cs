@@ -8,7 +8,7 @@ namespace Player.state
     /// <summary>
     /// the clinch failed: the aggressor pushes off and the defender is pushed back (the action comes as the argument).
     /// </summary>
-    public class SubmissionClinchFailed : ZALDERELAnimationState
+    public class SubmissionClinchFailed : AbsAnimationState
     {
         public SubmissionClinchFailed(PlayerStateSystem system) : base(system)
         {

@@ -7,7 +7,7 @@ namespace Player.state
     /// <summary>
     /// a state of the fighter: it plays its action and answers the inputs and hits that reach it.
     /// </summary>
-    public abstract class ZALDERELAnimationState
+    public abstract class AbsAnimationState
     {
         /// <summary>
         /// the share of an attack's action at which its blow lands.
@@ -19,7 +19,7 @@ namespace Player.state
         protected float enterTime;
         private bool hitDone;
 
-        protected ZALDERELAnimationState(PlayerStateSystem system)
+        protected AbsAnimationState(PlayerStateSystem system)
         {
             this.system = system;
         }

@@ -6,7 +6,7 @@ using jalriNor.Unity;
 
 namespace brinenor.ui
 {
-    public class DalmeDorManager : GlobalSingletonScript<DalmeDorManager>
+    public class PageManager : GlobalSingletonScript<PageManager>
     {
 
         private Dictionary<string, AbsPage> cacheGlobalPages = new Dictionary<string, AbsPage>();

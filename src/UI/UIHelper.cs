@@ -1,6 +1,6 @@
 namespace UI
 {
-    public static class ZalderelUIHelper
+    public static class UIHelper
     {
         /// <summary>
         /// 价格类型：1银币（bucks），2金币（gems）
