@@ -98,8 +98,8 @@ namespace Database
         {
             List<AchievementBean> list = SdConfig.Instance.shAchievement.list;
             for (int i = 0; i < list.Count; i++) {
-                AchievementBean b = list [i];
-                if (IsFullfill (b.id) && !IsClaimed (b.id)) {
+                AchievementBean bean = list [i];
+                if (IsFullfill (bean.id) && !IsClaimed (bean.id)) {
                     return true;
                 }
             }

@@ -120,8 +120,7 @@ namespace Database
         /// </summary>
         public static bool IsChapterUnlock(int chapterID)
         {
-            bool isOpen = PlayerPrefs.GetInt("IsChapterUnlock" + chapterID) != 0;
-            return isOpen;
+            return PlayerPrefs.GetInt("IsChapterUnlock" + chapterID) != 0;
         }
 
         public static void SetChapterUnlock(int chapterID,
@@ -350,25 +349,25 @@ namespace Database
 
         public static List<Record> GetRank(int chapterID)
         {
-            List<Record> lis = rankRecords[chapterID];
-            for (int i = 1; i < lis.Count; ++i)
+            List<Record> records = rankRecords[chapterID];
+            for (int i = 1; i < records.Count; ++i)
             {
-                for (int j = lis.Count - 1; j >= i; --j)
+                for (int j = records.Count - 1; j >= i; --j)
                 {
-                    Record r1 = lis[j - 1];
-                    Record r2 = lis[j];
+                    Record r1 = records[j - 1];
+                    Record r2 = records[j];
 
                     if (r2.pts > r1.pts
                         || (r2.pts == r1.pts && (r2.isPlayer ||
                                                      (!r1.isPlayer && r2.playerBean.name.CompareTo(r1.playerBean.name) < 0))))
                     {
-                        lis[j - 1] = r2;
-                        lis[j] = r1;
+                        records[j - 1] = r2;
+                        records[j] = r1;
                     }
                 }
             }
 
-            return lis;
+            return records;
         }
 
         public static int GetPlayerRank(int chapterID)

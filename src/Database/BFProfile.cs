@@ -83,10 +83,10 @@ namespace Database
             if (OwnedProfile == string.Empty)
                 return;
             ownedProfileList.Clear();
-            string[] array = OwnedProfile.Split(new char[]{','});
-            for (int i = 0; i < array.Length; i++)
+            string[] ids = OwnedProfile.Split(new char[]{','});
+            for (int i = 0; i < ids.Length; i++)
             {
-                var bean = SdConfig.Instance.shProfile.GetBean(array[i]);
+                var bean = SdConfig.Instance.shProfile.GetBean(ids[i]);
                 if (bean != null) ownedProfileList.Add(bean);
             }
         }

@@ -100,11 +100,11 @@ namespace Database {
 			StoreBean bean = SdConfig.Instance.store.GetBean(1);
 			string[] ids = bean.id.Split(',');
 			List<string> hairs = new List<string>();
-			List<int> ii = new List<int>();
+			List<int> hairIndices = new List<int>();
 			for (int i = 0; i < ids.Length; i++) {
 				if (!BFProfile.IsOwned(ids[i])) {
 					hairs.Add(ids[i]);
-					ii.Add(i);
+					hairIndices.Add(i);
 				}
 			}
 
@@ -116,8 +116,8 @@ namespace Database {
 			items[1].IsSold = false;
 			int idx = Random.Range(0, hairs.Count);
 			items[1].ProfileID = hairs[idx];
-			items[1].Price = StringHelper.Split2IntegerArray(bean.cost, ',')[ii[idx]];
-			items[1].PriceType = StringHelper.Split2IntegerArray(bean.cost_type, ',')[ii[idx]];
+			items[1].Price = StringHelper.Split2IntegerArray(bean.cost, ',')[hairIndices[idx]];
+			items[1].PriceType = StringHelper.Split2IntegerArray(bean.cost_type, ',')[hairIndices[idx]];
 		}
 
 		public static StoreItem GetStoreItem(int id) {
