@@ -358,10 +358,10 @@ namespace Database
         {
             int[] unlock = player.Util.StringHelper.Split2IntegerArray(bean.unlock, ',');
             return
-                !(unlock[0] > EquipStrength())
-                && !(unlock[1] > EquipSpeed())
-                && !(unlock[2] > EquipStamina())
-                && !(unlock[3] > EquipHealth())
+                !(unlock[(int)ProfileItemType.strength] > EquipStrength())
+                && !(unlock[(int)ProfileItemType.speed] > EquipSpeed())
+                && !(unlock[(int)ProfileItemType.stamina] > EquipStamina())
+                && !(unlock[(int)ProfileItemType.health] > EquipHealth())
                 ;
         }
 
@@ -370,22 +370,22 @@ namespace Database
         #region Equipment Attribute
         public static int EquipSpeed()
         {
-            return GetEquipAttr(speed, m => m.speed);
+            return GetEquipAttr(speed, profile => profile.speed);
         }
 
         public static int EquipHealth()
         {
-            return GetEquipAttr(health, m => m.health);
+            return GetEquipAttr(health, profile => profile.health);
         }
 
         public static int EquipStrength()
         {
-            return GetEquipAttr(strength, m => m.power);
+            return GetEquipAttr(strength, profile => profile.power);
         }
 
         public static int EquipStamina()
         {
-            return GetEquipAttr(stamina, m => m.stamina);
+            return GetEquipAttr(stamina, profile => profile.stamina);
         }
 
         public static int GetEquipAttr(int initAttr, GetProfileAttr getProfileAttr)
@@ -394,9 +394,9 @@ namespace Database
             int attr = initAttr;
             for (int i = 0, len = equipments.Length; i < len; i++)
             {
-                var m = SdConfig.Instance.shProfile.GetBean(equipments[i]);
-                if (m != null)
-                    attr += getProfileAttr(m);
+                var profile = SdConfig.Instance.shProfile.GetBean(equipments[i]);
+                if (profile != null)
+                    attr += getProfileAttr(profile);
             }
 
             return attr;
