@@ -41,8 +41,7 @@ public class BFModel
     {
         get
         {
-            int isNewUser = PlayerPrefs.GetInt(KEY_IS_NEW_USER, 1);
-            return isNewUser == 1;
+            return PlayerPrefs.GetInt(KEY_IS_NEW_USER, 1) == 1;
         }
     }
 

@@ -34,7 +34,7 @@ public static class GameDataHelper
 
     public static string toJson(this PlayerBean bean)
     {
-        return LitJson. JsonMapper.ToJson(bean);
+        return LitJson.JsonMapper.ToJson(bean);
     }
 
     public static int GetSkillLevel(this PlayerBean bean, string skillID)
