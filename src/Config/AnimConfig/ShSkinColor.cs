@@ -33,8 +33,8 @@ namespace Config.AnimConfig
         // "RRGGBB" 十六进制
         public static Color ParseColor(string hex)
         {
-            int v = int.Parse(hex.TrimStart('#'), NumberStyles.HexNumber);
-            return new Color(((v >> 16) & 0xff) / 255f, ((v >> 8) & 0xff) / 255f, (v & 0xff) / 255f, 1f);
+            int rgb = int.Parse(hex.TrimStart('#'), NumberStyles.HexNumber);
+            return new Color(((rgb >> 16) & 0xff) / 255f, ((rgb >> 8) & 0xff) / 255f, (rgb & 0xff) / 255f, 1f);
         }
     }
 }

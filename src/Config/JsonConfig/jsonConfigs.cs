@@ -51,9 +51,7 @@ namespace Config.JsonConfig
                 }
             }
 
-            List<AchievementBean> sortedList = SortList (filtList);
-
-            return sortedList;
+            return SortList (filtList);
         }
 
         public List<AchievementBean> SortList (List<AchievementBean> list)
@@ -139,7 +137,7 @@ namespace Config.JsonConfig
         {
             for (int i = 0; i < ListBean.Count; i++) {
                 ChapterBean bean = listBean [i];
-                if (bean.type == 0) {
+                if (bean.type == (int)ChapterType.FightNight) {
                     fightNights.Add (bean);
                 }
             }
@@ -223,8 +221,8 @@ namespace Config.JsonConfig
             }
 
             foreach (KeyValuePair<int,List<LevelBean>> entry in chapters) {
-                entry.Value.Sort ((LevelBean lsh, LevelBean rhs) => {
-                    return lsh.id - rhs.id;
+                entry.Value.Sort ((LevelBean lhs, LevelBean rhs) => {
+                    return lhs.id - rhs.id;
                 });
             }
         }

@@ -49,13 +49,13 @@ namespace Config.sheet
         public PlayerBean RandomPickQuickPlayEnemy (PlayerBean playerBean)
         {
             int playerRank = Database.GameDataHelper.GetRankOfPlayer (playerBean);
-            List<Temp> playerRankDiff = new List<Temp> ();
+            List<RankGap> playerRankDiff = new List<RankGap> ();
             for (int i = 0; i < listBean.Count; i++) {
                 PlayerBean bean = listBean [i];
-                playerRankDiff.Add (new Temp (Mathf.Abs (Database.GameDataHelper.GetRankOfPlayer (bean) - playerRank), bean));
+                playerRankDiff.Add (new RankGap (Mathf.Abs (Database.GameDataHelper.GetRankOfPlayer (bean) - playerRank), bean));
             }
 
-            playerRankDiff.Sort ((Temp a, Temp b) => {
+            playerRankDiff.Sort ((RankGap a, RankGap b) => {
                 return a.gap - b.gap;
             });
 
@@ -64,12 +64,12 @@ namespace Config.sheet
             return ret;
         }
 
-        private class Temp
+        private class RankGap
         {
             public int gap;
             public PlayerBean bean;
 
-            public Temp (int gap, PlayerBean bean)
+            public RankGap (int gap, PlayerBean bean)
             {
                 this.gap = gap;
                 this.bean = bean;
@@ -92,9 +92,9 @@ namespace Config.sheet
 
         public PlayerBean GetFullRandomPlayer ()
         {
-            PlayerBean p = Database.BFCareer.GetPlayerBean (GetRandomBean ().uid);
-            RandomApperance (p);
-            return p;
+            PlayerBean randomPlayer = Database.BFCareer.GetPlayerBean (GetRandomBean ().uid);
+            RandomApperance (randomPlayer);
+            return randomPlayer;
         }
 
         public static void RandomApperance (PlayerBean bean)
@@ -135,9 +135,9 @@ namespace Config.JsonConfig
                 return a.rank - b.rank;
             });
 
-            AwardBean a = new AwardBean ();
-            a.rank = int.MaxValue;
-            listBean.Add (a);
+            AwardBean sentinel = new AwardBean ();
+            sentinel.rank = int.MaxValue;
+            listBean.Add (sentinel);
         }
 
         public int getReward (int rank)

@@ -33,11 +33,11 @@ namespace Config.Sheet
         {
             List<SkillBean> list = new List<SkillBean>(upgradableSkills);
             list.Sort((SkillBean a, SkillBean b) => {
-                bool ua = BFPlayer.IsSkillUnLock(a);
-                bool ub = BFPlayer.IsSkillUnLock(b);
-                if (ua != ub)
+                bool unlockedA = BFPlayer.IsSkillUnLock(a);
+                bool unlockedB = BFPlayer.IsSkillUnLock(b);
+                if (unlockedA != unlockedB)
                 {
-                    return ua ? -1 : 1;
+                    return unlockedA ? -1 : 1;
                 }
                 return a.sort - b.sort;
             });
