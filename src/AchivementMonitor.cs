@@ -40,15 +40,15 @@ public class AchivementMonitor : jalriNor.Unity.GlobalSingletonScript<Achivement
 				return;
 			}
 				
-			UI.DALMEDOR.PageAchivePopup p = brinenor.ui.PageManager.Instance.GetPage<UI.DALMEDOR.PageAchivePopup>();
+			UI.DALMEDOR.PageAchivePopup achivePopup = brinenor.ui.PageManager.Instance.GetPage<UI.DALMEDOR.PageAchivePopup>();
             if (achiveList.Count > 0 &&
-                !p.IsShow &&
+                !achivePopup.IsShow &&
                 brinenor.ui.PageManager.Instance.GetPage<brinenor.ui.PageTopBar>().IsShow &&
                 !brinenor.scene.SceneSwitcher.Instance.IsPlayingScene) {
-				AchievementBean a = achiveList.Dequeue();
+				AchievementBean achievement = achiveList.Dequeue();
 				UI.DALMEDOR.PageAchivement.isAreadyShow = false;
 				brinenor.ui.PageManager.Instance.GetPage<brinenor.ui.PageTopBar>().Refresh();
-                brinenor.ui.PageManager.Instance.Show<UI.DALMEDOR.PageAchivePopup>(a);
+                brinenor.ui.PageManager.Instance.Show<UI.DALMEDOR.PageAchivePopup>(achievement);
 			}
 		}
  
