@@ -44,13 +44,12 @@ public class AnimParam
     public const string defence_clinch_hold_move = "defence_clinch_hold_move";
     public const string defence_clinch_pushed_back_move = "defence_clinch_pushed_back_move";
 
-    private static System.Reflection.FieldInfo[] _fieldInfos;
+    private static FieldInfo[] _fieldInfos;
 
     public static AnimParam Instance = new AnimParam();
     public static FieldInfo[] FieldInfos {
         get {
-            System.Type fsmType = Instance.GetType();
-            _fieldInfos = fsmType.GetFields();
+            _fieldInfos = Instance.GetType().GetFields();
             return _fieldInfos;
         }
     }
