@@ -236,7 +236,7 @@ public class AnimationHelper<TGroupName> : MonoBehaviour
         List<AnimFrag> animFrags;
         if (!animationGroups.TryGetValue(name, out animFrags))
         {
-            throw new System.Collections.Generic.KeyNotFoundException();
+            throw new KeyNotFoundException();
         }
         isPlayings[name] = true;
         for (int idx = 0; idx < animFrags.Count; )
@@ -302,7 +302,7 @@ public class AnimationHelper<TGroupName> : MonoBehaviour
         List<AnimFrag> animFrags;
         if (!animationGroups.TryGetValue(name, out animFrags))
         {
-            throw new System.Collections.Generic.KeyNotFoundException();
+            throw new KeyNotFoundException();
         }
         float time = 0;
         foreach (AnimFrag frag in animFrags)
@@ -340,9 +340,9 @@ public class AnimationHelper<TGroupName> : MonoBehaviour
     public void ChangeAllWrapMode(WrapMode mode)
     {
         Animation[] allAni = GetComponentsInChildren<Animation>();
-        foreach (Animation a in allAni)
+        foreach (Animation anim in allAni)
         {
-            a.wrapMode = mode;
+            anim.wrapMode = mode;
         }
     }
 
