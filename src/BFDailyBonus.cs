@@ -56,9 +56,9 @@ public class BFDailyBonus
     }
     #endregion
 
-    public static void SetIsFlurry(int day, bool flag)
+    public static void SetIsFlurry(int day, bool isFlurry)
     {
-        PlayerPrefs.SetInt(KEY_IS_CLAIM_DAILYBONUS_FLURRY + day, flag ? 1 : 0);
+        PlayerPrefs.SetInt(KEY_IS_CLAIM_DAILYBONUS_FLURRY + day, isFlurry ? 1 : 0);
     }
 
     public static bool IsFlurry(int day)
