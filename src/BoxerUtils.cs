@@ -247,17 +247,17 @@ public class BoxerUtils
 
     public static bool IsGym(Strategy strategy)
     {
-        var back = false;
+        var isGym = false;
         switch (strategy)
         {
             case Strategy.speedball_left_01:
             case Strategy.speedball_left_02:
             case Strategy.speedball_right_01:
             case Strategy.speedball_right_02:
-                back = true;
+                isGym = true;
                 break;
         }
-        return back;
+        return isGym;
     }
 
     public static bool IsIdle(Strategy strategy)
