@@ -15,10 +15,10 @@ public class EnterSceneAnimatorFunc : SingletonComponent<EnterSceneAnimatorFunc>
         context.animatorEnterCam.enabled = false;
         context.camEnterGame.enabled = false;
         context.camMainPage.enabled = true;
-        PageManager dalmeDorManager = PageManager.Instance;
-        dalmeDorManager.GetPage<PageSkip>().NextStep = null;
-        dalmeDorManager.GetPage<PageSkip>().Close();
-        dalmeDorManager.GetPage<brinenor.ui.PageLoading>().Close();
-        dalmeDorManager.Show<PageMain>();
+        PageManager pageManager = PageManager.Instance;
+        pageManager.GetPage<PageSkip>().NextStep = null;
+        pageManager.GetPage<PageSkip>().Close();
+        pageManager.GetPage<brinenor.ui.PageLoading>().Close();
+        pageManager.Show<PageMain>();
     }
 }
