@@ -2,7 +2,7 @@ using UnityEngine;
  
 public class FlagWave : MonoBehaviour
 {
-    Vector3[] baseHeight;
+    Vector3[] baseVertices;
     public float scale = 1f;
     public float speed = 2f;
     public bool useOriginal = true;
@@ -17,21 +17,20 @@ public class FlagWave : MonoBehaviour
     {
         Mesh mesh = GetComponent<MeshFilter>().mesh;
         
-        if(baseHeight == null)
-            baseHeight = mesh.vertices;
+        if(baseVertices == null)
+            baseVertices = mesh.vertices;
  
-        Vector3[] vertices = new Vector3[baseHeight.Length];
+        Vector3[] vertices = new Vector3[baseVertices.Length];
         for(int j = 0; j < vertices.Length; j++)
         {
-            Vector3 vertex = baseHeight[j];
-            Vector3 curVertex = vertex;
-            float xy = curVertex.x + curVertex.y + curVertex.z;
+            Vector3 curVertex = baseVertices[j];
+            float phase = curVertex.x + curVertex.y + curVertex.z;
             float time = Time.time;
             float amplitude = curVertex.x;
             float ySub = curVertex.x + curVertex.y;
-            curVertex.x += Mathf.Sin(time * 1.45f + xy) * amplitude * 0.5f;
-            curVertex.y = Mathf.Sin(time * 3.12f + xy) * amplitude - ySub * 0.9f;
-            curVertex.z -= Mathf.Sin(time * 2.2f + xy) * amplitude * 0.2f;
+            curVertex.x += Mathf.Sin(time * 1.45f + phase) * amplitude * 0.5f;
+            curVertex.y = Mathf.Sin(time * 3.12f + phase) * amplitude - ySub * 0.9f;
+            curVertex.z -= Mathf.Sin(time * 2.2f + phase) * amplitude * 0.2f;
             vertices[j] = curVertex;
         }
 
