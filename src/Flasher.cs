@@ -64,7 +64,6 @@ public class Flasher : MonoBehaviour {
 
     private Material GetMaterial()
     {
-        Material m = gameObject.GetComponent<Renderer>().materials[0];
-        return m;
+        return gameObject.GetComponent<Renderer>().materials[0];
     }
 }
