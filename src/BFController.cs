@@ -185,10 +185,10 @@ public class BFController : GlobalSingletonScript<BFController>
             jalriNor.Devs.Logger.D("SdConfig.Instance.shTutorial null");
         }
 
-        int n = SdConfig.Instance.shTutorial.Count();
+        int stepCount = SdConfig.Instance.shTutorial.Count();
 
-        if (BFTutorial.Step == n - 1)
-            BFTutorial.Step = n;
+        if (BFTutorial.Step == stepCount - 1)
+            BFTutorial.Step = stepCount;
 
         if (BFTutorial.IsFinished == false)
         {
