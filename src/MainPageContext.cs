@@ -59,10 +59,10 @@ public class MainPageContext : SingletonComponent<MainPageContext>
             if (pair.originalClip.name == "roll"
                 && !System.Array.Exists(pair.originalClip.events, e => e.functionName == "OnCamAnimatorFinished"))
             {
-                AnimationEvent a = new AnimationEvent();
-                a.time = pair.originalClip.length;
-                a.functionName = "OnCamAnimatorFinished";
-                pair.originalClip.AddEvent(a);
+                AnimationEvent finishedEvent = new AnimationEvent();
+                finishedEvent.time = pair.originalClip.length;
+                finishedEvent.functionName = "OnCamAnimatorFinished";
+                pair.originalClip.AddEvent(finishedEvent);
             }
         }
 

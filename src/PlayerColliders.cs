@@ -15,9 +15,9 @@ public class PlayerColliders : MonoBehaviour {
 		AddDetector(colliderLeftHand);
 		AddDetector(colliderRightHand);
 	}
-	void AddDetector(GameObject obj)
+	void AddDetector(GameObject colliderObject)
 	{
-		var detector = obj.AddComponent<PlayerColliderDetector>();
+		var detector = colliderObject.AddComponent<PlayerColliderDetector>();
 		detector.manager = this;
 	}
 
