@@ -120,13 +120,13 @@ public class PlayerMovement : MonoBehaviour {
         StopAllCoroutines();
 
         var move = SdConfig.Instance.shMove.GetBean(moveAttack);
-        float tarstep = move.dis;
+        float targetStep = move.dis;
         float dis = SingletonComponent<PlayerDistance>.Instance.DistanceGap(moveAttack);
         float duration = move.duration / SingletonScript<Game.GameContext>.Instance.context1.animatorController.mAnimator.speed;
 
-        if (dis > tarstep * PrefabSingleton<GlobalConfig>.Instance.AttackDistanceTolerance)
+        if (dis > targetStep * PrefabSingleton<GlobalConfig>.Instance.AttackDistanceTolerance)
         {
-            StartCoroutine(MoveC(PlayerDirection.FORWARD, tarstep * PrefabSingleton<GlobalConfig>.Instance.AttackDistanceTolerance, duration));
+            StartCoroutine(MoveC(PlayerDirection.FORWARD, targetStep * PrefabSingleton<GlobalConfig>.Instance.AttackDistanceTolerance, duration));
         }
         else
         {
@@ -141,13 +141,13 @@ public class PlayerMovement : MonoBehaviour {
         StopAllCoroutines();
 
         var move = SdConfig.Instance.shMove.GetBean(moveAttack);
-        float tarstep = move.dis;
+        float targetStep = move.dis;
         float duration = move.duration / SingletonScript<Game.GameContext>.Instance.context1.animatorController.mAnimator.speed;
 
-        StartCoroutine(MoveC(PlayerDirection.FORWARD, tarstep * PrefabSingleton<GlobalConfig>.Instance.AttackDistanceTolerance, duration));
+        StartCoroutine(MoveC(PlayerDirection.FORWARD, targetStep * PrefabSingleton<GlobalConfig>.Instance.AttackDistanceTolerance, duration));
         return true;
     }
-    public void Move(PlayerDirection dir,float dis =0.2f,float stepTime= 0.2f )
+    public void Move(PlayerDirection dir,float dis =DefaultOneStepLength,float stepTime= DefaultOneStepTime )
     {
 		if (!isEnable)
 		return;
@@ -171,30 +171,30 @@ public class PlayerMovement : MonoBehaviour {
 
     IEnumerator MoveC(PlayerDirection dir,float stepLength = DefaultOneStepLength, float stepTime = DefaultOneStepTime)
     {
-        var t = this.transform.forward.normalized;
+        var direction = this.transform.forward.normalized;
         switch (dir)
         {
             case PlayerDirection.BACK:
-                t = Quaternion.Euler(0, 180, 0) * t;
+                direction = Quaternion.Euler(0, 180, 0) * direction;
                 break;
             case PlayerDirection.FORWARD:
             default:
                 break;
             case PlayerDirection.LEFT:
-                t = Quaternion.Euler(0, -90, 0) * t;
+                direction = Quaternion.Euler(0, -90, 0) * direction;
                 break;
             case PlayerDirection.RIGHT:
-                t = Quaternion.Euler(0, 90, 0) * t;
+                direction = Quaternion.Euler(0, 90, 0) * direction;
                 break;
             case PlayerDirection.CENTER:
-                var q = Quaternion.FromToRotation(this.transform.forward, (Vector3.zero - this.transform.position).normalized);
-                t = q * t;
+                var toCenter = Quaternion.FromToRotation(this.transform.forward, (Vector3.zero - this.transform.position).normalized);
+                direction = toCenter * direction;
                 break;
 
         }
         float start = Time.time;
         float speed = stepLength / stepTime;
-        t.y = 0;
+        direction.y = 0;
         isMoving = true;
         while (Time.time - start < stepTime && isMoving)
         {
@@ -203,7 +203,7 @@ public class PlayerMovement : MonoBehaviour {
             {
                 break;
             }
-            var move = t * speed * Time.deltaTime;
+            var move = direction * speed * Time.deltaTime;
             move.y = 0;
             characterController.Move(move);
             yield return null;
@@ -225,16 +225,15 @@ public class PlayerMovement : MonoBehaviour {
     /// <returns></returns>
     public bool IsFaceStageOut()
     {
-        var s = this.transform.position.normalized;
-        var f = this.transform.forward;
-        float angle = Vector2.Angle(new Vector2(s.x, s.z), new Vector2(f.x, f.z));
+        var fromCenter = this.transform.position.normalized;
+        var forward = this.transform.forward;
+        float angle = Vector2.Angle(new Vector2(fromCenter.x, fromCenter.z), new Vector2(forward.x, forward.z));
         return (angle < 90 || angle >= 270);
     }
 
     bool DoStrategy(BoxerUtils.Strategy strategy)
     {
-        var re = false;
-        return re;
+        return false;
     }
 
 
