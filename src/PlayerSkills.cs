@@ -107,8 +107,8 @@ public class PlayerSkills : MonoBehaviour
 	
     private int chargeIdx = 0;
 
-    private System.Collections.Generic.Queue<SkillBean> clinchSkillPool = new System.Collections.Generic.Queue<SkillBean>();
-    private System.Collections.Generic.Queue<SkillBean> normalSkillPool = new System.Collections.Generic.Queue<SkillBean>();
+    private Queue<SkillBean> clinchSkillPool = new Queue<SkillBean>();
+    private Queue<SkillBean> normalSkillPool = new Queue<SkillBean>();
 
 	private SkillButtonManager skillButtonManager;
 	public SkillButtonManager SkillButtonManager
@@ -155,31 +155,31 @@ public class PlayerSkills : MonoBehaviour
         List<SkillBean> clinchSkills = new List<SkillBean>();
         for (int i = 0; i < skills.Length; i++)
         {
-            var s = SdConfig.Instance.shSkill.GetBean(skills[i]);
-            if (s == null)
+            var skill = SdConfig.Instance.shSkill.GetBean(skills[i]);
+            if (skill == null)
                 continue;
-            if (s.skill_type == (int)SkillType.Normal)
+            if (skill.skill_type == (int)SkillType.Normal)
             {
-                normalSkills.Add(s);
+                normalSkills.Add(skill);
             }
-            else if (s.skill_type == (int)SkillType.Clinch)
+            else if (skill.skill_type == (int)SkillType.Clinch)
             {
-                clinchSkills.Add(s);
+                clinchSkills.Add(skill);
             }
         }
         player.Util.ArrayHelper.Shuffle(normalSkills);
         player.Util.ArrayHelper.Shuffle(clinchSkills);
-        foreach (var key in normalSkills)
+        foreach (var skill in normalSkills)
         {
-            if (key == null)
+            if (skill == null)
                 jalriNor.Devs.Logger.D("normal: null");
-            normalSkillPool.Enqueue(key);
+            normalSkillPool.Enqueue(skill);
         }
-        foreach (var key in clinchSkills)
+        foreach (var skill in clinchSkills)
         {
-            if (key == null)
+            if (skill == null)
                 jalriNor.Devs.Logger.D("clinch: null");
-            clinchSkillPool.Enqueue(key);
+            clinchSkillPool.Enqueue(skill);
         }
 
         chargeIdx = 0;
@@ -364,8 +364,7 @@ public class PlayerSkills : MonoBehaviour
                 break;
         }
         var level = GameDataHelper.GetSkillLevel(context.playerBean, skillID);
-        var upgrade = SdConfig.Instance.shUpgrade.GetLevelBean(skillID, level);
-        return upgrade;
+        return SdConfig.Instance.shUpgrade.GetLevelBean(skillID, level);
     }
 
 }
