@@ -7,7 +7,7 @@ public class PlayingBgMusic : SingletonScript<PlayingBgMusic>
     private const float min = 7.0f;
     private const float max = 14.0f;
     private bool running = false;
-    private TimeAcc acc = new TimeAcc(min, false);
+    private TimeAcc timer = new TimeAcc(min, false);
 
     void Update()
     {
@@ -16,9 +16,9 @@ public class PlayingBgMusic : SingletonScript<PlayingBgMusic>
             return;
         }
 
-        if (acc.Update())
+        if (timer.Update())
         {
-            acc.Reset(Random.Range(min, max));
+            timer.Reset(Random.Range(min, max));
         }
     }
 

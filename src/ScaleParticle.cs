@@ -18,11 +18,11 @@ public class ScaleParticle : MonoBehaviour
             p.startSize = initialSizes[i++] * ScaleSize;
             
             //renderer缩放
-            ParticleSystemRenderer pr = p.GetComponent<ParticleSystemRenderer>();
-            if (pr)
+            ParticleSystemRenderer particleRenderer = p.GetComponent<ParticleSystemRenderer>();
+            if (particleRenderer)
             {
-                pr.lengthScale = initialSizes[i++] * ScaleSize;
-                pr.velocityScale = initialSizes[i++] * ScaleSize;
+                particleRenderer.lengthScale = initialSizes[i++] * ScaleSize;
+                particleRenderer.velocityScale = initialSizes[i++] * ScaleSize;
             }
         }
 	}
@@ -34,11 +34,11 @@ public class ScaleParticle : MonoBehaviour
         {
             initialSizes.Add(p.startSize);
 
-            ParticleSystemRenderer pr = p.GetComponent<ParticleSystemRenderer>();
-            if (pr)
+            ParticleSystemRenderer particleRenderer = p.GetComponent<ParticleSystemRenderer>();
+            if (particleRenderer)
             {
-                initialSizes.Add(pr.lengthScale);
-                initialSizes.Add(pr.velocityScale);
+                initialSizes.Add(particleRenderer.lengthScale);
+                initialSizes.Add(particleRenderer.velocityScale);
             }
         }
     }

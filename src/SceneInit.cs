@@ -14,28 +14,28 @@ public class SceneInit : Singleton<SceneInit> {
 	private void Init(string sceneName)
 	{
 		GameObject sceneEntities = GameObject.Find("SceneEntities");
-		GameObject scene1 = GameObjectHelper.Initiate(string.Format("Prefabs/Scene/{0}",sceneName));
+		GameObject scene = GameObjectHelper.Initiate(string.Format("Prefabs/Scene/{0}",sceneName));
 
-        scene1.GetComponentInChildren<LightFollowTarget>().target = SingletonComponent<ThirdPersonCamera>.Instance.mainCamera.transform.gameObject;
+        scene.GetComponentInChildren<LightFollowTarget>().target = SingletonComponent<ThirdPersonCamera>.Instance.mainCamera.transform.gameObject;
 
         GameObjectHelper.SetLayer(
-            scene1.transform,
+            scene.transform,
             LayerMask.NameToLayer("Scene"),
             true);
 		
-		scene1.transform.parent = sceneEntities.transform;
-		scene1.transform.localEulerAngles = Vector3.zero;
-		scene1.transform.localPosition = Vector3.zero;
+		scene.transform.parent = sceneEntities.transform;
+		scene.transform.localEulerAngles = Vector3.zero;
+		scene.transform.localPosition = Vector3.zero;
 
-		Transform columnContainer = scene1.transform.Find("zhuzi");
+		Transform columnContainer = scene.transform.Find("zhuzi");
 		if(columnContainer==null)
 		{
-			columnContainer = scene1.transform.Find("static/zhuzi");
+			columnContainer = scene.transform.Find("static/zhuzi");
 		}
-		Transform wirefenceContainer  = scene1.transform.Find("kuangjia");
+		Transform wirefenceContainer  = scene.transform.Find("kuangjia");
 		if(wirefenceContainer == null)
 		{
-			wirefenceContainer = scene1.transform.Find("static/kuangjia");
+			wirefenceContainer = scene.transform.Find("static/kuangjia");
 		}
 
 		
@@ -46,15 +46,15 @@ public class SceneInit : Singleton<SceneInit> {
 		SingletonScript<Game.GameContext>.Instance.context1.movement.EnableGround();
 		SingletonScript<Game.GameContext>.Instance.context2.movement.EnableGround();
 
-        Transform leitai =  scene1.transform.Find("leitai");
+        Transform leitai =  scene.transform.Find("leitai");
         if (leitai == null)
         {
-            leitai = scene1.transform.Find("static/leitai");
+            leitai = scene.transform.Find("static/leitai");
         }
 
         if (leitai == null)
         {
-            Transform staticTrans = scene1.transform.Find("static");
+            Transform staticTrans = scene.transform.Find("static");
             leitai = staticTrans.Find("leitai");
         }
         InitCharacterShadow(leitai.gameObject);
@@ -70,8 +70,7 @@ public class SceneInit : Singleton<SceneInit> {
 		LightmapData lightmapData = new LightmapData();
 		lightmapData.lightmapFar = 
 			Resources.Load<Texture2D>(string.Format("Prefabs/Scene/{0}/LightmapFar-0",sceneName));
-		LightmapData[] lightmapDatas = new LightmapData[]{lightmapData};
-		LightmapSettings.lightmaps = lightmapDatas;
+		LightmapSettings.lightmaps = new LightmapData[]{lightmapData};
 		if(sceneName!="scene_1")
 		{
 			LightmapSettings.lightProbes = null;

@@ -101,9 +101,9 @@ public class SoundManager : GlobalSingletonScript<SoundManager>
         Prepare();
         isSfxOn = on;
         loopSource.mute = !on;
-        foreach (AudioSource s in sfxSources)
+        foreach (AudioSource source in sfxSources)
         {
-            s.mute = !on;
+            source.mute = !on;
         }
     }
 

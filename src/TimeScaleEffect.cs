@@ -23,10 +23,10 @@ public class TimeScaleEffect : jalriNor.Unity.SingletonScript<TimeScaleEffect>
     ///从from到to，duration过程中，最终执行callback回调函数 easy可设置过渡效果
     public void SlowMotion(float from = 0.55f, float to = 1.0f, float duration = 1, Ease easy = Ease.InOutQuint, TweenCallback onCompleted = null)
     {
-        DOTween.To(c =>
+        DOTween.To(value =>
         {
-            timeScale = c;
-            Time.timeScale = Mathf.Clamp01(c);
+            timeScale = value;
+            Time.timeScale = Mathf.Clamp01(value);
         }, from, to, duration).SetEase(easy).onComplete = () =>
         {
             if (onCompleted != null)

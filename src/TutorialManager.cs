@@ -281,8 +281,8 @@ public class TutorialManager : SingletonScript<TutorialManager>
     void SetTurnAI()
     {
         bool enable = (currentBean.Second != 0);
-        ((AIBoxerBehaviorTree)jalriNor.Unity.SingletonScript<Game.GameContext>.Instance.AIEnemy).attackBranch.enable = enable;
-        ((AIBoxerBehaviorTree)jalriNor.Unity.SingletonScript<Game.GameContext>.Instance.AIEnemy).standDefenceNode.enable = enable;
+        ((AIBoxerBehaviorTree)GameContext.Instance.AIEnemy).attackBranch.enable = enable;
+        ((AIBoxerBehaviorTree)GameContext.Instance.AIEnemy).standDefenceNode.enable = enable;
         MoveNext();
     }
 

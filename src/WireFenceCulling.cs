@@ -45,13 +45,13 @@ public class WireFenceCulling : SingletonScript<WireFenceCulling>
         {
             return;
         }
-        Vector3 cam = SingletonComponent<ThirdPersonCamera>.Instance.mainCamera.transform.position;
-        cam.y = 0;
+        Vector3 camPos = SingletonComponent<ThirdPersonCamera>.Instance.mainCamera.transform.position;
+        camPos.y = 0;
         foreach (Transform piece in pieces)
         {
-            Vector3 p = piece.position;
-            p.y = 0;
-            piece.gameObject.SetActive(Vector3.Dot(p, cam) <= 0 || (p - cam).magnitude > cam.magnitude);
+            Vector3 piecePos = piece.position;
+            piecePos.y = 0;
+            piece.gameObject.SetActive(Vector3.Dot(piecePos, camPos) <= 0 || (piecePos - camPos).magnitude > camPos.magnitude);
         }
     }
 }
