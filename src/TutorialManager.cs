@@ -64,7 +64,7 @@ public class TutorialManager : SingletonScript<TutorialManager>
                 break;
 
             case TutorType.finish_tutor:
-                HanldeFinishSignal(signal);
+                HandleFinishSignal(signal);
                 break;
 
             default:
@@ -80,7 +80,7 @@ public class TutorialManager : SingletonScript<TutorialManager>
         MoveNext();
     }
 
-    private void HanldeFinishSignal(string signal)
+    private void HandleFinishSignal(string signal)
     {
         if (signal == currentBean.WaitSignal.Trim())
         {
