@@ -64,7 +64,7 @@ public class TutorialManager : SingletonScript<TutorialManager>
                 break;
 
             case TutorType.finish_tutor:
-                HanldeFinishSignal(signal);
+                HandleFinishSignal(signal);
                 break;
 
             default:
@@ -80,7 +80,7 @@ public class TutorialManager : SingletonScript<TutorialManager>
         MoveNext();
     }
 
-    private void HanldeFinishSignal(string signal)
+    private void HandleFinishSignal(string signal)
     {
         if (signal == currentBean.WaitSignal.Trim())
         {
@@ -281,8 +281,8 @@ public class TutorialManager : SingletonScript<TutorialManager>
     void SetTurnAI()
     {
         bool enable = (currentBean.Second != 0);
-        ((AIBoxerBehaviorTree)jalriNor.Unity.SingletonScript<Game.GameContext>.Instance.AIEnemy).attackBranch.enable = enable;
-        ((AIBoxerBehaviorTree)jalriNor.Unity.SingletonScript<Game.GameContext>.Instance.AIEnemy).standDefenceNode.enable = enable;
+        ((AIBoxerBehaviorTree)GameContext.Instance.AIEnemy).attackBranch.enable = enable;
+        ((AIBoxerBehaviorTree)GameContext.Instance.AIEnemy).standDefenceNode.enable = enable;
         MoveNext();
     }
 
