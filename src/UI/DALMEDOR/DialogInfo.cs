@@ -41,10 +41,10 @@ namespace UI.DALMEDOR
 
 		protected override void OnShowAnimationFinished ()
 		{
-			SingletonScript<Handler>.Instance.StartCoroutineWrapper (CC());
+			SingletonScript<Handler>.Instance.StartCoroutineWrapper (ResetNationScrollView());
 		}
 
-		private IEnumerator CC()
+		private IEnumerator ResetNationScrollView()
 		{
 			for (int i = 0; i < 10; i++) {
 				yield return null;
@@ -121,8 +121,7 @@ namespace UI.DALMEDOR
 					if (item == null) {
 						continue;
 					}
-					var nation = new NationItem (item, UnChooseAll);
-					items.Add (nation);
+					items.Add (new NationItem (item, UnChooseAll));
 				}
 			}
 
