@@ -130,12 +130,12 @@ namespace UI.DALMEDOR
 			private void SetIconItemClaimed()
 			{
 				string items = BFDailyBonus.GetClaimedFormatItem (bean.slot);
-				var itemNum = StringHelper.Split2StringTrim (items, ',');
-				bonusID [0] = itemNum [0];
-				bonusNum [0] = int.Parse (itemNum [1]);
+				var itemParts = StringHelper.Split2StringTrim (items, ',');
+				bonusID [0] = itemParts [0];
+				bonusNum [0] = int.Parse (itemParts [1]);
 				if (bean.slot == 6) {
-					bonusID [1] = itemNum [2];
-					bonusNum [1] = int.Parse (itemNum [3]);
+					bonusID [1] = itemParts [2];
+					bonusNum [1] = int.Parse (itemParts [3]);
 				}
 
 				DoSetIconItem ();
