@@ -22,7 +22,7 @@ namespace UI.DALMEDOR
         {
             this.gp = gp;
             slider = gp.FindComponent<UISlider>("slider_bg");
-            var btn = GameObjectHelper.AddButtonScriptInChild(gp, "btn", BtnClick, GameObjectHelper.BtnType.Normal, false);
+            GameObjectHelper.AddButtonScriptInChild(gp, "btn", BtnClick, GameObjectHelper.BtnType.Normal, false);
         }
 
 
