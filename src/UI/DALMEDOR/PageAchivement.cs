@@ -26,8 +26,7 @@ namespace UI.DALMEDOR
 					Transform transform = gp.Find(string.Format("Table/{0:D2}", i));
 					if (!(transform == null))
 					{
-						AchiveInfo item = new AchiveInfo(transform, OnPageShow);
-						itemList.Add(item);
+						itemList.Add(new AchiveInfo(transform, OnPageShow));
 					}
 				}
 			}
@@ -37,8 +36,7 @@ namespace UI.DALMEDOR
 				List<AchievementBean> typeFilterSortedList = SdConfig.Instance.shAchievement.GetTypeFilterSortedList();
 				for (int i = 0; i < typeFilterSortedList.Count && i < itemList.Count; i++)
 				{
-					AchievementBean achievementBean = typeFilterSortedList[i];
-					itemList[i].SetAchive(achievementBean);
+					itemList[i].SetAchive(typeFilterSortedList[i]);
 				}
 				for (int j = typeFilterSortedList.Count; j < itemList.Count; j++)
 				{
@@ -209,12 +207,12 @@ namespace UI.DALMEDOR
 
 			private void SetCompletedColor()
 			{
-				float num = 0.8f;
-				lbCompleted.color *= num;
-				lbReward.color *= num;
-				lbRewardNum.color *= num;
-				lbTitle.color *= num;
-				iconReward.color *= num;
+				float dim = 0.8f;
+				lbCompleted.color *= dim;
+				lbReward.color *= dim;
+				lbRewardNum.color *= dim;
+				lbTitle.color *= dim;
+				iconReward.color *= dim;
 			}
 
 			public void Hide()
