@@ -116,9 +116,9 @@ namespace UI.DALMEDOR
 			private void BtnClaimReward()
 			{
 				ChapterBean bean = SdConfig.Instance.shChapter.GetBean(chapterID);
-				int[] array = StringHelper.Split2IntegerArray(bean.reward, ',');
+				int[] rewards = StringHelper.Split2IntegerArray(bean.reward, ',');
 				int playerRank = BFCareer.GetPlayerRank(chapterID);
-				BFController.Instance.ChangeGold(array[playerRank - 1]);
+				BFController.Instance.ChangeGold(rewards[playerRank - 1]);
 				BFCareer.SetChapterReward(chapterID, false);
 				BFCareer.ClearRank(chapterID);
 				SetChapter(chapterID);
@@ -201,12 +201,12 @@ namespace UI.DALMEDOR
 				{
 					GameObjectHelper.UIShow(gpReward);
 					ChapterBean bean = SdConfig.Instance.shChapter.GetBean(chapterID);
-					int[] array = StringHelper.Split2IntegerArray(bean.reward, ',');
+					int[] rewards = StringHelper.Split2IntegerArray(bean.reward, ',');
 					int playerRank = BFCareer.GetPlayerRank(chapterID);
 					GameObjectHelper.UIHide(lbChampionProgress.transform);
 					try
 					{
-						lbRewardNum.text = string.Format("X {0}", array[playerRank - 1]);
+						lbRewardNum.text = string.Format("X {0}", rewards[playerRank - 1]);
 						lbRewardRank.text = string.Format("YOU GOT\n[u]RANK {0}[-]", playerRank);
 						return;
 					}
@@ -307,8 +307,7 @@ namespace UI.DALMEDOR
 		{
 			resetNum = 0;
 			scrollView = panelTrans.FindComponent<UIScrollView>("Scroll View");
-			UIDragScrollView componentInChildren = scrollView.GetComponentInChildren<UIDragScrollView>();
-			item = componentInChildren.GetComponent<UIWidget>();
+			item = scrollView.GetComponentInChildren<UIDragScrollView>().GetComponent<UIWidget>();
 			center = scrollView.GetComponentInChildren<UICenterOnChild>();
 			InitButton(strNext, BtnGoQuickPlay);
 			this.RegisterWidget<StatiumManager>(new StatiumManager(panelTrans, this));
