@@ -247,9 +247,9 @@ namespace UI.DALMEDOR
                     lbDamage.color = PrefabSingleton<GlobalConfig>.Instance.colorEnemyDamage;
                 }
 
-                var viewPoint = Camera.main.WorldToScreenPoint(target.position);
+                var screenPoint = Camera.main.WorldToScreenPoint(target.position);
 
-                var from = new Vector2(viewPoint.x / Screen.width, viewPoint.y / Screen.height);
+                var from = new Vector2(screenPoint.x / Screen.width, screenPoint.y / Screen.height);
                 if (isPlayer)
                 {
                     from.x -= 0.1f;
@@ -263,11 +263,11 @@ namespace UI.DALMEDOR
                 var duration = PrefabSingleton<GlobalConfig>.Instance.damageDuration;
                 var tween = lbDamage.GetComponent<UIAnchor>().AnchorTween(from, to, duration);
                 tween.SetEase(PrefabSingleton<GlobalConfig>.Instance.damageEase);
-                var d = isPlayer ? -1 : 1;
+                var side = isPlayer ? -1 : 1;
                 tween.SetBezier(new Vector3(from.x, from.y, 0),
-                    new Vector3(from.x + PrefabSingleton<GlobalConfig>.Instance.p1Offset.x * d,
+                    new Vector3(from.x + PrefabSingleton<GlobalConfig>.Instance.p1Offset.x * side,
                         from.y + PrefabSingleton<GlobalConfig>.Instance.p1Offset.y, 0),
-                    new Vector3(from.x + PrefabSingleton<GlobalConfig>.Instance.p3Offset.x * d,
+                    new Vector3(from.x + PrefabSingleton<GlobalConfig>.Instance.p3Offset.x * side,
                         from.y + PrefabSingleton<GlobalConfig>.Instance.p3Offset.y, 0));
 
                 var scale = new Vector2(0.1f, 0.06f) * PrefabSingleton<GlobalConfig>.Instance.damageScale;
@@ -284,11 +284,11 @@ namespace UI.DALMEDOR
 
             private void PlayDamageParticle(Transform target, bool isPlayer)
             {
-                var viewPoint = Camera.main.WorldToScreenPoint(target.position);
-                var v2 = new Vector2(viewPoint.x / Screen.width, viewPoint.y / Screen.height);
+                var screenPoint = Camera.main.WorldToScreenPoint(target.position);
+                var viewportPos = new Vector2(screenPoint.x / Screen.width, screenPoint.y / Screen.height);
                 if (isPlayer)
                 {
-                    anchorPlayerHit.RePosition(v2);
+                    anchorPlayerHit.RePosition(viewportPos);
                     anchorPlayerHit.transform.UIShow();
                     foreach (ParticleSystem ps in playerPS)
                     {
@@ -297,7 +297,7 @@ namespace UI.DALMEDOR
                 }
                 else
                 {
-                    anchorEnemyHit.RePosition(v2);
+                    anchorEnemyHit.RePosition(viewportPos);
                     anchorEnemyHit.transform.UIShow();
                     foreach (ParticleSystem ps in enemyPS)
                     {
