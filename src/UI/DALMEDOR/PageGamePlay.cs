@@ -83,8 +83,8 @@ namespace UI.DALMEDOR
             }
             if (parms.Length > 0 && parms[0] is bool)
             {
-                var value = parms[0] is bool ? (bool)parms[0] : false;
-                if (value)
+                var startRound = parms[0] is bool ? (bool)parms[0] : false;
+                if (startRound)
                 {
                     GetWidget<Round321Fight>().RoundReady321Fight();
                 }
