@@ -27,7 +27,7 @@ namespace UI.PageGamePlayWidget
 
         TimeAcc duration = new TimeAcc(5, true);
 
-        Player.PlayerContext context;
+        PlayerContext context;
 
 
         public GroundSkillAggresorQTE1(Transform gp)
@@ -48,7 +48,7 @@ namespace UI.PageGamePlayWidget
 
             damagedNum++;
 
-            SingletonScript<GameContext>.Instance.context2.stateSystem.SufferDamage(Player.state.GroundSkillEnterA.GetHoldDamageID());
+            SingletonScript<GameContext>.Instance.context2.stateSystem.SufferDamage(GroundSkillEnterA.GetHoldDamageID());
             sliderAttackProgress.value = damagedNum * 1f / MaxDamageNum;
 
             if (damagedNum >= MaxDamageNum)

@@ -17,8 +17,8 @@ namespace UI.PageGamePlayWidget
             UIWidget foreground;
             public StatusManager(Transform gp, UIProgressBar.FillDirection dir, PlayerBean bean)
             {
-                UISprite lbName1 = gp.FindComponent<UISprite>("gameplay_detail/gameplay_flage");
-                lbName1.SetSpriteName(bean.nation);
+                UISprite iconFlag = gp.FindComponent<UISprite>("gameplay_detail/gameplay_flage");
+                iconFlag.SetSpriteName(bean.nation);
 
                 UILabel lbName = gp.FindComponent<UILabel>("gameplay_detail/gameplay_namel");
                 lbName.text = bean.name;
@@ -56,12 +56,12 @@ namespace UI.PageGamePlayWidget
             {
                 hpRecoveryLine.value = health.RecoveryLinePer;
                 lbHP.text = health.CurrentHealth.ToString();
-                float duration1 = Mathf.Abs(hp.value - health.RemainPercentHP);
-                float duration2 = Mathf.Abs(mp.value - health.RemainPercentMP);
+                float hpDuration = Mathf.Abs(hp.value - health.RemainPercentHP);
+                float mpDuration = Mathf.Abs(mp.value - health.RemainPercentMP);
 
                 if (hp != null)
                 {
-                    hp.AddTween(hp.value, health.RemainPercentHP, duration1);
+                    hp.AddTween(hp.value, health.RemainPercentHP, hpDuration);
                 }
 
                 if (health.RemainPercentHP >= 0.5f)
@@ -75,7 +75,7 @@ namespace UI.PageGamePlayWidget
 
                 if (mp != null)
                 {
-                    mp.AddTween(mp.value, health.RemainPercentMP, duration2);
+                    mp.AddTween(mp.value, health.RemainPercentMP, mpDuration);
                 }
             }
         }

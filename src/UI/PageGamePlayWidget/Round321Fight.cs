@@ -10,7 +10,7 @@ namespace UI.PageGamePlayWidget
 {
     internal class Round321Fight : brinenor.ui.IWidget
     {
-        GameObject[] time = new GameObject[3];
+        GameObject[] numbers = new GameObject[3];
 
         Transform gpNumber;
         Transform gpRound;
@@ -33,7 +33,7 @@ namespace UI.PageGamePlayWidget
 
             for (int i = 0; i < 3; i++)
             {
-                time[i] = gpNumber.Find(string.Format("gameplay_{0}", i + 1)).gameObject;
+                numbers[i] = gpNumber.Find(string.Format("gameplay_{0}", i + 1)).gameObject;
             }
         }
 
@@ -84,7 +84,7 @@ namespace UI.PageGamePlayWidget
                 if (curTime < 3)
                 {
                     gpNumber.active = true;
-                    time[2 - curTime].active = true;
+                    numbers[2 - curTime].active = true;
                     SoundManager.Instance.Play(R.Sound.Number(3 - curTime));
                 }
                 else

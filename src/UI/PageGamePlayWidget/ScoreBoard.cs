@@ -41,7 +41,7 @@ namespace UI.PageGamePlayWidget
                 lbWinNum.text = Format(GlobalData.Instance.playerPoint);
                 lbLoseNum.text = Format(GlobalData.Instance.enemyPoint - 1);
             }
-            SingletonScript<Handler>.Instance.StartCoroutineWrapper(CC());
+            SingletonScript<Handler>.Instance.StartCoroutineWrapper(ShowNewPointsThenContinue());
         }
 
         void OnAdClose( )
@@ -56,7 +56,7 @@ namespace UI.PageGamePlayWidget
             return string.Format("{0:D2}", val);
         }
 
-        IEnumerator CC()
+        IEnumerator ShowNewPointsThenContinue()
         {
             yield return new WaitForRealSeconds(1f);
             lbWinNum.text = Format(GlobalData.Instance.playerPoint);

@@ -63,11 +63,11 @@ namespace UI.PageGamePlayWidget
             PlayerBean player = SingletonScript<GameContext>.Instance.context1.playerBean;
             PlayerBean enemy = SingletonScript<GameContext>.Instance.context2.playerBean;
 
-            Vector2 range1 = Config.AnimConfig.ShInterval.G.GetRange("throw_per");
-            Vector2 range2 = Config.AnimConfig.ShInterval.G.GetRange("perfect_per");
+            Vector2 throwRange = Config.AnimConfig.ShInterval.G.GetRange("throw_per");
+            Vector2 perfectRange = Config.AnimConfig.ShInterval.G.GetRange("perfect_per");
 
-            hitZoneRatio = Mathf.Clamp(0.2f + (player.strength - enemy.strength) * 1f / enemy.strength / 5, range1.x, range1.y);
-            hitPerfectRatio = Mathf.Clamp(0.15f + (player.speed - enemy.speed) / enemy.speed / 5, range2.x, range2.y);
+            hitZoneRatio = Mathf.Clamp(0.2f + (player.strength - enemy.strength) * 1f / enemy.strength / 5, throwRange.x, throwRange.y);
+            hitPerfectRatio = Mathf.Clamp(0.15f + (player.speed - enemy.speed) / enemy.speed / 5, perfectRange.x, perfectRange.y);
             stretchHitZone.runOnlyOnce = false;
             stretchHitZone.enabled = true;
             stretchHitZone.relativeSize.x = hitZoneRatio;
