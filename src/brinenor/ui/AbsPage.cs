@@ -55,35 +55,35 @@ namespace brinenor.ui
             get { return mLastPage; }
             set
             {
-                var tmp=mLastPage;
+                var oldLastPage=mLastPage;
                 mLastPage = value;
                 if (IsLoopLastPage())
                 {
-                    mLastPage = tmp;
+                    mLastPage = oldLastPage;
                 }
             }
         }
 
         public bool IsLoopLastPage()
         {
-            vis.Clear();
-            vis[(this)] = true;
-            var i = this;
+            visited.Clear();
+            visited[(this)] = true;
+            var page = this;
             do
             {
-                i = i.LastPage;
-                if (i == null)
+                page = page.LastPage;
+                if (page == null)
                     break;
-                if (vis.ContainsKey(i) && vis[i])
+                if (visited.ContainsKey(page) && visited[page])
                     return true;
-                vis[i] = true;
-            } while (i != null);
+                visited[page] = true;
+            } while (page != null);
             return false;
         }
 
 
 
-        private Dictionary<AbsPage, bool> vis = new Dictionary<AbsPage, bool>();
+        private Dictionary<AbsPage, bool> visited = new Dictionary<AbsPage, bool>();
 
         private Dictionary<string, IWidget> widgets = new Dictionary<string, IWidget>();
 
@@ -241,10 +241,10 @@ namespace brinenor.ui
                 }
                 if (life == UILife.Global)
                 {
-                    var t = mGameObject.GetComponentsInChildren<UnityEngine.Transform>();
-                    for (int i = 0; i < t.Length; i++)
+                    var transforms = mGameObject.GetComponentsInChildren<UnityEngine.Transform>();
+                    for (int i = 0; i < transforms.Length; i++)
                     {
-                        UnityEngine.GameObject.DontDestroyOnLoad(t[i].gameObject);
+                        UnityEngine.GameObject.DontDestroyOnLoad(transforms[i].gameObject);
                     }
                 }
             }
@@ -274,19 +274,18 @@ namespace brinenor.ui
             return null;
         }
 
-        protected T RegisterWidget<T>(T i) where T : IWidget
+        protected T RegisterWidget<T>(T widget) where T : IWidget
         {
-            widgets.Add(i.GetType().ToString(), i);
-            widgetsList.Add(i);
-            return i;
+            widgets.Add(widget.GetType().ToString(), widget);
+            widgetsList.Add(widget);
+            return widget;
         }
 
         public T GetWidget<T>() where T : IWidget
         {
-            var type = typeof(T);
-            IWidget w;
-            widgets.TryGetValue(type.ToString(), out w);
-            return (T)w;
+            IWidget widget;
+            widgets.TryGetValue(typeof(T).ToString(), out widget);
+            return (T)widget;
         }
 
     }

@@ -94,8 +94,7 @@ namespace brinenor.ui
         public T GetPage<T>() where T : AbsPage, new()
         {
             AbsPage page;
-            var type = typeof(T);
-            var key = type.ToString();
+            var key = typeof(T).ToString();
             cacheGlobalPages.TryGetValue(key, out page);
             if (page == null) cacheLocalPages.TryGetValue(key, out page);
             if (page == null) page = new T();
