@@ -44,95 +44,95 @@ namespace brinenor.ui
             uiRoot.transform.position = position;
             DontDestroyOnLoad(uiRoot);
             uiRoot.layer = LayerMask.NameToLayer("UI");
-            var r = uiRoot.GetComponent<TTUIRoot>();
-            if (r != null && r.fixedRoot != null)
+            var ttRoot = uiRoot.GetComponent<TTUIRoot>();
+            if (ttRoot != null && ttRoot.fixedRoot != null)
             {
-                return r;
+                return ttRoot;
             }
-            if (r == null)
+            if (ttRoot == null)
             {
-                r = uiRoot.AddComponent<TTUIRoot>();
+                ttRoot = uiRoot.AddComponent<TTUIRoot>();
             }
-            r.root = uiRoot.transform;
-            var uir = uiRoot.GetComponent<UIRoot>();
-            if (uir == null)
+            ttRoot.root = uiRoot.transform;
+            var nguiRoot = uiRoot.GetComponent<UIRoot>();
+            if (nguiRoot == null)
             {
-                uir = uiRoot.AddComponent<UIRoot>();
+                nguiRoot = uiRoot.AddComponent<UIRoot>();
             }
-            uir.scalingStyle = UIRoot.Scaling.FixedSizeOnMobiles;
-            uir.manualHeight = 480;
-            uir.minimumHeight = 320;
-            uir.maximumHeight = 1536;
-            var transform = uiRoot.transform.FindChild("Camera");
-            GameObject c;
-            if (transform == null)
-                c = new GameObject("Camera");
-            else c = transform.gameObject;
-            GameObject.DontDestroyOnLoad(c);
-            c.layer = LayerMask.NameToLayer("UI");
-            c.transform.parent = uiRoot.transform;
-            c.transform.localPosition = Vector3.zero;
-            c.transform.localScale = Vector3.one;
-            c.transform.rotation = Quaternion.identity;
-            Camera cr = c.GetComponent<Camera>();
-            if (cr == null)
+            nguiRoot.scalingStyle = UIRoot.Scaling.FixedSizeOnMobiles;
+            nguiRoot.manualHeight = 480;
+            nguiRoot.minimumHeight = 320;
+            nguiRoot.maximumHeight = 1536;
+            var cameraTrans = uiRoot.transform.FindChild("Camera");
+            GameObject cameraObject;
+            if (cameraTrans == null)
+                cameraObject = new GameObject("Camera");
+            else cameraObject = cameraTrans.gameObject;
+            GameObject.DontDestroyOnLoad(cameraObject);
+            cameraObject.layer = LayerMask.NameToLayer("UI");
+            cameraObject.transform.parent = uiRoot.transform;
+            cameraObject.transform.localPosition = Vector3.zero;
+            cameraObject.transform.localScale = Vector3.one;
+            cameraObject.transform.rotation = Quaternion.identity;
+            Camera camera = cameraObject.GetComponent<Camera>();
+            if (camera == null)
             {
-                cr = c.AddComponent<Camera>();
+                camera = cameraObject.AddComponent<Camera>();
             }
-            cr.orthographicSize = 1;
-            cr.clearFlags = CameraClearFlags.Depth;
-            cr.orthographic = true;
-            cr.cullingMask = (1 << LayerMask.NameToLayer("UI")) | (1 << LayerMask.NameToLayer("UI3DEffect"));
-            cr.nearClipPlane = -10.0f;
-            cr.farClipPlane = 10.0f;
-            cr.depth = depth;
-            r.uiCamera = cr;
-            if (c.GetComponent<UICamera>() == null && enableUICamera)
+            camera.orthographicSize = 1;
+            camera.clearFlags = CameraClearFlags.Depth;
+            camera.orthographic = true;
+            camera.cullingMask = (1 << LayerMask.NameToLayer("UI")) | (1 << LayerMask.NameToLayer("UI3DEffect"));
+            camera.nearClipPlane = -10.0f;
+            camera.farClipPlane = 10.0f;
+            camera.depth = depth;
+            ttRoot.uiCamera = camera;
+            if (cameraObject.GetComponent<UICamera>() == null && enableUICamera)
             {
-                c.AddComponent<UICamera>();
+                cameraObject.AddComponent<UICamera>();
             }
             GameObject child;
-            child=CreateSubPanelForRoot(r);
+            child=CreateSubPanelForRoot(ttRoot);
             child.name = "FixedRoot";
-            r.fixedRoot = child.transform;
+            ttRoot.fixedRoot = child.transform;
 
-            child = CreateSubPanelForRoot(r);
+            child = CreateSubPanelForRoot(ttRoot);
             child.name = "NormalRoot";
-            r.normalRoot = child.transform;
+            ttRoot.normalRoot = child.transform;
 
-            child = CreateSubPanelForRoot(r);
+            child = CreateSubPanelForRoot(ttRoot);
             child.name = "PopupRoot";
-            r.popupRoot = child.transform;
+            ttRoot.popupRoot = child.transform;
 
-            r.gameObject.AddComponent<AudioSource>();
-            return r;
+            ttRoot.gameObject.AddComponent<AudioSource>();
+            return ttRoot;
         }
 
         private static void CreateEffectCamera(Camera uiCamera)
         {
-            GameObject c=new GameObject("EffectCamera");
-            Camera cr = c.AddComponent<Camera>();
-            GameObjectHelper.SetLayer(cr.transform, "UIEffect", true);
-            cr.depth = uiCamera.depth+1;
-            cr.orthographic = uiCamera.orthographic;
-            cr.orthographicSize = uiCamera.orthographicSize;
-            cr.rect = uiCamera.rect;
-            cr.cullingMask = 1<<LayerMask.NameToLayer("UIEffect");
-            cr.farClipPlane = uiCamera.farClipPlane;
-            cr.nearClipPlane = uiCamera.nearClipPlane;
-            cr.clearFlags = CameraClearFlags.Depth;
-            cr.transform.parent = uiCamera.transform;
-            cr.transform.ZeroLocalPosRot();
+            GameObject effectCameraObject=new GameObject("EffectCamera");
+            Camera effectCamera = effectCameraObject.AddComponent<Camera>();
+            GameObjectHelper.SetLayer(effectCamera.transform, "UIEffect", true);
+            effectCamera.depth = uiCamera.depth+1;
+            effectCamera.orthographic = uiCamera.orthographic;
+            effectCamera.orthographicSize = uiCamera.orthographicSize;
+            effectCamera.rect = uiCamera.rect;
+            effectCamera.cullingMask = 1<<LayerMask.NameToLayer("UIEffect");
+            effectCamera.farClipPlane = uiCamera.farClipPlane;
+            effectCamera.nearClipPlane = uiCamera.nearClipPlane;
+            effectCamera.clearFlags = CameraClearFlags.Depth;
+            effectCamera.transform.parent = uiCamera.transform;
+            effectCamera.transform.ZeroLocalPosRot();
         }
 
         private static GameObject CreateSubPanelForRoot(TTUIRoot root)
         {
-            GameObject root2 = new GameObject("Root");
-            GameObject.DontDestroyOnLoad(root2);
-            root2.layer = LayerMask.NameToLayer("UI");
-            root2.transform.parent = root.uiCamera.transform;
-            root2.transform.localScale = Vector3.one;
-            return root2;
+            GameObject subRoot = new GameObject("Root");
+            GameObject.DontDestroyOnLoad(subRoot);
+            subRoot.layer = LayerMask.NameToLayer("UI");
+            subRoot.transform.parent = root.uiCamera.transform;
+            subRoot.transform.localScale = Vector3.one;
+            return subRoot;
         }
 
         public Transform root;
