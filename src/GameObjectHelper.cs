@@ -30,7 +30,7 @@ public static class GameObjectHelper
         {
             throw new ArgumentException("no prefab at Resources/" + path);
         }
-        var go = (GameObject)UnityEngine.Object.Instantiate(prefab);
+        var go = UnityEngine.Object.Instantiate(prefab);
         go.name = prefab.name;
         return go;
     }

@@ -112,7 +112,7 @@ namespace brinenor.ui
             this.Refresh();
             if (Release.debugFPS)
             {
-                jalriNor.Unity.SingletonScript<FpsMonitor>.Instance.label = this.lbFps;
+                SingletonScript<FpsMonitor>.Instance.label = this.lbFps;
             }
             else
             {

@@ -23,7 +23,7 @@ namespace player.Util.ngui
         * DeActiveType : 结束后隐藏方式 开始默认是UnActive或者None
         * */
         public static TweenAnchor AnchorTween(this UIAnchor anchor, Vector2 from, Vector2 to, float duration = 0.8f,
-            Action onFinished = null, NguiExtensions.DeActiveType deActiveType = DeActiveType.UnActive, bool ignoreTimeScale = true,
+            Action onFinished = null, DeActiveType deActiveType = DeActiveType.UnActive, bool ignoreTimeScale = true,
             UITweener.Style style = UITweener.Style.Once)
         {
             anchor.runOnlyOnce = false;
@@ -121,15 +121,15 @@ namespace player.Util.ngui
             return tween;
         }
 
-        public static void AddScaleTween(this GameObject obj, float scaleFrom = 1, float scaleTo = 1.05f, float duration = 0.8f,
+        public static void AddScaleTween(this GameObject go, float scaleFrom = 1, float scaleTo = 1.05f, float duration = 0.8f,
             UITweener.Style style = UITweener.Style.PingPong, bool ignoreTimeScale = false, Action onFinished = null)
         {
-            UIStretch stretch = obj.GetComponent<UIStretch>();
+            UIStretch stretch = go.GetComponent<UIStretch>();
             if (stretch != null)
             {
                 stretch.runOnlyOnce = true;
             }
-            TweenScale tween = NGUITools.AddMissingComponent<TweenScale>(obj);
+            TweenScale tween = NGUITools.AddMissingComponent<TweenScale>(go);
             tween.style = style;
             tween.from = Vector3.one * scaleFrom;
             tween.to = Vector3.one * scaleTo;
@@ -223,9 +223,9 @@ namespace player.Util.ngui
             }
         }
 
-        private static TweenAlpha AddTweenAlpha(GameObject obj, float from, float to, float duration, UITweener.Style style = UITweener.Style.Once)
+        private static TweenAlpha AddTweenAlpha(GameObject go, float from, float to, float duration, UITweener.Style style = UITweener.Style.Once)
         {
-            var tween = obj.GetComponentOrNew<TweenAlpha>();
+            var tween = go.GetComponentOrNew<TweenAlpha>();
             tween.from = from;
             tween.to = to;
             tween.duration = duration;
