@@ -33,10 +33,10 @@ public class UIAnchor : MonoBehaviour
             : side == Side.Right || side == Side.TopRight || side == Side.BottomRight ? 0.5f : 0f;
         float y = side == Side.Bottom || side == Side.BottomLeft || side == Side.BottomRight ? -0.5f
             : side == Side.Top || side == Side.TopLeft || side == Side.TopRight ? 0.5f : 0f;
-        Vector3 p = transform.localPosition;
-        p.x = (x + relativeOffset.x) * size.x;
-        p.y = (y + relativeOffset.y) * size.y;
-        transform.localPosition = p;
+        Vector3 pos = transform.localPosition;
+        pos.x = (x + relativeOffset.x) * size.x;
+        pos.y = (y + relativeOffset.y) * size.y;
+        transform.localPosition = pos;
     }
 }
 
@@ -70,10 +70,10 @@ public class UIStretch : MonoBehaviour
             if (vertical) widget.height = Mathf.RoundToInt(h);
             return;
         }
-        Vector3 s = transform.localScale;
-        if (horizontal) s.x = w;
-        if (vertical) s.y = h;
-        transform.localScale = s;
+        Vector3 scale = transform.localScale;
+        if (horizontal) scale.x = w;
+        if (vertical) scale.y = h;
+        transform.localScale = scale;
     }
 }
 

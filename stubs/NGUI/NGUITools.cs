@@ -14,9 +14,9 @@ public static class NGUITools
     public static void UpdateWidgetCollider(GameObject go)
     {
         BoxCollider box = go.GetComponent<BoxCollider>();
-        UIWidget w = go.GetComponent<UIWidget>();
-        if (box == null || w == null) return;
+        UIWidget widget = go.GetComponent<UIWidget>();
+        if (box == null || widget == null) return;
         box.center = Vector3.zero;
-        box.size = new Vector3(w.width, w.height, 0f);
+        box.size = new Vector3(widget.width, widget.height, 0f);
     }
 }

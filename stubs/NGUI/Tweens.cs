@@ -94,10 +94,10 @@ public class TweenAlpha : UITweener
     protected override void OnUpdate(float factor, bool isFinished)
     {
         float value = Mathf.Lerp(from, to, factor);
-        UIWidget w = GetComponent<UIWidget>();
-        if (w != null) w.alpha = value;
-        UIPanel p = GetComponent<UIPanel>();
-        if (p != null) p.alpha = value;
+        UIWidget widget = GetComponent<UIWidget>();
+        if (widget != null) widget.alpha = value;
+        UIPanel panel = GetComponent<UIPanel>();
+        if (panel != null) panel.alpha = value;
     }
 }
 
