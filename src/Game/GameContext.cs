@@ -59,13 +59,13 @@ namespace Game {
 			context2.playerSkills.Reset();
 			context1.strategy.Reset();
 			context2.strategy.Reset();
-			var pageGamePlay = brinenor.ui.PageManager.Instance.GetPage<UI.DALMEDOR.PageGamePlay>();
+			var pageGamePlay = PageManager.Instance.GetPage<UI.DALMEDOR.PageGamePlay>();
 
 			pageGamePlay.GetWidget<BtnGameLoop>().Reset();
 			pageGamePlay.GetWidget<SkillButtonManager>().Reset();
 			pageGamePlay.GetWidget<PlayerStatusUI>().SetFull();
 
-			var playerStatusUI = brinenor.ui.PageManager.Instance.GetPage<UI.DALMEDOR.PageGamePlay>().GetWidget<PlayerStatusUI>();
+			var playerStatusUI = PageManager.Instance.GetPage<UI.DALMEDOR.PageGamePlay>().GetWidget<PlayerStatusUI>();
             context1.playerHealth = new PlayerHealth(context1, playerStatusUI.UpdatePlayer, context1.playerSkills.AddStamina);
             context2.playerHealth = new PlayerHealth(context2, playerStatusUI.UpdateEnemy, context2.playerSkills.AddStamina);
 

@@ -29,7 +29,7 @@ namespace Game{
 			isTimeout = true;
 
 			jalriNor.Unity.SingletonScript<GameLoop>.Instance.isGameOver = true;
-			var btnGameLoop = brinenor.ui.PageManager.Instance.GetPage<UI.DALMEDOR.PageGamePlay>().GetWidget<BtnGameLoop>();
+			var btnGameLoop = PageManager.Instance.GetPage<UI.DALMEDOR.PageGamePlay>().GetWidget<BtnGameLoop>();
 			btnGameLoop.TimeOut();
 			StopGameLogic();
 
@@ -71,7 +71,7 @@ namespace Game{
 		}
 		public static void StopGameLogic() {
 			jalriNor.Unity.SingletonScript<GameLoop>.Instance.isGameOver = true;
-			brinenor.ui.PageManager.Instance.GetPage<UI.DALMEDOR.PageGamePlay>().HideClinchUI();
+			PageManager.Instance.GetPage<UI.DALMEDOR.PageGamePlay>().HideClinchUI();
 			jalriNor.Unity.SingletonScript<Manager.EnviromentSound>.Instance.End();
 			jalriNor.Unity.SingletonScript<ClinchLogic>.Instance.End();
 
@@ -89,7 +89,7 @@ namespace Game{
 
 				var skillBean = SdConfig.Instance.shSkill.GetBean(attackAction);
 				// Hide UI
-				brinenor.ui.PageManager.Instance.GetPage<UI.DALMEDOR.PageGamePlay>().Close();
+				PageManager.Instance.GetPage<UI.DALMEDOR.PageGamePlay>().Close();
 				context1.stateSystem.customFightCallbackImpl.OnEnterClinchFinished(context);
 
 					if(skillBean.skill_type == 5){
@@ -107,14 +107,14 @@ namespace Game{
 					}
 				SoundManager.Instance.Play("sfx/v_ko");
 		
-				Transform camTar = jalriNor.Unity.SingletonScript<GameContext>.Instance
+				Transform cameraTarget = jalriNor.Unity.SingletonScript<GameContext>.Instance
 					.context1.cameraManager.playerWin;
 				if(context.isPlayer){
-					camTar = jalriNor.Unity.SingletonScript<GameContext>.Instance
+					cameraTarget = jalriNor.Unity.SingletonScript<GameContext>.Instance
 						.context2.cameraManager.playerLose;
 				}
 
-				SingletonComponent<ThirdPersonCamera>.Instance.SetWinLose(camTar);
+				SingletonComponent<ThirdPersonCamera>.Instance.SetWinLose(cameraTarget);
 				jalriNor.Unity.SingletonScript<Handler>.Instance.ExecDelay(1.0f, () => {
 					SoundManager.Instance.Play("sfx/fx_bell_end");
 				});
@@ -135,14 +135,14 @@ namespace Game{
 			if(GlobalData.Instance.HasResult || GlobalData.Instance.IsRoundFull){
 				context1.stateSystem.EndState(isPlayerWin);
 				context2.stateSystem.EndState(!isPlayerWin);
-				brinenor.ui.PageManager.Instance.Show<UI.DALMEDOR.PageWinLose>();
+				PageManager.Instance.Show<UI.DALMEDOR.PageWinLose>();
 			}else{
-				var pageGamePlay = brinenor.ui.PageManager.Instance.GetPage<UI.DALMEDOR.PageGamePlay>();
+				var pageGamePlay = PageManager.Instance.GetPage<UI.DALMEDOR.PageGamePlay>();
 				pageGamePlay.GetWidget<ScoreBoard>().ShowRound();
 			}
 		}
 		public void RecordLastAttack(PlayerContext winner, string lastAttackAction){
-			var pageGamePlay = (UI.DALMEDOR.PageGamePlay)brinenor.ui.PageManager.Instance.GetPage<UI.DALMEDOR.PageGamePlay>();
+			var pageGamePlay = PageManager.Instance.GetPage<UI.DALMEDOR.PageGamePlay>();
 			pageGamePlay.Close();
 
 			jalriNor.Unity.SingletonScript<GameContext>.Instance.AIEnemy.on = false;

@@ -54,8 +54,8 @@ namespace Game {
             if (isGameStart) {
                 return;
             }
-            brinenor.ui.PageManager.Instance.GetPage<UI.DALMEDOR.PageGamePlay>()
-                .GetWidget<UI.DALMEDOR.DebugWinLose>().GameStart();
+            PageManager.Instance.GetPage<PageGamePlay>()
+                .GetWidget<DebugWinLose>().GameStart();
 			SingletonScript<GameContext>.Instance.ResetModelPosition();
 			playerAIUpdate = new TimeAcc(PrefabSingleton<GlobalConfig>.Instance.AIDecisionDuration, false);
 			enemyAIUpdate = new TimeAcc(SingletonScript<GameContext>.Instance.context2.playerBean.ai, false);
@@ -77,7 +77,7 @@ namespace Game {
                 ((AIBoxerBehaviorTree)SingletonScript<GameContext>.Instance.AIEnemy).standDefenceNode.enable = false;
             }
 
-            var pageGamePlay = PageManager.Instance.GetPage<UI.DALMEDOR.PageGamePlay>();
+            var pageGamePlay = PageManager.Instance.GetPage<PageGamePlay>();
             pageGamePlay.GetWidget<BtnGameLoop>().Start();
             if (BFTutorial.IsFinished) {
                 pageGamePlay.ShowSkill2Defence();
@@ -123,14 +123,14 @@ namespace Game {
 
         public void TweenTimeScale(float to, float duration = 0.5f) {
             RemoveTween();
-            var tt = NGUITools.AddMissingComponent<NGUIHelper.Scripts.TweenTimeScale>(gameObject);
-            tt.duration = duration;
-            tt.from = Time.timeScale;
-            tt.to = to;
-            tt.ResetToBeginning();
-            tt.ease = UITweener.Ease.Linear;
-            tt.style = UITweener.Style.Once;
-            EventDelegate.AddWithClear(tt.onFinished, () => {
+            var tween = NGUITools.AddMissingComponent<NGUIHelper.Scripts.TweenTimeScale>(gameObject);
+            tween.duration = duration;
+            tween.from = Time.timeScale;
+            tween.to = to;
+            tween.ResetToBeginning();
+            tween.ease = UITweener.Ease.Linear;
+            tween.style = UITweener.Style.Once;
+            EventDelegate.AddWithClear(tween.onFinished, () => {
                 if (to == 0.0f) {
                     isPause = true;
                     Debug.D("TimeScale pause");

@@ -13,24 +13,23 @@ namespace Game
         {
             AddProcess(() =>
             {
-                var a = PrefabSingleton<DebugConfig>.Instance;
+                _ = PrefabSingleton<DebugConfig>.Instance;
             });
 
             AddProcess(() =>
             {
-                var a = PrefabSingleton<GlobalConfig>.Instance;
+                _ = PrefabSingleton<GlobalConfig>.Instance;
             });
 
             AddProcess(() =>
             {
-                var a = SdConfig.Instance;
-                a.Init();
+                SdConfig.Instance.Init();
             });
 
             AddProcess(() =>
             {
-                var a = BFController.Instance;
-                var b = UnityHandler.Instance;
+                _ = BFController.Instance;
+                _ = UnityHandler.Instance;
             });
 
             PageMain.canBack = false;

@@ -55,7 +55,7 @@ namespace Game
                 // 使得AI不会发动攻击
                 SingletonScript<GameContext>.Instance.AIEnemy.on = false;
 
-                brinenor.ui.PageManager.Instance.Show<DialogAnimationTest>();
+                PageManager.Instance.Show<DialogAnimationTest>();
             };
         }
 
@@ -63,23 +63,23 @@ namespace Game
         {
             AddProcess(() =>
             {
-                var a = PrefabSingleton<DebugConfig>.Instance;
+                _ = PrefabSingleton<DebugConfig>.Instance;
             });
 
             AddProcess(() =>
             {
-                var a = PrefabSingleton<GlobalConfig>.Instance;
+                _ = PrefabSingleton<GlobalConfig>.Instance;
             });
 
             AddProcess(() =>
             {
-                var a = SdConfig.Instance;
+                _ = SdConfig.Instance;
             });
 
             AddProcess(() =>
             {
-                var a = BFController.Instance;
-                var b = UnityHandler.Instance;
+                _ = BFController.Instance;
+                _ = UnityHandler.Instance;
             });
 
             AddProcess(Singleton<MatchPlayerContextAssemble>.Instance.AssemblePlayer);
@@ -120,7 +120,7 @@ namespace Game
             yield return null;
             float duration = 0.1f;
 
-            brinenor.ui.PageManager.Instance.Show<PageLadder>(
+            PageManager.Instance.Show<PageLadder>(
                 PageLadder.PageLadderShowMode.FromCareer);
             yield return new WaitForSeconds(duration);
         }
@@ -136,7 +136,7 @@ namespace Game
         {
             base.OnFinished();
 
-            brinenor.ui.PageManager.Instance.GetPage<PageEffect>().Show();
+            PageManager.Instance.GetPage<PageEffect>().Show();
             
             DoodlePlatform.FlushNotify();
 
@@ -155,7 +155,7 @@ namespace Game
             else
             {
                 SingletonComponent<ShowGirl>.Instance.isEnd = false;
-                brinenor.ui.PageManager.Instance.CloseAll();
+                PageManager.Instance.CloseAll();
                 SingletonComponent<ShowGirl>.Instance.End();
             }
         }

@@ -15,23 +15,23 @@ namespace Game.GameLogic {
 		const float gap = 0.5f;
 		public delegate bool IsQTE();
 		bool running;
-		float duration = 0;
+		float elapsed = 0;
 		Action onStartQte;
 		IsQTE isQte;
 		public void ScheduleQTE(Action onStartQte, IsQTE isQte){
 			this.onStartQte = onStartQte;
 			this.isQte = isQte;
 			running = true;
-			duration = 0;
+			elapsed = 0;
 		}
 		void Update(){
 			if(!running || isQte()){
 				return;
 			}
-			duration += Time.deltaTime;
-			if(duration >= gap){
+			elapsed += Time.deltaTime;
+			if(elapsed >= gap){
 				onStartQte();
-				duration = 0;
+				elapsed = 0;
 			}
 		}
 		public void End(){
