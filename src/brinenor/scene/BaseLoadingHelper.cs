@@ -66,9 +66,9 @@ namespace brinenor.scene
             this.processes.Add(process);
         }
 
-        public void AddProcess(IEnumerator callBack)
+        public void AddProcess(IEnumerator routine)
         {
-            this.processes.Add(new CoroutineProcess(callBack));
+            this.processes.Add(new CoroutineProcess(routine));
         }
 
         protected void BeginProgress()
@@ -101,16 +101,16 @@ namespace brinenor.scene
             this.loadedNum = 0;
             for (int i = 0; i < this.processes.Count; i++)
             {
-                IProcess adapter = this.processes[i];
-                IEnumerator del = adapter.Excec();
-                if (del != null)
+                IProcess process = this.processes[i];
+                IEnumerator steps = process.Excec();
+                if (steps != null)
                 {
-                    while (del.MoveNext())
+                    while (steps.MoveNext())
                     {
-                        progress = Mathf.Min(1f, (this.loadedNum * 1f + adapter.GetWeight() * adapter.GetProgress()) / this.total);
-                        yield return del.Current;
+                        progress = Mathf.Min(1f, (this.loadedNum * 1f + process.GetWeight() * process.GetProgress()) / this.total);
+                        yield return steps.Current;
                     }
-                    this.IncreaseProgress(adapter.GetWeight());
+                    this.IncreaseProgress(process.GetWeight());
                 }
             }
         }

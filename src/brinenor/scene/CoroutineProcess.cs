@@ -4,23 +4,23 @@ namespace brinenor.scene
 {
     public class CoroutineProcess : IProcess
     {
-        private IEnumerator iEnumerator;
+        private IEnumerator routine;
         private bool isFinished = false;
 
-        public CoroutineProcess(IEnumerator iEnumerator)
+        public CoroutineProcess(IEnumerator routine)
         {
-            this.iEnumerator = iEnumerator;
+            this.routine = routine;
         }
 
         #region IProcess Members
         public IEnumerator Excec()
         {
             this.isFinished = false;
-            if (!this.iEnumerator.IsNull())
+            if (!this.routine.IsNull())
             {
-                while (this.iEnumerator.MoveNext())
+                while (this.routine.MoveNext())
                 {
-                    yield return this.iEnumerator.Current;
+                    yield return this.routine.Current;
                 }
             }
             this.isFinished = true;

@@ -6,11 +6,11 @@ namespace brinenor.scene
 {
     public class ResourcesLoadProcess : IProcess
     {
-        public delegate void FinishedLoad(UnityEngine.Object o, Vector3 position);
+        public delegate void FinishedLoad(UnityEngine.Object asset, Vector3 position);
         private string prefabPath;
         private Vector3 position;
         private int weight;
-        private ResourceRequest req = null;
+        private ResourceRequest request = null;
         private bool isFinished = false;
 
         private FinishedLoad onFinishedLoad;
@@ -23,9 +23,9 @@ namespace brinenor.scene
 
             if (onFinishedLoad == null)
             {
-                this.onFinishedLoad = delegate(UnityEngine.Object o, Vector3 pos)
+                this.onFinishedLoad = delegate(UnityEngine.Object asset, Vector3 pos)
                     {
-                        GameObject go = UnityEngine.Object.Instantiate(o) as GameObject;
+                        GameObject go = UnityEngine.Object.Instantiate(asset) as GameObject;
                         go.transform.position = pos;
                     };
             }
@@ -40,14 +40,14 @@ namespace brinenor.scene
         public IEnumerator Excec()
         {
             this.isFinished = false;
-            this.req = Resources.LoadAsync(this.prefabPath);
-            while (!this.req.isDone)
+            this.request = Resources.LoadAsync(this.prefabPath);
+            while (!this.request.isDone)
             {
                 yield return null;
             }
             if (this.onFinishedLoad != null)
             {
-                this.onFinishedLoad(this.req.asset, this.position);
+                this.onFinishedLoad(this.request.asset, this.position);
             }
             else
             {
@@ -60,7 +60,7 @@ namespace brinenor.scene
 
         public float GetProgress()
         {
-            return this.req != null ? this.req.progress * 0.7f + (this.isFinished ? 0.3f : 0) : 0;
+            return this.request != null ? this.request.progress * 0.7f + (this.isFinished ? 0.3f : 0) : 0;
         }
 
         public int GetWeight()

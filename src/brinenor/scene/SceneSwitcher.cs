@@ -108,15 +108,15 @@ namespace brinenor.scene
         {
             DirtyClear();
 
-            float p0 = 0.2f;
-            float p1 = 0.2f;
-            float p3 = 1f - p0 - p1;
+            float transitShare = 0.2f;
+            float unloadShare = 0.2f;
+            float loadShare = 1f - transitShare - unloadShare;
             //切换到transit场景过度
 
             AsyncOperation loadingOperation = Application.LoadLevelAsync(CfgSceneSwicher.Transit);
             while (!loadingOperation.isDone)
             {
-                this.progress = CfgSceneSwicher.LoadLevelFactor * loadingOperation.progress * p0;
+                this.progress = CfgSceneSwicher.LoadLevelFactor * loadingOperation.progress * transitShare;
                 yield return null;
             }
 
@@ -125,7 +125,7 @@ namespace brinenor.scene
             AsyncOperation unloadUnusedAssets = Resources.UnloadUnusedAssets();
             while (!unloadUnusedAssets.isDone)
             {
-                this.progress = CfgSceneSwicher.LoadLevelFactor * (p0 + unloadUnusedAssets.progress * p1);
+                this.progress = CfgSceneSwicher.LoadLevelFactor * (transitShare + unloadUnusedAssets.progress * unloadShare);
                 yield return null;
             }
 
@@ -133,16 +133,16 @@ namespace brinenor.scene
 
             while (!loadLevelAsync.isDone)
             {
-                this.progress = CfgSceneSwicher.LoadLevelFactor * (p0 + p1 + loadLevelAsync.progress * p3);
+                this.progress = CfgSceneSwicher.LoadLevelFactor * (transitShare + unloadShare + loadLevelAsync.progress * loadShare);
                 yield return null;
             }
 
-            IEnumerator cur = PreLoad<T>(loadingHelper);
-            if (!cur.IsNull())
+            IEnumerator preLoad = PreLoad<T>(loadingHelper);
+            if (!preLoad.IsNull())
             {
-                while (cur.MoveNext())
+                while (preLoad.MoveNext())
                 {
-                    yield return cur.Current;
+                    yield return preLoad.Current;
                 }
             }
             OnFinished(loadingHelper.OnFinished, sceneName);
@@ -158,7 +158,7 @@ namespace brinenor.scene
             }
             for (int i = 0; i < 5; i++)
             {
-                yield return new UnityEngine.WaitForSeconds(0.1f);
+                yield return new WaitForSeconds(0.1f);
             }
         }
 
