@@ -18,15 +18,15 @@ namespace jalriNor.Unity
                 {
                     if (mInstance == null)
                     {
-                        GameObject giv = GameObject.Find("_" + typeof(TInstance).Name);
-                        if (giv == null)
+                        GameObject singletonObject = GameObject.Find("_" + typeof(TInstance).Name);
+                        if (singletonObject == null)
                         {
-                            giv = new GameObject("_" + typeof(TInstance).Name);
+                            singletonObject = new GameObject("_" + typeof(TInstance).Name);
                         }
-                        TInstance instance = giv.GetComponent<TInstance>();
+                        TInstance instance = singletonObject.GetComponent<TInstance>();
                         if (instance == null)
                         {
-                            instance = giv.AddComponent<TInstance>();
+                            instance = singletonObject.AddComponent<TInstance>();
                         }
 
                         mInstance = instance;
@@ -88,16 +88,16 @@ namespace jalriNor.Unity
 		private static bool isInit = false;
 		private static void Init()
 		{		
-			GameObject oldSingleton = GameObject.Find("_" + typeof(T).Name);
-			if (oldSingleton == null)
+			GameObject singletonObject = GameObject.Find("_" + typeof(T).Name);
+			if (singletonObject == null)
 			{
-				oldSingleton = new GameObject("_" + typeof(T).Name);              
+				singletonObject = new GameObject("_" + typeof(T).Name);              
 			}				
-			DontDestroyOnLoad(oldSingleton);
-			T singleton = oldSingleton.GetComponent<T>();
+			DontDestroyOnLoad(singletonObject);
+			T singleton = singletonObject.GetComponent<T>();
 			if (singleton == null)
 			{				
-				singleton = oldSingleton.AddComponent<T>();
+				singleton = singletonObject.AddComponent<T>();
 			}            
 
 			mInstance = singleton;

@@ -11,10 +11,10 @@ namespace jalriNor.Unity.Scenes
         {
             if (!LoadingHandled())
             {
-                ISceneManager instance = Singleton<SceneManager>.Instance;
-                if (!instance.IsLoading())
+                ISceneManager sceneManager = Singleton<SceneManager>.Instance;
+                if (!sceneManager.IsLoading())
                 {
-                    instance.LoadLevelAsync(defaultLoading, null, null, null, null);
+                    sceneManager.LoadLevelAsync(defaultLoading, null, null, null, null);
                 }
             }
         }

@@ -24,9 +24,9 @@ namespace jalriNor.Unity.Scenes
 
         public ISceneParam GetSceneParam(string sceneName)
         {
-            ISceneParam sp = null;
-            sceneParams.TryGetValue(sceneName, out sp);
-            return sp;
+            ISceneParam sceneParam = null;
+            sceneParams.TryGetValue(sceneName, out sceneParam);
+            return sceneParam;
         }
 
         public void SetSceneParam(string sceneName, ISceneParam sceneParam)
@@ -86,23 +86,23 @@ namespace jalriNor.Unity.Scenes
             }
             catch (Exception e)
             {
-                jalriNor.Devs.Logger.E(e);
+                Logger.E(e);
             }
             yield return null;
 
-            AsyncOperation ad = Application.LoadLevelAsync(targetLevelName);
-            while (!ad.isDone || Application.isLoadingLevel)
+            AsyncOperation operation = Application.LoadLevelAsync(targetLevelName);
+            while (!operation.isDone || Application.isLoadingLevel)
             {
                 try
                 {
                     if (onProgress != null)
                     {
-                        onProgress(ad.progress);
+                        onProgress(operation.progress);
                     }
                 }
                 catch (Exception e)
                 {
-                    jalriNor.Devs.Logger.E(e);
+                    Logger.E(e);
                 }
                 yield return null;
             }
@@ -116,7 +116,7 @@ namespace jalriNor.Unity.Scenes
             }
             catch (Exception e)
             {
-                jalriNor.Devs.Logger.E(e);
+                Logger.E(e);
             }
         }
     }
