@@ -92,10 +92,10 @@ namespace Game{
 				PageManager.Instance.GetPage<UI.DALMEDOR.PageGamePlay>().Close();
 				context1.stateSystem.customFightCallbackImpl.OnEnterClinchFinished(context);
 
-					if(skillBean.skill_type == 5){
+					if(skillBean.skill_type == R.SkillType.SubmissionHold){
 						context.opponent.stateSystem.machine.ChangeState(PlayerState.GroundFinishedA);
 						context.stateSystem.machine.ChangeState(PlayerState.GroundFinishedB, "fail");
-					}else if(skillBean.skill_type == 4 || skillBean.skill_type == 2){
+					}else if(skillBean.skill_type == R.SkillType.AggresorClinchAttack || skillBean.skill_type == R.SkillType.Clinch){
 						context.StartRagdoll();
 						context.opponent.stateSystem.machine.ChangeState(PlayerState.AggressorSubmissionFinished);
 					}else{
