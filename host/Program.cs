@@ -48,9 +48,9 @@ namespace Host
         /// Carries out one command of the start, as typed.
         public static void Run(string line)
         {
-            string[] w = line.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
-            string arg = w.Length > 1 ? line.Substring(line.IndexOf(' ') + 1).Trim() : "";
-            switch (w[0])
+            string[] words = line.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+            string arg = words.Length > 1 ? line.Substring(line.IndexOf(' ') + 1).Trim() : "";
+            switch (words[0])
             {
                 case "wait":
                     EngineLoop.Run(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture));
@@ -68,14 +68,14 @@ namespace Host
                     Swipe(arg);
                     break;
                 case "key":
-                    KeyCode k = (KeyCode)Enum.Parse(typeof(KeyCode), arg, true);
-                    Input.Press(k);
+                    KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), arg, true);
+                    Input.Press(key);
                     EngineLoop.Frame();
-                    Input.Release(k);
+                    Input.Release(key);
                     EngineLoop.Frame();
                     break;
                 case "type":
-                    TypeText(w[1], w.Length > 2 ? w[2] : "");
+                    TypeText(words[1], words.Length > 2 ? words[2] : "");
                     break;
                 case "network":
                     DoodlePlatform.networkOn = arg == "on";
@@ -84,7 +84,7 @@ namespace Host
                     Screen();
                     break;
                 default:
-                    Console.WriteLine("unknown command: " + w[0]);
+                    Console.WriteLine("unknown command: " + words[0]);
                     break;
             }
         }
@@ -148,9 +148,9 @@ namespace Host
         static object Member(object o, string name)
         {
             Type t = o.GetType();
-            PropertyInfo p = t.GetProperty(name);
-            FieldInfo f = p == null ? t.GetField(name) : null;
-            return p != null ? p.GetValue(o) : f != null ? f.GetValue(o) : null;
+            PropertyInfo property = t.GetProperty(name);
+            FieldInfo field = property == null ? t.GetField(name) : null;
+            return property != null ? property.GetValue(o) : field != null ? field.GetValue(o) : null;
         }
 
         static readonly Dictionary<string, string> shown = new Dictionary<string, string>
