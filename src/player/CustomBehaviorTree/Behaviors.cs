@@ -23,15 +23,15 @@ namespace player.CustomBehaviorTree
 
         public override bool Evaluate(IInput input)
         {
-            AIBoxerInput input2 = input as AIBoxerInput;
-            PlayerContext context = input2.context;
+            AIBoxerInput aiInput = input as AIBoxerInput;
+            PlayerContext context = aiInput.context;
 
             if (!context.CanMove)
             {
                 return false;
             }
 
-            if (input2.context.IsSubmission)
+            if (aiInput.context.IsSubmission)
             {
                 return false;
             }
@@ -68,10 +68,10 @@ namespace player.CustomBehaviorTree
 
         public override bool Evaluate(IInput input)
         {
-            AIBoxerInput input2 = input as AIBoxerInput;
-            PlayerMovement playerMovement = input2.context.movement;
+            AIBoxerInput aiInput = input as AIBoxerInput;
+            PlayerMovement playerMovement = aiInput.context.movement;
 
-            return !playerMovement.IsReachEdge() && !input2.context.IsSubmission;
+            return !playerMovement.IsReachEdge() && !aiInput.context.IsSubmission;
         }
     }
 
@@ -83,8 +83,8 @@ namespace player.CustomBehaviorTree
 
         public override bool Evaluate(IInput input)
         {
-            AIBoxerInput input2 = (AIBoxerInput)input;
-            PlayerContext context = input2.context;
+            AIBoxerInput aiInput = (AIBoxerInput)input;
+            PlayerContext context = aiInput.context;
 
             if (!context.CanMove || context.strategy.lastRetreatDir != PlayerDirection.NONE)
             {
@@ -104,17 +104,17 @@ namespace player.CustomBehaviorTree
 
         public override NodeStatus Tick(IInput input, IOutput output)
         {
-            AIBoxerInput input2 = input as AIBoxerInput;
-            PlayerContext context = input2.context;
-            Config.AnimConfig.MoveBean mf = SdConfig.Instance.shMove.JumpFront;
+            AIBoxerInput aiInput = input as AIBoxerInput;
+            PlayerContext context = aiInput.context;
+            Config.AnimConfig.MoveBean jumpFront = SdConfig.Instance.shMove.JumpFront;
 
-            if (SingletonComponent<PlayerDistance>.Instance.IsDistanceFarAddAcc(-mf.dis))
+            if (SingletonComponent<PlayerDistance>.Instance.IsDistanceFarAddAcc(-jumpFront.dis))
             {
                 context.playerController.Input(InputSignal.Leap, PlayerDirection.FORWARD);
             }
             else
             {
-                input2.context.playerController.Input(InputSignal.Move, PlayerDirection.FORWARD);
+                aiInput.context.playerController.Input(InputSignal.Move, PlayerDirection.FORWARD);
             }
 
             return NodeStatus.Success;
@@ -134,9 +134,9 @@ namespace player.CustomBehaviorTree
 
         public override bool Evaluate(IInput input)
         {
-            AIBoxerInput input2 = input as AIBoxerInput;
-            PlayerContext player = input2.context;
-            PlayerMovement playerMovement = input2.context.movement;
+            AIBoxerInput aiInput = input as AIBoxerInput;
+            PlayerContext player = aiInput.context;
+            PlayerMovement playerMovement = aiInput.context.movement;
 
             if (player.strategy.attackNum > 0 || player.strategy.retreatJumpNum >= 2)
             {
@@ -156,9 +156,9 @@ namespace player.CustomBehaviorTree
 
         public override bool Evaluate(IInput input)
         {
-            AIBoxerInput input2 = input as AIBoxerInput;
-            PlayerContext player = input2.context;
-            PlayerMovement playerMovement = input2.context.movement;
+            AIBoxerInput aiInput = input as AIBoxerInput;
+            PlayerContext player = aiInput.context;
+            PlayerMovement playerMovement = aiInput.context.movement;
 
             if (player.strategy.attackNum > 0 || player.strategy.retreatJumpNum >= 2)
             {
@@ -178,9 +178,9 @@ namespace player.CustomBehaviorTree
 
         public override bool Evaluate(IInput input)
         {
-            AIBoxerInput input2 = input as AIBoxerInput;
-            PlayerContext player = input2.context;
-            PlayerMovement playerMovement = input2.context.movement;
+            AIBoxerInput aiInput = input as AIBoxerInput;
+            PlayerContext player = aiInput.context;
+            PlayerMovement playerMovement = aiInput.context.movement;
 
             if (player.strategy.hittedNum < 5)
             {
@@ -216,8 +216,8 @@ namespace player.CustomBehaviorTree
 
         public override NodeStatus Tick(IInput input, IOutput output)
         {
-            AIBoxerInput input2 = input as AIBoxerInput;
-            input2.context.playerController.Input(InputSignal.Leap, playerDirection);
+            AIBoxerInput aiInput = input as AIBoxerInput;
+            aiInput.context.playerController.Input(InputSignal.Leap, playerDirection);
             return NodeStatus.Success;
         }
 
@@ -235,8 +235,8 @@ namespace player.CustomBehaviorTree
 
         public override bool Evaluate(IInput input)
         {
-            AIBoxerInput input2 = (AIBoxerInput)input;
-            return input2.context.IsBeclinchedCanAttack && input2.IsAttackCoolDownOK();
+            AIBoxerInput aiInput = (AIBoxerInput)input;
+            return aiInput.context.IsBeclinchedCanAttack && aiInput.IsAttackCoolDownOK();
         }
     }
 
@@ -249,9 +249,9 @@ namespace player.CustomBehaviorTree
 
         public override NodeStatus Tick(IInput input, IOutput output)
         {
-            AIBoxerInput input2 = input as AIBoxerInput;
+            AIBoxerInput aiInput = input as AIBoxerInput;
 
-            input2.context.playerController.Input(InputSignal.DefenceAutoExit);
+            aiInput.context.playerController.Input(InputSignal.DefenceAutoExit);
             return NodeStatus.Success;
         }
 
@@ -268,8 +268,8 @@ namespace player.CustomBehaviorTree
 
         public override bool Evaluate(IInput input)
         {
-            AIBoxerInput input2 = (AIBoxerInput)input;
-            return !input2.context.IsSubmission && input2.IsAttackCoolDownOK() && !SingletonComponent<PlayerDistance>.Instance.IsDistanceTooFar();
+            AIBoxerInput aiInput = (AIBoxerInput)input;
+            return !aiInput.context.IsSubmission && aiInput.IsAttackCoolDownOK() && !SingletonComponent<PlayerDistance>.Instance.IsDistanceTooFar();
         }
     }
 
@@ -282,8 +282,8 @@ namespace player.CustomBehaviorTree
 
         public override bool Evaluate(IInput input)
         {
-            AIBoxerInput input2 = (AIBoxerInput)input;
-            return input2.context.IsClinchCanAttack && input2.IsAttackCoolDownOK();
+            AIBoxerInput aiInput = (AIBoxerInput)input;
+            return aiInput.context.IsClinchCanAttack && aiInput.IsAttackCoolDownOK();
         }
     }
 
@@ -299,9 +299,7 @@ namespace player.CustomBehaviorTree
 
         public override bool Evaluate(IInput input)
         {
-            bool isAble = context.playerSkills.HasAwailable();
-
-            return isAble;
+            return context.playerSkills.HasAwailable();
         }
 
     }
@@ -323,9 +321,9 @@ namespace player.CustomBehaviorTree
 
         public override bool Evaluate(IInput input)
         {
-            AIBoxerInput input2 = input as AIBoxerInput;
+            AIBoxerInput aiInput = input as AIBoxerInput;
 
-            PlayerContext player = input2.context;
+            PlayerContext player = aiInput.context;
 
             if (!player.CanReleaseSkill)
             {
@@ -333,7 +331,7 @@ namespace player.CustomBehaviorTree
             }
 
             return !SingletonComponent<PlayerDistance>.Instance.IsDistanceTooFar()
-                   && !player.IsSubmission && input2.IsAttackCoolDownOK()
+                   && !player.IsSubmission && aiInput.IsAttackCoolDownOK()
                    && UnityEngine.Random.Range(0, 1f) <= Config.Sheet.ShGlobal.G.use_skill
                    && this.playerSKills.HasAwailable();
         }
@@ -349,8 +347,8 @@ namespace player.CustomBehaviorTree
 
         public override NodeStatus Tick(IInput input, IOutput output)
         {
-            AIBoxerInput input2 = input as AIBoxerInput;
-            PlayerContext player = input2.context;
+            AIBoxerInput aiInput = input as AIBoxerInput;
+            PlayerContext player = aiInput.context;
 
             PlayerDirection dir;
             if (player.strategy.lastRetreatDir == PlayerDirection.NONE)
@@ -391,18 +389,18 @@ namespace player.CustomBehaviorTree
 
         public override NodeStatus Tick(IInput input, IOutput output)
         {
-            AIBoxerInput input2 = input as AIBoxerInput;
+            AIBoxerInput aiInput = input as AIBoxerInput;
             
             if (signal == InputSignal.AggressorClinchAttack || signal == InputSignal.DefenderClinchAttack)
             {
-                input2.UpdateAttackTime(0.7f);
+                aiInput.UpdateAttackTime(0.7f);
             }
             else
             {
-                input2.UpdateAttackTime(1f);
+                aiInput.UpdateAttackTime(1f);
             }
      
-            input2.context.playerController.Input(signal);
+            aiInput.context.playerController.Input(signal);
 
             return NodeStatus.Success;
         }
@@ -416,7 +414,7 @@ namespace player.CustomBehaviorTree
     {
         private PlayerContext context;
 
-        PlayerSkills.SkillSlot[] temps = new PlayerSkills.SkillSlot[2];
+        PlayerSkills.SkillSlot[] releasable = new PlayerSkills.SkillSlot[2];
 
         public SkillTick(PlayerContext context)
         {
@@ -436,8 +434,8 @@ namespace player.CustomBehaviorTree
                 return NodeStatus.Failure;
             }
 
-            AIBoxerInput input2 = input as AIBoxerInput;
-            input2.UpdateAttackTime(1f);
+            AIBoxerInput aiInput = input as AIBoxerInput;
+            aiInput.UpdateAttackTime(1f);
 
             var randomIdx = RandomPickOne();
             var targetSkillSlot = skills.slots[randomIdx];
@@ -446,7 +444,7 @@ namespace player.CustomBehaviorTree
             {
                 return NodeStatus.Failure;
             }
-            if (targetSkillSlot.bean.skill_type == 2 && !Database.BFTutorial.IsFinished)
+            if (targetSkillSlot.bean.skill_type == (int)SkillType.Clinch && !Database.BFTutorial.IsFinished)
             {
                 return NodeStatus.Failure;
             }
@@ -462,7 +460,7 @@ namespace player.CustomBehaviorTree
         /// <returns></returns>
         private int RandomPickOne()
         {
-            int ct = 0;
+            int releasableCount = 0;
             int totalWeights = 0;
             if (skills.slots.Length > 2)
             {
@@ -474,7 +472,7 @@ namespace player.CustomBehaviorTree
                 {
                     if (skills.slots[i].IsReleasable)
                     {
-                        temps[ct++] = skills.slots[i];
+                        releasable[releasableCount++] = skills.slots[i];
                         totalWeights += skills.slots[i].weight;
                     }
                 }
@@ -486,12 +484,12 @@ namespace player.CustomBehaviorTree
 
             int random = UnityEngine.Random.Range(0, totalWeights);
 
-            for (int i = 0; i < ct; i++)
+            for (int i = 0; i < releasableCount; i++)
             {
-                random -= temps[i].weight;
+                random -= releasable[i].weight;
                 if (random <= 0)
                 {
-                    return temps[i].idx;
+                    return releasable[i].idx;
                 }
             }
 
@@ -512,10 +510,10 @@ namespace player.CustomBehaviorTree
 
         public override bool Evaluate(IInput input)
         {
-            AIBoxerInput input2 = input as AIBoxerInput;
-            PlayerContext player = input2.context;
-            PlayerContext playerModel = player.opponent;
-            return !player.IsSubmission && playerModel.CurrentStateKey != playerstate.PlayerState.Defence && playerModel.CurrentStateKey != playerstate.PlayerState.Ready;
+            AIBoxerInput aiInput = input as AIBoxerInput;
+            PlayerContext player = aiInput.context;
+            PlayerContext opponent = player.opponent;
+            return !player.IsSubmission && opponent.CurrentStateKey != playerstate.PlayerState.Defence && opponent.CurrentStateKey != playerstate.PlayerState.Ready;
         }
     }
 
@@ -528,8 +526,8 @@ namespace player.CustomBehaviorTree
 
         public override bool Evaluate(IInput input)
         {
-            AIBoxerInput input2 = input as AIBoxerInput;
-            PlayerContext player = input2.context;
+            AIBoxerInput aiInput = input as AIBoxerInput;
+            PlayerContext player = aiInput.context;
             return player.IsSubmission && player.CurrentStateKey != playerstate.PlayerState.Defence && player.CurrentStateKey != playerstate.PlayerState.DefenderSubmissionHitted;
         }
     }

@@ -18,8 +18,8 @@ namespace player.CustomBehaviorTree
 
         public override NodeStatus Tick(IInput input, IOutput output)
         {
-            AIBoxerInput input2 = input as AIBoxerInput;
-            input2.context.playerController.Input(InputSignal.Move, playerDirection);
+            AIBoxerInput aiInput = input as AIBoxerInput;
+            aiInput.context.playerController.Input(InputSignal.Move, playerDirection);
             return NodeStatus.Success;
         }
 

@@ -19,9 +19,9 @@ namespace player.CustomBehaviorTree
 
         public override NodeStatus Tick(IInput input, IOutput output)
         {
-            AIBoxerInput input2 = input as AIBoxerInput;
-            input2.UpdateAttackTime(1f);
-            input2.context.playerController.Input(InputSignal.Attack, attacks[Random.Range(0, attacks.Length)]);
+            AIBoxerInput aiInput = input as AIBoxerInput;
+            aiInput.UpdateAttackTime(1f);
+            aiInput.context.playerController.Input(InputSignal.Attack, attacks[Random.Range(0, attacks.Length)]);
             return NodeStatus.Success;
         }
 
