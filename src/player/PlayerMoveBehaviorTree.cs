@@ -19,12 +19,12 @@ namespace Player
 
 		private RootNode NewSimpleAI()
 		{
-			var n1 = AINodeHelper.OppressNode();
-			var n2 = AINodeHelper.ShirkNode();
-		    var n4 = AINodeHelper.RetreatNode();
-            var n5 = new ActionNode(new SkipEvaluator(),new TickerNONE());
+			var oppress = AINodeHelper.OppressNode();
+			var shirk = AINodeHelper.ShirkNode();
+		    var retreat = AINodeHelper.RetreatNode();
+            var skip = new ActionNode(new SkipEvaluator(),new TickerNONE());
             return new RootNode(
-		        new SelectorNode(n5, n4, n1, n2)
+		        new SelectorNode(skip, retreat, oppress, shirk)
 		        );
 		}
 
