@@ -20,7 +20,7 @@ namespace player {
 		[HideInInspector]
 		public IFightCallback customFightCallbackImpl;
 
-		public AbsAnimationState currentState => (AbsAnimationState) machine.CurrentState;
+		public AbsAnimationState currentState => machine.CurrentState;
 
 		public bool IsDefence 
 		{
