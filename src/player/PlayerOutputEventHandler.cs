@@ -22,8 +22,7 @@ namespace player {
 			switch (evt)
 			{
 				case OutputEvent.TryEnterClinchQTE:
-					TryClinchQTE ui = PageManager.Instance.GetPage<PageGamePlay>().GetWidget<TryClinchQTE>();
-					ui.StartQTE();
+					PageManager.Instance.GetPage<PageGamePlay>().GetWidget<TryClinchQTE>().StartQTE();
 					ThirdPersonCamera.Instance.SetTryClinchQte(context.cameraManager.playerTryClinchQTE);
 					break;
 				case OutputEvent.AggressorSubmissionReady:
