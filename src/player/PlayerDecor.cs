@@ -64,8 +64,7 @@ namespace Player
         {
             if (cachedHuziUp != null)
             {
-                var re = cachedHuziUp.GetComponent<Renderer>();
-                re.material.color = color;
+                cachedHuziUp.GetComponent<Renderer>().material.color = color;
             }
         }
 
@@ -84,20 +83,18 @@ namespace Player
         {
             if (cachedHuziDown != null)
             {
-                var re = cachedHuziDown.GetComponent<Renderer>();
-                re.material.color = color;
+                cachedHuziDown.GetComponent<Renderer>().material.color = color;
             }
         }
 
         private Transform Attach(string prefabPath)
 		{
-			var read = GameObjectHelper.Initiate(prefabPath);
-			var re = read.transform;
-			re.parent = mountPoint;
-			re.localPosition = Vector3.zero;
-			re.localEulerAngles = Vector3.zero;
-			GameObjectHelper.SetLayer(re, mountPoint.gameObject.layer, true);
-			return re;
+			var decor = GameObjectHelper.Initiate(prefabPath).transform;
+			decor.parent = mountPoint;
+			decor.localPosition = Vector3.zero;
+			decor.localEulerAngles = Vector3.zero;
+			GameObjectHelper.SetLayer(decor, mountPoint.gameObject.layer, true);
+			return decor;
 		}
 
 
@@ -175,8 +172,7 @@ namespace Player
 				Debug.Log("null");
 				return;
 			}
-			var re = cachedHair.GetComponent<Renderer>();
-			re.material.color = color;
+			cachedHair.GetComponent<Renderer>().material.color = color;
 			SetHuziUpColor(color);
 			SetHuziDownColor(color);
 		}
