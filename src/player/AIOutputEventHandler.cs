@@ -21,26 +21,26 @@ namespace player
 
         public void Handle(OutputEvent evt)
         {
-            PlayerContext playerContext = jalriNor.Unity.SingletonScript<Game.GameContext>.Instance.context2;
+            PlayerContext context = GameContext.Instance.context2;
             switch (evt)
             {
                 case OutputEvent.TryEnterClinchQTE:
-                    PlayerContext userContext = SingletonScript<Game.GameContext>.Instance.context1;
-                    PlayerContext aiContext = SingletonScript<Game.GameContext>.Instance.context2;
+                    PlayerContext userContext = GameContext.Instance.context1;
+                    PlayerContext aiContext = GameContext.Instance.context2;
                     float force = SdConfig.Instance.shGlobal.GetClinchStruggleFactor(userContext, aiContext);
-                    SingletonComponent<ThirdPersonCamera>.Instance.SetTryClinchQte(playerContext.cameraManager.enemyTryClinchQTE);
+                    SingletonComponent<ThirdPersonCamera>.Instance.SetTryClinchQte(context.cameraManager.enemyTryClinchQTE);
                     PageManager.Instance.GetPage<DALMEDOR.PageGamePlay>().GetWidget<DefenceClinchQTE>().StartQTE(0.7f, 0.3f, 1f, 1.5f, force,
                          delegate
                          {                             
-                             playerContext.stateSystem.OnClinchTakeDown(true);
+                             context.stateSystem.OnClinchTakeDown(true);
                          },
                          delegate
                          {
-                             playerContext.stateSystem.OnClinchFaild(false);
+                             context.stateSystem.OnClinchFaild(false);
                          });
                     break;
                 case OutputEvent.AggressorSubmissionReady:
-                    jalriNor.Unity.SingletonScript<Game.GameContext>.Instance.submissionTargetBodyHitPosition = playerContext.opponent.bodyHitPosition;
+                    GameContext.Instance.submissionTargetBodyHitPosition = context.opponent.bodyHitPosition;
                     SingletonComponent<ThirdPersonCamera>.Instance.SetSubmission();                 
                     break;
                 default:
