@@ -28,7 +28,7 @@ namespace player
                     PlayerContext userContext = GameContext.Instance.context1;
                     PlayerContext aiContext = GameContext.Instance.context2;
                     float force = SdConfig.Instance.shGlobal.GetClinchStruggleFactor(userContext, aiContext);
-                    SingletonComponent<ThirdPersonCamera>.Instance.SetTryClinchQte(context.cameraManager.enemyTryClinchQTE);
+                    ThirdPersonCamera.Instance.SetTryClinchQte(context.cameraManager.enemyTryClinchQTE);
                     PageManager.Instance.GetPage<DALMEDOR.PageGamePlay>().GetWidget<DefenceClinchQTE>().StartQTE(0.7f, 0.3f, 1f, 1.5f, force,
                          delegate
                          {                             
@@ -41,7 +41,7 @@ namespace player
                     break;
                 case OutputEvent.AggressorSubmissionReady:
                     GameContext.Instance.submissionTargetBodyHitPosition = context.opponent.bodyHitPosition;
-                    SingletonComponent<ThirdPersonCamera>.Instance.SetSubmission();                 
+                    ThirdPersonCamera.Instance.SetSubmission();                 
                     break;
                 default:
                     break;

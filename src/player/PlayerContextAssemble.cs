@@ -24,7 +24,7 @@ namespace Player
         public void AssemblePlayer()
         {
             GameContext game = GameContext.Instance;
-            PlayerInitPosition initPosition = SingletonComponent<PlayerInitPosition>.Instance;
+            PlayerInitPosition initPosition = PlayerInitPosition.Instance;
             game.context1 = NewContext(initPosition.player1, PlayerBean, true);
             game.context2 = NewContext(initPosition.player2, EnemyBean, false);
             game.context1.opponent = game.context2;

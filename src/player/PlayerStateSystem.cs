@@ -128,7 +128,7 @@ namespace player {
 
 		public void OnClinchFaild(bool isOpponentReact)
 		{
-			SingletonComponent<ThirdPersonCamera>.Instance.SetNormal();
+			ThirdPersonCamera.Instance.SetNormal();
 			context.playerController.ClearAttackInput();
 			context.opponent.playerController.ClearAttackInput();
 			machine.ChangeState(PlayerState.SubmissionClinchFailed, "attack_clinch_push_move");

@@ -36,7 +36,7 @@ namespace Player
         public void OnFinished()
         {
             GameContext game = GameContext.Instance;
-            PlayerInitPosition initPosition = SingletonComponent<PlayerInitPosition>.Instance;
+            PlayerInitPosition initPosition = PlayerInitPosition.Instance;
             GameObjectHelper.SetPos2Rot(game.context1.transform, initPosition.player1);
             GameObjectHelper.SetPos2Rot(game.context2.transform, initPosition.player2);
             game.ResetModelPosition();

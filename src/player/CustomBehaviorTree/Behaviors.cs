@@ -36,20 +36,20 @@ namespace player.CustomBehaviorTree
                 return false;
             }
 
-            if (SingletonComponent<PlayerDistance>.Instance.IsDistanceTooClose())
+            if (PlayerDistance.Instance.IsDistanceTooClose())
             {
                 return true;
             }
 
             if (context.CurrentStateKey == playerstate.PlayerState.Ready && context.LastStateKey != playerstate.PlayerState.Attacking && context.LastStateKey != playerstate.PlayerState.ClinchMove)
             {
-                if (SingletonComponent<PlayerDistance>.Instance.IsDistanceTooClose())
+                if (PlayerDistance.Instance.IsDistanceTooClose())
                 {
                     return true;
                 }
             }
 
-            if (SingletonComponent<PlayerDistance>.Instance.IsDistanceTooClose() && UnityEngine.Random.RandomRange(0, 3) == 0)
+            if (PlayerDistance.Instance.IsDistanceTooClose() && UnityEngine.Random.RandomRange(0, 3) == 0)
             {
                 return true;
             }
@@ -91,7 +91,7 @@ namespace player.CustomBehaviorTree
                 return false;
             }
 
-            return context.strategy.hittedNum == 0 && SingletonComponent<PlayerDistance>.Instance.IsDistanceTooFar() && !context.IsSubmission && context.opponent.CurrentStateKey != playerstate.PlayerState.Leap;
+            return context.strategy.hittedNum == 0 && PlayerDistance.Instance.IsDistanceTooFar() && !context.IsSubmission && context.opponent.CurrentStateKey != playerstate.PlayerState.Leap;
         }
     }
 
@@ -108,7 +108,7 @@ namespace player.CustomBehaviorTree
             PlayerContext context = aiInput.context;
             Config.AnimConfig.MoveBean jumpFront = SdConfig.Instance.shMove.JumpFront;
 
-            if (SingletonComponent<PlayerDistance>.Instance.IsDistanceFarAddAcc(-jumpFront.dis))
+            if (PlayerDistance.Instance.IsDistanceFarAddAcc(-jumpFront.dis))
             {
                 context.playerController.Input(InputSignal.Leap, PlayerDirection.FORWARD);
             }
@@ -143,7 +143,7 @@ namespace player.CustomBehaviorTree
                 return false;
             }
 
-            return playerMovement.IsReachEdge() && !playerMovement.IsCloserOneToCenter() && !player.IsSubmission || (SingletonComponent<PlayerDistance>.Instance.IsDistanceTooClose() && player.strategy.hittedNum > 1);
+            return playerMovement.IsReachEdge() && !playerMovement.IsCloserOneToCenter() && !player.IsSubmission || (PlayerDistance.Instance.IsDistanceTooClose() && player.strategy.hittedNum > 1);
         }
     }
 
@@ -165,7 +165,7 @@ namespace player.CustomBehaviorTree
                 return false;
             }
 
-            return playerMovement.IsReachEdge() && !playerMovement.IsCloserOneToCenter() && !player.IsSubmission || (SingletonComponent<PlayerDistance>.Instance.IsDistanceTooClose() && player.strategy.hittedNum > 1);
+            return playerMovement.IsReachEdge() && !playerMovement.IsCloserOneToCenter() && !player.IsSubmission || (PlayerDistance.Instance.IsDistanceTooClose() && player.strategy.hittedNum > 1);
         }
     }
 
@@ -195,7 +195,7 @@ namespace player.CustomBehaviorTree
                 return false;
             }
 
-            return SingletonComponent<PlayerDistance>.Instance.IsDistanceTooClose() 
+            return PlayerDistance.Instance.IsDistanceTooClose() 
                 && !playerMovement.IsReachEdge() 
                 && player.strategy.hittedNum > 1 
                 && !player.IsSubmission;
@@ -269,7 +269,7 @@ namespace player.CustomBehaviorTree
         public override bool Evaluate(IInput input)
         {
             AIBoxerInput aiInput = (AIBoxerInput)input;
-            return !aiInput.context.IsSubmission && aiInput.IsAttackCoolDownOK() && !SingletonComponent<PlayerDistance>.Instance.IsDistanceTooFar();
+            return !aiInput.context.IsSubmission && aiInput.IsAttackCoolDownOK() && !PlayerDistance.Instance.IsDistanceTooFar();
         }
     }
 
@@ -330,7 +330,7 @@ namespace player.CustomBehaviorTree
                 return false;
             }
 
-            return !SingletonComponent<PlayerDistance>.Instance.IsDistanceTooFar()
+            return !PlayerDistance.Instance.IsDistanceTooFar()
                    && !player.IsSubmission && aiInput.IsAttackCoolDownOK()
                    && UnityEngine.Random.Range(0, 1f) <= Config.Sheet.ShGlobal.G.use_skill
                    && this.playerSKills.HasAwailable();
