@@ -20,7 +20,7 @@ namespace player {
 		[HideInInspector]
 		public IFightCallback customFightCallbackImpl;
 
-		public AbsAnimationState currentState => (AbsAnimationState) machine.CurrentState;
+		public AbsAnimationState currentState => machine.CurrentState;
 
 		public bool IsDefence 
 		{
@@ -128,7 +128,7 @@ namespace player {
 
 		public void OnClinchFaild(bool isOpponentReact)
 		{
-			SingletonComponent<ThirdPersonCamera>.Instance.SetNormal();
+			ThirdPersonCamera.Instance.SetNormal();
 			context.playerController.ClearAttackInput();
 			context.opponent.playerController.ClearAttackInput();
 			machine.ChangeState(PlayerState.SubmissionClinchFailed, "attack_clinch_push_move");
