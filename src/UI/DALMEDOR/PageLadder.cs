@@ -76,8 +76,7 @@ namespace UI.DALMEDOR
                 for (int i = 0; i <= 20; ++i) {
                     Transform row = gp.Find(string.Format("Table/{0:D2}", i));
                     if (row == null) continue;
-                    RecordGroup recordGroup = new RecordGroup(row);
-                    boards.Add(recordGroup);
+                    boards.Add(new RecordGroup(row));
                 }
 
             }
@@ -95,10 +94,10 @@ namespace UI.DALMEDOR
 
                 scrollView.Reset();
                 int rankNum = data.Count;
-                SingletonScript<Handler>.Instance.StartCoroutineWrapper(CC(rankNum));
+                SingletonScript<Handler>.Instance.StartCoroutineWrapper(RefreshNextFrame(rankNum));
             }
 
-            System.Collections.IEnumerator CC(int rankNum) {
+            System.Collections.IEnumerator RefreshNextFrame(int rankNum) {
                 for (int i = 0; i < 1; ++i) {
                     yield return null;
                     for (int j = 0; j < rankNum; ++j) {
@@ -120,8 +119,8 @@ namespace UI.DALMEDOR
             
             UILabel lbPos;
             UILabel name;
-            UILabel w;
-            UILabel l;
+            UILabel lbWin;
+            UILabel lbLose;
             UILabel pts;
             UILabel lbRewardNum;
 
@@ -135,8 +134,8 @@ namespace UI.DALMEDOR
                 lbPos = gp.FindComponent<UILabel>("pos");
 
                 pts = gp.FindComponent<UILabel>("PTS");
-                l = gp.FindComponent<UILabel>("L");
-                w = gp.FindComponent<UILabel>("W");
+                lbLose = gp.FindComponent<UILabel>("L");
+                lbWin = gp.FindComponent<UILabel>("W");
                 name = gp.FindComponent<UILabel>("name");
 
                 iconReward = gp.Find("icon_reward");
@@ -154,8 +153,8 @@ namespace UI.DALMEDOR
                     iconFlag.SetSpriteName(record.playerBean.nation);
                 }
 
-                l.text = ColorString(record.lose.ToString(), record.isPlayer);
-                w.text = ColorString(record.win.ToString(), record.isPlayer);
+                lbLose.text = ColorString(record.lose.ToString(), record.isPlayer);
+                lbWin.text = ColorString(record.win.ToString(), record.isPlayer);
                 pts.text = ColorString(record.pts.ToString(), record.isPlayer);
                 
                 if (record.isPlayer) {
