@@ -121,7 +121,7 @@ namespace UI.DALMEDOR {
         }
 
         public static void ResetStage() {
-            SingletonScript<Game.OutCameraManager>.Instance.ResetMainPage();
+            SingletonScript<OutCameraManager>.Instance.ResetMainPage();
             PageManager.Instance.GetPage<PageTopBar>().SetBackType(BackType.Setting);
             SingletonScript<GameContext>.Instance.context1.ShowModel();
             SingletonScript<GameContext>.Instance.context2.ShowModel();
@@ -145,8 +145,8 @@ namespace UI.DALMEDOR {
             RefreshRedDot();
             PopBottomMenu();
 
-            coroutineTask1 = SingletonScript<Handler>.Instance.StartCoroutineWrapper(UpdateLto());
-            coroutineTask2 = SingletonScript<Handler>.Instance.StartCoroutineWrapper(PopDialog());
+            ltoTask = SingletonScript<Handler>.Instance.StartCoroutineWrapper(UpdateLto());
+            popDialogTask = SingletonScript<Handler>.Instance.StartCoroutineWrapper(PopDialog());
 
             SingletonScript<TutorialManager>.Instance.TriggerTutor();
         }
@@ -184,12 +184,12 @@ namespace UI.DALMEDOR {
         public override void Close()
         {
             base.Close();
-            if (coroutineTask1 != null) {
-                coroutineTask1.Stop();
+            if (ltoTask != null) {
+                ltoTask.Stop();
             }
 
-            if (coroutineTask2 != null) {
-                coroutineTask2.Stop();
+            if (popDialogTask != null) {
+                popDialogTask.Stop();
             }
 
             PageManager.Instance.GetPage<PageTopBar>().SetBackType(BackType.Last);
@@ -197,7 +197,7 @@ namespace UI.DALMEDOR {
             MainPageContext.Instance.Show();
         }
 
-        CoroutineTask coroutineTask1, coroutineTask2;
+        CoroutineTask ltoTask, popDialogTask;
         
         private void RefreshRedDot() {
 
@@ -207,28 +207,28 @@ namespace UI.DALMEDOR {
                 redDailyBonus.UIHide();
             }
 
-            int num1 = SdConfig.Instance.shProfile.NumAffordProfileType();
-            if (num1 == 0 || PageProfile.isAreadyOpen) {
+            int numAffordProfile = SdConfig.Instance.shProfile.NumAffordProfileType();
+            if (numAffordProfile == 0 || PageProfile.isAreadyOpen) {
                 redDotProfile.UIHide();
             } else {
                 redDotProfile.UIShow();
             }
 
-            int num2 = BFController.Instance.model.bfTrain.NumFreeTrain();
-            if (num2 == 0 || PageTrain.isAreadyOpen) {
+            int numFreeTrain = BFController.Instance.model.bfTrain.NumFreeTrain();
+            if (numFreeTrain == 0 || PageTrain.isAreadyOpen) {
                 redDotGym.UIHide();
             } else {
                 redDotGym.UIShow();
             }
 
-            int num3 = SdConfig.Instance.shSkill.NumCanUpgradeSkill(); 
-            if (num3 > 0 && !PageSkill.isAreadyOpen) {
+            int numCanUpgradeSkill = SdConfig.Instance.shSkill.NumCanUpgradeSkill(); 
+            if (numCanUpgradeSkill > 0 && !PageSkill.isAreadyOpen) {
                 redDotSkill.UIShow();
             } else {
                 redDotSkill.UIHide();
             }
 
-            if (Database.BFOneShot.IsClickMoreGame) {
+            if (BFOneShot.IsClickMoreGame) {
                 redDotMoreGame.UIHide();
             }
         }
