@@ -25,7 +25,7 @@ namespace UI.DALMEDOR
         bool isToggle;
 
         public PageProfile()
-            : base(brinenor.ui.UILife.Local, true, "profilepanel")
+            : base(UILife.Local, true, "profilepanel")
         {
         }
         protected override void Initiate()
@@ -164,11 +164,10 @@ namespace UI.DALMEDOR
                 for (int i = 1; i <= 4; i++)
                 {
                     int idx = i;
-                    Transform t = popup.Find(string.Format("hair_color_{0}", i));
-                    UIWidget w = t.GetComponent<UIWidget>();
-                    w.color = SdConfig.Instance.hairColor.GetMenuColor(idx - 1);
+                    Transform colorBtn = popup.Find(string.Format("hair_color_{0}", i));
+                    colorBtn.GetComponent<UIWidget>().color = SdConfig.Instance.hairColor.GetMenuColor(idx - 1);
                     Color color = SdConfig.Instance.hairColor.GetColor(idx - 1);
-                    GameObjectHelper.AddButtonScript(t.gameObject, delegate
+                    GameObjectHelper.AddButtonScript(colorBtn.gameObject, delegate
                     {
                         SingletonComponent<MainPageContext>.Instance.uiPlayerModel.decor.SetHairColor(color);
                         Database.BFPlayer.HairColor = idx - 1;
@@ -198,13 +197,12 @@ namespace UI.DALMEDOR
             for (int i = 1; i <= 5; i++)
             {
                 int idx = i;
-                Transform t = popup.Find(string.Format("skin_color_{0}", i));
-                UIWidget w = t.GetComponent<UIWidget>();
-                w.color = SdConfig.Instance.skinColor.GetMenuColor(idx - 1);
+                Transform colorBtn = popup.Find(string.Format("skin_color_{0}", i));
+                colorBtn.GetComponent<UIWidget>().color = SdConfig.Instance.skinColor.GetMenuColor(idx - 1);
 
                 Color bodyColor = SdConfig.Instance.skinColor.GetBodyColor(idx - 1);
                 Color faceColor = SdConfig.Instance.skinColor.GetFaceColor(idx - 1);
-                GameObjectHelper.AddButtonScript(t.gameObject, delegate
+                GameObjectHelper.AddButtonScript(colorBtn.gameObject, delegate
                 {
                     SingletonComponent<MainPageContext>.Instance.uiPlayerModel.decor.SetSkinColor(bodyColor, faceColor);
                     currentColor.color = bodyColor;
@@ -385,10 +383,10 @@ namespace UI.DALMEDOR
                 BtnChoose();
             }, GameObjectHelper.BtnType.Normal, false);
 
-            UIButton btn1 = GameObjectHelper.AddButtonScriptInChild(gpEquip, "profile_btn_gry", BtnEquip, GameObjectHelper.BtnType.Normal, false);
-            btn1.gameObject.AddComponent<UIDragScrollView>();
-            UIButton btn2 = GameObjectHelper.AddButtonScriptInChild(gpBuy, "profile_btn_red", BtnBuy, GameObjectHelper.BtnType.Normal, false);
-            btn2.gameObject.AddComponent<UIDragScrollView>();
+            UIButton btnEquip = GameObjectHelper.AddButtonScriptInChild(gpEquip, "profile_btn_gry", BtnEquip, GameObjectHelper.BtnType.Normal, false);
+            btnEquip.gameObject.AddComponent<UIDragScrollView>();
+            UIButton btnBuy = GameObjectHelper.AddButtonScriptInChild(gpBuy, "profile_btn_red", BtnBuy, GameObjectHelper.BtnType.Normal, false);
+            btnBuy.gameObject.AddComponent<UIDragScrollView>();
         }
 
         void BtnBuy()
