@@ -25,7 +25,7 @@ namespace UI.DALMEDOR
 		
 		public PageQuickPlay() : base(UILife.Local,true,"prefightquickfighterspanel"){}
 
-		public override brinenor.ui.AbsPage LastPage
+		public override AbsPage LastPage
 		{
 			get
 			{
@@ -56,23 +56,22 @@ namespace UI.DALMEDOR
 
 		public static void SetQuickPlayRandomEnemy()
 		{
-			PlayerBean userProfileForPk2 = Database.BFPlayer.ToPlayerBean();
-			PlayerBean playerBean = SdConfig.Instance.shPlayer.RandomPickQuickPlayEnemy(userProfileForPk2);
+			PlayerBean playerBean = SdConfig.Instance.shPlayer.RandomPickQuickPlayEnemy(Database.BFPlayer.ToPlayerBean());
 
 			playerBean = Config.sheet.ShPlayer.RandomValues(ref playerBean,
 			                                                    Database.BFOneShot.CachedStrength, Database.BFOneShot.CachedSpeed,
 				Database.BFOneShot.CachedStamina, Database.BFOneShot.CachedHealth, 0.9f, 1.1f);
 			playerBean.dodge = UnityEngine.Random.Range(20, 35);
-			Game.GlobalData.Instance.ResetLevelData(3,Config.Sheet.ShGlobal.G.default_time,playerBean,false);
+			GlobalData.Instance.ResetLevelData(3,Config.Sheet.ShGlobal.G.default_time,playerBean,false);
 			Database.BFTemp.IsQuickPlay = true;
 		}
 
 		private void BtnQuickPlay()
 		{
-			int level = Database.BFPlayer.EquipHealth() +Database.BFPlayer.EquipSpeed() + Database.BFPlayer.EquipStamina() + Database.BFPlayer.EquipStrength();
-			PlayerBean bean = Game.GlobalData.Instance.enemyChooseBean;
-			int level2 = bean.health + bean.speed + bean.stamina + bean.strength;
-			if(level2 > level*1.3f)
+			int playerLevel = Database.BFPlayer.EquipHealth() +Database.BFPlayer.EquipSpeed() + Database.BFPlayer.EquipStamina() + Database.BFPlayer.EquipStrength();
+			PlayerBean bean = GlobalData.Instance.enemyChooseBean;
+			int enemyLevel = bean.health + bean.speed + bean.stamina + bean.strength;
+			if(enemyLevel > playerLevel*1.3f)
 			{
 				PageManager.Instance.Show<DialogLevelWarn>();
 			}
@@ -168,7 +167,7 @@ namespace UI.DALMEDOR
 			{
 				PlayerBean bean = Database.BFPlayer.ToPlayerBean();
 				
-				PlayerBean enemyBean = Game.GlobalData.Instance.enemyChooseBean;
+				PlayerBean enemyBean = GlobalData.Instance.enemyChooseBean;
 				SetLabel(lbPlayerPower, lbEnemyPower, bean.strength, enemyBean.strength);
 				SetLabel(lbPlayerSpeed,lbEnemySpeed,bean.speed,enemyBean.speed);
 				SetLabel(lbPlayerHealth,lbEnemyHealth,bean.health,enemyBean.health);
@@ -182,23 +181,23 @@ namespace UI.DALMEDOR
 				SingletonComponent<MainPageContext>.Instance.uiEenemeyModel.ShowQuickPlay(enemyBean);
 			}
 			
-			private void SetLabel(UILabel l1, UILabel l2, int v1, int v2)
+			private void SetLabel(UILabel lbPlayer, UILabel lbEnemy, int playerValue, int enemyValue)
 			{
-				l1.text = v1.ToString();
-				l2.text = v2.ToString();
-				if(v1 > v2)
+				lbPlayer.text = playerValue.ToString();
+				lbEnemy.text = enemyValue.ToString();
+				if(playerValue > enemyValue)
 				{
-					l1.color = green;
-					l2.color = red;
+					lbPlayer.color = green;
+					lbEnemy.color = red;
 				}
-				else if(v1 < v2)
+				else if(playerValue < enemyValue)
 				{
-					l2.color = green;
-					l1.color = red;
+					lbEnemy.color = green;
+					lbPlayer.color = red;
 				}
 				else
 				{
-					l1.color = l2.color = green;
+					lbPlayer.color = lbEnemy.color = green;
 				}
 			}
 
@@ -221,33 +220,32 @@ namespace UI.DALMEDOR
 
 		class SkillManager : IWidget
 		{
-			IconSkill[] playerSkillS = new IconSkill[3];
-			IconSkill[] enemySkillS = new IconSkill[3];
+			IconSkill[] playerSkills = new IconSkill[3];
+			IconSkill[] enemySkills = new IconSkill[3];
 			SkillDetail skillDetail;
 			public SkillManager(Transform panel)
 			{
 				skillDetail = new SkillDetail(panel.Find(@"prefightquickfighters_describe"));
 				for (int i = 0; i < 3; i++)
 				{
-					playerSkillS[i] = new IconSkill(panel.Find(string.Format("prefightquickfighters_left/prefightquickfighters_skill{0}",i)), skillDetail);
-					enemySkillS[i] = new IconSkill(panel.Find(string.Format("prefightquickfighters_right/prefightquickfighters_skill{0}",i)), skillDetail);
+					playerSkills[i] = new IconSkill(panel.Find(string.Format("prefightquickfighters_left/prefightquickfighters_skill{0}",i)), skillDetail);
+					enemySkills[i] = new IconSkill(panel.Find(string.Format("prefightquickfighters_right/prefightquickfighters_skill{0}",i)), skillDetail);
 				}
 			}
 			
 			public void OnPageShow()
 			{
-				SetSkill(playerSkillS, Database.BFPlayer.ToPlayerBean());
-				SetSkill(enemySkillS, Game.GlobalData.Instance.enemyChooseBean);
+				SetSkill(playerSkills, Database.BFPlayer.ToPlayerBean());
+				SetSkill(enemySkills, GlobalData.Instance.enemyChooseBean);
 			}
 			
 			private void SetSkill(IconSkill[] iconSkills, PlayerBean bean)
 			{
 				List<SkillBean> beans = new List<SkillBean>();
-				string[] skillValue  = bean.skill.Split (',');
-				for(int j=0;j<skillValue.Length;j++)
+				string[] skillIds  = bean.skill.Split (',');
+				for(int j=0;j<skillIds.Length;j++)
 				{
-					SkillBean bean2 = SdConfig.Instance.shSkill.GetBean(skillValue[j]);
-					beans.Add(bean2);
+					beans.Add(SdConfig.Instance.shSkill.GetBean(skillIds[j]));
 				}
 				beans.Sort((SkillBean lhs, SkillBean rhs) => { return lhs.sort - rhs.sort; });
 				for (int i = 0; i < 3; i++)
