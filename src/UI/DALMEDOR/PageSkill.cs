@@ -16,7 +16,7 @@ namespace UI.DALMEDOR
 		public static bool isAreadyOpen = false;
 		public PageSkill() : base(UILife.Local,true,"skillpanel"){}
 		
-		public override brinenor.ui.AbsPage LastPage
+		public override AbsPage LastPage
 		{
 			get
 			{
@@ -93,9 +93,9 @@ namespace UI.DALMEDOR
 				
 				for (int i = 0; i <= 30; i++)
 				{
-					Transform go = tableTrans.Find(string.Format("{0:D2}",i));
-					if(go == null) break;
-					skillItems.Add(new SkillItem(go, detail, () =>
+					Transform itemTrans = tableTrans.Find(string.Format("{0:D2}",i));
+					if(itemTrans == null) break;
+					skillItems.Add(new SkillItem(itemTrans, detail, () =>
 					                            {
 						foreach (SkillItem item in skillItems)
 						{
@@ -305,7 +305,7 @@ namespace UI.DALMEDOR
 			{
 				GameObjectHelper.UIHide(gpUpgrade);//+数字的
 				GameObjectHelper.UIShow(gpUnlockCondition);//解锁的标示
-				string[] texts = new string[4]{"STRENGTH", "SPEED", "STAMINA", "HEALTH"};
+				string[] attrNames = new string[4]{"STRENGTH", "SPEED", "STAMINA", "HEALTH"};
 				int index = 0;
 				lbUnlockCon1.text = string.Empty;
 				int[] conditions = player.Util.StringHelper.Split2IntegerArray(skillBean.unlock, ',');
@@ -315,11 +315,11 @@ namespace UI.DALMEDOR
 					{
 						if (index == 0)
 						{
-							lbUnlockCon0.text = string.Format("{0}>{1}", texts[i], conditions[i]);
+							lbUnlockCon0.text = string.Format("{0}>{1}", attrNames[i], conditions[i]);
 						}
 						else if (index == 1)
 						{
-							lbUnlockCon1.text = string.Format("{0}>{1}", texts[i], conditions[i]);
+							lbUnlockCon1.text = string.Format("{0}>{1}", attrNames[i], conditions[i]);
 						}
 						else
 						{
