@@ -199,28 +199,28 @@ namespace UI.DALMEDOR
             public void Show(int gameType, int score, int totScore)
             {
                 // 最后计算数值
-                int[] point1 = Config.Sheet.ShGym.G.training_section.Split2IntegerArray(',');
-                int[] point2 = (Config.Sheet.ShGym.G.training_point).Split2IntegerArray(',');
-                if (point1.Length != point2.Length)
+                int[] sections = Config.Sheet.ShGym.G.training_section.Split2IntegerArray(',');
+                int[] points = (Config.Sheet.ShGym.G.training_point).Split2IntegerArray(',');
+                if (sections.Length != points.Length)
                 {
                     Debug.LogError("Excel Gym error!");
                 }
-                int idx = point1.Length - 1;
-                for (int i = 0; i < point1.Length; i++)
+                int idx = sections.Length - 1;
+                for (int i = 0; i < sections.Length; i++)
                 {
-                    if (score <= point1[i])
+                    if (score <= sections[i])
                     {
                         idx = i;
                         break;
                     }
                 }
                 string name;
-                int addVal = point2[idx];
+                int addVal = points[idx];
                 if (score == 0)
                 {
                     addVal = 0;
                 }
-                int max = 500;
+                int max = Database.BFPlayer.MaxOriginAttr;
                 if (gameType == 0)
                 {
                     name = "STRENGTH";
@@ -553,7 +553,7 @@ namespace UI.DALMEDOR
             void Check(int dir)
             {
                 Result result = Result.Miss;
-                FallItem fall = null;
+                FallItem hitItem = null;
                 bool valid = false;
                 for (int i = 0; i < fallItems.Length; i++)
                 {
@@ -565,7 +565,7 @@ namespace UI.DALMEDOR
                         {
                             result = item.GetResult();
                             item.Stop();
-                            fall = item;
+                            hitItem = item;
                             break;
                         }
 
@@ -591,7 +591,7 @@ namespace UI.DALMEDOR
 
                     smallGameEffect.Good(pos, toPos);
                     detail.AddScore(1);
-                    this.DoAnimation(fall.sprite.spriteName);
+                    this.DoAnimation(hitItem.sprite.spriteName);
                     SoundManager.Instance.Play("sfx/fx_hit_light");
 
                 }
@@ -601,7 +601,7 @@ namespace UI.DALMEDOR
                     detail.AddScore(2);
                     
                     SoundManager.Instance.Play("sfx/fx_hit_heavy");
-                    this.DoAnimation(fall.sprite.spriteName);
+                    this.DoAnimation(hitItem.sprite.spriteName);
                 }
                 else
                 {
@@ -773,12 +773,12 @@ namespace UI.DALMEDOR
 
                 public Result GetResult()
                 {
-                    float detal = Mathf.Abs(anchor.relativeOffset.y - targetY);
-                    if (detal <= 0.02f)
+                    float distance = Mathf.Abs(anchor.relativeOffset.y - targetY);
+                    if (distance <= 0.02f)
                     {
                         return Result.Perfect;
                     }
-                    else if (detal <= 0.06)
+                    else if (distance <= 0.06)
                     {
                         return Result.Good;
                     }
@@ -803,10 +803,8 @@ namespace UI.DALMEDOR
 
             public RopeSkip(Transform gp, Detail detail, PageSmallGame page) : base(gp, detail, page)
             {
-                var rect = gp.FindComponent<UIStretch>("gyplay1_gyplay3_2");
-                rect.Resize((float)Config.Sheet.ShGym.G.rope_inner, (float)Config.Sheet.ShGym.G.rope_inner);
-                var rect2 = gp.FindComponent<UIStretch>("gyplay1_circular_outter");
-                rect2.Resize((float)Config.Sheet.ShGym.G.rope_outer, (float)Config.Sheet.ShGym.G.rope_outer);
+                gp.FindComponent<UIStretch>("gyplay1_gyplay3_2").Resize((float)Config.Sheet.ShGym.G.rope_inner, (float)Config.Sheet.ShGym.G.rope_inner);
+                gp.FindComponent<UIStretch>("gyplay1_circular_outter").Resize((float)Config.Sheet.ShGym.G.rope_outer, (float)Config.Sheet.ShGym.G.rope_outer);
                 fill = gp.FindComponent<UIStretch>("gyplay1_circular_fill");
                 fill.runOnlyOnce = false;
                 fill.enabled = true;
@@ -871,10 +869,9 @@ namespace UI.DALMEDOR
                 {
                     this.dampingEvent.Cancel();
                 }
-                float val = endValue;
                 gp.UIHide();
                 PageEffect.SmallGame smallGameEffect = PageManager.Instance.GetPage<PageEffect>().smallGame;
-                if (val >= Config.Sheet.ShGym.G.rope_inner && val <= Config.Sheet.ShGym.G.rope_outer)
+                if (endValue >= Config.Sheet.ShGym.G.rope_inner && endValue <= Config.Sheet.ShGym.G.rope_outer)
                 {
                     this.detail.AddScore(2);
                     smallGameEffect.Perfect();
