@@ -139,27 +139,27 @@ namespace UI.DALMEDOR
                     Transform itemGp = gp.Find("store_item" + (i + 1));
                     if (i == 0)//冒险点数
                     {
-                        items[i] = new Slot1(itemGp, bean);
+                        items[i] = new ProfileSlot(itemGp, bean);
                     }
                     else if (i == 1)//体力
                     {
-                        items[i] = new Slot2(itemGp, bean);
+                        items[i] = new EnergySlot(itemGp, bean);
                     }
                     else if (i == 2)//训练
                     {
-                        items[i] = new Slot3(itemGp, bean);
+                        items[i] = new TrainSlot(itemGp, bean);
                     }
                     else if (i == 3)//双倍体力
                     {
-                        items[i] = new Slot4(itemGp, bean);
+                        items[i] = new DoubleEnergySlot(itemGp, bean);
                     }
                     else if (i == 4)//银币
                     {
-                        items[i] = new Slot5(itemGp, bean);
+                        items[i] = new SilverSlot(itemGp, bean);
                     }
                     else if (i == 5)//金币
                     {
-                        items[i] = new Slot6(itemGp, bean);
+                        items[i] = new GoldSlot(itemGp, bean);
                     }
                 }
             }
@@ -183,9 +183,9 @@ namespace UI.DALMEDOR
             }
         }
 
-        class Slot1 : BaseSmallItem //冒险点数
+        class ProfileSlot : BaseSmallItem //冒险点数
         {
-            public Slot1(Transform gp, StoreBean bean)
+            public ProfileSlot(Transform gp, StoreBean bean)
                 : base(gp, bean)
             {
 
@@ -206,9 +206,9 @@ namespace UI.DALMEDOR
 
 
 
-        class Slot2 : BaseSmallItem //体力     
+        class EnergySlot : BaseSmallItem //体力     
         {
-            public Slot2(Transform gp, StoreBean bean)
+            public EnergySlot(Transform gp, StoreBean bean)
                 : base(gp, bean)
             {
 
@@ -220,9 +220,9 @@ namespace UI.DALMEDOR
             }
         }
 
-        class Slot3 : BaseSmallItem //训练      
+        class TrainSlot : BaseSmallItem //训练      
         {
-            public Slot3(Transform gp, StoreBean bean)
+            public TrainSlot(Transform gp, StoreBean bean)
                 : base(gp, bean)
             {
 
@@ -242,9 +242,9 @@ namespace UI.DALMEDOR
 
         }
 
-        class Slot4 : BaseSmallItem //双倍体力    
+        class DoubleEnergySlot : BaseSmallItem //双倍体力    
         {
-            public Slot4(Transform gp, StoreBean bean)
+            public DoubleEnergySlot(Transform gp, StoreBean bean)
                 : base(gp, bean)
             {
 
@@ -257,9 +257,9 @@ namespace UI.DALMEDOR
             }
         }
 
-        class Slot5 : BaseSmallItem //银币            
+        class SilverSlot : BaseSmallItem //银币            
         {
-            public Slot5(Transform gp, StoreBean bean)
+            public SilverSlot(Transform gp, StoreBean bean)
                 : base(gp, bean)
             {
 
@@ -271,9 +271,9 @@ namespace UI.DALMEDOR
             }
         }
 
-        class Slot6 : BaseSmallItem // 金币
+        class GoldSlot : BaseSmallItem // 金币
         {
-            public Slot6(Transform gp, StoreBean bean)
+            public GoldSlot(Transform gp, StoreBean bean)
                 : base(gp, bean)
             {
 
