@@ -273,7 +273,7 @@ namespace UI.DALMEDOR
             GetString getMoneyIcon;//获得消耗货币 icon
 
             public Attribute(Transform gp, GetInt getCurOriginValue, GetInt getEquipedValue, GetInt getNextValue, GetInt getCost,
-                GetInt curLevel, GetString getMoneyIcon, Action upgradeAttr, Action popInfo)
+                GetInt getCurLevel, GetString getMoneyIcon, Action upgradeAttr, Action popInfo)
                 : base(gp, "gyplay_jindu/gyplay_detail_gy2", "gyplay_jindu/gyplay_detail_gy",
                 "gyplay_jindu/gyplay_100")
             {
@@ -281,7 +281,7 @@ namespace UI.DALMEDOR
                 this.getCurOriginValue = getCurOriginValue;
                 this.getEquipedValue = getEquipedValue;
                 this.getNextValue = getNextValue;
-                this.getCurLevel = curLevel;
+                this.getCurLevel = getCurLevel;
                 this.getCost = getCost;
                 this.getMoneyIcon = getMoneyIcon;
 
@@ -329,7 +329,7 @@ namespace UI.DALMEDOR
                 lbCurValue.text = getEquipedValue().ToString();
                 moneyIcon.spriteName = getMoneyIcon();
 
-                if (getCurLevel() > ShAttribute.maxLevel || getCurOriginValue() >= 500)
+                if (getCurLevel() > ShAttribute.maxLevel || getCurOriginValue() >= BFPlayer.MaxOriginAttr)
                 {
                     gpBtnBuy.UIHide();
                 }
