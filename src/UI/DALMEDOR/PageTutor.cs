@@ -48,13 +48,11 @@ namespace UI.DALMEDOR {
 		}
 
 		public void ShowUI(string name) {
-			var go = cachedWidgets[name];
-			GameObjectHelper.UIShow(go);
+			GameObjectHelper.UIShow(cachedWidgets[name]);
 		}
 
 		public void SetGestureGreen(string name) {
-			var go = cachedWidgets[name];
-			var sprite = go.GetComponent<UISprite>();
+			var sprite = cachedWidgets[name].GetComponent<UISprite>();
 			var spriteName = sprite.spriteName;
 			if (spriteName.EndsWith("gray"))
 				sprite.spriteName = spriteName.Substring(0, spriteName.Length - 5);
