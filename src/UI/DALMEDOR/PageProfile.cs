@@ -69,7 +69,7 @@ namespace UI.DALMEDOR
 
             base.Show(parms);
             PageBackground.Instance.Show();
-            var bean = Database.BFPlayer.ToPlayerBean();
+            var bean = BFPlayer.ToPlayerBean();
             SingletonComponent<MainPageContext>.Instance.uiPlayerModel.ShowProfile(bean);
             SingletonComponent<MainPageContext>.Instance.uiPlayerModel.decor.SetAll(bean);
 
@@ -99,7 +99,7 @@ namespace UI.DALMEDOR
 
         void ResetDecor()
         {
-            SingletonComponent<MainPageContext>.Instance.uiPlayerModel.decor.SetAll(Database.BFPlayer.ToPlayerBean());
+            SingletonComponent<MainPageContext>.Instance.uiPlayerModel.decor.SetAll(BFPlayer.ToPlayerBean());
             GetWidget<AttributeManager>().OnPageShow();
         }
 
@@ -170,7 +170,7 @@ namespace UI.DALMEDOR
                     GameObjectHelper.AddButtonScript(colorBtn.gameObject, delegate
                     {
                         SingletonComponent<MainPageContext>.Instance.uiPlayerModel.decor.SetHairColor(color);
-                        Database.BFPlayer.HairColor = idx - 1;
+                        BFPlayer.HairColor = idx - 1;
                         OnPageShow();
                     }, GameObjectHelper.BtnType.Normal, true);
                 }
@@ -178,7 +178,7 @@ namespace UI.DALMEDOR
 
             protected override Color CurrentColor()
             {
-                return SdConfig.Instance.hairColor.GetMenuColor(Database.BFPlayer.HairColor);
+                return SdConfig.Instance.hairColor.GetMenuColor(BFPlayer.HairColor);
             }
         }
 
@@ -206,7 +206,7 @@ namespace UI.DALMEDOR
                 {
                     SingletonComponent<MainPageContext>.Instance.uiPlayerModel.decor.SetSkinColor(bodyColor, faceColor);
                     currentColor.color = bodyColor;
-                    Database.BFPlayer.SkinColor = idx - 1;
+                    BFPlayer.SkinColor = idx - 1;
                     OnPageShow();
                 }, GameObjectHelper.BtnType.Normal, true);
             }
@@ -214,7 +214,7 @@ namespace UI.DALMEDOR
 
         protected override Color CurrentColor()
         {
-            return SdConfig.Instance.skinColor.GetMenuColor(Database.BFPlayer.SkinColor);
+            return SdConfig.Instance.skinColor.GetMenuColor(BFPlayer.SkinColor);
         }
     }
     abstract class ColorManager : IWidget
@@ -291,7 +291,7 @@ namespace UI.DALMEDOR
             for (int i = 0; i < profileList.Count; i++)
             {
                 ProfileBean bean = profileList[i];
-                if (isToggle && !Database.BFProfile.IsOwned(bean.id))
+                if (isToggle && !BFProfile.IsOwned(bean.id))
                     continue;
                 itemList[cnt++].SetProfile(bean);
             }
@@ -393,7 +393,7 @@ namespace UI.DALMEDOR
         {
             if (Payment())
             {
-                Database.BFProfile.AddProfile(bean);
+                BFProfile.AddProfile(bean);
                 HideStatus(true, false, true);
                 GameObjectHelper.UIShow(gpEquip);
                 Singleton<FlurryLogger>.Instance.Buy_Profile();
@@ -417,7 +417,7 @@ namespace UI.DALMEDOR
 
         void BtnEquip()
         {
-            Database.BFPlayer.EquipDecor(bean);
+            BFPlayer.EquipDecor(bean);
             unChooseAll();
             BtnChoose();
         }
@@ -428,7 +428,7 @@ namespace UI.DALMEDOR
             {
                 chooseBean = bean;
                 iconChoose.active = true;
-                SingletonComponent<MainPageContext>.Instance.uiPlayerModel.decor.SetProfile(bean, Database.BFPlayer.ToPlayerBean());
+                SingletonComponent<MainPageContext>.Instance.uiPlayerModel.decor.SetProfile(bean, BFPlayer.ToPlayerBean());
                 attributeManager.SetProfileBuff(bean);
                 MoveCamera(bean);
                 SoundManager.Instance.Play("sfx/fx_change_clothes");
@@ -477,13 +477,13 @@ namespace UI.DALMEDOR
             GameObjectHelper.UIShow(container);
 
             SetBuffProperty();
-            if (Database.BFProfile.IsEquipped(bean.id))
+            if (BFProfile.IsEquipped(bean.id))
             {
                 HideStatus(true, true, false);
                 iconTick.active = true;
                 GameObjectHelper.UIShow(gpEquiped);
             }
-            else if (Database.BFProfile.IsOwned(bean.id))
+            else if (BFProfile.IsOwned(bean.id))
             {
                 HideStatus(true, false, true);
                 GameObjectHelper.UIShow(gpEquip);
@@ -538,10 +538,10 @@ namespace UI.DALMEDOR
         {
             this.gp = gp;
 
-            attributes[0] = new Attribute(gp.Find("profile_power"), () => Database.BFPlayer.EquipStrength());
-            attributes[1] = new Attribute(gp.Find("profile_speed"), () => Database.BFPlayer.EquipSpeed());
-            attributes[2] = new Attribute(gp.Find("profile_stamina"), () => Database.BFPlayer.EquipStamina());
-            attributes[3] = new Attribute(gp.Find("profile_health"), () => Database.BFPlayer.EquipHealth());
+            attributes[0] = new Attribute(gp.Find("profile_power"), () => BFPlayer.EquipStrength());
+            attributes[1] = new Attribute(gp.Find("profile_speed"), () => BFPlayer.EquipSpeed());
+            attributes[2] = new Attribute(gp.Find("profile_stamina"), () => BFPlayer.EquipStamina());
+            attributes[3] = new Attribute(gp.Find("profile_health"), () => BFPlayer.EquipHealth());
         }
         public void OnPageShow()
         {
@@ -594,34 +594,34 @@ namespace UI.DALMEDOR
             lbCurValue.text = getCurEquipedValue().ToString();
         }
 
-        public void AddProfileBuff(ProfileBean newBean, int add, Database.BFPlayer.GetProfileAttr getProfileAttr)
+        public void AddProfileBuff(ProfileBean newBean, int add, BFPlayer.GetProfileAttr getProfileAttr)
         {
             string id = string.Empty;
             switch (newBean.part)
             {
                 case "Glove":
-                    id = Database.BFPlayer.glove;
+                    id = BFPlayer.glove;
                     break;
                 case "Hair":
-                    id = Database.BFPlayer.hair;
+                    id = BFPlayer.hair;
                     break;
                 case "Huzi_up":
-                    id = Database.BFPlayer.huzi_up;
+                    id = BFPlayer.huzi_up;
                     break;
                 case "Huzi_down":
-                    id = Database.BFPlayer.huzi_down;
+                    id = BFPlayer.huzi_down;
                     break;
                 case "Trunks":
-                    id = Database.BFPlayer.trunck;
+                    id = BFPlayer.trunck;
                     break;
                 case "Tattoo_arm":
-                    id = Database.BFPlayer.tattoo_arm;
+                    id = BFPlayer.tattoo_arm;
                     break;
                 case "Tattoo_front":
-                    id = Database.BFPlayer.tattoo_front;
+                    id = BFPlayer.tattoo_front;
                     break;
                 case "Tattoo_back":
-                    id = Database.BFPlayer.tattoo_back;
+                    id = BFPlayer.tattoo_back;
                     break;
             }
 
