@@ -119,7 +119,7 @@ namespace UI.DALMEDOR
             {
                 return;
             }
-            Util.TimeHandler.Instance.Call<PageSmallGame>().Clear();
+            TimeHandler.Instance.Call<PageSmallGame>().Clear();
             isGameBegin = true;
             if (this.gameType == 0)
             {
@@ -156,7 +156,7 @@ namespace UI.DALMEDOR
                 ropeSkip.GameEnd();
             }
 
-            Util.TimeHandler.Instance.Call<PageSmallGame>().Clear();
+            TimeHandler.Instance.Call<PageSmallGame>().Clear();
             PageManager.Instance.GetPage<PageEffect>().smallGame.HideAll();
             SingletonComponent<MainPageContext>.Instance.uiPlayerModel.skillAnimator.Idle("idle_fighting");
             SingletonComponent<MainPageContext>.Instance.uiPlayerModel.ClearDummy();
@@ -199,8 +199,8 @@ namespace UI.DALMEDOR
             public void Show(int gameType, int score, int totScore)
             {
                 // 最后计算数值
-                int[] sections = Config.Sheet.ShGym.G.training_section.Split2IntegerArray(',');
-                int[] points = (Config.Sheet.ShGym.G.training_point).Split2IntegerArray(',');
+                int[] sections = ShGym.G.training_section.Split2IntegerArray(',');
+                int[] points = (ShGym.G.training_point).Split2IntegerArray(',');
                 if (sections.Length != points.Length)
                 {
                     Debug.LogError("Excel Gym error!");
@@ -309,17 +309,17 @@ namespace UI.DALMEDOR
                     case 0:
                         lbGameName.text = "DEEP SQUAT";
                         iconDeepSquat.SetActive(true);
-                        this.totScore = Config.Sheet.ShGym.G.weightlifting_number * 2 ;
+                        this.totScore = ShGym.G.weightlifting_number * 2 ;
                         break;
                     case 1:
                         lbGameName.text = "Boxing";
                         iconBoxing.SetActive(true);
-                        this.totScore = Config.Sheet.ShGym.G.boxing_number * 2;
+                        this.totScore = ShGym.G.boxing_number * 2;
                         break;
                     case 2:
                         lbGameName.text = "Rope SKIPPING";
                         iconRopSkip.SetActive(true);
-                        this.totScore = Config.Sheet.ShGym.G.rope_number * 2;
+                        this.totScore = ShGym.G.rope_number * 2;
                         break;
                 }
             }
@@ -347,8 +347,8 @@ namespace UI.DALMEDOR
             string animSuccess = "deep_squat_success";
             int curLiftTime;
             int totLiftTime;
-            Util.ITimeEvent dampEvent;
-            Util.ITimeEvent liftEvent;
+            ITimeEvent dampEvent;
+            ITimeEvent liftEvent;
             AnimatorController animatorController;
             bool isBeginOneLift;
 
@@ -369,7 +369,7 @@ namespace UI.DALMEDOR
                 {
                     return;
                 }
-                slider.value += (float)Config.Sheet.ShGym.G.weightlifting_increase;
+                slider.value += (float)ShGym.G.weightlifting_increase;
                 if (slider.value >= 1)
                 {
                     //杠铃已举到最高点，结束段落
@@ -386,11 +386,11 @@ namespace UI.DALMEDOR
                 isBeginOneLift = false;
                 animatorController.Play(animPrepare);
                 curLiftTime = 0;
-                totLiftTime = Config.Sheet.ShGym.G.weightlifting_number;
-                dampEvent = TimeHandler.Instance.Call<PageSmallGame>().Schedule((float)Config.Sheet.ShGym.G.weightlifting_reduce_frequency, -1, null, (time, i) =>
+                totLiftTime = ShGym.G.weightlifting_number;
+                dampEvent = TimeHandler.Instance.Call<PageSmallGame>().Schedule((float)ShGym.G.weightlifting_reduce_frequency, -1, null, (time, i) =>
                {
                    //按照时间间隔，将当前值减少
-                   this.slider.value = Mathf.Max(0, slider.value - (float)Config.Sheet.ShGym.G.weightlifting_reduce);
+                   this.slider.value = Mathf.Max(0, slider.value - (float)ShGym.G.weightlifting_reduce);
                }, null);
                 BeginOneLift();
             }
@@ -399,7 +399,7 @@ namespace UI.DALMEDOR
 
             protected override int GetQteMaxNum()
             {
-                return Config.Sheet.ShGym.G.weightlifting_number;
+                return ShGym.G.weightlifting_number;
             }
 
             void BeginOneLift()
@@ -426,8 +426,8 @@ namespace UI.DALMEDOR
                 //这里sliderEachTime用到帧更新的原因是，每帧都要改变进度，不只是间隔一段时间才变一次。
                 this.liftEvent = TimeHandler.Instance.Call<PageSmallGame>().ScheduleOnFrameUpdate(time =>
                 {
-                    this.sliderEachTime.value = (float)(time / Config.Sheet.ShGym.G.weightlifting_time);
-                    if (time >= Config.Sheet.ShGym.G.weightlifting_time)
+                    this.sliderEachTime.value = (float)(time / ShGym.G.weightlifting_time);
+                    if (time >= ShGym.G.weightlifting_time)
                     {
                         //时间起来到了，结束段落
                         this.liftEvent.Cancel();
@@ -495,13 +495,13 @@ namespace UI.DALMEDOR
         class Boxing : BaseProject
         {
 
-            private Util.ITimeEvent timeEvent;
-            private Util.ITimeEvent sandBagShakeDamp;
+            private ITimeEvent timeEvent;
+            private ITimeEvent sandBagShakeDamp;
             private FallItem[] fallItems = new FallItem[4];
 
             private static TweenRotation tween;
-            UnityEngine.Vector2 leftPos;
-            UnityEngine.Vector2 rightPos;
+            Vector2 leftPos;
+            Vector2 rightPos;
 
             int curQteIdx = 0;
             public Boxing(Transform gp, Detail detail, PageSmallGame page) : base(gp, detail, page)
@@ -576,7 +576,7 @@ namespace UI.DALMEDOR
                     return;
                 }
                 PageEffect.SmallGame smallGameEffect = PageManager.Instance.GetPage<PageEffect>().smallGame;
-                UnityEngine.Vector2 pos;
+                Vector2 pos;
                 if (dir == 0)
                 {
                     pos = leftPos;
@@ -585,7 +585,7 @@ namespace UI.DALMEDOR
                 {
                     pos = rightPos;
                 }
-                UnityEngine.Vector2 toPos = pos + new UnityEngine.Vector2(0, 0.3f);
+                Vector2 toPos = pos + new Vector2(0, 0.3f);
                 if (result == Result.Good)
                 {
 
@@ -646,7 +646,7 @@ namespace UI.DALMEDOR
                 }
 
                 this.curQteIdx = 0;
-                timeEvent = TimeHandler.Instance.Call<PageSmallGame>().Schedule((float)Config.Sheet.ShGym.G.boxing_time, Config.Sheet.ShGym.G.boxing_number, FallOne, null, () =>
+                timeEvent = TimeHandler.Instance.Call<PageSmallGame>().Schedule((float)ShGym.G.boxing_time, ShGym.G.boxing_number, FallOne, null, () =>
                 {
                     GameEnd();
                     //播放game结果
@@ -654,7 +654,7 @@ namespace UI.DALMEDOR
                 });
 
                 float minOffset = 0.02f;
-                tween.from = tween.to = UnityEngine.Vector3.zero;
+                tween.from = tween.to = Vector3.zero;
                 sandBagShakeDamp = TimeHandler.Instance.Call<PageSmallGame>().Schedule(0.015f, -1, (time, totTime) =>
                 {
                     tween.from.z = Mathf.Max(tween.from.z - minOffset, 0f);
@@ -664,7 +664,7 @@ namespace UI.DALMEDOR
 
             protected override int GetQteMaxNum()
             {
-                return Config.Sheet.ShGym.G.boxing_number;
+                return ShGym.G.boxing_number;
             }
 
             public void FallOne(int curTime, int totTime)
@@ -714,11 +714,11 @@ namespace UI.DALMEDOR
                 public bool isFalling;
                 float step;
                 float targetY;
-                Util.ITimeEvent timeEvent;
-                UnityEngine.Vector2 leftFrom;
-                UnityEngine.Vector2 rightFrom;
+                ITimeEvent timeEvent;
+                Vector2 leftFrom;
+                Vector2 rightFrom;
 
-                public FallItem(Transform gp, string name, int dir, float targetY, UnityEngine.Vector2 leftFrom, UnityEngine.Vector2 rightFrom)
+                public FallItem(Transform gp, string name, int dir, float targetY, Vector2 leftFrom, Vector2 rightFrom)
                 {
                     this.targetY = targetY;
                     this.leftFrom = leftFrom;
@@ -727,7 +727,7 @@ namespace UI.DALMEDOR
                     anchor = sprite.GetComponent<UIAnchor>();
                     anchor.enabled = true;
                     anchor.runOnlyOnce = false;
-                    step = (beginOffsetY - endOffsetY) / (float)Config.Sheet.ShGym.G.boxing_time;
+                    step = (beginOffsetY - endOffsetY) / (float)ShGym.G.boxing_time;
                     this.dir = dir;
                     sprite.gameObject.active = false;
                     Stop();
@@ -740,7 +740,7 @@ namespace UI.DALMEDOR
                     float eachDuration = 0.02f;
                     anchor.relativeOffset.y = beginOffsetY;
                     anchor.RePosition(anchor.relativeOffset.x, beginOffsetY);
-                    timeEvent = TimeHandler.Instance.Call<PageSmallGame>().Schedule(eachDuration, (int)(Config.Sheet.ShGym.G.boxing_time / eachDuration), (time, totTime) =>
+                    timeEvent = TimeHandler.Instance.Call<PageSmallGame>().Schedule(eachDuration, (int)(ShGym.G.boxing_time / eachDuration), (time, totTime) =>
                     {
                         anchor.relativeOffset.y -= this.step * eachDuration;
                     }, null, Finished);
@@ -763,11 +763,11 @@ namespace UI.DALMEDOR
                     isFalling = false;
                     if (dir == 0)
                     {
-                        PageManager.Instance.GetPage<PageEffect>().smallGame.Miss(leftFrom, leftFrom + new UnityEngine.Vector2(0, 0.3f));
+                        PageManager.Instance.GetPage<PageEffect>().smallGame.Miss(leftFrom, leftFrom + new Vector2(0, 0.3f));
                     }
                     else
                     {
-                        PageManager.Instance.GetPage<PageEffect>().smallGame.Miss(rightFrom, rightFrom + new UnityEngine.Vector2(0, 0.3f));
+                        PageManager.Instance.GetPage<PageEffect>().smallGame.Miss(rightFrom, rightFrom + new Vector2(0, 0.3f));
                     }
                 }
 
@@ -794,7 +794,7 @@ namespace UI.DALMEDOR
         {
             const float beginVal = 1f;
             private UIStretch fill;
-            Util.ITimeEvent dampingEvent;
+            ITimeEvent dampingEvent;
             private int curCount;
 
             CoroutineTask coroutineTask;
@@ -803,8 +803,8 @@ namespace UI.DALMEDOR
 
             public RopeSkip(Transform gp, Detail detail, PageSmallGame page) : base(gp, detail, page)
             {
-                gp.FindComponent<UIStretch>("gyplay1_gyplay3_2").Resize((float)Config.Sheet.ShGym.G.rope_inner, (float)Config.Sheet.ShGym.G.rope_inner);
-                gp.FindComponent<UIStretch>("gyplay1_circular_outter").Resize((float)Config.Sheet.ShGym.G.rope_outer, (float)Config.Sheet.ShGym.G.rope_outer);
+                gp.FindComponent<UIStretch>("gyplay1_gyplay3_2").Resize((float)ShGym.G.rope_inner, (float)ShGym.G.rope_inner);
+                gp.FindComponent<UIStretch>("gyplay1_circular_outter").Resize((float)ShGym.G.rope_outer, (float)ShGym.G.rope_outer);
                 fill = gp.FindComponent<UIStretch>("gyplay1_circular_fill");
                 fill.runOnlyOnce = false;
                 fill.enabled = true;
@@ -831,12 +831,12 @@ namespace UI.DALMEDOR
 
             protected override int GetQteMaxNum()
             {
-                return Config.Sheet.ShGym.G.rope_number;
+                return ShGym.G.rope_number;
             }
 
             void BeginOneQte()
             {
-                if (curCount >= Config.Sheet.ShGym.G.rope_number)
+                if (curCount >= ShGym.G.rope_number)
                 {
                     GameEnd();
                     //播放game结果
@@ -850,12 +850,12 @@ namespace UI.DALMEDOR
                 {
                     this.page.BeginSound();
                     SoundManager.Instance.PlayLoop("sfx/fx_rope");
-                    float x = UnityEngine.Random.Range(PrefabSingleton<GlobalConfig>.Instance.groundQtePosRangeX.x, PrefabSingleton<GlobalConfig>.Instance.groundQtePosRangeX.y);
-                    float y = UnityEngine.Random.Range(PrefabSingleton<GlobalConfig>.Instance.groundQtePosRangeY.x, PrefabSingleton<GlobalConfig>.Instance.groundQtePosRangeY.y);
+                    float x = Random.Range(PrefabSingleton<GlobalConfig>.Instance.groundQtePosRangeX.x, PrefabSingleton<GlobalConfig>.Instance.groundQtePosRangeX.y);
+                    float y = Random.Range(PrefabSingleton<GlobalConfig>.Instance.groundQtePosRangeY.x, PrefabSingleton<GlobalConfig>.Instance.groundQtePosRangeY.y);
                     anchor.RePosition(x, y);
                     gp.UIShow();
                     SingletonComponent<MainPageContext>.Instance.uiPlayerModel.skillAnimator.animatorController.CrossFade("Jump_rope_success", 0.15f);
-                    fill.TweenStretchScale(new Vector2(1, 1), Vector2.zero, (float)Config.Sheet.ShGym.G.rope_reduce, UITweener.Style.Once, false, () =>
+                    fill.TweenStretchScale(new Vector2(1, 1), Vector2.zero, (float)ShGym.G.rope_reduce, UITweener.Style.Once, false, () =>
                     {
                         EndOneQte(-1);
                     });
@@ -871,7 +871,7 @@ namespace UI.DALMEDOR
                 }
                 gp.UIHide();
                 PageEffect.SmallGame smallGameEffect = PageManager.Instance.GetPage<PageEffect>().smallGame;
-                if (endValue >= Config.Sheet.ShGym.G.rope_inner && endValue <= Config.Sheet.ShGym.G.rope_outer)
+                if (endValue >= ShGym.G.rope_inner && endValue <= ShGym.G.rope_outer)
                 {
                     this.detail.AddScore(2);
                     smallGameEffect.Perfect();
