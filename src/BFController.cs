@@ -99,17 +99,17 @@ public class BFController : GlobalSingletonScript<BFController>
             }
             if (Input.GetKeyUp(KeyCode.F1))
             {
-                SingletonScript<GameContext>.Instance.context1.playerHealth.CurrentHealth = 10;
+                GameContext.Instance.context1.playerHealth.CurrentHealth = 10;
             }
             if (Input.GetKeyUp(KeyCode.F2))
             {
-                SingletonScript<GameContext>.Instance.context2.playerHealth.CurrentHealth = 10;
+                GameContext.Instance.context2.playerHealth.CurrentHealth = 10;
             }
         }
         if (Input.GetKey(KeyCode.P)
                && !PlatformInfo.IS_USE_ANDROID
                && SceneSwitcher.Instance.IsPlayingScene &&
-               SingletonScript<GameLoop>.Instance.isGameStart && !SingletonScript<GameLoop>.Instance.isGameOver
+               GameLoop.Instance.isGameStart && !GameLoop.Instance.isGameOver
                && !PageManager.Instance.GetPage<DialogPause>().IsShow)
         {
             PageManager.Instance.Pause(DialogPause.PauseType.InGame);
@@ -142,7 +142,7 @@ public class BFController : GlobalSingletonScript<BFController>
     public static void DebugPlayerLose()
     {
         GlobalData.Instance.enemyPoint = 2;
-        SingletonScript<GameContext>.Instance.context1.playerHealth.InstantDead();
+        GameContext.Instance.context1.playerHealth.InstantDead();
 
         Database.BFTutorial.Finish();
     }
@@ -150,7 +150,7 @@ public class BFController : GlobalSingletonScript<BFController>
     public static void DebugPlayerWin()
     {
         GlobalData.Instance.playerPoint = 2;
-        SingletonScript<GameContext>.Instance.context2.playerHealth.InstantDead();
+        GameContext.Instance.context2.playerHealth.InstantDead();
         Database.BFTutorial.Finish();
     }
 

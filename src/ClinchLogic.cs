@@ -23,7 +23,7 @@ public class ClinchLogic : SingletonScript<ClinchLogic> {
 	public bool running;
 
 	public void EnterBeClinched(PlayerContext defender, PlayerContext attacker){
-		if(SingletonScript<GameLoop>.Instance.isGameOver){
+		if(GameLoop.Instance.isGameOver){
 			return;
 		}
 		this.defender = defender;

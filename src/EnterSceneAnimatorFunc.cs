@@ -11,7 +11,7 @@ public class EnterSceneAnimatorFunc : SingletonComponent<EnterSceneAnimatorFunc>
 {
     public void OnCamAnimatorFinished()
     {
-        MainPageContext context = SingletonComponent<MainPageContext>.Instance;
+        MainPageContext context = MainPageContext.Instance;
         context.animatorEnterCam.enabled = false;
         context.camEnterGame.enabled = false;
         context.camMainPage.enabled = true;

@@ -96,7 +96,7 @@ public class PlayerMovement : MonoBehaviour {
 		return;
         StopMove();
 
-        float clinchPlayerR = SingletonComponent<PlayerDistance>.Instance.CurDistance
+        float clinchPlayerR = PlayerDistance.Instance.CurDistance
             - SdConfig.Instance.shAttack.Clinch.player_gap;
 
         if (clinchPlayerR > 0)
@@ -121,12 +121,12 @@ public class PlayerMovement : MonoBehaviour {
 
         var move = SdConfig.Instance.shMove.GetBean(moveAttack);
         float targetStep = move.dis;
-        float dis = SingletonComponent<PlayerDistance>.Instance.DistanceGap(moveAttack);
-        float duration = move.duration / SingletonScript<Game.GameContext>.Instance.context1.animatorController.mAnimator.speed;
+        float dis = PlayerDistance.Instance.DistanceGap(moveAttack);
+        float duration = move.duration / Game.GameContext.Instance.context1.animatorController.mAnimator.speed;
 
-        if (dis > targetStep * PrefabSingleton<GlobalConfig>.Instance.AttackDistanceTolerance)
+        if (dis > targetStep * GlobalConfig.Instance.AttackDistanceTolerance)
         {
-            StartCoroutine(MoveC(PlayerDirection.FORWARD, targetStep * PrefabSingleton<GlobalConfig>.Instance.AttackDistanceTolerance, duration));
+            StartCoroutine(MoveC(PlayerDirection.FORWARD, targetStep * GlobalConfig.Instance.AttackDistanceTolerance, duration));
         }
         else
         {
@@ -142,9 +142,9 @@ public class PlayerMovement : MonoBehaviour {
 
         var move = SdConfig.Instance.shMove.GetBean(moveAttack);
         float targetStep = move.dis;
-        float duration = move.duration / SingletonScript<Game.GameContext>.Instance.context1.animatorController.mAnimator.speed;
+        float duration = move.duration / Game.GameContext.Instance.context1.animatorController.mAnimator.speed;
 
-        StartCoroutine(MoveC(PlayerDirection.FORWARD, targetStep * PrefabSingleton<GlobalConfig>.Instance.AttackDistanceTolerance, duration));
+        StartCoroutine(MoveC(PlayerDirection.FORWARD, targetStep * GlobalConfig.Instance.AttackDistanceTolerance, duration));
         return true;
     }
     public void Move(PlayerDirection dir,float dis =DefaultOneStepLength,float stepTime= DefaultOneStepTime )

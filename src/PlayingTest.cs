@@ -9,9 +9,9 @@ public class PlayingTest : MonoBehaviour
     IEnumerator Start()
     {
         yield return new WaitForSeconds(0.5f);
-        if (!PrefabSingleton<GlobalConfig>.Instance.isFromGameLaunch)
+        if (!GlobalConfig.Instance.isFromGameLaunch)
         {
-            SingletonScript<PlayingLoadingHelper>.Instance.TestLoad();
+            PlayingLoadingHelper.Instance.TestLoad();
         }
     }
 

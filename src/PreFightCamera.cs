@@ -38,6 +38,6 @@ public class PreFightCamera : SingletonScript<PreFightCamera>
         {
             preCamera.enabled = false;
         }
-        SingletonComponent<ShowGirl>.Instance.Go(GlobalData.Instance.curRound);
+        ShowGirl.Instance.Go(GlobalData.Instance.curRound);
     }
 }

@@ -16,7 +16,7 @@ public class SceneInit : Singleton<SceneInit> {
 		GameObject sceneEntities = GameObject.Find("SceneEntities");
 		GameObject scene = GameObjectHelper.Initiate(string.Format("Prefabs/Scene/{0}",sceneName));
 
-        scene.GetComponentInChildren<LightFollowTarget>().target = SingletonComponent<ThirdPersonCamera>.Instance.mainCamera.transform.gameObject;
+        scene.GetComponentInChildren<LightFollowTarget>().target = ThirdPersonCamera.Instance.mainCamera.transform.gameObject;
 
         GameObjectHelper.SetLayer(
             scene.transform,
@@ -39,12 +39,12 @@ public class SceneInit : Singleton<SceneInit> {
 		}
 
 		
-		SingletonScript<WireFenceCulling>.Instance.columnContainer = columnContainer;
-		SingletonScript<WireFenceCulling>.Instance.wirefenceContainer = wirefenceContainer;
-		SingletonScript<WireFenceCulling>.Instance.Init();
+		WireFenceCulling.Instance.columnContainer = columnContainer;
+		WireFenceCulling.Instance.wirefenceContainer = wirefenceContainer;
+		WireFenceCulling.Instance.Init();
 		
-		SingletonScript<Game.GameContext>.Instance.context1.movement.EnableGround();
-		SingletonScript<Game.GameContext>.Instance.context2.movement.EnableGround();
+		Game.GameContext.Instance.context1.movement.EnableGround();
+		Game.GameContext.Instance.context2.movement.EnableGround();
 
         Transform leitai =  scene.transform.Find("leitai");
         if (leitai == null)
@@ -83,12 +83,12 @@ public class SceneInit : Singleton<SceneInit> {
             target.transform, 
             LayerMask.NameToLayer("Floor"),
             true);
-        if (SingletonScript<Game.GameContext>.Instance.context1.characterShadow != null)
+        if (Game.GameContext.Instance.context1.characterShadow != null)
         {
-            SingletonScript<Game.GameContext>.Instance.context1.characterShadow.target = target;
-            SingletonScript<Game.GameContext>.Instance.context2.characterShadow.target = target;
-            SingletonScript<Game.GameContext>.Instance.context1.characterShadow.Init();
-            SingletonScript<Game.GameContext>.Instance.context2.characterShadow.Init();
+            Game.GameContext.Instance.context1.characterShadow.target = target;
+            Game.GameContext.Instance.context2.characterShadow.target = target;
+            Game.GameContext.Instance.context1.characterShadow.Init();
+            Game.GameContext.Instance.context2.characterShadow.Init();
         }
     }
 }

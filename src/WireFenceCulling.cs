@@ -41,11 +41,11 @@ public class WireFenceCulling : SingletonScript<WireFenceCulling>
 
     void LateUpdate()
     {
-        if (!isCageActive || SingletonComponent<ThirdPersonCamera>.Instance == null || SingletonComponent<ThirdPersonCamera>.Instance.mainCamera == null)
+        if (!isCageActive || ThirdPersonCamera.Instance == null || ThirdPersonCamera.Instance.mainCamera == null)
         {
             return;
         }
-        Vector3 camPos = SingletonComponent<ThirdPersonCamera>.Instance.mainCamera.transform.position;
+        Vector3 camPos = ThirdPersonCamera.Instance.mainCamera.transform.position;
         camPos.y = 0;
         foreach (Transform piece in pieces)
         {

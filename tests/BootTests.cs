@@ -119,7 +119,7 @@ namespace Tests
             BFController.isInit = false;
             Host.Program.Start();
             Host.Program.Run("wait 1");
-            MainPageContext context = SingletonComponent<MainPageContext>.Instance;
+            MainPageContext context = MainPageContext.Instance;
             context.PrepareEnterGameCamMove();
             context.PrepareEnterGameCamMove();
             AnimationClip roll = Array.Find(context.animatorEnterCam.runtimeAnimatorController.animationClips, c => c.name == "roll");

@@ -119,7 +119,7 @@ namespace Tests
             Assert.Equal(0, Enemy.strategy.hittedNum);
             Face(PlayerState.Ready);
             int hp = Enemy.playerHealth.CurrentHealth;
-            SingletonComponent<FingerGestureInput>.Instance.BtnTap();
+            FingerGestureInput.Instance.BtnTap();
             EngineLoop.Run(0.7f);
             Assert.True(Enemy.playerHealth.CurrentHealth < hp);
         }
@@ -284,7 +284,7 @@ namespace Tests
             int hp = Enemy.playerHealth.CurrentHealth;
             for (int i = 0; i < 2400 && GlobalData.Instance.curRound == 0; i++)
             {
-                if (i % 40 == 0) SingletonComponent<FingerGestureInput>.Instance.BtnTap();
+                if (i % 40 == 0) FingerGestureInput.Instance.BtnTap();
                 EngineLoop.Frame();
             }
             Assert.Equal(1, GlobalData.Instance.curRound);

@@ -57,7 +57,7 @@ namespace Tests
             UILabel qte = page.panelTrans.FindComponent<UILabel>("gyplay1_detail/lb_qte_num");
             // the first game of a start shows its own total from its start
             Assert.Equal("0/" + Config.Sheet.ShGym.G.boxing_number * 2, score.text);
-            Animator model = SingletonComponent<MainPageContext>.Instance.uiPlayerModel.skillAnimator.animatorController.mAnimator;
+            Animator model = MainPageContext.Instance.uiPlayerModel.skillAnimator.animatorController.mAnimator;
             string last = score.text;
             int hits = 0;
             bool lastItem = false;

@@ -58,7 +58,7 @@ namespace Tests
         public void CrowdCheersDuringTheFightAndHushesWithTheSfxSwitch()
         {
             BFSetting.NewUser();
-            EnviromentSound crowd = jalriNor.Unity.SingletonScript<EnviromentSound>.Instance;
+            EnviromentSound crowd = EnviromentSound.Instance;
             crowd.Run();
             AudioSource cheer = Playing(crowd.gameObject, "fx_cheer");
             Assert.NotNull(cheer);
@@ -115,7 +115,7 @@ namespace Tests
         [Fact]
         public void ConfigPrefabIsBuiltOnceAndKeptAcrossScenes()
         {
-            DebugConfig config = PrefabSingleton<DebugConfig>.Instance;
+            DebugConfig config = DebugConfig.Instance;
             Assert.Equal("DebugConfig", config.name);
             Application.LoadLevel("Main");
             Assert.False(config == null);

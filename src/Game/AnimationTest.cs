@@ -10,8 +10,8 @@ namespace Game {
 
 		IEnumerator Start(){
 			yield return new WaitForSeconds(0.5f);
-			if(!PrefabSingleton<GlobalConfig>.Instance.isFromGameLaunch){
-				jalriNor.Unity.SingletonScript<PlayingLoadingHelper>.Instance.AnimationTestLoad();
+			if(!GlobalConfig.Instance.isFromGameLaunch){
+				PlayingLoadingHelper.Instance.AnimationTestLoad();
 			}
 		}
 

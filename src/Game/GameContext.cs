@@ -35,13 +35,13 @@ namespace Game {
 		}
 
 		public void Reset(){
-			jalriNor.Unity.SingletonScript<GameJudge>.Instance.Reset();
+			GameJudge.Instance.Reset();
 			isClinch = isQTE = isKoPunch = isMustHitEnemy = false;
 			context1.ragdollManager.BlendToMecanim("idle_fighting");
 			context2.ragdollManager.BlendToMecanim("idle_fighting");
 
-			GameObjectHelper.SetPos2Rot(context1.transform, SingletonComponent<PlayerInitPosition>.Instance.player1);
-			GameObjectHelper.SetPos2Rot(context2.transform, SingletonComponent<PlayerInitPosition>.Instance.player2);
+			GameObjectHelper.SetPos2Rot(context1.transform, PlayerInitPosition.Instance.player1);
+			GameObjectHelper.SetPos2Rot(context2.transform, PlayerInitPosition.Instance.player2);
 			context1.playerHealth.Reset();
 			context2.playerHealth.Reset();
 			context1.movement.isEnable = false;
@@ -49,8 +49,8 @@ namespace Game {
 			AIPlayer.on = false;
 			AIEnemy.on = false;
 
-			SingletonComponent<ThirdPersonCamera>.Instance.Reset();
-			jalriNor.Unity.SingletonScript<GameLoop>.Instance.Reset();
+			ThirdPersonCamera.Instance.Reset();
+			GameLoop.Instance.Reset();
 			context1.stateSystem.GoReadyAnimState(false);
 			context2.stateSystem.GoReadyAnimState(false);
 
@@ -69,7 +69,7 @@ namespace Game {
             context1.playerHealth = new PlayerHealth(context1, playerStatusUI.UpdatePlayer, context1.playerSkills.AddStamina);
             context2.playerHealth = new PlayerHealth(context2, playerStatusUI.UpdateEnemy, context2.playerSkills.AddStamina);
 
-			jalriNor.Unity.SingletonScript<WireFenceCulling>.Instance.SetCageActive(true);
+			WireFenceCulling.Instance.SetCageActive(true);
 		}
 			
 		public void ResetModelPosition(){

@@ -12,10 +12,10 @@ namespace Game{
 	public class GameJudge : jalriNor.Unity.SingletonScript<GameJudge> {
 
 		PlayerContext context1{
-			get{return jalriNor.Unity.SingletonScript<GameContext>.Instance.context1;}
+			get{return GameContext.Instance.context1;}
 		}
 		PlayerContext context2{
-			get{return jalriNor.Unity.SingletonScript<GameContext>.Instance.context2;}
+			get{return GameContext.Instance.context2;}
 		}
 
 		public bool isTimeout;
@@ -28,12 +28,12 @@ namespace Game{
 			bool isPlayerWin;
 			isTimeout = true;
 
-			jalriNor.Unity.SingletonScript<GameLoop>.Instance.isGameOver = true;
+			GameLoop.Instance.isGameOver = true;
 			var btnGameLoop = PageManager.Instance.GetPage<UI.DALMEDOR.PageGamePlay>().GetWidget<BtnGameLoop>();
 			btnGameLoop.TimeOut();
 			StopGameLogic();
 
-			jalriNor.Unity.SingletonScript<Handler>.Instance.ExecDelay(1.0f, () => {
+			Handler.Instance.ExecDelay(1.0f, () => {
 				SoundManager.Instance.Play("sfx/fx_bell_end");
 			});
 
@@ -50,7 +50,7 @@ namespace Game{
 				}
 			}
 			TimeOutExitAnimation(isPlayerWin);
-			jalriNor.Unity.SingletonScript<Handler>.Instance.ExecDelay(3.0f, () => {
+			Handler.Instance.ExecDelay(3.0f, () => {
 				RoundEnd(isPlayerWin);
 			});
 
@@ -59,7 +59,7 @@ namespace Game{
 			var winner = isPlayerWin ? context1 : context2;
 			var loser = isPlayerWin ? context2 : context1;
 
-			if(!jalriNor.Unity.SingletonScript<GameContext>.Instance.isClinch){
+			if(!GameContext.Instance.isClinch){
 				loser.stateSystem.machine.ChangeState(PlayerState.Lose);
 			}else if(winner.IsGroundSkillA){
 				winner.stateSystem.machine.ChangeState(PlayerState.GroundFinishedA);
@@ -70,13 +70,13 @@ namespace Game{
 			}
 		}
 		public static void StopGameLogic() {
-			jalriNor.Unity.SingletonScript<GameLoop>.Instance.isGameOver = true;
+			GameLoop.Instance.isGameOver = true;
 			PageManager.Instance.GetPage<UI.DALMEDOR.PageGamePlay>().HideClinchUI();
-			jalriNor.Unity.SingletonScript<Manager.EnviromentSound>.Instance.End();
-			jalriNor.Unity.SingletonScript<ClinchLogic>.Instance.End();
+			Manager.EnviromentSound.Instance.End();
+			ClinchLogic.Instance.End();
 
-			jalriNor.Unity.SingletonScript<GameLogic.DefenderGroundSkillQTEManager>.Instance.End();
-			jalriNor.Unity.SingletonScript<GameLogic.DefenderGroundSkillQTEManager>.Instance.End();
+			GameLogic.DefenderGroundSkillQTEManager.Instance.End();
+			GameLogic.DefenderGroundSkillQTEManager.Instance.End();
 		}
 
 		public void CheckIsDead(PlayerContext context, string attackAction){
@@ -100,26 +100,26 @@ namespace Game{
 						context.opponent.stateSystem.machine.ChangeState(PlayerState.AggressorSubmissionFinished);
 					}else{
 						context.StartRagdoll();
-						jalriNor.Unity.SingletonScript<Handler>.Instance.ExecDelay(0.3f, () => {
+						Handler.Instance.ExecDelay(0.3f, () => {
 							SoundManager.Instance.Play("sfx/fx_knock_down");
 						});
 
 					}
 				SoundManager.Instance.Play("sfx/v_ko");
 		
-				Transform cameraTarget = jalriNor.Unity.SingletonScript<GameContext>.Instance
+				Transform cameraTarget = GameContext.Instance
 					.context1.cameraManager.playerWin;
 				if(context.isPlayer){
-					cameraTarget = jalriNor.Unity.SingletonScript<GameContext>.Instance
+					cameraTarget = GameContext.Instance
 						.context2.cameraManager.playerLose;
 				}
 
-				SingletonComponent<ThirdPersonCamera>.Instance.SetWinLose(cameraTarget);
-				jalriNor.Unity.SingletonScript<Handler>.Instance.ExecDelay(1.0f, () => {
+				ThirdPersonCamera.Instance.SetWinLose(cameraTarget);
+				Handler.Instance.ExecDelay(1.0f, () => {
 					SoundManager.Instance.Play("sfx/fx_bell_end");
 				});
 
-				jalriNor.Unity.SingletonScript<Handler>.Instance.ExecDelay(2.0f, () => {
+				Handler.Instance.ExecDelay(2.0f, () => {
 					RoundEnd(!context.isPlayer);
 				});
 			}
@@ -145,23 +145,23 @@ namespace Game{
 			var pageGamePlay = PageManager.Instance.GetPage<UI.DALMEDOR.PageGamePlay>();
 			pageGamePlay.Close();
 
-			jalriNor.Unity.SingletonScript<GameContext>.Instance.AIEnemy.on = false;
-			jalriNor.Unity.SingletonScript<GameContext>.Instance.AIPlayer.on = false;
-			SingletonComponent<FingerGestureInput>.Instance.on = false;
+			GameContext.Instance.AIEnemy.on = false;
+			GameContext.Instance.AIPlayer.on = false;
+			FingerGestureInput.Instance.on = false;
 
-			jalriNor.Unity.SingletonScript<GameLoop>.Instance.TimeScale = 0.4f;
-			jalriNor.Unity.SingletonScript<GameLoop>.Instance.FrozeTimeScale = true;
-			jalriNor.Unity.SingletonScript<Util.TimeHandler>.Instance.Default.Schedule(1.0f, 1,
+			GameLoop.Instance.TimeScale = 0.4f;
+			GameLoop.Instance.FrozeTimeScale = true;
+			Util.TimeHandler.Instance.Default.Schedule(1.0f, 1,
 				(int time, int totTime) => {
 					if(time == 0){
 						if(winner.isPlayer){
-							SingletonComponent<ThirdPersonCamera>.Instance.SetLastAttack(winner.cameraManager.lastAttackPlayerTarget);
+							ThirdPersonCamera.Instance.SetLastAttack(winner.cameraManager.lastAttackPlayerTarget);
 						}else{
-							SingletonComponent<ThirdPersonCamera>.Instance.SetLastAttack(winner.opponent.cameraManager.lastAttackPlayerTarget);
+							ThirdPersonCamera.Instance.SetLastAttack(winner.opponent.cameraManager.lastAttackPlayerTarget);
 						}
 					}
-					jalriNor.Unity.SingletonScript<GameContext>.Instance.context1.ResetLastActionPosition();
-					jalriNor.Unity.SingletonScript<GameContext>.Instance.context2.ResetLastActionPosition();
+					GameContext.Instance.context1.ResetLastActionPosition();
+					GameContext.Instance.context2.ResetLastActionPosition();
 
 					switch(winner.LastAttackPlayerState){
 						case PlayerState.Attacking:
@@ -179,7 +179,7 @@ namespace Game{
 					}
 				},
 				null, () => {
-					jalriNor.Unity.SingletonScript<GameLoop>.Instance.FrozeTimeScale = false;
+					GameLoop.Instance.FrozeTimeScale = false;
 				}
 			);
 			UI.DALMEDOR.DialogBackground.Instance.FadeIn(() => {});

@@ -12,7 +12,7 @@ namespace Game{
 
 		IEnumerator Start(){
 			yield return new WaitForSeconds(0.1f);
-			PrefabSingleton<GlobalConfig>.Instance.isFromGameLaunch = true;
+			GlobalConfig.Instance.isFromGameLaunch = true;
 			OnUpdateComplete();
 		}
 

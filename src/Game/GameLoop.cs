@@ -46,9 +46,9 @@ namespace Game {
             }
             isPause = false;
             isFistHello = true;
-            SingletonScript<GameContext>.Instance.context1.fistTouchAnimator.Play();
-            SingletonScript<GameContext>.Instance.context2.fistTouchAnimator.Play();
-            SingletonComponent<ThirdPersonCamera>.Instance.on = false;
+            GameContext.Instance.context1.fistTouchAnimator.Play();
+            GameContext.Instance.context2.fistTouchAnimator.Play();
+            ThirdPersonCamera.Instance.on = false;
         }
         public void BeginGame() {
             if (isGameStart) {
@@ -56,25 +56,25 @@ namespace Game {
             }
             PageManager.Instance.GetPage<PageGamePlay>()
                 .GetWidget<DebugWinLose>().GameStart();
-			SingletonScript<GameContext>.Instance.ResetModelPosition();
-			playerAIUpdate = new TimeAcc(PrefabSingleton<GlobalConfig>.Instance.AIDecisionDuration, false);
-			enemyAIUpdate = new TimeAcc(SingletonScript<GameContext>.Instance.context2.playerBean.ai, false);
+			GameContext.Instance.ResetModelPosition();
+			playerAIUpdate = new TimeAcc(GlobalConfig.Instance.AIDecisionDuration, false);
+			enemyAIUpdate = new TimeAcc(GameContext.Instance.context2.playerBean.ai, false);
             Time.timeScale = 1.0f;
             isPause = false;
             BFTemp.IsBalance = false;
             isGameStart = true;
 
-			SingletonScript<GameContext>.Instance.context1.movement.isEnable = true;
-			SingletonScript<GameContext>.Instance.context2.movement.isEnable = true;
+			GameContext.Instance.context1.movement.isEnable = true;
+			GameContext.Instance.context2.movement.isEnable = true;
 
-            SingletonComponent<ThirdPersonCamera>.Instance.on = true;
-            SingletonScript<GameContext>.Instance.AIPlayer.Ready();
-            SingletonScript<GameContext>.Instance.AIEnemy.Ready();
-            SingletonComponent<FingerGestureInput>.Instance.on = true;
+            ThirdPersonCamera.Instance.on = true;
+            GameContext.Instance.AIPlayer.Ready();
+            GameContext.Instance.AIEnemy.Ready();
+            FingerGestureInput.Instance.on = true;
             
             if (!BFTutorial.IsFinished) {
-                ((AIBoxerBehaviorTree)SingletonScript<GameContext>.Instance.AIEnemy).attackBranch.enable = false;
-                ((AIBoxerBehaviorTree)SingletonScript<GameContext>.Instance.AIEnemy).standDefenceNode.enable = false;
+                ((AIBoxerBehaviorTree)GameContext.Instance.AIEnemy).attackBranch.enable = false;
+                ((AIBoxerBehaviorTree)GameContext.Instance.AIEnemy).standDefenceNode.enable = false;
             }
 
             var pageGamePlay = PageManager.Instance.GetPage<PageGamePlay>();
@@ -87,10 +87,10 @@ namespace Game {
                 onStartGame();
             }
             
-            SingletonScript<GameContext>.Instance.context1.ragdollManager.BlendToMecanim("idle_fighting");
-            SingletonScript<GameContext>.Instance.context2.ragdollManager.BlendToMecanim("idle_fighting");
-			SingletonScript<TutorialManager>.Instance.TriggerTutor(true);
-            SingletonScript<Manager.EnviromentSound>.Instance.Run();
+            GameContext.Instance.context1.ragdollManager.BlendToMecanim("idle_fighting");
+            GameContext.Instance.context2.ragdollManager.BlendToMecanim("idle_fighting");
+			TutorialManager.Instance.TriggerTutor(true);
+            Manager.EnviromentSound.Instance.Run();
         }
 
 		void Update(){
@@ -99,10 +99,10 @@ namespace Game {
 			}
 
 			if(playerAIUpdate.Update()){
-				SingletonScript<GameContext>.Instance.AIPlayer.UpdateAI();
+				GameContext.Instance.AIPlayer.UpdateAI();
 			}
 			if(enemyAIUpdate.Update()){
-				SingletonScript<GameContext>.Instance.AIEnemy.UpdateAI();
+				GameContext.Instance.AIEnemy.UpdateAI();
 			}
 		}
         public void Pause() {

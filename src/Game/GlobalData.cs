@@ -27,7 +27,7 @@ namespace Game {
         public void ResetLevelData(int totRound, int time, PlayerBean enemyBean, bool isTutor = false) {
             isTutorLevel = isTutor;
             this.totRound = totRound;
-            roundDurationSec = (int)(time * PrefabSingleton<GlobalConfig>.Instance.gameTimeFactor);
+            roundDurationSec = (int)(time * GlobalConfig.Instance.gameTimeFactor);
             enemyChooseBean = enemyBean;
             Reset();
         }

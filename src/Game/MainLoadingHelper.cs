@@ -13,12 +13,12 @@ namespace Game
         {
             AddProcess(() =>
             {
-                _ = PrefabSingleton<DebugConfig>.Instance;
+                _ = DebugConfig.Instance;
             });
 
             AddProcess(() =>
             {
-                _ = PrefabSingleton<GlobalConfig>.Instance;
+                _ = GlobalConfig.Instance;
             });
 
             AddProcess(() =>
@@ -43,16 +43,16 @@ namespace Game
                 {
                     Debug.Log("SceneInit null");
                 }
-                if (SingletonComponent<MainPageContext>.Instance == null)
+                if (MainPageContext.Instance == null)
                 {
                     Debug.Log("MainPageContext.Instance null");
                 }
-                if (SingletonComponent<MainPageContext>.Instance.leitai == null)
+                if (MainPageContext.Instance.leitai == null)
                 {
                     Debug.Log("MainPageContext.Instance.leitai null");
                 }
 
-                Singleton<SceneInit>.Instance.InitCharacterShadow(SingletonComponent<MainPageContext>.Instance.leitai);
+                Singleton<SceneInit>.Instance.InitCharacterShadow(MainPageContext.Instance.leitai);
             });
 
             AddProcess(() =>
@@ -73,10 +73,10 @@ namespace Game
         {
             if (firstStart)
             {
-                SingletonComponent<MainPageContext>.Instance.PrepareEnterGameCamMove();
+                MainPageContext.Instance.PrepareEnterGameCamMove();
                 yield return null;
                 yield return null;
-                SingletonComponent<MainPageContext>.Instance.Go();
+                MainPageContext.Instance.Go();
                 yield return new WaitForSeconds(0.3f);
             }
         }
@@ -85,16 +85,16 @@ namespace Game
         {
             yield return new WaitForSeconds(0.1f);
 
-            SingletonScript<GameContext>.Instance.context1.playerController.StartStateMachine();
-            SingletonScript<GameContext>.Instance.context2.playerController.StartStateMachine();
+            GameContext.Instance.context1.playerController.StartStateMachine();
+            GameContext.Instance.context2.playerController.StartStateMachine();
 
-            SingletonScript<GameContext>.Instance.context1.playerController.Play();
-            SingletonScript<GameContext>.Instance.context2.playerController.Play();
+            GameContext.Instance.context1.playerController.Play();
+            GameContext.Instance.context2.playerController.Play();
 
-            SingletonScript<GameContext>.Instance.AIEnemy.Ready();
-            SingletonScript<GameContext>.Instance.AIPlayer.Ready();
+            GameContext.Instance.AIEnemy.Ready();
+            GameContext.Instance.AIPlayer.Ready();
 
-            SingletonScript<GameLoop>.Instance.isGameStart = true;
+            GameLoop.Instance.isGameStart = true;
         }
 
         IEnumerator PreLoadUI()
@@ -158,7 +158,7 @@ namespace Game
                         brinenor.ui.PageManager.Instance.Show<PageSkip>();
                         brinenor.ui.PageManager.Instance.GetPage<PageSkip>().NextStep = () =>
                         {
-                            SingletonComponent<EnterSceneAnimatorFunc>.Instance.OnCamAnimatorFinished();
+                            EnterSceneAnimatorFunc.Instance.OnCamAnimatorFinished();
                         };
                         firstStart = false;
                     }
@@ -181,8 +181,8 @@ namespace Game
             }
             Database.BFTemp.BackFromGame = Database.BFTemp.BackFromGameMode.MainPage;
 
-            SingletonScript<GameContext>.Instance.AIEnemy.Ready();
-            SingletonScript<GameContext>.Instance.AIPlayer.Ready();
+            GameContext.Instance.AIEnemy.Ready();
+            GameContext.Instance.AIPlayer.Ready();
 
             SoundManager.Instance.TurnBgMusic(true);
             SoundManager.Instance.SettingBgm(BFSetting.ToggleMusic);

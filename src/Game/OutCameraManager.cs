@@ -25,18 +25,18 @@ namespace Game
             GameObjectHelper.SetPos2Rot(trainCamera.transform, cameraPos[gameID]);
             trainCamera.fieldOfView = cameraPos[gameID].camera.fieldOfView;
 
-            GameObjectHelper.SetPos2Rot(SingletonComponent<MainPageContext>.Instance.uiPlayerModel.transform, playerPos[gameID]);
-            SingletonComponent<MainPageContext>.Instance.uiPlayerModel.ClearDummy();
+            GameObjectHelper.SetPos2Rot(MainPageContext.Instance.uiPlayerModel.transform, playerPos[gameID]);
+            MainPageContext.Instance.uiPlayerModel.ClearDummy();
             if (gameID == 0)
-                SingletonComponent<MainPageContext>.Instance.uiPlayerModel.Dummy(SingletonComponent<MainPageContext>.Instance.ganling);
+                MainPageContext.Instance.uiPlayerModel.Dummy(MainPageContext.Instance.ganling);
             else if (gameID == 2)
-                SingletonComponent<MainPageContext>.Instance.uiPlayerModel.Dummy(SingletonComponent<MainPageContext>.Instance.tiaosheng);
+                MainPageContext.Instance.uiPlayerModel.Dummy(MainPageContext.Instance.tiaosheng);
         }
 
         public void ResetMainPage()
         {
             ShowCombatCamera();
-            SingletonComponent<MainPageContext>.Instance.uiPlayerModel.ClearDummy();
+            MainPageContext.Instance.uiPlayerModel.ClearDummy();
         }
         public void PageSkillView()
         {
@@ -44,17 +44,17 @@ namespace Game
             GameObjectHelper.SetPos2Rot(trainCamera.transform, skillCameraPos);
             trainCamera.fieldOfView = skillCameraPos.camera.fieldOfView;
 
-            GameObjectHelper.SetPos2Rot(SingletonComponent<MainPageContext>.Instance.uiPlayerModel.transform, skillModelPos);
+            GameObjectHelper.SetPos2Rot(MainPageContext.Instance.uiPlayerModel.transform, skillModelPos);
         }
         void ShowCombatCamera()
         {
-            SingletonScript<LightFollowTarget>.Instance.target = combatCamera.gameObject;
+            LightFollowTarget.Instance.target = combatCamera.gameObject;
             GameObjectHelper.UIShow(combatCamera.transform);
             GameObjectHelper.UIHide(trainCamera.transform);
         }
         void ShowTrainCamera()
         {
-            SingletonScript<LightFollowTarget>.Instance.target = trainCamera.gameObject;
+            LightFollowTarget.Instance.target = trainCamera.gameObject;
             GameObjectHelper.UIHide(combatCamera.transform);
             GameObjectHelper.UIShow(trainCamera.transform);
         }

@@ -49,11 +49,11 @@ namespace Game
                 new object[] {"clinch_1", "clinch_2", "ragepunch_1", "ragepunch_2", 
                     "ragepunch_3", "ragepunch_4", "ragepunch_5", "ragepunch_6"});
 
-            SingletonComponent<ShowGirl>.Instance.End();
-            SingletonScript<GameLoop>.Instance.onStartGame = () =>
+            ShowGirl.Instance.End();
+            GameLoop.Instance.onStartGame = () =>
             {
                 // 使得AI不会发动攻击
-                SingletonScript<GameContext>.Instance.AIEnemy.on = false;
+                GameContext.Instance.AIEnemy.on = false;
 
                 PageManager.Instance.Show<DialogAnimationTest>();
             };
@@ -63,12 +63,12 @@ namespace Game
         {
             AddProcess(() =>
             {
-                _ = PrefabSingleton<DebugConfig>.Instance;
+                _ = DebugConfig.Instance;
             });
 
             AddProcess(() =>
             {
-                _ = PrefabSingleton<GlobalConfig>.Instance;
+                _ = GlobalConfig.Instance;
             });
 
             AddProcess(() =>
@@ -96,7 +96,7 @@ namespace Game
         IEnumerator ShowLightPillar()
         {
             yield return new WaitForSeconds(0.1f);
-            SingletonComponent<LightPillarInfo>.Instance.Show();
+            LightPillarInfo.Instance.Show();
         }
 
         IEnumerator PreloadSound()
@@ -128,8 +128,8 @@ namespace Game
         IEnumerator StartPlayerStateMachine()
         {
             yield return new WaitForSeconds(0.1f);
-            SingletonScript<GameContext>.Instance.context1.playerController.StartStateMachine();       
-            SingletonScript<GameContext>.Instance.context2.playerController.StartStateMachine();
+            GameContext.Instance.context1.playerController.StartStateMachine();       
+            GameContext.Instance.context2.playerController.StartStateMachine();
         }
 
         public override void OnFinished()
@@ -142,7 +142,7 @@ namespace Game
 
             Flurry();
 
-            SingletonScript<GameContext>.Instance.Reset();
+            GameContext.Instance.Reset();
 
             SoundManager.Instance.TurnBgMusic(true);
             SoundManager.Instance.SettingBgm(BFSetting.ToggleMusic);
@@ -150,13 +150,13 @@ namespace Game
 
             if (!GlobalData.Instance.isTutorLevel)
             {
-				SingletonScript<PreFightCamera>.Instance.Go();
+				PreFightCamera.Instance.Go();
             }
             else
             {
-                SingletonComponent<ShowGirl>.Instance.isEnd = false;
+                ShowGirl.Instance.isEnd = false;
                 PageManager.Instance.CloseAll();
-                SingletonComponent<ShowGirl>.Instance.End();
+                ShowGirl.Instance.End();
             }
         }
         static void Flurry()

@@ -29,7 +29,7 @@ namespace UI.DALMEDOR
 
         public void OnPageShow()
         {
-            if (SingletonScript<GameLoop>.Instance.isGameStart == false || Release.debugWinLose == false)
+            if (GameLoop.Instance.isGameStart == false || Release.debugWinLose == false)
             {
                 GameObjectHelper.UIHide(win.transform);
                 GameObjectHelper.UIHide(lose.transform);

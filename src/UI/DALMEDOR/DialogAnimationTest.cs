@@ -15,7 +15,7 @@ namespace UI.DALMEDOR
 
 		protected override void Initiate()
 		{
-			var player = SingletonScript<GameContext>.Instance.context1.playerController;
+			var player = GameContext.Instance.context1.playerController;
 			InitButton("clinch_1", ()=>{
 				player.Input(InputSignal.Clinch1);
 			});

@@ -41,7 +41,7 @@ namespace UI.DALMEDOR
 
 		protected override void OnShowAnimationFinished ()
 		{
-			SingletonScript<Handler>.Instance.StartCoroutineWrapper (ResetNationScrollView());
+			Handler.Instance.StartCoroutineWrapper (ResetNationScrollView());
 		}
 
 		private IEnumerator ResetNationScrollView()

@@ -73,7 +73,7 @@ namespace UI.DALMEDOR
             Debug.Log("sss");
 
             UpdateTimeLeft();
-            SingletonScript<TimeHandler>.Instance.Call<DialogLTO>().Schedule(1f, -1, (time, totTime) => UpdateTimeLeft());
+            TimeHandler.Instance.Call<DialogLTO>().Schedule(1f, -1, (time, totTime) => UpdateTimeLeft());
 
             Singleton<FlurryLogger>.Instance.LimitedOffer_Open();
 

@@ -56,7 +56,7 @@ namespace UI.DALMEDOR
             base.Show(parms);
 
             this.panel.sortingOrder = 1000;
-            SingletonScript<GameLoop>.Instance.Pause();
+            GameLoop.Instance.Pause();
             SoundManager.Instance.DisableAudioListener();
 
             if (parms.Length > 0)
@@ -75,7 +75,7 @@ namespace UI.DALMEDOR
 
         void BtnContinue()
         {
-            SingletonScript<GameLoop>.Instance.Resume();
+            GameLoop.Instance.Resume();
             PageManager.Instance.Resume();
             SoundManager.Instance.EnableAudioListener();
             this.panel.sortingOrder = originSortOrder;

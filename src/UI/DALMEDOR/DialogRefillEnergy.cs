@@ -99,7 +99,7 @@ namespace UI.DALMEDOR
             {
                 timeEvent.Cancel();
             }
-            timeEvent = SingletonScript<TimeHandler>.Instance.Call<DialogRefillEnergy>().Schedule(1, -1, Update);
+            timeEvent = TimeHandler.Instance.Call<DialogRefillEnergy>().Schedule(1, -1, Update);
         }
 
         public override void Close()

@@ -53,7 +53,7 @@ namespace UI.DALMEDOR
             }
             harmCount++;
             slider.value = harmCount*1f/(Config.Sheet.ShGlobal.G.holding_num);
-            SingletonScript<Game.GameContext>.Instance.context2.stateSystem.SufferDamage(
+            Game.GameContext.Instance.context2.stateSystem.SufferDamage(
                 Player.state.GroundSkillEnterA.GetHoldDamageID());
             if (harmCount >= (Config.Sheet.ShGlobal.G.holding_num))
             {
@@ -68,7 +68,7 @@ namespace UI.DALMEDOR
                 return;
             }
             begin = false;
-            SingletonScript<Game.GameContext>.Instance.context1.stateSystem.OnEnterClinchFinishedNoDead();
+            Game.GameContext.Instance.context1.stateSystem.OnEnterClinchFinishedNoDead();
             if (timeEvent != null)
             {
                 timeEvent.Cancel();
@@ -86,7 +86,7 @@ namespace UI.DALMEDOR
             {
                 timeEvent.Cancel();
             }
-            timeEvent = SingletonScript<TimeHandler>.Instance.Default.ScheduleDelay(Config.Sheet.ShGlobal.G.holding_time, End);
+            timeEvent = TimeHandler.Instance.Default.ScheduleDelay(Config.Sheet.ShGlobal.G.holding_time, End);
         }
     }
 }

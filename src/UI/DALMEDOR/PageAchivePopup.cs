@@ -51,7 +51,7 @@ namespace UI.DALMEDOR
 
             rootAnchor.AnchorTween(new Vector2(0, 0.15f), Vector2.zero, 0.8f, () =>
             {
-                task = SingletonScript<Handler>.Instance.ExecDelay(1.5f, () =>
+                task = Handler.Instance.ExecDelay(1.5f, () =>
                 {
                     panel.TweenPanelAlpha(1, 0, 1, UITweener.Style.Once, true);
                 });

@@ -240,11 +240,11 @@ namespace UI.DALMEDOR
 
                 if (isPlayer)
                 {
-                    lbDamage.color = PrefabSingleton<GlobalConfig>.Instance.colorPlayerDamage;
+                    lbDamage.color = GlobalConfig.Instance.colorPlayerDamage;
                 }
                 else
                 {
-                    lbDamage.color = PrefabSingleton<GlobalConfig>.Instance.colorEnemyDamage;
+                    lbDamage.color = GlobalConfig.Instance.colorEnemyDamage;
                 }
 
                 var screenPoint = Camera.main.WorldToScreenPoint(target.position);
@@ -260,20 +260,20 @@ namespace UI.DALMEDOR
                 }
                 var to = from + new Vector2(0.1f, 0f);
 
-                var duration = PrefabSingleton<GlobalConfig>.Instance.damageDuration;
+                var duration = GlobalConfig.Instance.damageDuration;
                 var tween = lbDamage.GetComponent<UIAnchor>().AnchorTween(from, to, duration);
-                tween.SetEase(PrefabSingleton<GlobalConfig>.Instance.damageEase);
+                tween.SetEase(GlobalConfig.Instance.damageEase);
                 var side = isPlayer ? -1 : 1;
                 tween.SetBezier(new Vector3(from.x, from.y, 0),
-                    new Vector3(from.x + PrefabSingleton<GlobalConfig>.Instance.p1Offset.x * side,
-                        from.y + PrefabSingleton<GlobalConfig>.Instance.p1Offset.y, 0),
-                    new Vector3(from.x + PrefabSingleton<GlobalConfig>.Instance.p3Offset.x * side,
-                        from.y + PrefabSingleton<GlobalConfig>.Instance.p3Offset.y, 0));
+                    new Vector3(from.x + GlobalConfig.Instance.p1Offset.x * side,
+                        from.y + GlobalConfig.Instance.p1Offset.y, 0),
+                    new Vector3(from.x + GlobalConfig.Instance.p3Offset.x * side,
+                        from.y + GlobalConfig.Instance.p3Offset.y, 0));
 
-                var scale = new Vector2(0.1f, 0.06f) * PrefabSingleton<GlobalConfig>.Instance.damageScale;
+                var scale = new Vector2(0.1f, 0.06f) * GlobalConfig.Instance.damageScale;
                 var tweenStretch = lbDamage.GetComponent<UIStretch>()
                     .TweenStretchScale(scale*0.7f, scale, duration, UITweener.Style.Once);
-                tweenStretch.animationCurve = PrefabSingleton<GlobalConfig>.Instance.damageCurve;
+                tweenStretch.animationCurve = GlobalConfig.Instance.damageCurve;
 
                 lbDamages.Enqueue(lbDamage);
 

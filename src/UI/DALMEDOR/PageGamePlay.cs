@@ -51,13 +51,13 @@ namespace UI.DALMEDOR
             RegisterWidget(new DefenceClinchQTE(panelTrans.Find("ground_struggle")));
             RegisterWidget(new BloodMananger(panelTrans.Find("screen_blood")));
             RegisterWidget(new RoundPointManager(panelTrans.Find("gameplay_round_count")));
-            InitButton("btn_tap", SingletonComponent<FingerGestureInput>.Instance.BtnTap, GameObjectHelper.BtnType.None);
+            InitButton("btn_tap", FingerGestureInput.Instance.BtnTap, GameObjectHelper.BtnType.None);
         }
 
         public void HideClinchUI()
         {
-            SingletonScript<DefenderGroundSkillQTEManager>.Instance.End();
-            SingletonScript<DefenderGroundSkillQTEManager>.Instance.End();
+            DefenderGroundSkillQTEManager.Instance.End();
+            DefenderGroundSkillQTEManager.Instance.End();
             GetWidget<ClinchTimeManager>().Cancle();
             GetWidget<GroundSkillAggresorQTE1>().Close();
             GetWidget<GroundSkillDefenderQTE1>().OnPageShow();
@@ -75,7 +75,7 @@ namespace UI.DALMEDOR
             base.Show(parms);
             if (Release.debugFPS)
             {
-                SingletonScript<FpsMonitor>.Instance.label = lbFps;
+                FpsMonitor.Instance.label = lbFps;
             }
             else
             {

@@ -94,7 +94,7 @@ namespace UI.DALMEDOR
 
                 scrollView.Reset();
                 int rankNum = data.Count;
-                SingletonScript<Handler>.Instance.StartCoroutineWrapper(RefreshNextFrame(rankNum));
+                Handler.Instance.StartCoroutineWrapper(RefreshNextFrame(rankNum));
             }
 
             System.Collections.IEnumerator RefreshNextFrame(int rankNum) {

@@ -101,7 +101,7 @@ namespace UI.DALMEDOR {
         }
 
         public static void BtnQuickPlay() {
-            SingletonScript<TutorialManager>.Instance.Signal("btn_quickplay");
+            TutorialManager.Instance.Signal("btn_quickplay");
             PageQuickPlay.SetQuickPlayRandomEnemy();
             GlobalData.Instance.enemyChooseBean.skill = "clinch_1,ragepunch_1";
             PageManager.Instance.Show<PageQuickPlay>();
@@ -121,15 +121,15 @@ namespace UI.DALMEDOR {
         }
 
         public static void ResetStage() {
-            SingletonScript<OutCameraManager>.Instance.ResetMainPage();
+            OutCameraManager.Instance.ResetMainPage();
             PageManager.Instance.GetPage<PageTopBar>().SetBackType(BackType.Setting);
-            SingletonScript<GameContext>.Instance.context1.ShowModel();
-            SingletonScript<GameContext>.Instance.context2.ShowModel();
-            SingletonScript<GameContext>.Instance.context1.playerDecor.SetAll(Database.BFPlayer.ToPlayerBean());
-            SingletonScript<GameContext>.Instance.context1.playerController.StartStateMachine();
-            SingletonScript<GameContext>.Instance.context2.playerController.StartStateMachine();
-            SingletonScript<GameContext>.Instance.AIEnemy.on = true;
-            SingletonScript<GameContext>.Instance.AIPlayer.on = true;
+            GameContext.Instance.context1.ShowModel();
+            GameContext.Instance.context2.ShowModel();
+            GameContext.Instance.context1.playerDecor.SetAll(Database.BFPlayer.ToPlayerBean());
+            GameContext.Instance.context1.playerController.StartStateMachine();
+            GameContext.Instance.context2.playerController.StartStateMachine();
+            GameContext.Instance.AIEnemy.on = true;
+            GameContext.Instance.AIPlayer.on = true;
             MainPageContext.Instance.Hide();
             yX.Cs.Singleton<global::Player.TrainPlayerContextAssemble>.Instance.OnFinished();
         }
@@ -145,10 +145,10 @@ namespace UI.DALMEDOR {
             RefreshRedDot();
             PopBottomMenu();
 
-            ltoTask = SingletonScript<Handler>.Instance.StartCoroutineWrapper(UpdateLto());
-            popDialogTask = SingletonScript<Handler>.Instance.StartCoroutineWrapper(PopDialog());
+            ltoTask = Handler.Instance.StartCoroutineWrapper(UpdateLto());
+            popDialogTask = Handler.Instance.StartCoroutineWrapper(PopDialog());
 
-            SingletonScript<TutorialManager>.Instance.TriggerTutor();
+            TutorialManager.Instance.TriggerTutor();
         }
 
         /// <summary>
@@ -193,7 +193,7 @@ namespace UI.DALMEDOR {
             }
 
             PageManager.Instance.GetPage<PageTopBar>().SetBackType(BackType.Last);
-            SingletonScript<GameContext>.Instance.HideModels();
+            GameContext.Instance.HideModels();
             MainPageContext.Instance.Show();
         }
 

@@ -59,7 +59,7 @@ namespace UI.DALMEDOR
 
         void OnDrag(GameObject go, Vector2 delta)
         {
-            SingletonComponent<MainPageContext>.Instance.uiPlayerModel.OnDrag(delta);
+            MainPageContext.Instance.uiPlayerModel.OnDrag(delta);
         }
 
         #region PageFullScreenBase override
@@ -70,8 +70,8 @@ namespace UI.DALMEDOR
             base.Show(parms);
             PageBackground.Instance.Show();
             var bean = BFPlayer.ToPlayerBean();
-            SingletonComponent<MainPageContext>.Instance.uiPlayerModel.ShowProfile(bean);
-            SingletonComponent<MainPageContext>.Instance.uiPlayerModel.decor.SetAll(bean);
+            MainPageContext.Instance.uiPlayerModel.ShowProfile(bean);
+            MainPageContext.Instance.uiPlayerModel.decor.SetAll(bean);
 
             UnchooseType();
             picBack[0].spriteName = chooseSprite;
@@ -83,7 +83,7 @@ namespace UI.DALMEDOR
             PageBackground.Instance.Close();
 
             if (!SceneSwitcher.Instance.IsPlayingScene)
-                SingletonComponent<MainPageContext>.Instance.uiPlayerModel.DeactiveCameras();
+                MainPageContext.Instance.uiPlayerModel.DeactiveCameras();
         }
         #endregion
 
@@ -99,7 +99,7 @@ namespace UI.DALMEDOR
 
         void ResetDecor()
         {
-            SingletonComponent<MainPageContext>.Instance.uiPlayerModel.decor.SetAll(BFPlayer.ToPlayerBean());
+            MainPageContext.Instance.uiPlayerModel.decor.SetAll(BFPlayer.ToPlayerBean());
             GetWidget<AttributeManager>().OnPageShow();
         }
 
@@ -169,7 +169,7 @@ namespace UI.DALMEDOR
                     Color color = SdConfig.Instance.hairColor.GetColor(idx - 1);
                     GameObjectHelper.AddButtonScript(colorBtn.gameObject, delegate
                     {
-                        SingletonComponent<MainPageContext>.Instance.uiPlayerModel.decor.SetHairColor(color);
+                        MainPageContext.Instance.uiPlayerModel.decor.SetHairColor(color);
                         BFPlayer.HairColor = idx - 1;
                         OnPageShow();
                     }, GameObjectHelper.BtnType.Normal, true);
@@ -204,7 +204,7 @@ namespace UI.DALMEDOR
                 Color faceColor = SdConfig.Instance.skinColor.GetFaceColor(idx - 1);
                 GameObjectHelper.AddButtonScript(colorBtn.gameObject, delegate
                 {
-                    SingletonComponent<MainPageContext>.Instance.uiPlayerModel.decor.SetSkinColor(bodyColor, faceColor);
+                    MainPageContext.Instance.uiPlayerModel.decor.SetSkinColor(bodyColor, faceColor);
                     currentColor.color = bodyColor;
                     BFPlayer.SkinColor = idx - 1;
                     OnPageShow();
@@ -428,7 +428,7 @@ namespace UI.DALMEDOR
             {
                 chooseBean = bean;
                 iconChoose.active = true;
-                SingletonComponent<MainPageContext>.Instance.uiPlayerModel.decor.SetProfile(bean, BFPlayer.ToPlayerBean());
+                MainPageContext.Instance.uiPlayerModel.decor.SetProfile(bean, BFPlayer.ToPlayerBean());
                 attributeManager.SetProfileBuff(bean);
                 MoveCamera(bean);
                 SoundManager.Instance.Play("sfx/fx_change_clothes");
@@ -436,7 +436,7 @@ namespace UI.DALMEDOR
         }
         public void MoveCamera(ProfileBean bean)
         {
-            SingletonComponent<MainPageContext>.Instance.uiPlayerModel.profileCamPos.MoveTarget(bean);
+            MainPageContext.Instance.uiPlayerModel.profileCamPos.MoveTarget(bean);
         }
 
         public void UnChoose()

@@ -82,7 +82,7 @@ namespace UI.DALMEDOR
 
 		public static void Play()  //page play quick play button call
 		{
-			PrefabSingleton<GlobalConfig>.Instance.isFromGameLaunch = true;
+			GlobalConfig.Instance.isFromGameLaunch = true;
 			SceneSwitcher.Instance.EnterScene("Playing");
 		}
 		
@@ -93,8 +93,8 @@ namespace UI.DALMEDOR
 			{
 				PageMain.canBack = true;
 			}
-			SingletonScript<GameContext>.Instance.HideModels() ;
-			SingletonComponent<MainPageContext>.Instance.camMainPage.enabled = false;
+			GameContext.Instance.HideModels() ;
+			MainPageContext.Instance.camMainPage.enabled = false;
 			PageBackground.Instance.Show();
 			if (Database.BFTemp.IsQuickPlay)
 			{
@@ -115,9 +115,9 @@ namespace UI.DALMEDOR
 
 		private void PlayAnimation()
 		{
-			SingletonComponent<MainPageContext>.Instance.uiPlayerModel.skillAnimator.Idle(animationRandom == 0 ? "attack_appear" : "attack_appear2");
-			SingletonComponent<MainPageContext>.Instance.uiEenemeyModel.skillAnimator.Idle(animationRandom == 0 ? "attack_appear2" : "attack_appear");
-			SingletonComponent<MainPageContext>.Instance.SetQuickPlayCameraPosition(animationRandom != 0);
+			MainPageContext.Instance.uiPlayerModel.skillAnimator.Idle(animationRandom == 0 ? "attack_appear" : "attack_appear2");
+			MainPageContext.Instance.uiEenemeyModel.skillAnimator.Idle(animationRandom == 0 ? "attack_appear2" : "attack_appear");
+			MainPageContext.Instance.SetQuickPlayCameraPosition(animationRandom != 0);
 		}
 		
 		public override void Close()
@@ -177,8 +177,8 @@ namespace UI.DALMEDOR
 				lbEnemyName.text = enemyBean.name;
 				iconPlayerFlag.SetSpriteName(bean.nation);
 				iconEnemyFlag.SetSpriteName(enemyBean.nation);
-				SingletonComponent<MainPageContext>.Instance.uiPlayerModel.ShowQuickPlay(bean);
-				SingletonComponent<MainPageContext>.Instance.uiEenemeyModel.ShowQuickPlay(enemyBean);
+				MainPageContext.Instance.uiPlayerModel.ShowQuickPlay(bean);
+				MainPageContext.Instance.uiEenemeyModel.ShowQuickPlay(enemyBean);
 			}
 			
 			private void SetLabel(UILabel lbPlayer, UILabel lbEnemy, int playerValue, int enemyValue)
@@ -203,13 +203,13 @@ namespace UI.DALMEDOR
 
 			public void OnPageClose()
 			{
-				if (SingletonComponent<MainPageContext>.Instance != null && SingletonComponent<MainPageContext>.Instance.uiPlayerModel != null)
+				if (MainPageContext.Instance != null && MainPageContext.Instance.uiPlayerModel != null)
 				{
-					SingletonComponent<MainPageContext>.Instance.uiPlayerModel.DeactiveCameras();
+					MainPageContext.Instance.uiPlayerModel.DeactiveCameras();
 				}
-				if (SingletonComponent<MainPageContext>.Instance != null && SingletonComponent<MainPageContext>.Instance.uiEenemeyModel != null)
+				if (MainPageContext.Instance != null && MainPageContext.Instance.uiEenemeyModel != null)
 				{
-					SingletonComponent<MainPageContext>.Instance.uiEenemeyModel.DeactiveCameras();
+					MainPageContext.Instance.uiEenemeyModel.DeactiveCameras();
 				}
 			}
 

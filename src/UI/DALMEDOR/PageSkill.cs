@@ -38,11 +38,11 @@ namespace UI.DALMEDOR
 			isAreadyOpen  = true;
 			base.Show(parms);
 			//刷新技能ICON
-			SingletonComponent<MainPageContext>.Instance.uiPlayerModel.ShowSkill(Database.BFPlayer.ToPlayerBean());
-			SingletonComponent<MainPageContext>.Instance.uiEenemeyModel.ShowSkill(SdConfig.Instance.shPlayer.GetFullRandomPlayer());
-			SingletonScript<OutCameraManager>.Instance.PageSkillView();
-			GameObjectHelper.SetPos2Rot(SingletonComponent<MainPageContext>.Instance.uiPlayerModel.transform, SingletonScript<PlaySkillHelper>.Instance.playerPos);
-			GameObjectHelper.SetPos2Rot(SingletonComponent<MainPageContext>.Instance.uiEenemeyModel.transform, SingletonScript<PlaySkillHelper>.Instance.enemyPos);
+			MainPageContext.Instance.uiPlayerModel.ShowSkill(Database.BFPlayer.ToPlayerBean());
+			MainPageContext.Instance.uiEenemeyModel.ShowSkill(SdConfig.Instance.shPlayer.GetFullRandomPlayer());
+			OutCameraManager.Instance.PageSkillView();
+			GameObjectHelper.SetPos2Rot(MainPageContext.Instance.uiPlayerModel.transform, PlaySkillHelper.Instance.playerPos);
+			GameObjectHelper.SetPos2Rot(MainPageContext.Instance.uiEenemeyModel.transform, PlaySkillHelper.Instance.enemyPos);
 		}
 		
 		public override void Close()
@@ -51,14 +51,14 @@ namespace UI.DALMEDOR
 			PageBackground.Instance.Close();
 			if (!SceneSwitcher.Instance.IsPlayingScene)
 			{
-				if (SingletonComponent<MainPageContext>.Instance != null && SingletonComponent<MainPageContext>.Instance.uiPlayerModel != null)
+				if (MainPageContext.Instance != null && MainPageContext.Instance.uiPlayerModel != null)
 				{
-					SingletonComponent<MainPageContext>.Instance.uiPlayerModel.DeactiveCameras();
+					MainPageContext.Instance.uiPlayerModel.DeactiveCameras();
 				}
 				
-				if (SingletonScript<OutCameraManager>.Instance != null && SingletonScript<LightFollowTarget>.Instance != null)
+				if (OutCameraManager.Instance != null && LightFollowTarget.Instance != null)
 				{
-					SingletonScript<OutCameraManager>.Instance.ResetMainPage();
+					OutCameraManager.Instance.ResetMainPage();
 				}
 			}
 		}
@@ -70,11 +70,11 @@ namespace UI.DALMEDOR
 			{
 				action = string.Format("attack_{0}_{1}", action, Random.Range(0, 2) == 0 ? "left" : "right");
 			}
-			Player.SkillAnimator animator = SingletonComponent<MainPageContext>.Instance.uiPlayerModel.skillAnimator;
+			Player.SkillAnimator animator = MainPageContext.Instance.uiPlayerModel.skillAnimator;
 			if (animator.current != Player.SkillAnimateState.PlaySkill)
 			{
 				animator.DoActions(action);
-				SingletonComponent<MainPageContext>.Instance.uiEenemeyModel.skillAnimator.DoHittedAction(action);
+				MainPageContext.Instance.uiEenemeyModel.skillAnimator.DoHittedAction(action);
 			}
 		}
 		

@@ -158,8 +158,8 @@ namespace UI.DALMEDOR
 
             TimeHandler.Instance.Call<PageSmallGame>().Clear();
             PageManager.Instance.GetPage<PageEffect>().smallGame.HideAll();
-            SingletonComponent<MainPageContext>.Instance.uiPlayerModel.skillAnimator.Idle("idle_fighting");
-            SingletonComponent<MainPageContext>.Instance.uiPlayerModel.ClearDummy();
+            MainPageContext.Instance.uiPlayerModel.skillAnimator.Idle("idle_fighting");
+            MainPageContext.Instance.uiPlayerModel.ClearDummy();
         }
 
         public void GameEnd()
@@ -189,7 +189,7 @@ namespace UI.DALMEDOR
 
             void BtnContinue()
             {
-                SingletonComponent<MainPageContext>.Instance.uiPlayerModel.skillAnimator.animatorController.PlayReady();
+                MainPageContext.Instance.uiPlayerModel.skillAnimator.animatorController.PlayReady();
                 HideAll();
                 PageManager.Instance.GetPage<PageSmallGame>().Close();
                 PageManager.Instance.Show<PageTrain>();
@@ -359,7 +359,7 @@ namespace UI.DALMEDOR
                 slider = gp.FindComponent<UISlider>("slider_progress_bg");
                 sliderEachTime = gp.FindComponent<UISlider>("slider_time_bg");
                 gp.AddButtonScriptInChild("btn_click", BtnClick, GameObjectHelper.BtnType.None);
-                animatorController = SingletonComponent<MainPageContext>.Instance.uiPlayerModel.skillAnimator.animatorController;
+                animatorController = MainPageContext.Instance.uiPlayerModel.skillAnimator.animatorController;
             }
 
 
@@ -526,7 +526,7 @@ namespace UI.DALMEDOR
 
             void AddTweenSandBag()
             {
-                tween = SingletonComponent<MainPageContext>.Instance.sandBag.gameObject.GetComponentOrNew<TweenRotation>();
+                tween = MainPageContext.Instance.sandBag.gameObject.GetComponentOrNew<TweenRotation>();
                 tween.from = new Vector3(0, 0, 7);
                 tween.to = new Vector3(0, 0, -7);
                 tween.style = UITweener.Style.PingPong;
@@ -619,7 +619,7 @@ namespace UI.DALMEDOR
 
             void DoAnimation(string spriteName)
             {
-                Player.SkillAnimator anim = SingletonComponent<MainPageContext>.Instance.uiPlayerModel.skillAnimator;
+                Player.SkillAnimator anim = MainPageContext.Instance.uiPlayerModel.skillAnimator;
                 this.StartShake();
                 OutCameraManager.Instance.particleSandbag.Play();
                 if (spriteName == "gyplay2_2")
@@ -850,11 +850,11 @@ namespace UI.DALMEDOR
                 {
                     this.page.BeginSound();
                     SoundManager.Instance.PlayLoop("sfx/fx_rope");
-                    float x = Random.Range(PrefabSingleton<GlobalConfig>.Instance.groundQtePosRangeX.x, PrefabSingleton<GlobalConfig>.Instance.groundQtePosRangeX.y);
-                    float y = Random.Range(PrefabSingleton<GlobalConfig>.Instance.groundQtePosRangeY.x, PrefabSingleton<GlobalConfig>.Instance.groundQtePosRangeY.y);
+                    float x = Random.Range(GlobalConfig.Instance.groundQtePosRangeX.x, GlobalConfig.Instance.groundQtePosRangeX.y);
+                    float y = Random.Range(GlobalConfig.Instance.groundQtePosRangeY.x, GlobalConfig.Instance.groundQtePosRangeY.y);
                     anchor.RePosition(x, y);
                     gp.UIShow();
-                    SingletonComponent<MainPageContext>.Instance.uiPlayerModel.skillAnimator.animatorController.CrossFade("Jump_rope_success", 0.15f);
+                    MainPageContext.Instance.uiPlayerModel.skillAnimator.animatorController.CrossFade("Jump_rope_success", 0.15f);
                     fill.TweenStretchScale(new Vector2(1, 1), Vector2.zero, (float)ShGym.G.rope_reduce, UITweener.Style.Once, false, () =>
                     {
                         EndOneQte(-1);
@@ -886,7 +886,7 @@ namespace UI.DALMEDOR
 
             public void GameEnd()
             {
-                SingletonComponent<MainPageContext>.Instance.uiPlayerModel.skillAnimator.Idle("idle_fighting");
+                MainPageContext.Instance.uiPlayerModel.skillAnimator.Idle("idle_fighting");
                 if (this.coroutineTask != null)
                 {
                     this.coroutineTask.Stop();

@@ -37,10 +37,10 @@ namespace UI.DALMEDOR
 
 
             PageBackground.Instance.Show();
-            SingletonComponent<MainPageContext>.Instance.uiPlayerModel.ShowTrain(BFPlayer.ToPlayerBean());
+            MainPageContext.Instance.uiPlayerModel.ShowTrain(BFPlayer.ToPlayerBean());
            
 
-            SingletonScript<GameLoop>.Instance.Resume();
+            GameLoop.Instance.Resume();
 
         }
 
@@ -48,7 +48,7 @@ namespace UI.DALMEDOR
         {
             base.Close();
             PageBackground.Instance.Close();
-            SingletonComponent<MainPageContext>.Instance.uiPlayerModel.DeactiveCameras();
+            MainPageContext.Instance.uiPlayerModel.DeactiveCameras();
         }
 
         protected override void Initiate()
@@ -340,7 +340,7 @@ namespace UI.DALMEDOR
                 sliderCur.value = getEquipedValue() * 1.0f / ShAttribute.maxAttr;
                 sliderNext.value = getNextValue() * 1.0f / ShAttribute.maxAttr;
 
-                SingletonComponent<MainPageContext>.Instance.uiPlayerModel.skillAnimator.PlayRandomSkill();
+                MainPageContext.Instance.uiPlayerModel.skillAnimator.PlayRandomSkill();
             }
 
             public delegate string GetString();

@@ -91,14 +91,14 @@ namespace UI.DALMEDOR {
 				this.gp = gp;
 				GameObjectHelper.AddButtonScriptInChild(gp, "tutor_button", () => {
 					OnPageShow();
-					jalriNor.Unity.SingletonScript<Game.GameLoop>.Instance.Resume();
-					jalriNor.Unity.SingletonScript<TutorialManager>.Instance.Signal("continue");
+					Game.GameLoop.Instance.Resume();
+					TutorialManager.Instance.Signal("continue");
 				}, GameObjectHelper.BtnType.Normal);
 			}
 
 			public void ShowDialogue() {
 				GameObjectHelper.UIShow(gp);
-				jalriNor.Unity.SingletonScript<Game.GameLoop>.Instance.Pause();
+				Game.GameLoop.Instance.Pause();
 			}
 
 			public void OnPageShow() {
@@ -125,9 +125,9 @@ namespace UI.DALMEDOR {
 			}
 
 			public void BtnContinue() {
-				jalriNor.Unity.SingletonScript<Game.GameLoop>.Instance.Resume();
+				Game.GameLoop.Instance.Resume();
 				OnPageShow();
-				jalriNor.Unity.SingletonScript<TutorialManager>.Instance.Signal("continue");
+				TutorialManager.Instance.Signal("continue");
 			}
 
 			public void ShowDialogue(TutorialBean bean) {

@@ -12,7 +12,7 @@ namespace UI.DALMEDOR {
 		}
 
 		private void BtnContinue() {
-			SingletonScript<TutorialManager>.Instance.Signal("continue");
+			TutorialManager.Instance.Signal("continue");
 
 			PageQuickPlay.SetQuickPlayRandomEnemy();
 			Game.GlobalData.Instance.ResetLevelData(1, 1200, Game.GlobalData.Instance.enemyChooseBean, true);

@@ -33,8 +33,8 @@ namespace UI.DALMEDOR
         {
             if (Release.debugPlayerState)
             {
-                lbPlayer.text = SingletonScript<GameContext>.Instance.context1.stateSystem.currentState.GetType().Name;
-                lbEnemy.text = SingletonScript<GameContext>.Instance.context2.stateSystem.currentState.GetType().Name;
+                lbPlayer.text = GameContext.Instance.context1.stateSystem.currentState.GetType().Name;
+                lbEnemy.text = GameContext.Instance.context2.stateSystem.currentState.GetType().Name;
             }
         }
     }

@@ -30,8 +30,8 @@ namespace UI.PageGamePlayWidget
 
         public void Update()
         {
-            var health = SingletonScript<GameContext>.Instance.context1.playerHealth;
-            bool low = health != null && health.RemainPercentHP < LowHP && !SingletonScript<GameLoop>.Instance.isGameOver;
+            var health = GameContext.Instance.context1.playerHealth;
+            bool low = health != null && health.RemainPercentHP < LowHP && !GameLoop.Instance.isGameOver;
             if (low != gp.gameObject.activeSelf)
             {
                 gp.gameObject.SetActiveRecursively(low);

@@ -26,7 +26,7 @@ namespace UI.PageGamePlayWidget
 
         void BtnPause()
         {
-            if (SingletonScript<GameLoop>.Instance.isGameStart && !SingletonScript<GameLoop>.Instance.isGameOver
+            if (GameLoop.Instance.isGameStart && !GameLoop.Instance.isGameOver
                 && !PageManager.Instance.GetPage<DialogPause>().IsShow)
             {
                 PageManager.Instance.Pause(DialogPause.PauseType.InGame);
@@ -76,7 +76,7 @@ namespace UI.PageGamePlayWidget
             if (remainSec <= 0)
             {
                 TimeOut();
-                SingletonScript<GameJudge>.Instance.TimeOut();
+                GameJudge.Instance.TimeOut();
             }
             else
             {

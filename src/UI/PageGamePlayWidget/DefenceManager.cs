@@ -23,7 +23,7 @@ namespace UI.PageGamePlayWidget
         void OnPressDefence(GameObject go, bool state)
         {
             pressed = state;
-            SingletonScript<GameContext>.Instance.context1.playerController.BtnDefence(state);
+            GameContext.Instance.context1.playerController.BtnDefence(state);
         }
 
         public void ShowBtnDefence()
@@ -33,7 +33,7 @@ namespace UI.PageGamePlayWidget
 
         public void OnPageShow()
         {
-            if (SingletonScript<GameContext>.Instance.isQTE || !SingletonScript<GameLoop>.Instance.isGameStart)
+            if (GameContext.Instance.isQTE || !GameLoop.Instance.isGameStart)
             {
                 OnPageClose();
             }

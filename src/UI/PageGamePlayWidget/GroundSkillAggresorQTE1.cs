@@ -48,7 +48,7 @@ namespace UI.PageGamePlayWidget
 
             damagedNum++;
 
-            SingletonScript<GameContext>.Instance.context2.stateSystem.SufferDamage(GroundSkillEnterA.GetHoldDamageID());
+            GameContext.Instance.context2.stateSystem.SufferDamage(GroundSkillEnterA.GetHoldDamageID());
             sliderAttackProgress.value = damagedNum * 1f / MaxDamageNum;
 
             if (damagedNum >= MaxDamageNum)

@@ -49,12 +49,12 @@ namespace UI.PageGamePlayWidget
 
             if (eachDamageAcc.Update())
             {
-                SingletonScript<GameContext>.Instance.context1.stateSystem.SufferDamage(GroundSkillEnterA.GetHoldDamageID());
+                GameContext.Instance.context1.stateSystem.SufferDamage(GroundSkillEnterA.GetHoldDamageID());
             }
 
             if (duration.Update())
             {
-                SingletonScript<GameContext>.Instance.context2.stateSystem.OnEnterClinchFinishedNoDead();
+                GameContext.Instance.context2.stateSystem.OnEnterClinchFinishedNoDead();
                 running = false;
                 OnPageShow();
             }

@@ -32,7 +32,7 @@ namespace UI.PageGamePlayWidget
             {
                 GameObjectHelper.UIShow(gpPlayer);
                 sliderPlayer.value = initEnergy * 1f / 100;
-                SingletonScript<Handler>.Instance.ExecNextFrame(() =>
+                Handler.Instance.ExecNextFrame(() =>
                 {
                     sliderPlayer.value += 0.01f;
                 });
@@ -41,7 +41,7 @@ namespace UI.PageGamePlayWidget
             {
                 GameObjectHelper.UIShow(gpEnemy);
                 sliderEnemy.value = initEnergy * 1f / 100;
-                SingletonScript<Handler>.Instance.ExecNextFrame(() =>
+                Handler.Instance.ExecNextFrame(() =>
                 {
                     sliderEnemy.value += 0.01f;
                 });
@@ -60,7 +60,7 @@ namespace UI.PageGamePlayWidget
                 if (sliderPlayer.value >= 1f)
                 {
                     SetGroundSkillAnimation();
-                    SingletonScript<GameContext>.Instance.context1.playerController.Input(player.InputSignal.GroundSkill);
+                    GameContext.Instance.context1.playerController.Input(player.InputSignal.GroundSkill);
                     OnPageShow();
                 }
             }
@@ -74,7 +74,7 @@ namespace UI.PageGamePlayWidget
                 if (sliderEnemy.value >= 1f)
                 {
                     SetGroundSkillAnimation();
-                    SingletonScript<GameContext>.Instance.context2.playerController.Input(player.InputSignal.GroundSkill);
+                    GameContext.Instance.context2.playerController.Input(player.InputSignal.GroundSkill);
                     OnPageShow();
                 }
             }
@@ -84,7 +84,7 @@ namespace UI.PageGamePlayWidget
         {
             int idx = UnityEngine.Random.Range(0, 3);
 
-            SingletonScript<GameContext>.Instance.groundSkillIdx = idx;
+            GameContext.Instance.groundSkillIdx = idx;
 
             if (idx == 0)
             {

@@ -101,8 +101,8 @@ namespace UI.PageGamePlayWidget
 
         public void OnPageShow()
         {
-            player.Update(SingletonScript<Game.GameContext>.Instance.context1.playerHealth);
-            enemy.Update(SingletonScript<Game.GameContext>.Instance.context2.playerHealth);
+            player.Update(Game.GameContext.Instance.context1.playerHealth);
+            enemy.Update(Game.GameContext.Instance.context2.playerHealth);
         }
 
         public void OnPageClose()

@@ -60,12 +60,12 @@ namespace UI.PageGamePlayWidget
 
             lbRound.text = string.Format("ROUND {0}", GlobalData.Instance.curRound + 1);
 
-            SingletonScript<Handler>.Instance.ExecDelay(1, () =>
+            Handler.Instance.ExecDelay(1, () =>
             {
                 SoundManager.Instance.Play("sfx/fx_round");
             });
 
-            SingletonScript<Handler>.Instance.ExecDelay(1.5f, () =>
+            Handler.Instance.ExecDelay(1.5f, () =>
            {
                SoundManager.Instance.Play(R.Sound.Number(GlobalData.Instance.curRound + 1));
            });
@@ -78,7 +78,7 @@ namespace UI.PageGamePlayWidget
             
             SoundManager.Instance.Play("sfx/fx_cheer1");
 
-            SingletonScript<TimeHandler>.Instance.Call<PageGamePlay>().Schedule(0.8f, 4, (int curTime, int totTime) =>
+            TimeHandler.Instance.Call<PageGamePlay>().Schedule(0.8f, 4, (int curTime, int totTime) =>
             {
                 Hide();
                 if (curTime < 3)
@@ -98,12 +98,12 @@ namespace UI.PageGamePlayWidget
                 SoundManager.Instance.Play("sfx/fx_bell_start");
                 Hide();
 
-                SingletonScript<PlayingBgMusic>.Instance.Play();
+                PlayingBgMusic.Instance.Play();
                 //执行完毕隐藏UI 
 
                 SoundManager.Instance.TurnBgMusic(true);
 
-                SingletonScript<GameLoop>.Instance.StartFistHello();
+                GameLoop.Instance.StartFistHello();
             });
         }
 

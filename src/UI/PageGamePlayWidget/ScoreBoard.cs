@@ -41,7 +41,7 @@ namespace UI.PageGamePlayWidget
                 lbWinNum.text = Format(GlobalData.Instance.playerPoint);
                 lbLoseNum.text = Format(GlobalData.Instance.enemyPoint - 1);
             }
-            SingletonScript<Handler>.Instance.StartCoroutineWrapper(ShowNewPointsThenContinue());
+            Handler.Instance.StartCoroutineWrapper(ShowNewPointsThenContinue());
         }
 
         void OnAdClose( )
@@ -88,8 +88,8 @@ namespace UI.PageGamePlayWidget
             pageSkip.NextStep = null;
             pageSkip.Close();
             GameObjectHelper.UIHide(gp);
-            SingletonScript<GameContext>.Instance.Reset();
-            SingletonComponent<ShowGirl>.Instance.Go(GlobalData.Instance.curRound);
+            GameContext.Instance.Reset();
+            ShowGirl.Instance.Go(GlobalData.Instance.curRound);
         }
 
         public void OnPageShow()

@@ -97,7 +97,7 @@ namespace UI.PageGamePlayWidget
 
         public void OnPageShow()
         {
-            if (SingletonScript<GameContext>.Instance.isQTE || !SingletonScript<GameLoop>.Instance.isGameStart)
+            if (GameContext.Instance.isQTE || !GameLoop.Instance.isGameStart)
             {
                 OnPageClose();
             }
@@ -113,7 +113,7 @@ namespace UI.PageGamePlayWidget
             {
                 buttons[i].SetVisible(true);
             }
-            Update(SingletonScript<GameContext>.Instance.context1.playerSkills);
+            Update(GameContext.Instance.context1.playerSkills);
         }
 
         public void OnPageClose()
@@ -130,7 +130,7 @@ namespace UI.PageGamePlayWidget
 
         public void ReleaseSkill(int idx)
         {
-            SingletonScript<GameContext>.Instance.context1.playerSkills.ReleaseSkill(idx);
+            GameContext.Instance.context1.playerSkills.ReleaseSkill(idx);
         }
 
         public void Reset()

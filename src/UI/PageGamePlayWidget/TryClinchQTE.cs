@@ -43,10 +43,10 @@ namespace UI.PageGamePlayWidget
             isQte = true;
             slider.value = 0;
             GameObjectHelper.UIShow(gp);
-            SingletonScript<GameContext>.Instance.isQTE = true;
+            GameContext.Instance.isQTE = true;
             SetHitZone();
 
-            timeEvent = SingletonScript<TimeHandler>.Instance.Default.ScheduleOnFrameUpdate((float accTime) =>
+            timeEvent = TimeHandler.Instance.Default.ScheduleOnFrameUpdate((float accTime) =>
             {
                 if (accTime >= duration)
                 {
@@ -60,8 +60,8 @@ namespace UI.PageGamePlayWidget
 
         void SetHitZone()
         {
-            PlayerBean player = SingletonScript<GameContext>.Instance.context1.playerBean;
-            PlayerBean enemy = SingletonScript<GameContext>.Instance.context2.playerBean;
+            PlayerBean player = GameContext.Instance.context1.playerBean;
+            PlayerBean enemy = GameContext.Instance.context2.playerBean;
 
             Vector2 throwRange = Config.AnimConfig.ShInterval.G.GetRange("throw_per");
             Vector2 perfectRange = Config.AnimConfig.ShInterval.G.GetRange("perfect_per");
@@ -80,7 +80,7 @@ namespace UI.PageGamePlayWidget
         void FinishedQTE()
         {
             isQte = false;
-            SingletonScript<GameContext>.Instance.isQTE = false;
+            GameContext.Instance.isQTE = false;
             timeEvent.Cancel();
             btnQTE.enabled = false;
 
@@ -93,7 +93,7 @@ namespace UI.PageGamePlayWidget
 
             if (IsClinchQTESuccess(slider.value, hitZoneRatio))
             {
-                SingletonScript<GameContext>.Instance.context1.stateSystem.OnClinchTakeDown(IsPerfect(slider.value));
+                GameContext.Instance.context1.stateSystem.OnClinchTakeDown(IsPerfect(slider.value));
             }
             else
             {
@@ -102,7 +102,7 @@ namespace UI.PageGamePlayWidget
                     StartQTE();
                     return;
                 }
-                SingletonScript<GameContext>.Instance.context1.stateSystem.OnClinchFaild(true);
+                GameContext.Instance.context1.stateSystem.OnClinchFaild(true);
             }
         }
 

@@ -74,7 +74,7 @@ namespace brinenor.ui
             this.Show();
             float duration = 0.5f;
             onStart();
-            SingletonScript<Util.TimeHandler>.Instance.Default.Schedule(0.01f, (int)(duration / 0.01f), (time, totTime) =>
+            Util.TimeHandler.Instance.Default.Schedule(0.01f, (int)(duration / 0.01f), (time, totTime) =>
             {
                 this.slider.value = time * 1f / totTime;
             }, null, () =>

@@ -112,7 +112,7 @@ namespace brinenor.ui
             this.Refresh();
             if (Release.debugFPS)
             {
-                SingletonScript<FpsMonitor>.Instance.label = this.lbFps;
+                FpsMonitor.Instance.label = this.lbFps;
             }
             else
             {
@@ -246,7 +246,7 @@ namespace brinenor.ui
                 {
                     updateRemainTime.Cancel();
                 }
-                updateRemainTime = SingletonScript<Util.TimeHandler>.Instance.Call<PageTopBar>().Schedule(1f, -1, (time, totTime) =>
+                updateRemainTime = Util.TimeHandler.Instance.Call<PageTopBar>().Schedule(1f, -1, (time, totTime) =>
                 {
                     UpdatePopTime();
                 }
